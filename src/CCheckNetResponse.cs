@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// Watchdog that starts timing when enabled. After 15 s with replies still pending, it clears them
+/// and offers a return to login.
+/// </summary>
+public class CCheckNetResponse : MonoBehaviour
+{
+	public const float c_fServerDelayTime = 15f;
+
+	public  MsgBoxYNBehaviour m_NetExceptionMsgBox;
+
+	private float	fLocalTime;
+
+	private bool	OpenMsgBox;
+
+
+	private void OnEnable()
+	{
+		// Reset on both enable and disable so that each activation counts from zero.
+		fLocalTime = 0f;
+		OpenMsgBox = false;
+	}
+
+	private void OnDisable()
+	{
+		fLocalTime = 0f;
+		OpenMsgBox = false;
+	}
+
+	private void FixedUpdate()
+	{
+		fLocalTime += Time.fixedDeltaTime;
+
+		// The timer is never reset after 15 s. It keeps checking every step until a reply is
+		// pending, then fires once.
+		if (fLocalTime > c_fServerDelayTime && !OpenMsgBox)
+		{
+			if (SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0)
+			{
+				return;
+			}
+
+			OpenMsgBox = true;
+
+			Debug.Log("Server Not Response  during 15 secs");
+
+			SingletonBehaviour<NetworkManager>.Instance.ClearWaitResponseMsgList();
+
+			m_NetExceptionMsgBox.Open(OkClickNotResponse, descID : "error_network_3");
+
+			if(m_NetExceptionMsgBox.m_CloseBtn != null)
+			{
+				// The close button is hidden so that OK, which returns to login, is the only way
+				// out.
+				m_NetExceptionMsgBox.m_CloseBtn.gameObject.SetActive(false);
+			}
+		}
+	}
+
+	void OkClickNotResponse()
+	{
+		// The network state is reset before the login scene loads.
+		SingletonBehaviour<NetworkManager>.Instance.Initialize();
+		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
+	}
+}

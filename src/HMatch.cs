@@ -1,0 +1,10 @@
+using System;
+using System.Xml.Serialization;
+
+/// <summary>
+/// Same fields as Match, kept as its own type so it loads from its own element and list.
+/// </summary>
+[Serializable]
+public class HMatch : Match
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaviour comes entirely from SimpleComeOutBehaviour.
+/// </summary>
+public class MenuTeamformationView: SimpleComeOutBehaviour
+{
+}

@@ -1,0 +1,17 @@
+/////////////////////////////////////////////////////////
+///
+///	Name :		SK_Con_Ace_AllElement
+///	Info :		모든 속성
+///
+///
+/////////////////////////////////////////////////////////
+public class SK_Con_Ace_AllElement : SK_Con_Base
+{
+	/// <summary>
+	/// Passes for every target.
+	/// </summary>
+	public override bool IsValidSkillEffect()
+	{
+		return true; 
+	}
+}

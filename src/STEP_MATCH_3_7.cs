@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//---------------------------------------------------------
+public class STEP_MATCH_3_7 : TutorialState
+{
+}

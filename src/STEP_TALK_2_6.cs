@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//---------------------------------------------------------
+public class STEP_TALK_2_6 : TutorialState
+{
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Step marker with no behaviour of its own.
+/// </summary>
+public class STEP_ENCHANT1 : TutorialState 
+{
+    
+}

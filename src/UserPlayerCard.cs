@@ -1,0 +1,11 @@
+public class UserPlayerCard : BattleCard
+{
+	public UserPlayerCard()
+	{
+	}
+
+	public override void Awake()
+	{
+		base.Awake();
+	}
+}
