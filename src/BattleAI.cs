@@ -7,6 +7,14 @@ using Nettention.Proud;
 using contentsInfo;
 
 /// <summary>
+/// 필살기 조건1 중 시간 조건 (대기 타이밍). eSKCONDITION 뒤의 값이라 현재 데이터의 조건과 겹치지 않는다.
+/// </summary>
+public enum eSK_CONDITION1
+{
+	SK_Con1_Timing_Standby = (int)eSKCONDITION.SK_Action_Seccond_Practice + 1,
+}
+
+/// <summary>
 /// Base for per-character-type opponent behaviours. A subclass is attached as "BattleAI_" plus the
 /// card's Ch_Type name and overrides StartAttack to order the shared decision steps.
 /// </summary>

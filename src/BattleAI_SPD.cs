@@ -36,7 +36,7 @@ public class BattleAI_SPD : BattleAI
 
         //내 스트라이커면
         if(BallOwnUser == AIPlayer &&
-            m_ActionCard.m_Owner.m_CurrentPosition == ePOSITION.STRIKER &&
+            m_ActionCard.m_Owner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW &&
             m_ActionCard.m_CardInfo.IncATKByPass > 0)     //ghost pass bonus
         {
             if(m_ActionCard.m_CardInfo.data.ActiveSkill != null)
@@ -195,7 +195,7 @@ public class BattleAI_SPD : BattleAI
         // CurrHPPer is not read later in this method.
         int CurrHPPer = (int)(m_ActionCard.m_CardInfo.HP / m_ActionCard.m_CardInfo.MaxHP * 100.0f);
 
-        if(m_ActionCard.m_Owner.m_CurrentPosition == ePOSITION.STRIKER)
+        if(m_ActionCard.m_Owner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW)
         {
             if(m_ActionCard.m_CardInfo.data.ActiveSkill != null)
             {
@@ -259,7 +259,7 @@ public class BattleAI_SPD : BattleAI
         User BallOwnUser = BattlePlayManager.Instance.BallOwnCard.m_Owner;
 
         //내 스트라이커면
-        if(BallOwnUser == AIPlayer && AIPlayer.m_CurrentPosition == ePOSITION.STRIKER &&
+        if(BallOwnUser == AIPlayer && AIPlayer.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW &&
             m_ActionCard.m_CardInfo.IncATKByPass > 0)     //ghost pass bonus
         {
             m_ActionCard.ShootBtnClick();
@@ -274,7 +274,7 @@ public class BattleAI_SPD : BattleAI
         User BallOwnUser = BattlePlayManager.Instance.BallOwnCard.m_Owner;
 
         //내 스트라이커면
-        if(BallOwnUser == AIPlayer && AIPlayer.m_CurrentPosition == ePOSITION.STRIKER && Util.IsSuccessProbability(100, 50))
+        if(BallOwnUser == AIPlayer && AIPlayer.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW && Util.IsSuccessProbability(100, 50))
         {        
             m_ActionCard.ShootBtnClick();
             return true;

@@ -359,7 +359,7 @@ public class BattleClearPopup : MonoBehaviour
 			}
 		}
 
-		if(SingletonBehaviour<TutorialManager>.CreateInstance)
+		if(TutorialManager.CreateInstance)
 		{
 			// Hands the battle result to the current tutorial state as an int.
 			SingletonBehaviour<TutorialManager>.Instance.GetCurState().m_Value = (int)BattlePlayManager.Instance.StageResult;
@@ -532,7 +532,7 @@ public class BattleClearPopup : MonoBehaviour
 			rewardGraud.gameObject.SetActive(false);	
 		}
 
-		if (SingletonBehaviour<TutorialManager>.CreateInstance)
+		if (TutorialManager.CreateInstance)
 		{
 			SingletonBehaviour<TutorialManager>.Instance.GetCurState().m_Value = (int)BattlePlayManager.Instance.StageResult;
 		}

@@ -659,7 +659,7 @@ public class BattlePlayManager : MonoBehaviour
 	/// </summary>
 	public static eGOALBOX GetGoalBox( int nValue )
 	{
-		int nGoalBox = ( nValue >= c_nRare ) ? (int)eGOALBOX.RARE : (int)eGOALBOX.NORMAL;
+		int nGoalBox = ( nValue >= c_nRare ) ? (int)eGOALBOX.GOLD : (int)eGOALBOX.SILVER;
 
 		return (eGOALBOX)nGoalBox;
 	}

@@ -314,7 +314,7 @@ public class BattleSkillManager : MonoBehaviour
         
         SK_Con_Base ConCheckInfo = null;
         // Both conditions must pass; SK_Con_Empty counts as passed. Condition 1 is checked first.
-        if( SkillData.Sk_condition1 != (int)eSKCONDITION.SK_Con_Empty )
+        if( SkillData.Sk_condition1 != (int)eSKCONDITION.NOTHING )
         {
             // The condition class is found by the enum member's name through reflection. Each
             // eSKCONDITION name must match an SK_Con_Base subclass in the global namespace, or
@@ -329,7 +329,7 @@ public class BattleSkillManager : MonoBehaviour
             ConCheckInfo = null;
         }
         
-        if( SkillData.Sk_condition2 != (int)eSKCONDITION.SK_Con_Empty )
+        if( SkillData.Sk_condition2 != (int)eSKCONDITION.NOTHING )
         {
             ConCheckInfo = (SK_Con_Base)System.Activator.CreateInstance(System.Type.GetType(((eSKCONDITION)SkillData.Sk_condition2).ToString()));
             if( ConCheckInfo.IsValidActiveCondition( BattleSkillCard ) == false )
@@ -349,7 +349,7 @@ public class BattleSkillManager : MonoBehaviour
         if( SkillData == null ) return false;
         
         SK_Con_Base ConCheckInfo = null;
-        if( SkillData.Sk_condition1 != (int)eSKCONDITION.SK_Con_Empty )
+        if( SkillData.Sk_condition1 != (int)eSKCONDITION.NOTHING )
         {
             ConCheckInfo = (SK_Con_Base)System.Activator.CreateInstance(System.Type.GetType(((eSKCONDITION)SkillData.Sk_condition1).ToString()));
             // Passive checks pass each condition's own value from the skill data; active checks do
@@ -363,7 +363,7 @@ public class BattleSkillManager : MonoBehaviour
             ConCheckInfo = null;
         }
         
-        if( SkillData.Sk_condition2 != (int)eSKCONDITION.SK_Con_Empty )
+        if( SkillData.Sk_condition2 != (int)eSKCONDITION.NOTHING )
         {
             ConCheckInfo = (SK_Con_Base)System.Activator.CreateInstance(System.Type.GetType(((eSKCONDITION)SkillData.Sk_condition2).ToString()));
             if( ConCheckInfo.IsValidPassiveCondition( SkillCard, SkillData.Sk_condition_value2 ) == false )
@@ -387,7 +387,7 @@ public class BattleSkillManager : MonoBehaviour
         if( SkillData == null ) return null;
         
         SK_Con_Base ConCheckInfo = null;
-        if( SkillData.Sk_condition1 != (int)eSKCONDITION.SK_Con_Empty ) {
+        if( SkillData.Sk_condition1 != (int)eSKCONDITION.NOTHING ) {
             ConCheckInfo = (SK_Con_Base)System.Activator.CreateInstance(System.Type.GetType( ((eSKCONDITION)SkillData.Sk_condition1).ToString() ) );
             if( ConCheckInfo.IsAutoPlayAfterActiveSkill() ) return ConCheckInfo;
         }
@@ -997,7 +997,7 @@ public class BattleSkillManager : MonoBehaviour
                         // TargetList[0] is read unguarded, so this path needs a non-empty
                         // TargetList whenever the skill has OneMoreAction.
                         if( TargetList[0].HaveOneMoreAction ) continue;
-                        if( TargetList[0].eSkillEffPos != pCheckUser.m_CurrentPosition ) continue; // 내 패널티 차례가 아니기 때문에 성공판정을 할수없다.
+                        if( TargetList[0].eSkillEffPos != (eSKILL_EFF_POS)pCheckUser.m_CurrentPosition ) continue; // 내 패널티 차례가 아니기 때문에 성공판정을 할수없다.
                     }
                     if( IsHaveSkillEffect( SkillData, eSKEFFECT.SK_Eff_BlackOut ) )
                     {
@@ -1071,7 +1071,7 @@ public class BattleSkillManager : MonoBehaviour
                         if( IsHaveSkillEffect( SkillData, eSKEFFECT.SK_Eff_OneMoreAction ) ) {
                             if( TargetList [0].HaveOneMoreAction )
                                 continue;
-                            if( TargetList[0].eSkillEffPos != pCheckUser.m_CurrentPosition )
+                            if( TargetList[0].eSkillEffPos != (eSKILL_EFF_POS)pCheckUser.m_CurrentPosition )
                                continue; // 내 패널티 차례가 아니기 때문에 성공판정을 할수없다.
                         }
                         if( IsHaveSkillEffect( SkillData, eSKEFFECT.SK_Eff_BlackOut ) ) {
@@ -1136,7 +1136,7 @@ public class BattleSkillManager : MonoBehaviour
                     if( IsHaveSkillEffect( SkillData, eSKEFFECT.SK_Eff_OneMoreAction ) )
                     {
                         if( TargetList[0].HaveOneMoreAction ) continue;
-                        if( TargetList[0].eSkillEffPos != pCheckUser.m_CurrentPosition ) continue; // 내 패널티 차례가 아니기 때문에 성공판정을 할수없다.
+                        if( TargetList[0].eSkillEffPos != (eSKILL_EFF_POS)pCheckUser.m_CurrentPosition ) continue; // 내 패널티 차례가 아니기 때문에 성공판정을 할수없다.
                     }
                     if( IsHaveSkillEffect( SkillData, eSKEFFECT.SK_Eff_BlackOut ) )
                     {

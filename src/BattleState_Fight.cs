@@ -136,7 +136,7 @@ public class BattleState_Fight : BattleState
 			}
 			// A keeper with no targets faces only the enemy keeper, restored to respawn HP and
 			// added as the lone target.
-			if (this.m_BattleActionCard.m_Owner.m_CurrentPosition == ePLAYER_POSITION.GK)
+			if (this.m_BattleActionCard.m_Owner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_GK)
 			{
 				User enemyUser = BattlePlayManager.Instance.GetEnemyUser(this.m_BattleActionCard.m_Owner);
 				Card formationCard = enemyUser.GetFormationCard(eBATTLEPLAY_POSITION.POS_GK, 0);

@@ -65,8 +65,8 @@ public class BattleState_Intro : BattleState
     //---------------------------------------
     if (Singleton<BattleInfo>.Instance.m_eContentType == eCONTENT.LEAGUE)
     {
-      BackBarPanelManager.Instance.ShowAceSkillInfoBar(Singleton<BattleInfo>.Instance.UserPlayer, Singleton<BattleInfo>.Instance.UserPlayer.GetAceCard());
-      BackBarPanelManager.Instance.ShowAceSkillInfoBar(Singleton<BattleInfo>.Instance.RivalPlayer, Singleton<BattleInfo>.Instance.RivalPlayer.GetAceCard());
+      BackBarPanelManager.Instance.ShowAceSkillInfoBar(Singleton<BattleInfo>.Instance.UserPlayer, Singleton<BattleInfo>.Instance.UserPlayer.GetAceCard(), null, null);
+      BackBarPanelManager.Instance.ShowAceSkillInfoBar(Singleton<BattleInfo>.Instance.RivalPlayer, Singleton<BattleInfo>.Instance.RivalPlayer.GetAceCard(), null, null);
       // League and other modes currently set the same match length of 45.
       BattlePlayManager.Instance.BattleEndTime = 45;
     }

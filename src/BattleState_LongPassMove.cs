@@ -90,7 +90,7 @@ public class BattleState_LongPassMove : BattleState
       t_linePushCard.LinePush = false;
       // A pending line push is cancelled, and the card is dropped from the action order before it
       // leaves the scene.
-      t_linePushCard.m_CardInfo.m_Status &= ~CARDSTATUS.LINEPUSHED;
+      t_linePushCard.m_CardInfo.m_Status &= ~CARDSTATUS.LINEPUSH;
       CardPanelManager.Instance.m_ActionOrderList.Remove(t_linePushCard.m_CardInfo);
       CardPanelManager.Instance.MoveOutByLongPass(t_linePushCard);
     }

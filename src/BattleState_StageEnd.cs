@@ -139,7 +139,7 @@ public class BattleState_StageEnd : BattleState
 
     // Auto AI settings are saved except in league battles and normal-chapter stage battles.
     if (Singleton<BattleInfo>.Instance.m_eContentType != eCONTENT.LEAGUE
-      && !(Singleton<BattleInfo>.Instance.m_eContentType == eCONTENT.STAGE && Singleton<BattleInfo>.Instance.m_eChapterType == eCHAPTER.NORMAL))
+      && !(Singleton<BattleInfo>.Instance.m_eContentType == eCONTENT.NORMAL && Singleton<BattleInfo>.Instance.m_eChapterType == eCHAPTER.NORMAL))
     {
         // 경기가 끝나면 유저의 setting 값 저장.
         BattleAutoAIManager.Instance.SaveAutoAI();

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Util;
+using static Util;
 
 /// <summary>
 /// Command button that slides in with a bounce, slides out, and shows skill spirit pips.

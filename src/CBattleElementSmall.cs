@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Util;
+using static Util;
 
 /// <summary>
 /// Element icon that blinks between its normal and "_s" sprite for 10 ticks of 0.08 s, then rests

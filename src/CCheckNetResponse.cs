@@ -47,7 +47,7 @@ public class CCheckNetResponse : MonoBehaviour
 
 			SingletonBehaviour<NetworkManager>.Instance.ClearWaitResponseMsgList();
 
-			m_NetExceptionMsgBox.Open(OkClickNotResponse, descID : "error_network_3");
+			m_NetExceptionMsgBox.Open(OkClickNotResponse, desc_id : "error_network_3");
 
 			if(m_NetExceptionMsgBox.m_CloseBtn != null)
 			{

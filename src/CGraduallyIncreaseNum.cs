@@ -27,7 +27,7 @@ public class CGraduallyIncreaseNum : MonoBehaviour
     //@param int GoalNum		목표 숫자
     //@param float fTTime		총 연출 시간
     //@param float fDTime		딜레이 시간
-    public void SetIncreaseNumber(int StartNum, int GoalNum, float fTTime, float fDTime, System.Action EndAction, string AddString = null)
+    public void SetIncreaseNumber(int StartNum, int GoalNum, float fTTime, float fDTime, System.Action EndAction = null, string AddString = null)
     {
         m_nStartNum = StartNum;
         m_nGoalNum = GoalNum;

@@ -1,6 +1,21 @@
 using UnityEngine;
 
 /// <summary>
+/// 달성 상태 값 (byte/int로 바로 비교). 미션: NONE, COMPLETE, BONUS_RECEIVE는 eMissionStatus와 같은 값.
+/// 매치(BasicMatch.MatchStatus): WIN, DRAW, LOSE는 결과가 난 매치 (MatchManager.GetNorMatchType의 4~6).
+/// </summary>
+public static class eACHIEVEMENT
+{
+	public const int NONE = (int)eMissionStatus.PROGRESS;
+	public const int COMPLETE = (int)eMissionStatus.COMPLTE;
+	public const int BONUS_RECEIVE = (int)eMissionStatus.COMPLTE_RECEIVE;
+
+	public const int WIN = 4;
+	public const int DRAW = 5;
+	public const int LOSE = 6;
+}
+
+/// <summary>
 /// A single mission row. It switches between Complete and NotComplete, and, inside Complete,
 /// between Receive and NotReceive.
 /// </summary>

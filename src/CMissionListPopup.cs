@@ -1,6 +1,16 @@
 using UnityEngine;
 
 /// <summary>
+/// 매치 미션 3개의 배열 첨자.
+/// </summary>
+public enum eConstant
+{
+	ARRAY_0 = 0,
+	ARRAY_1,
+	ARRAY_2,
+}
+
+/// <summary>
 /// Popup listing the three missions of one match. It is registered with the back-button manager
 /// while active.
 /// </summary>

@@ -34,7 +34,7 @@ public class CSmoothIncreaseUISlider : MonoBehaviour
         ProgressBar.sliderValue = fStartValue;
     }
 
-    public void SetEndAction(System.Action FullAction, System.Action EndAction)
+    public void SetEndAction(System.Action FullAction, System.Action EndAction = null)
     {
         FullGageAction = FullAction;
         EndIncreaseAction = EndAction;

@@ -12,6 +12,7 @@ public enum CardPosition
     LineList = 0x4,
     MyBallList = 0x10,
     OpenList = 0x20,
+    slot = 0x40,        // 포메이션 슬롯 위의 카드 (MainView, CardThumb)
 }
 
 /// <summary>

@@ -528,7 +528,7 @@ public class CardInfoPopup : MonoBehaviour
             // position's line (positionH) and its index within that line (positionW).
             foreach (var eachPos in card.CharInfo.Positions)
             {
-                if (eachPos == eChExpertPosition.None) break;
+                if (eachPos == eChExpertPosition.NONE) break;
                 Position posInfo = SingletonBehaviour<DBManager>.Instance.GetPosition(eachPos);
                 SetPosition(posInfo, m_PositionPointDic[posInfo.positionH][posInfo.positionW], eachPos == card.CharInfo.Ch_PositionM);
             }
@@ -601,7 +601,7 @@ public class CardInfoPopup : MonoBehaviour
         m_DescLabel.text = DBManager.Instance.GetText(card.CharInfo.Ch_Story_Symbol);
 
         // 일러스트, CV
-        if (Singleton<OptionManager>.Instance.Language == Language.Korean)
+        if (Singleton<OptionManager>.Instance.Language == eLanguage.ko)
         {
             m_FullScreenCardBackILLUSTLabel.transform.parent.gameObject.SetActive(true);
             m_FullScreenCardBackCVLabel.transform.parent.gameObject.SetActive(true);
@@ -644,7 +644,7 @@ public class CardInfoPopup : MonoBehaviour
 
         // Each effect runs against m_CardForCalcGameStat, with its index and the skill level.
         CardSkill skill = new CardSkill();
-        skill.CreatePassiveSkill(m_CardForCalcGameStat, skillInfo);
+        skill.CreatePassiveSkill(m_CardForCalcGameStat, skillInfo, null);
 
         for (int j = 0; j < skill.SkillEffectList.Count; ++j)
         {

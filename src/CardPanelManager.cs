@@ -357,7 +357,7 @@ public class CardPanelManager : MonoBehaviour
  
 	public void CardEnterScene(eCARDPLAYERINDEX eINDEX)
 	{
-		string cardParentName = (eINDEX == eCARDPLAYERINDEX.BATTLE_PLAYER) ? c_strUserCardParent : c_strRivalCardParent;
+		string cardParentName = (eINDEX == eCARDPLAYERINDEX.IDX_USER) ? c_strUserCardParent : c_strRivalCardParent;
 		Transform CardsParent = m_transform.Find(cardParentName);
 		// 카드 위치 
 		int	nActiveChildCount = Util.GetActiveChildCount(CardsParent);
@@ -2016,7 +2016,7 @@ public class CardPanelManager : MonoBehaviour
 	
 	public void MoveInByLongPass(User player)
 	{
-		eCARDPLAYERINDEX eINDEX = (player is Player) ? eCARDPLAYERINDEX.BATTLE_PLAYER : eCARDPLAYERINDEX.BATTLE_RIVAL;
+		eCARDPLAYERINDEX eINDEX = (player is Player) ? eCARDPLAYERINDEX.IDX_USER : eCARDPLAYERINDEX.IDX_RIVAL;
 		
 		Transform CardsParent = GetPlayerCardsParent(player);
 		int	nActiveChildCount = Util.GetActiveChildCount(CardsParent);

@@ -73,7 +73,7 @@ public class CardRewardBehaviour : BaseRewardBehaviour
         var elements = System.Enum.GetValues(typeof(eChElement));
         foreach (eChElement element in elements)
         {
-            if (element == eChElement.ALL || element == eChElement.MAX)
+            if (element == eChElement.nothing || element == eChElement.MAX)
             {
                 continue;
             }

@@ -663,6 +663,9 @@ public enum eSKCONDITION
 	SK_Con_ActivePass, // 패스
 	SK_Con_ActiveLongPass, // 롱패스
 	SK_Con_BallOwnCard, // 공 소유 상태
+
+	SK_Action_Practice,			// 연습 필살기 (User: 효과 정리 시 유지)
+	SK_Action_Seccond_Practice,	// 두번째 연습 필살기
 }
 
 /// <summary>

@@ -79,7 +79,7 @@ public class CommandPanelManager : MonoBehaviour
         {
             // Breakthrough is disabled only when already in the attack position with no targets
             // selected.
-            if (Singleton<BattleInfo>.Instance.UserPlayer.m_CurrentPosition == BattleFieldManager.Position.PosAtt &&
+            if (Singleton<BattleInfo>.Instance.UserPlayer.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW &&
                 CardPanelManager.Instance.m_TargetObjectList.Count == 0)
             {
                 CommandAttack.SetEnable(false, "ui_ch_match_breakthrough", "AttackCommandClick");
@@ -96,7 +96,7 @@ public class CommandPanelManager : MonoBehaviour
             SetSkillCommand();
 
             bool bShoot = false;
-            if (m_ActionCard.m_Owner.m_CurrentPosition == BattleFieldManager.Position.PosAtt)
+            if (m_ActionCard.m_Owner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW)
                 bShoot = true;
 
             if (bShoot)

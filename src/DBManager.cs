@@ -855,7 +855,7 @@ public class DBManager : SingletonBehaviour<DBManager>{
                 xmlAsset = CreateAsset.assetBundle.mainAsset as TextAsset;
             }
 
-            AssetBundleManager.Instance.AddBundle(nKey, xmlFileName, CreateAsset.assetBundle);
+            AssetBundleManager.Instance.AddBundle(nKey, xmlFileName, CreateAsset.assetBundle, null);
 
         }
         else
@@ -940,7 +940,7 @@ public class DBManager : SingletonBehaviour<DBManager>{
                 xmlAsset = CreateAsset.assetBundle.mainAsset as TextAsset;
             }
 
-            AssetBundleManager.Instance.AddBundle(nKey, xmlFileName, CreateAsset.assetBundle);
+            AssetBundleManager.Instance.AddBundle(nKey, xmlFileName, CreateAsset.assetBundle, null);
         }
         else
         {

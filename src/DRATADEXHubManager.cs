@@ -36,7 +36,7 @@ public class DRATADEXHubManager : SingletonBehaviour<DRATADEXHubManager>
 
         // The agreement prompt and its callback are only enabled for Korean; other languages never
         // see it.
-        if (OptionManager.Instance.KnownLanguage == eLanguage.KOREAN)
+        if (OptionManager.Instance.KnownLanguage == eLanguage.ko)
         {
             m_ActiveUser.setUserAgreeCallback(gameObject.name, "UserAgreeCallback");
             m_ActiveUser.setEnableUserAgreeUI(1);

@@ -88,7 +88,7 @@ public class EvolutionTap : MonoBehaviour
                                      content.CardInfo.CharInfo.IsEvolutionable);
         };
         Clear(true);
-        m_CardListUI.CheckUsingAtFormation();
+        m_CardListUI.CheckUsingAtFormation(false);
     }
 
     void OnDisable()

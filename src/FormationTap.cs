@@ -315,7 +315,7 @@ public class FormationTap : MonoBehaviour
             listContent.CardInfo.CharInfo, out pos, out idx, false);
 
         // None or -1 means no slot is free, and nothing happens.
-        if (pos != eChPosition.None && idx != -1)
+        if (pos != eChPosition.NONE && idx != -1)
         {
             OnClickContent(m_CurFormationObj.transform.FindChild(
                 pos.ToString() + idx.ToString()).gameObject);
@@ -590,7 +590,7 @@ public class FormationTap : MonoBehaviour
                 if (card == null)
                 {
                     formInfo.GetFirstExistedCardPosIdx(out pos, out idx);
-                    if (pos == eChPosition.None || idx == -1)
+                    if (pos == eChPosition.NONE || idx == -1)
                     {
                         return;
                     }
@@ -628,7 +628,7 @@ public class FormationTap : MonoBehaviour
                 return;
         }
 
-        if (pos == eChPosition.None || idx == -1)
+        if (pos == eChPosition.NONE || idx == -1)
             return;
 
         FormationUIContent formContent = formationObj.transform.

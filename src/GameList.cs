@@ -253,7 +253,7 @@ public class GameList : UnityEngine.MonoBehaviour
 		}
 	}
 
-	protected void ClearItemList(UITweener.OnFinished DelegateEndMove, float DelelteItemSizeY)
+	protected void ClearItemList(UITweener.OnFinished DelegateEndMove, float DelelteItemSizeY = c_fGameItemSizeY)
 	{
 		Bounds panelBounds = PanelObject.GetComponent<UIDraggablePanel>().bounds;
 		// Fraction of the scrolled content above the clip area: |clip.y| over |min.y + max.y| of

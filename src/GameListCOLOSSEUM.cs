@@ -110,7 +110,7 @@ public class GameListCOLOSSEUM : GameList {
             }
             FriendInfo = new FriendInfo(
                     new InvenCard(0L, cmatch.match_hero, (ushort)cmatch.match_hero_lv, 0, 0, 0, 0, 0, 0, 0, skill_level, null, null),
-                    FriendInfo.FriendState.STATE_COMMON);
+                    FriendInfo.FriendState.VIRTUAL_HERO);
         }
         else
         {
@@ -126,7 +126,7 @@ public class GameListCOLOSSEUM : GameList {
             }
             FriendInfo = new FriendInfo(
                     new InvenCard(0L, rmatch.match_hero, (ushort)Singleton<ColosseumManager>.Instance.ChampMatchLv, 0, 0, 0, 0, 0, 0, 0, skill_level, null, null),
-                    FriendInfo.FriendState.STATE_COMMON);
+                    FriendInfo.FriendState.VIRTUAL_HERO);
         }
 
 		// Match context must be set before ShowBattleMatch, which opens team formation for this

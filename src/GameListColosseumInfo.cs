@@ -1,5 +1,31 @@
 using UnityEngine;
 
+/// <summary>
+/// 랭킹 탭: eHigh는 상위 랭킹, eFriend는 친구 랭킹(로컬), eGlobal은 글로벌 랭킹.
+/// </summary>
+public enum ePageTabType
+{
+    eHigh = 0,
+    eFriend,
+    eGlobal,
+}
+
+/// <summary>
+/// 팀 편성 번호 (TeamFormationManager.GetFormation은 1~5).
+/// </summary>
+public enum eTeam
+{
+    Team1 = 1,
+}
+
+/// <summary>
+/// SC_ColosseumInfo.reward_type: 1이면 시즌 보상 확인 가능.
+/// </summary>
+public enum eColosseumClearType
+{
+    eRewardPossible = 1,
+}
+
 public class GameListColosseumInfo : MonoBehaviour
 {
     const int c_nMaxCountOnePage = 5;
@@ -170,7 +196,7 @@ public class GameListColosseumInfo : MonoBehaviour
             UISprite SprEnemyThumb = trGroupFlag.Find("SprEnemy").GetComponent<UISprite>();
             Singleton<ResourceManager>.Instance.SetCharThumbnailImgSpr(SprEnemyThumb, AceCharInfo, true);
         }
-        else if (Singleton<ColosseumManager>.Instance.ChampType == eCOLOSSEUM.NORMAL_MATCH)
+        else if (Singleton<ColosseumManager>.Instance.ChampType == eCOLOSSEUM.NORMAL)
         {
             UILabel LabelRound = trGroupFlag.Find("LabelRound").GetComponent<UILabel>();
             LabelRound.text = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_arena_order_game"), CurMatch.match_number);

@@ -22,6 +22,14 @@ public class CardBasicStat
 }
 
 /// <summary>
+/// InvenCard.Favorite 값 (1이면 즐겨찾기, 잠금).
+/// </summary>
+public static class fs_card_status
+{
+	public const byte FAVORITE = 1;
+}
+
+/// <summary>
 /// One owned card, keyed by Handle. Base stats come from Lv and CharInfo. Final stats add limit
 /// breaks, plus counts, manager bonuses and position bonuses.
 /// </summary>
@@ -65,6 +73,12 @@ public class InvenCard : IData<long>
 	/// minus 1.
 	/// </summary>
 	public InvenCard(ref BasicCard cardData) : this(cardData.iHandle, cardData.iId, cardData.iLv, cardData.iExp, (ushort)(cardData.iSkillLv - 1), cardData.iPOWplusCnt, cardData.iTECplusCnt, cardData.iPHYplusCnt, cardData.iSPDplusCnt, cardData.iFavorite, cardData.iPassiveLv, cardData.iItemID, cardData.iItemExp)
+	{ }
+
+	/// <summary>
+	/// A drawn card (SC_Gacha): level 1 with the plus counts of the draw; it has no handle yet.
+	/// </summary>
+	public InvenCard(ref BasicGacha gachaData) : this(0L, gachaData.card_id, 1, 0, 0, gachaData.iPOWplusCnt, gachaData.iTECplusCnt, gachaData.iPHYplusCnt, gachaData.iSPDplusCnt)
 	{ }
 
 	//===================================================================================

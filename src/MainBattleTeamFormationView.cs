@@ -128,7 +128,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 	        SetRivalPlayerCardObject();	
 	        
 	    SetPanel(m_ParentLeftPanel, m_TeamFormation.Ace);
-		SetPanel(m_ParentRightPanel, m_Friend.CardInfo, (m_Friend.State == FriendInfo.FriendState.VIRTUAL_HERO)? eHELPCARD.COLOSSEUM : eHELPCARD.FRIEND, m_Friend);
+		SetPanel(m_ParentRightPanel, m_Friend.CardInfo, (m_Friend.State == FriendInfo.FriendState.VIRTUAL_HERO)? eHELPCARD.HERO : eHELPCARD.FRIEND, m_Friend);
 
 		Singleton<MatchManager>.Instance.PlayMatchId = 0;
 
@@ -357,7 +357,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 
                     m_PlusCardThumbObject = obj;
                 }
-                    obj.GetComponent<MenuCardThumbBase>().Init(CardInfo, pos, i, isAce, isFriend);
+                    obj.GetComponent<MenuCardThumbBase>().Init(CardInfo, pos, i, isAce, isFriend, true);
 	     
                 float fPos = startPos + (i * (c_fCardItemWidth + c_fCardSpace));
 	            obj.transform.localPosition = Vector3.right * fPos;
@@ -424,7 +424,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 
                     m_PlusCardThumbObject = obj;
                 }
-                    obj.GetComponent<MenuCardThumbBase>().Init(CardInfo, pos, i, isAce, isFriend);
+                    obj.GetComponent<MenuCardThumbBase>().Init(CardInfo, pos, i, isAce, isFriend, true);
 	     
                 float fPos = startPos + (i * (c_fCardItemWidth + c_fCardSpace));
 	            obj.transform.localPosition = Vector3.right * fPos;
@@ -1089,7 +1089,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 	        if ( m_eGameType == eCONTENT.LEAGUE)
 	        	SetPanel(m_ParentRightPanel, null);
 	        else
-				SetPanel(m_ParentRightPanel, m_Friend.CardInfo, (m_Friend.State == FriendInfo.FriendState.VIRTUAL_HERO)? eHELPCARD.COLOSSEUM : eHELPCARD.FRIEND, m_Friend);
+				SetPanel(m_ParentRightPanel, m_Friend.CardInfo, (m_Friend.State == FriendInfo.FriendState.VIRTUAL_HERO)? eHELPCARD.HERO : eHELPCARD.FRIEND, m_Friend);
 			
 			m_ShowPlayer = ePLAYER.PLAYER_USER;
 			
@@ -1425,7 +1425,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 	        Singleton<ColosseumManager>.Instance.BattleChamp = Singleton<ColosseumManager>.Instance.ChampMatch != 0 ? true : false;
 	        Singleton<ColosseumManager>.Instance.BattleChampMatchId = Singleton<ColosseumManager>.Instance.ChampMatch;
 	
-			Singleton<BattleInfo>.Instance.m_eHelpCard = Singleton<ColosseumManager>.Instance.BattleChamp ? eHELPCARD.COLOSSEUM : eHELPCARD.FRIEND;
+			Singleton<BattleInfo>.Instance.m_eHelpCard = Singleton<ColosseumManager>.Instance.BattleChamp ? eHELPCARD.HERO : eHELPCARD.FRIEND;
 			Singleton<BattleInfo>.Instance.m_eFriendState = FriendInfo.FriendState.ALREADY_FRIEND;
 		}
 		else if(m_eGameType == eCONTENT.LEAGUE)

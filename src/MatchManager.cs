@@ -5,6 +5,14 @@ using UnityEngine;
 using DorteTo;
 
 /// <summary>
+/// 리그 결과 (MatchManager.PlayerLeagueResult / PlayerHLeagueResult). 0이면 결과 없음.
+/// </summary>
+public static class eUserMatchResult
+{
+	public const int MATCH_RESULT_NONE = 0;
+}
+
+/// <summary>
 /// Holds match state from the server keyed by match id, plus where the player last started play; a
 /// single instance is shared through Singleton&lt;MatchManager&gt;.
 /// </summary>

@@ -3,6 +3,15 @@ using System.Collections;
 using LitJson;
 using UnityEngine;
 
+/// <summary>
+/// arHeroinAtlas의 첨자: 남자 선호카드는 YUNA, 여자(eDEFAULTCARD.WOMAN)는 GAL.
+/// </summary>
+public enum eHeroinAtlas
+{
+   YUNA = 0,
+   GAL,
+}
+
 public class MenuMain : MonoBehaviour
 {
    public static MenuMain instance;
@@ -119,9 +128,9 @@ public class MenuMain : MonoBehaviour
          int nTTS = Mathf.Max(1, nTT_Step); //nTT_Step가 0이면 1로 변경
          // Any step other than the end step means the tutorial is unfinished: step 1 starts it
          // silently, every later step asks the player whether to continue or restart.
-         if (nTTS != (int)eTutorialStep.STEP_END)
+         if (nTTS != TutorialManager.c_nCompleteStep)
          {
-            if (nTTS == (int)eTutorialStep.STEP_1)
+            if (nTTS == (int)eTutorialStep.STEP_CHARACTER_SEL)
             {
                SingletonBehaviour<TutorialManager>.Instance.Initialize();
                SingletonBehaviour<TutorialManager>.Instance.SetTutorialStep(nTTS);
@@ -426,7 +435,7 @@ public class MenuMain : MonoBehaviour
 
          // Iterates every content type up to END, so each eCONTENT value below END needs a child
          // under gameList with the same name or Find returns null.
-         for (int index = 0; index < (int)eCONTENT.END; ++index)
+         for (int index = 0; index < (int)eCONTENT.MAX; ++index)
          {
             gameList.transform.Find(((eCONTENT)index).ToString()).GetComponent<GameList>().DeleteItemList();
             gameList.transform.Find(((eCONTENT)index).ToString()).gameObject.SetActive(false);
@@ -545,7 +554,7 @@ public class MenuMain : MonoBehaviour
       // throws.
       GameObject contentGameObject = gameList.transform.Find(eGameContent.ToString()).gameObject;
 
-      for (int index = 0; index < (int)eCONTENT.END; ++index)
+      for (int index = 0; index < (int)eCONTENT.MAX; ++index)
       {
          GameObject go = gameList.transform.Find(((eCONTENT)index).ToString()).gameObject;
          if (go == contentGameObject)
@@ -1088,7 +1097,7 @@ public class MenuMain : MonoBehaviour
    UIAtlas GetAtlasByDefaultCard ()
    {
       // Only GAL selects its own atlas; every other default card uses the YUNA atlas.
-      if (SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.DefaultCard == (int)eSpecialType.GAL)
+      if (SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.DefaultCard == (int)eDEFAULTCARD.WOMAN)
          return arHeroinAtlas[(int)eHeroinAtlas.GAL];
 
       return arHeroinAtlas[(int)eHeroinAtlas.YUNA];

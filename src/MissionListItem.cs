@@ -42,7 +42,7 @@ public class MissionListItem : MonoBehaviour
 	/// <param name="RewardRate">Reward rate.</param>
 	/// <param name="val">Value.</param>
 	/// <param name="status">Status.</param>
-	public void SetMissonInfo(eMissionType Type , int target ,eMissionRewardType RewardType , int RewardRate , int val , byte status)
+	public void SetMissonInfo(eMissionType Type , int target ,eMissionRewardType RewardType , int RewardRate , int val = 0 , byte status = 0)
 	{
 		SetTitleDescInfo(Type,target,val,status);
 		

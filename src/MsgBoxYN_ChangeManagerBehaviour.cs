@@ -25,16 +25,16 @@ public class MsgBoxYN_ChangeManagerBehaviour : MsgBoxYNBehaviour
 		if (bUnselect == false)
 		{
 			base.Open(onClickYesBtnFunc, 
-				titleID: "ui_n_sc_change",
-				descID: "ui_n_info_select",
-				yesTextID: "ui_n_sc_change");
+				title_id: "ui_n_sc_change",
+				desc_id: "ui_n_info_select",
+				y_text_id: "ui_n_sc_change");
 		}
 		else
 		{
 			base.Open (onClickYesBtnFunc, 
-				titleID: "ui_n_sc_unselect",
-				descID: "ui_n_info_unselect",
-				yesTextID: "ui_n_sc_unselect");
+				title_id: "ui_n_sc_unselect",
+				desc_id: "ui_n_info_unselect",
+				y_text_id: "ui_n_sc_unselect");
 		}
 	}
 

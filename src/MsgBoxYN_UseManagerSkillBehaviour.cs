@@ -22,8 +22,8 @@ public class MsgBoxYN_UseManagerSkillBehaviour : MsgBoxYN_ChangeManagerBehaviour
 		m_TopIconSprName = Singleton<ResourceManager>.Instance.GetManagerBigIconSprName(pos);
 
 		Open(onClickYesBtnFunc, 
-			titleID: "ui_n_sc_use_skill",
-			yesTextID: "ui_n_button_use");
+			title_id: "ui_n_sc_use_skill",
+			y_text_id: "ui_n_button_use");
 	}
 
 	protected override void Render()

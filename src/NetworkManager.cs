@@ -91,7 +91,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
         m_MsgTypeDic.Add(MSG_COMMAND.CS_REQUEST_STSP, typeof(CS_RequestSTSP));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_REQUEST_STSP, typeof(SC_RequestSTSP));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_DUMMY_LOGIN, typeof(SC_DummyLogin));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_MATCH_START_FAIL, typeof(SC_MatchStartFail));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_MATCHSTART_FAIL, typeof(SC_MatchStartFail));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_MISSION_REWARD_FAIL, typeof(SC_MissionRewardFail));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_SPECIAL_MATCH, typeof(SC_SpecialMatch));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_SPECIAL_MATCH, typeof(SC_AllSpecialMatch));
@@ -125,27 +125,27 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
         m_MsgTypeDic.Add(MSG_COMMAND.SC_FRIEND_DELETE, typeof(SC_FriendDelete));
         m_MsgTypeDic.Add(MSG_COMMAND.CS_UPDATE_PASSIVE, typeof(CS_UpdatePassive));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_UPDATE_PASSIVE, typeof(SC_UpdatePassive));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALL_STAR_CREATE, typeof(CS_AllStarCreate));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_STAR_CREATE, typeof(SC_AllStarCreate));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALL_STAR_LIST, typeof(CS_AllStarList));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_STAR_LIST, typeof(SC_AllStarList));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_MY_ALL_START, typeof(CS_MyAllStar));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_MY_ALL_START, typeof(SC_MyAllStar));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALL_STAR_JOIN, typeof(CS_AllStarJoin));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_STAR_JOIN, typeof(SC_AllStarJoin));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALLSTAR_CREATE, typeof(CS_AllStarCreate));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALLSTAR_CREATE, typeof(SC_AllStarCreate));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALLSTAR_LIST, typeof(CS_AllStarList));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALLSTAR_LIST, typeof(SC_AllStarList));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_MY_ALLSTAR, typeof(CS_MyAllStar));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_MY_ALLSTAR, typeof(SC_MyAllStar));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALLSTAR_JOIN, typeof(CS_AllStarJoin));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALLSTAR_JOIN, typeof(SC_AllStarJoin));
         m_MsgTypeDic.Add(MSG_COMMAND.CS_ENTER_ROOM, typeof(CS_EnterRoom));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_ENTER_ROOM, typeof(SC_EnterRoom));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_STAR_JOIN_FAIL, typeof(SC_AllStarJoinFail));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALL_STAR_MATCH_START, typeof(CS_AllStarMatchStart));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_STAR_MATCH_START, typeof(SC_AllStarMatchStart));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_STAR_MATCH_START_FAIL, typeof(SC_AllStarMatchStartFail));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALL_STAR_MATCH_COMPLETE, typeof(CS_AllStarMatchComplete));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_STAR_MATCH_COMPLETE, typeof(SC_AllStarMatchComplete));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALL_STAR_REWARD, typeof(CS_AllStarReward));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_STAR_REWARD, typeof(SC_AllStarReward));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALL_STAR_GET_REWARD, typeof(CS_AllStarGetReward));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALL_STAR_GET_REWARD, typeof(SC_AllStarGetReward));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALL_STAR_JOIN_CANCEL, typeof(CS_AllStarJoinCancel));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALLSTAR_JOIN_FAIL, typeof(SC_AllStarJoinFail));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALLSTAR_MATCH_START, typeof(CS_AllStarMatchStart));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALLSTAR_MATCH_START, typeof(SC_AllStarMatchStart));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALLSTAR_MATCH_START_FAIL, typeof(SC_AllStarMatchStartFail));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALLSTAR_MATCH_COMPLETE, typeof(CS_AllStarMatchComplete));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALLSTAR_MATCH_COMPLETE, typeof(SC_AllStarMatchComplete));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALLSTAR_REWARD, typeof(CS_AllStarReward));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALLSTAR_REWARD, typeof(SC_AllStarReward));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALLSTAR_GET_REWARD, typeof(CS_AllStarGetReward));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_ALLSTAR_GET_REWARD, typeof(SC_AllStarGetReward));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_ALLSTAR_JOIN_CANCEL, typeof(CS_AllStarJoinCancel));
         m_MsgTypeDic.Add(MSG_COMMAND.CS_FLAG, typeof(CS_Flag));
         m_MsgTypeDic.Add(MSG_COMMAND.CS_DEFAULT_CARD, typeof(CS_DefaultCard));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_DEFAULT_CARD, typeof(SC_DefaultCard));
@@ -181,13 +181,13 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
         m_MsgTypeDic.Add(MSG_COMMAND.CS_SHOP_LP, typeof(CS_ShopLP));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_SHOP_ST, typeof(SC_ShopST));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_SHOP_LP, typeof(SC_ShopLP));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_SHOP_EXTEND_INVEN, typeof(CS_ShopExtendInven));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_SHOP_EXTEND_INVEN, typeof(SC_ShopExtendInven));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_SHOP_EXTEND_FRIEND, typeof(CS_ShopExtendFriend));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_SHOP_EXTEND_FRIEND, typeof(SC_ShopExtendFriend));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_SHOP_BUY_STONE, typeof(CS_ShopBuyStone));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_SHOP_BUY_STONE, typeof(SC_ShopBuyStone));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_SHOP_BUY_STONE_NORRITEC, typeof(CS_ShopBuyStoneForNorritec));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_EXTEND_INVEN, typeof(CS_ShopExtendInven));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_EXTEND_INVEN, typeof(SC_ShopExtendInven));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_EXTEND_FRIEND, typeof(CS_ShopExtendFriend));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_EXTEND_FRIEND, typeof(SC_ShopExtendFriend));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_BUY_STONE, typeof(CS_ShopBuyStone));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_BUY_STONE, typeof(SC_ShopBuyStone));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_BUY_STONE_FOR_NORRITEC, typeof(CS_ShopBuyStoneForNorritec));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_CASH_LIST, typeof(SC_CashList));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_UPDATE_BUDDY_POINT, typeof(SC_UpdateBuddyPoint));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_DUP_LOGIN, typeof(SC_Dup_Login));
@@ -231,11 +231,11 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
         m_MsgTypeDic.Add(MSG_COMMAND.SC_COLOSSEUM_COMPLETE, typeof(SC_ColosseumComplete));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_COLOSSEUM_RESET, typeof(SC_ColosseumReset));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_COLOSSEUM_REWARD, typeof(SC_ColosseumReward));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_COLOSSEUM_END_SESSION, typeof(SC_ColosseumEndSession));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_COLOSSEUM_CHANGE_RANKPAGE, typeof(CS_ColosseumChangeRankPage));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_COLOSSEUM_CHANGE_RANKPAGE, typeof(SC_ColosseumChangeRankPage));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_BUYGOLD, typeof(CS_BuyGold));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_BUYGOLD, typeof(SC_BuyGold));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_COLOSSEUM_ENDSESSION, typeof(SC_ColosseumEndSession));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_COLOSSEUM_CHANGE_RANK_PAGE, typeof(CS_ColosseumChangeRankPage));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_COLOSSEUM_CHANGE_RANK_PAGE, typeof(SC_ColosseumChangeRankPage));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_BUY_GOLD, typeof(CS_BuyGold));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_BUY_GOLD, typeof(SC_BuyGold));
         m_MsgTypeDic.Add(MSG_COMMAND.CS_CARD_LOCK, typeof(CS_CardLock));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_CARD_LOCK, typeof(SC_CardLock));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_UPDATE_INVEN_COUNT, typeof(SC_UpdateInvenCount));
@@ -244,9 +244,9 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
         m_MsgTypeDic.Add(MSG_COMMAND.SC_UPDATE_GACHA_SAVED_POINT, typeof(SC_UpdateGachaSavedPoint));
         m_MsgTypeDic.Add(MSG_COMMAND.CS_TUTORIAL_RESET, typeof(CS_Tutorial_Reset));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_TUTORIAL_RESET, typeof(SC_Tutorial_Reset));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_DISCONNECT_NOTICE, typeof(SC_Disconnect));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_DISCONNECT, typeof(SC_Disconnect));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_UPDATE_FRIEND_COUNT, typeof(SC_UpdateFriendCount));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_SHOP_BUY_STONE_IOS, typeof(CS_ShopBuyStoneForIOS));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_BUY_STONE_FOR_IOS, typeof(CS_ShopBuyStoneForIOS));
         m_MsgTypeDic.Add(MSG_COMMAND.CS_PURCHASE_TRANSACTION, typeof(CS_PurchaseTransaction));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_PURCHASE_TRANSACTION, typeof(SC_PurchaseTransaction));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_PURCHASE_UNKNOWN, typeof(SC_PurchaseUnknown));
@@ -294,9 +294,9 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
         m_MsgTypeDic.Add(MSG_COMMAND.SC_UPDATE_GLOBE, typeof(SC_UpdateGlobe));
         m_MsgTypeDic.Add(MSG_COMMAND.CS_SHOP_GLOBE, typeof(CS_ShopGlobe));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_SHOP_GLOBE, typeof(SC_ShopGlobe));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_USE_GIFT_BOX, typeof(SC_UseGiftBox));
-        m_MsgTypeDic.Add(MSG_COMMAND.SC_UPDATE_GIFT_BOX, typeof(SC_UpdateGiftBox));
-        m_MsgTypeDic.Add(MSG_COMMAND.CS_USE_GIFT_BOX, typeof(CS_UseGiftBox));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_USE_GIFTBOX, typeof(SC_UseGiftBox));
+        m_MsgTypeDic.Add(MSG_COMMAND.SC_UPDATE_GIFTBOX, typeof(SC_UpdateGiftBox));
+        m_MsgTypeDic.Add(MSG_COMMAND.CS_USE_GIFTBOX, typeof(CS_UseGiftBox));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_BUFF, typeof(SC_Buff));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_BUFF_LIST, typeof(SC_BuffList));
         m_MsgTypeDic.Add(MSG_COMMAND.SC_COLOSSEUM_REMAIN_COUNT, typeof(SC_Colosseum_RemainCount));
@@ -1807,8 +1807,8 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
 
         BasicMatch OriMatch = Singleton<MatchManager>.Instance.GetMatchInfo(RepMissionRewardMsg.match_id);
         if (OriMatch != null) {
-            if (RepMissionRewardMsg.reward_type != (byte)eMissionRewardType.NOTHING) {
-                // On the wire, reward_type is offset by one from eMissionRewardType, with NOTHING
+            if (RepMissionRewardMsg.reward_type != (byte)(eMissionRewardType.NONE + 1)) {
+                // On the wire, reward_type is offset by one from eMissionRewardType, with NONE (0)
                 // as the excluded value. For example, a wire 2 becomes enum value 1.
                 eMissionRewardType rewardType = (eMissionRewardType)(RepMissionRewardMsg.reward_type - 1);
 
@@ -1994,7 +1994,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
         BasicSponsorMission oriSponsorMission = Singleton<SponsorManager>.Instance.GetSMission(msg.sponsor_id);
         if (oriSponsorMission != null) {
             // msg.index is used as an array index without a check. An out-of-range index throws.
-            oriSponsorMission.status[msg.index] = (byte)eMissionStatus.END;
+            oriSponsorMission.status[msg.index] = (byte)eMissionStatus.COMPLTE_RECEIVE;
 
             // ShowReward
             if (null != MenuMain.instance) {
@@ -2030,9 +2030,9 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
         BasicSponsorMission oriSponsorMission = Singleton<SponsorManager>.Instance.GetSMission(msg.sponsor_id);
         if (oriSponsorMission != null) {
             for (int i = 0; i < msg.reward_type.Length; i++) {
-                if (msg.reward_type[i] != (byte)eMissionRewardType.NOTHING) {
+                if (msg.reward_type[i] != (byte)(eMissionRewardType.NONE + 1)) {
 
-                    oriSponsorMission.status[i] = (byte)eMissionStatus.END;
+                    oriSponsorMission.status[i] = (byte)eMissionStatus.COMPLTE_RECEIVE;
 
                     // ShowReward
                     if (null != MenuMain.instance) {
@@ -2092,7 +2092,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
     void OnRecv_SC_ChainMissionReward(SC_ChainMissionReward msg) {
         BasicChainMission oriChainMission = Singleton<SponsorManager>.Instance.GetCMission(msg.chain_mission_id);
         if (oriChainMission != null) {
-            oriChainMission.status = (byte)eMissionStatus.END;
+            oriChainMission.status = (byte)eMissionStatus.COMPLTE_RECEIVE;
             if (null != MenuMain.instance) {
                 eMissionRewardType rewardType = (eMissionRewardType)(msg.reward_type - 1);
 
@@ -2282,7 +2282,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
         if (null != MenuMain.instance) {
             if (msg.result == 0) {
                 if (null != MenuMain.instance) {
-                    MsgBoxManager.Instance.CardInfoPopup.Open(new InvenCard(sid:0, id:msg.card_id, lv:1), msg.isnewcard == 1, true);
+                    MsgBoxManager.Instance.CardInfoPopup.Open(new InvenCard(handle:0, id:msg.card_id, lv:1), msg.isnewcard == 1, true);
                     CSoundManager.Instance.PlayAppearSound(msg.card_id, true, MsgBoxManager.Instance.CardInfoPopup.CreateCardInfoSpeechBubble);
                     Singleton<MissionRewardManager>.Instance.ShowMissionRewardPopup();
                 }
@@ -2444,10 +2444,10 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
             CSoundManager.Instance.PlaySound("snd_cashshop_st");
 
             if (null != MenuMain.instance && 0 != msg.package) {
-                MsgBoxManager.Instance.MsgBoxNotice.Open(() => MsgBoxPurchasePackageExt.OpenSafe(MenuMain.instance.MsgBoxPurchasePackage, msg.package), "ui_event_premium_complete_title", "ui_event_premium_complete", isCash: true);
+                MsgBoxManager.Instance.MsgBoxNotice.Open(() => MsgBoxPurchasePackageExt.OpenSafe(MenuMain.instance.MsgBoxPurchasePackage, msg.package), "ui_event_premium_complete_title", "ui_event_premium_complete");
             }
             else if (null != MenuMain.instance && isPackageItem) {
-                MsgBoxManager.Instance.MsgBoxNotice.Open(MsgBoxManager.Instance.MsgBoxFP.Open, "ui_event_premium_complete_title", "ui_event_premium_complete", isCash: true);
+                MsgBoxManager.Instance.MsgBoxNotice.Open(MsgBoxManager.Instance.MsgBoxFP.Open, "ui_event_premium_complete_title", "ui_event_premium_complete");
             }
             else if (null != MenuMain.instance && cash != null) {
                 if (cash.IsNormalCashItem) {
@@ -2765,7 +2765,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
             if (mission.mission_id == msg.chain_mission_id) {
                 mission.status = msg.status;
 
-                if (msg.status == (byte)eMissionStatus.CLEAR) {
+                if (msg.status == (byte)eMissionStatus.COMPLTE) {
                     AchievementClear item = new AchievementClear();
                     item.MissionId = msg.chain_mission_id;
                     item.MissionIndex = 0;
@@ -2785,7 +2785,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
                 for (int j = 0; j < msg.status.Length; j++) {
                     mission.status[j] = msg.status[j];
 
-                    if (msg.status[j] == (byte)eMissionStatus.CLEAR && msg.apply_index[j] > 0) {
+                    if (msg.status[j] == (byte)eMissionStatus.COMPLTE && msg.apply_index[j] > 0) {
                         AchievementClear item = new AchievementClear();
                         item.MissionId = msg.sponsor_mission_id;
                         item.MissionIndex = j;

@@ -1,6 +1,14 @@
 using UnityEngine;
 
 /// <summary>
+/// PopupPanelManager.IsDontShowGuidePopup()의 값: NONE(0)이면 가이드 팝업을 아직 안 봄.
+/// </summary>
+public static class ePopGuideType
+{
+	public const int NONE = 0;
+}
+
+/// <summary>
 /// Owns the battle popups, creating each prefab on first access under this transform. Local z
 /// offsets order the popups front to back.
 /// </summary>
@@ -275,7 +283,7 @@ public class PopupPanelManager : MonoBehaviour {
 	/// bShow is ignored; the clear popup is always shown and every other battle popup already built
 	/// is hidden.
 	/// </summary>
-	public void ShowClearPopup(bool bShow)
+	public void ShowClearPopup(bool bShow = true)
 	{
 		gameObject.SetActive(true);
 		TransformClear.gameObject.SetActive(true);

@@ -48,10 +48,10 @@ public class RareGacha1Layout : MonoBehaviour
 		
 		switch(m_TabType)
 		{
-		case GachaSceneTab.eTabType.Normal:
+		case GachaSceneTab.eTabType.RARE:
 			// Mileage outranks tickets, and only on the Normal tab coloured MR with at least 110
 			// saved points.
-			if(SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.GachaSavedPoint >= 110 && m_TabColor == eChElement.MR)
+			if(SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.GachaSavedPoint >= 110 && m_TabColor == eChElement.nothing)
 			{
 				TicketOnOff(false);
 				NormalCashOnOff(false);
@@ -180,10 +180,10 @@ public class RareGacha1Layout : MonoBehaviour
 		}
 
 		// 사용할 값들 미리 지정
-		DateTime lastFreeGachaTime = (m_TabType == GachaSceneTab.eTabType.Normal) ? GachaScenePanel.FreeGachaTime : GachaScenePanel.FreeFriendGachaTime;
+		DateTime lastFreeGachaTime = (m_TabType == GachaSceneTab.eTabType.RARE) ? GachaScenePanel.FreeGachaTime : GachaScenePanel.FreeFriendGachaTime;
 		// Countdown length in seconds: Normal tab 259200 (3 days), other tabs 86400 (1 day).
-		uint margin = (uint)((m_TabType == GachaSceneTab.eTabType.Normal) ? (60 * 60 * 24 * 3) : (60 * 60 * 24));
-		bool isFreeGacha = (m_TabType == GachaSceneTab.eTabType.Normal) ? GachaScenePanel.IsFreeGachaTime : GachaScenePanel.IsFreeFriendGachaTime;
+		uint margin = (uint)((m_TabType == GachaSceneTab.eTabType.RARE) ? (60 * 60 * 24 * 3) : (60 * 60 * 24));
+		bool isFreeGacha = (m_TabType == GachaSceneTab.eTabType.RARE) ? GachaScenePanel.IsFreeGachaTime : GachaScenePanel.IsFreeFriendGachaTime;
 
 		// During the tutorial the free-draw state is never shown.
 		if(TutorialManager.CreateInstance)
@@ -194,7 +194,7 @@ public class RareGacha1Layout : MonoBehaviour
 		{
 			m_FreeProgressBarLabel.text = SingletonBehaviour<DBManager>.Instance.GetText("ui_pull_free_basic");
 			m_FreeIconObj.SetActive(true);
-			m_FreeIconLabel.text = SingletonBehaviour<DBManager>.Instance.GetText(m_TabType == GachaSceneTab.eTabType.Normal ? "ui_pull_free_3_5" : "ui_pull_free_2_5");
+			m_FreeIconLabel.text = SingletonBehaviour<DBManager>.Instance.GetText(m_TabType == GachaSceneTab.eTabType.RARE ? "ui_pull_free_3_5" : "ui_pull_free_2_5");
 			m_FreeIconTw.Play(true);
 			m_FreeIconTw.Reset();
 

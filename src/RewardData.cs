@@ -48,7 +48,7 @@ public class RewardData_Box : RewardData
 
 public class RewardData_Card : RewardData
 {
-    public RewardData_Card(int id, ushort lv, bool isNew, ushort powPlusCnt = 0, ushort tecPlusCnt = 0, ushort phyPlusCnt = 0, ushort spdPlusCnt = 0)
+    public RewardData_Card(int id, ushort lv, bool isNew = false, ushort powPlusCnt = 0, ushort tecPlusCnt = 0, ushort phyPlusCnt = 0, ushort spdPlusCnt = 0)
         : base(eRewardType.CARD, id) 
     {
         SetCardData(id, lv, isNew, powPlusCnt, tecPlusCnt, phyPlusCnt, spdPlusCnt );

@@ -28,7 +28,7 @@ public class SK_Con_ActiveLongPass : SK_Con_Base
 	public override bool IsValidActiveCondition(BattleCard BattleSkillCard)
 	{
 		// 공격수는 일단 패스
-		if(BattlePlayManager.Instance.BallOwnCard.m_Owner.m_CurrentPosition == eCurrentPosition.ATTACKER)
+		if(BattlePlayManager.Instance.BallOwnCard.m_Owner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW)
 			return false;
 		
 		// The ball must be held by the skill card's own owner.

@@ -19,7 +19,7 @@ public class SK_Con_ActiveShoot : SK_Con_Base
 	{
 		// Shooting needs both: the owner holds the ball and is in the attacker position.
 		if(BattlePlayManager.Instance.BallOwnCard.m_Owner == BattleSkillCard.m_Owner &&
-			BattleSkillCard.m_Owner.m_CurrentPosition == eCurrentPosition.ATTACKER)
+			BattleSkillCard.m_Owner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW)
 			return true;
 
 		return false;

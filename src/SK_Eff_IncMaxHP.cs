@@ -95,7 +95,7 @@ public class SK_Eff_IncMaxHP : SK_Eff_Base{
                 {
                     _Card.InitUpdateHP();     
 
-                    SK_Con_Base _autoPlayCon = BattleSkillManager.Instance.IsAutoPlayAfterActiveSkill(_Skill);
+                    SK_Con_Base _autoPlayCon = BattleSkillManager.Instance.IsAutoPlayAfterActiveSkill(_Skill, null);
                     // The recovery popup shows once per effect; IsEffectShow is cleared after it
                     // is shown.
                     if(tSKCardEffect != null && tSKCardEffect.IsEffectShow)

@@ -107,7 +107,7 @@ public class SK_Eff_IncRateHP : SK_Eff_Base{
                 {
                     _Card.InitUpdateHP();            
 
-                    SK_Con_Base _autoPlayCon = BattleSkillManager.Instance.IsAutoPlayAfterActiveSkill(_Skill);
+                    SK_Con_Base _autoPlayCon = BattleSkillManager.Instance.IsAutoPlayAfterActiveSkill(_Skill, null);
                     // The recovery popup shows once per effect, and for active skills only when
                     // auto-play follows them.
                     if(tSKCardEffect != null && tSKCardEffect.IsEffectShow)

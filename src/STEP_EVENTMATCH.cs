@@ -35,10 +35,10 @@ public class STEP_EVENTMATCH1 : TutorialState
 	private System.Collections.ArrayList m_arRivalCardList;	
 
 	/// <summary>
-	/// Holds one list per position index, 0 to eChPosition.MAX - 1. Awake replaces the whole array,
+	/// Holds one list per position index, 0 to eBATTLEPLAY_POSITION.MAX_POS - 1. Awake replaces the whole array,
 	/// so this initializer only matters before Awake runs.
 	/// </summary>
-	List<InvenCard>[] m_UserPosInvenCardList = new List<InvenCard>[(int)eChPosition.MAX];
+	List<InvenCard>[] m_UserPosInvenCardList = new List<InvenCard>[(int)eBATTLEPLAY_POSITION.MAX_POS];
 	
 	public STEP_EVENTMATCH1()
 	{
@@ -66,13 +66,13 @@ public class STEP_EVENTMATCH1 : TutorialState
 		m_Match		= DBManager.Instance.GetGameMatch( m_nMatchId );
 
 		// 팀편성 카드 리스트 정리.
-		m_UserPosInvenCardList = new List<InvenCard>[ (int)eChPosition.MAX ];
+		m_UserPosInvenCardList = new List<InvenCard>[ (int)eBATTLEPLAY_POSITION.MAX_POS ];
 
 		// Slot counts per position are 3, 3, 3 and 1, ten cards in all. The initializer must have
-		// exactly eChPosition.MAX entries or it will not compile.
-		int[] nPosCardCountArray = new int[ (int)eChPosition.MAX] { 3, 3, 3, 1 };
+		// exactly eBATTLEPLAY_POSITION.MAX_POS entries or it will not compile.
+		int[] nPosCardCountArray = new int[ (int)eBATTLEPLAY_POSITION.MAX_POS] { 3, 3, 3, 1 };
 
-		for ( int i = 0; i < (int)eChPosition.MAX; i++ )
+		for ( int i = 0; i < (int)eBATTLEPLAY_POSITION.MAX_POS; i++ )
 		{
 			m_UserPosInvenCardList[i] = new List<InvenCard> (); 
 			for ( int j = 0; j < nPosCardCountArray[i]; j++ )
@@ -172,7 +172,7 @@ public class STEP_EVENTMATCH1 : TutorialState
 	private void CreateRivalCards()
 	{
 		// 경기 인벤키 생성.
-		int[] rivCLassesID = new int[ (int)eChPosition.MAX * (int)eChLine.MAX]
+		int[] rivCLassesID = new int[ (int)eBATTLEPLAY_POSITION.MAX_POS * Global.MAX_LINE_CARD]
 		{
 			m_Match.match_player_f1,
 				m_Match.match_player_f2,
@@ -191,7 +191,7 @@ public class STEP_EVENTMATCH1 : TutorialState
 		};
 		
 		// Levels follow the same order as the ids. A level is only read where its id is non-zero.
-		int[] rivCLassesLV = new int[ (int)eChPosition.MAX * (int)eChLine.MAX]
+		int[] rivCLassesLV = new int[ (int)eBATTLEPLAY_POSITION.MAX_POS * Global.MAX_LINE_CARD]
 		{
 			m_Match.match_player_f1_lv,
 				m_Match.match_player_f2_lv,
@@ -209,14 +209,14 @@ public class STEP_EVENTMATCH1 : TutorialState
 				0, 0, 0
 		};
 		
-		int[] posCount = new int[ (int)eChPosition.MAX];
+		int[] posCount = new int[ (int)eBATTLEPLAY_POSITION.MAX_POS];
 		
-		for ( int i = 0; i < (int)eChPosition.MAX; i++ )
+		for ( int i = 0; i < (int)eBATTLEPLAY_POSITION.MAX_POS; i++ )
 		{			
-			for ( int j = 0; j < (int) eChLine.MAX; j++ )
+			for ( int j = 0; j < Global.MAX_LINE_CARD; j++ )
 			{
 				// An id of 0 is an empty slot and is not counted.
-				if ( rivCLassesID[i * (int)eChLine.MAX + j] != 0 )	// 유저포지션 카운트.
+				if ( rivCLassesID[i * Global.MAX_LINE_CARD + j] != 0 )	// 유저포지션 카운트.
 				{
 					posCount[i]++;
 				}

@@ -10,7 +10,7 @@ public class STEP_MATCH_4_12 : TutorialState
 
 		// If the user holds the ball, the timers resume only after kick-off has been pressed;
 		// otherwise they resume at once.
-		if( ((CCardData)BattlePlayManager.Instance.BallOwnCard.m_Owner) == Singleton<BattleInfo>.Instance.UserPlayer )
+		if( ((User)BattlePlayManager.Instance.BallOwnCard.m_Owner) == Singleton<BattleInfo>.Instance.UserPlayer )
 		{
 			if( CommandPanelManager.Instance.bPressKickOff == true )
 			{

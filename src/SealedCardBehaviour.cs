@@ -107,6 +107,14 @@ public class SealedCardBehaviour : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// 카드를 뒤집고, 덮개 연출이 끝나면 is New 애니메이션을 재생한다.
+	/// </summary>
+	public void Play()
+	{
+		StartFaceUp(false, PlayNew);
+	}
+
+	/// <summary>
 	/// is New에 대한 애니메이션을 재생한다.
 	/// </summary>
 	public void PlayNew()

@@ -308,7 +308,7 @@ public class Skill : IData<int>
     /// computed for the given card and skill level; a description with fewer placeholders simply
     /// ignores the extra arguments.
     /// </summary>
-    public string GetDescStr(int cardLv, int skLv)
+    public string GetDescStr(int cardLv = 1, int skLv = 1)
     {
         return String.Format(DBManager.Instance.GetText(Sk_de_id_Symbol),
             NumValCalculator.CalcSkillEffectValue(this, 0, cardLv, skLv),

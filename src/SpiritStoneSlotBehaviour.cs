@@ -22,11 +22,11 @@ public class SpiritStoneSlotBehaviour : MonoBehaviour
         if (m_EquipBtnObj != null) {
             // The ALL element marks a slot that cannot be used. It never shows the equip button or
             // the effect, and it ignores taps.
-            m_EquipBtnObj.SetActive(element != eChElement.ALL && stone == null);
+            m_EquipBtnObj.SetActive(element != eChElement.nothing && stone == null);
         }
 
         if (m_Effect != null) {
-            if (element == eChElement.ALL) {
+            if (element == eChElement.nothing) {
                 m_Effect.enabled = false;
                 m_Effect.gameObject.SetActive(false);
             }
@@ -44,7 +44,7 @@ public class SpiritStoneSlotBehaviour : MonoBehaviour
 
     private void OnClickSlot() {
         if (m_Parent != null) {
-            if (Element != eChElement.ALL) {
+            if (Element != eChElement.nothing) {
                 m_Parent.OnClickSpiritStoneSlot(SlotIdx);
             }
         }

@@ -344,7 +344,24 @@ public enum eTutorialStep
 	/// TT_MAX_STEP equals the number of steps before it, so it can size arrays or bound loops; it
 	/// must stay last.
 	/// </summary>
-	TT_MAX_STEP
+	TT_MAX_STEP,
+
+	/// <summary>
+	/// Steps of the battle tutorial that BattleAI and MenuMain check by range. This step list has
+	/// none of them, so they sit after TT_MAX_STEP: they shift no stored step and get no state.
+	/// </summary>
+	StealStart_1,
+	StealStart_11,
+	BlockStart_1,
+	BlockStart_4,
+	Emergency_Shot_ready,
+	Emergency_Shot_Start_8,
+	STEP_CARD_RESULT_4,
+	STEP_TAG_WAIT3,
+	STEP_ATTACK_DEAD_WAIT,
+	STEP_CRI_SUMTION2,
+	STEP_WAVE4,
+	STEP_SUMM_POS_WAIT,
 };
 
 /// <summary>

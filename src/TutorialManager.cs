@@ -3,6 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
+/// 튜토리얼 오브젝트의 레이어. UI 카메라가 그리는 레이어 8 (StoryEventManager와 같음).
+/// </summary>
+public enum Layer
+{
+	Tutorial = 8,
+}
+
+/// <summary>
 /// Singleton that runs the menu tutorial. Step components are added under m_ParentCurObject from
 /// the tutorial table, and the whole object destroys itself after the last table step.
 /// </summary>
@@ -183,7 +191,7 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
 	void CreateStateMap()
 	{
 		StateMap = new Dictionary<eTutorialStep, string>();
-		for( int i = 0; i < ( int )eTutorialStep.eMax; ++i )
+		for( int i = 0; i < ( int )eTutorialStep.TT_MAX_STEP; ++i )
 			StateMap.Add( ( eTutorialStep )i, ( ( eTutorialStep )i ).ToString() );
 	}
 

@@ -10,7 +10,7 @@ public static class UIUtil
     /// Formats with the current culture's group separator and no decimals, so 1234567 becomes
     /// "1,234,567" under en-US.
     /// </summary>
-    public static string ConvertToNumStrWithComma(int val) {
+    public static string ConvertToNumStrWithComma(this int val) {
         return string.Format("{0:n0}", val);
     }
     
@@ -143,7 +143,7 @@ public static class UIUtil
     {
         StringBuilder cRet = new StringBuilder(str);
         MatchCollection mts = Regex.Matches(str, @"<@(.+?)>");
-        foreach (Match m in mts)
+        foreach (System.Text.RegularExpressions.Match m in mts)
         {
             if (m.Success)
             {
@@ -220,7 +220,7 @@ public static class UIUtil
         return index;
     }
 
-    public static Transform ActivateChildWithName(Transform parent, string childNameForActivate)
+    public static Transform ActivateChildWithName(this Transform parent, string childNameForActivate)
     {
         Transform activeChild = null;
 

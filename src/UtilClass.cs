@@ -324,10 +324,45 @@ public class Util : MonoBehaviour
         return !GetStringTrimNull(header, 0, 0).Equals("UnityWeb");
     }
 
+    /// <summary>
+    /// 패치 zip에서 푼 파일의 암호화 여부: IsEncAsset과 같은 헤더 검사 ("UnityWeb"으로 시작하지 않으면 암호화).
+    /// </summary>
+    public static bool IsEncryAsset(byte[] bytes)
+    {
+        return IsEncAsset(bytes);
+    }
+
+    /// <summary>
+    /// 암호화된 패치 파일은 풀지 않는다 (Cipher.DecrpytAsset과 같이 거부). The caller deletes the file and stops unzipping.
+    /// </summary>
+    public static MemoryStream Decryptsteam(byte[] bytes)
+    {
+        throw new NotSupportedException(string.Format("Encrypted patch file refused ({0} bytes, not a plain UnityWeb bundle)", bytes.Length));
+    }
+
     public static void DeleteFile(string Path)
     {
         if (File.Exists(Path))
             File.Delete(Path);
+    }
+
+    /// <summary>
+    /// Removes what lies at Path, a folder with everything under it or a single file.
+    /// </summary>
+    public static void DeleteDirectory(string Path)
+    {
+        if (Directory.Exists(Path))
+            Directory.Delete(Path, true);
+        else if (File.Exists(Path))
+            File.Delete(Path);
+    }
+
+    /// <summary>
+    /// The platform the player runs on; path rules differ per platform (Android drops the leading "/").
+    /// </summary>
+    public static RuntimePlatform GetPlatformScheme()
+    {
+        return Application.platform;
     }
 
     public static bool IsFileExists(string FileName)
@@ -623,13 +658,9 @@ public enum FormationType
 {
     f433,
     f343,
-    f334
-}
-
-public enum CardPosition
-{
-    grid,
-    slot
+    f334,
+    X1,     // MainView, TeaminformationMain: 2-4-4-1 slot layout
+    X2
 }
 
 public enum GameContentType
@@ -955,4 +986,48 @@ public enum MSG_COMMAND : ushort
     SC_ITEM_COUNT = 314,
 
     SC_GACHA_COOLTIME_UPDATE = 315
+}
+
+/// <summary> SC_MatchStartFail.reason (1 - 스테미나 모자람; same codes as SC_AllStarMatchStartFail.error_code) </summary>
+public enum enumMatchStartFailReason : byte
+{
+    NOSTAMINA = 1,
+    NOHAVEENTER = 2,
+    NOHAVEENTER_FOR_SMATCH = 3,
+}
+
+/// <summary> SC_MissionRewardFail / SC_SponsorMissionRewardFail.fail_reason (error_0001 ~ error_0004) </summary>
+public enum eMissionRewardFailReason : byte
+{
+    NOTFOUNDSID = 1,
+    NOTALLCLEAR = 2,
+    ALREADYGET = 3,
+    NOTHAVEMISSION = 4,
+}
+
+/// <summary> SC_SponsorChangeFail.error_code, SC_SponsorAdd.return_code (0 = 성공; texts "Error_code_1", "3") </summary>
+public enum enumSponsorFailReason : byte
+{
+    HAVING_MISSION = 1,
+    CONDITION_FAIL = 2,
+    CHAPTER_CLEAR = 3,
+}
+
+/// <summary> SC_ChainMissionRewardFail.error_code </summary>
+public enum enumSponsorChainMissionFailReason : byte
+{
+    NOT_FOUND_SID = 1,
+    NOT_ALL_CLEAR = 2,
+    ALREADY_GET = 3,
+}
+
+/// <summary> CS_Gacha.type: 0은 다이아, 1은 일반 가챠티켓(튜토리얼), 2는 고급 가챠티켓, 3은 초고급 가챠티켓, then the free/mileage/friend draws </summary>
+public enum CS_GachaType
+{
+    REAL = 0,
+    SPECIAL = 2,
+    FREERARE = 4,
+    SAVERARE = 5,
+    FRIEND = 6,
+    FREEFRIEND = 7,
 }

@@ -1,0 +1,200 @@
+// Stand-in for the publisher SDK's sign-in hub plugin (namespace DRATADEXHub2Plugin); not the SDK. It plays the
+// hub server too: guests and accounts live in memory, and each request is answered next frame, as a native
+// callback would be, by SendMessage(callback, json) on the GameObject that the caller names.
+using System.Collections.Generic;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using UnityEngine;
+
+namespace DRATADEXHub2Plugin
+{
+	public static class DRATADEXHub
+	{
+		public const string GAME_INDEX = "1";
+		public const string APP_ID = "1000001";
+		/// <summary>The app's version; UpdatePatchManager offers a new app when the CDN's AppVersion is higher.</summary>
+		public const string BUNDLE_VERSION = "1.0.0";
+		public static readonly HubPlugin plugin = new HubPlugin();
+	}
+
+	public static class SocialService
+	{
+		public const string Facebook = "facebook";
+		public const string GooglePlus = "googleplus";
+	}
+
+	public static class SocialRequestType
+	{
+		public const string InvitationList = "invitation_list";
+		public const string AppInvitation = "app_invitation";
+		public const string Share = "share";
+		public const string AppMessage = "app_message";
+		public const string Query = "query";
+	}
+
+	/// <summary>Every method returns 0 (request accepted); the answer comes with the callback.</summary>
+	public class HubPlugin
+	{
+		/// <summary>The id of the one device that this process plays.</summary>
+		internal const string DeviceId = "400000000000001";
+		const int ERROR_GUEST = 1402;       // no such guest (LoginManager then offers the account login)
+		const int ERROR_NOT_SIGNED_IN = 1403;
+		const int ERROR_CANDIDATE = 1405;   // GuestBind to a uid that GuestAcquireUid did not hand out
+		const int ERROR_PATH = 1404;
+
+		private int m_LastId = 100000000;
+		private readonly HashSet<string> m_Guests = new HashSet<string>();        // made by guest/create, not bound yet
+		private readonly HashSet<string> m_Candidates = new HashSet<string>();    // handed out by GuestAcquireUid
+		private string m_DeviceAccount;   // the account bound to this device: device/registered says is_registered
+		private string m_SignedIn;        // the account signed in (Auth, GuestBind), read by user/me
+
+		public int Initialize()
+		{
+			return 0;
+		}
+
+		public int AsyncRequest(string path, string json, GameObject target, string callback)
+		{
+			JsonObject reply;
+			switch (path)
+			{
+				case "device/registered":
+					reply = Ok();
+					reply["is_registered"] = m_DeviceAccount != null;
+					break;
+				case "guest/create":
+					string guest = NewId();
+					m_Guests.Add(guest);
+					reply = Ok();
+					reply["guest_uid"] = guest;
+					reply["did"] = DeviceId;
+					break;
+				case "guest/auth":
+					string uid = GuestUidOf(json);
+					if (uid == null || !m_Guests.Contains(uid))
+						reply = Error(ERROR_GUEST, "guest " + uid + " not found");
+					else
+					{
+						reply = Ok();
+						reply["guest_uid"] = uid;
+						reply["did"] = DeviceId;
+					}
+					break;
+				case "user/me":
+					if (m_SignedIn == null)
+						reply = Error(ERROR_NOT_SIGNED_IN, "not signed in");
+					else
+					{
+						reply = Ok();
+						reply["uid"] = m_SignedIn;
+						reply["id"] = "user" + m_SignedIn;
+						reply["email"] = "user" + m_SignedIn + "@hub.example";
+						reply["country"] = "KR";
+					}
+					break;
+				default:
+					reply = Error(ERROR_PATH, "unknown request " + path);
+					break;
+			}
+			reply["type"] = path;
+			return Answer(target, callback, reply);
+		}
+
+		/// <summary>The hub's sign-in: the account bound to this device, or a new account that is then bound to it.</summary>
+		public int Auth(GameObject target, string callback)
+		{
+			if (m_DeviceAccount == null)
+				m_DeviceAccount = NewId();
+			return Answer(target, callback, SignIn(m_DeviceAccount));
+		}
+
+		public int Logout(GameObject target, string callback)
+		{
+			m_SignedIn = null;
+			return Answer(target, callback, Ok());
+		}
+
+		/// <summary>Hands out a new account uid that GuestBind may bind a guest to.</summary>
+		public int GuestAcquireUid(GameObject target, string callback)
+		{
+			string uid = NewId();
+			m_Candidates.Add(uid);
+			JsonObject reply = Ok();
+			reply["uid"] = uid;
+			return Answer(target, callback, reply);
+		}
+
+		public int GuestBind(string guestUid, string candidateUid, GameObject target, string callback)
+		{
+			if (!m_Guests.Contains(guestUid ?? ""))
+				return Answer(target, callback, Error(ERROR_GUEST, "guest " + guestUid + " not found"));
+			if (!m_Candidates.Remove(candidateUid ?? ""))
+				return Answer(target, callback, Error(ERROR_CANDIDATE, "uid " + candidateUid + " was not acquired"));
+			m_Guests.Remove(guestUid);
+			m_DeviceAccount = candidateUid;
+			return Answer(target, callback, SignIn(candidateUid));
+		}
+
+		/// <summary>No social network is reachable: lists come back empty.</summary>
+		public int SocialRequest(string service, string requestType, string json, GameObject target, string callback)
+		{
+			JsonObject reply = Ok();
+			if (requestType == SocialRequestType.InvitationList)
+				reply["users"] = new JsonArray();
+			else if (requestType == SocialRequestType.AppInvitation)
+				reply["receivers"] = new JsonArray();
+			return Answer(target, callback, reply);
+		}
+
+		/// <summary>The dialog is closed at once.</summary>
+		public int ShowDialog(string path, GameObject target, string callback)
+		{
+			return Answer(target, callback, Ok());
+		}
+
+		private string NewId()
+		{
+			return (++m_LastId).ToString();
+		}
+
+		private JsonObject SignIn(string uid)
+		{
+			m_SignedIn = uid;
+			JsonObject reply = Ok();
+			reply["uid"] = uid;
+			reply["did"] = DeviceId;
+			reply["sessionkey"] = "sk" + uid + "x" + NewId();
+			return reply;
+		}
+
+		/// <summary>The guest_uid of a request body such as {"guest_uid":100000001}; null when there is none.</summary>
+		private static string GuestUidOf(string json)
+		{
+			try
+			{
+				return JsonNode.Parse(json)?["guest_uid"]?.ToString();
+			}
+			catch (JsonException)
+			{
+				return null;
+			}
+		}
+
+		private static JsonObject Ok()
+		{
+			return new JsonObject { ["error_code"] = 0 };
+		}
+
+		private static JsonObject Error(int code, string message)
+		{
+			return new JsonObject { ["error_code"] = code, ["error_msg"] = message };
+		}
+
+		private static int Answer(GameObject target, string callback, JsonObject reply)
+		{
+			string json = reply.ToJsonString();
+			PlayerLoop.Post(() => { if (target != null) target.SendMessage(callback, json); });
+			return 0;
+		}
+	}
+}

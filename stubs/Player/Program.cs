@@ -1,0 +1,229 @@
+// Stand-in for the Unity player: builds the scenes' root objects, runs the frame loop on the engine stand-in
+// and reads the player's commands (wait, tap, press, release, type, gui, screen, quit) from standard input.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+	const float FrameTime = 1f / 30f;
+
+	static int Main(string[] args)
+	{
+		string root = FindProjectRoot();
+		PlayerLoop.ResourcesPath = Path.Combine(root, "src", "Resources");
+		PlayerLoop.PersistentDataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "persistent");
+		DRATADEXStandIns.Register();
+		RegisterScenes();
+		BuildBootScene();
+
+		var commands = new System.Collections.Concurrent.BlockingCollection<string>();
+		new Thread(() => { string line; while ((line = Console.In.ReadLine()) != null) commands.Add(line); commands.CompleteAdding(); }) { IsBackground = true }.Start();
+		foreach (string line in commands.GetConsumingEnumerable())
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#"))
+				continue;
+			Console.WriteLine("> " + line.Trim());
+			if (words[0] == "quit")
+				break;
+			try
+			{
+				Run(words);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("! " + e.Message);
+			}
+		}
+		PlayerLoop.Quit();
+		return 0;
+	}
+
+	static void Run(string[] words)
+	{
+		switch (words[0])
+		{
+		case "wait":
+			Frames(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			return;
+		case "screen":
+			foreach (Transform t in Roots())
+				Print(t, t.name);
+			return;
+		case "gui":
+			GUI.Press(string.Join(" ", words.Skip(1)));
+			Frames(FrameTime * 2);
+			return;
+		}
+		GameObject target = FindPath(words[1]);
+		if (target == null)
+			throw new Exception("no active object " + words[1]);
+		switch (words[0])
+		{
+		case "tap":
+			UICamera.Tap(target);
+			break;
+		case "press":
+			UICamera.Press(target);
+			break;
+		case "release":
+			UICamera.Release();
+			break;
+		case "type":
+			target.GetComponent<UIInput>().Type(words.Length > 2 ? words[2] : "");
+			break;
+		default:
+			throw new Exception("unknown command " + words[0]);
+		}
+		Frames(FrameTime);
+	}
+
+	// Runs frames for the given game time, paced at real time so that the network and the CDN keep up.
+	static void Frames(float seconds)
+	{
+		int count = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		for (int i = 0; i < count; i++)
+		{
+			PlayerLoop.Frame();
+			int ahead = (int)((i + 1) * FrameTime * 1000 - clock.ElapsedMilliseconds);
+			if (ahead > 0)
+				Thread.Sleep(ahead);
+		}
+	}
+
+	static IEnumerable<Transform> Roots()
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()
+			.Where(t => t.parent == null && t.gameObject.activeSelf).OrderBy(t => t.name);
+	}
+
+	static GameObject FindPath(string path)
+	{
+		string[] parts = path.Split(new[] { '/' }, 2);
+		foreach (Transform t in Roots())
+		{
+			if (t.name != parts[0])
+				continue;
+			Transform found = parts.Length == 1 ? t : FindActive(t, parts[1]);
+			if (found != null)
+				return found.gameObject;
+		}
+		return null;
+	}
+
+	static Transform FindActive(Transform parent, string path)
+	{
+		string[] parts = path.Split(new[] { '/' }, 2);
+		foreach (Transform child in parent)
+		{
+			if (child.name != parts[0] || !child.gameObject.activeSelf)
+				continue;
+			Transform found = parts.Length == 1 ? child : FindActive(child, parts[1]);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
+	// The renderer's stand-in: each active object that shows something or can be tapped, one a line.
+	static void Print(Transform t, string path)
+	{
+		var shown = new List<string>();
+		foreach (Component c in t.GetComponents<Component>())
+		{
+			if (c is UIInput)
+				shown.Add("input=\"" + ((UIInput)c).text + "\"");
+			else if (c is UILabel)
+				shown.Add("label=\"" + ((UILabel)c).text + "\"");
+			else if (c is UISprite)
+				shown.Add("sprite=" + ((UISprite)c).spriteName);
+			if (c is MonoBehaviour && (c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null))
+				shown.Add("[tap]");
+		}
+		if (shown.Count > 0)
+			Console.WriteLine(path + "  " + string.Join(" ", shown.Distinct()));
+		foreach (Transform child in t)
+		{
+			if (child.gameObject.activeSelf)
+				Print(child, path + "/" + child.name);
+		}
+	}
+
+	static string FindProjectRoot()
+	{
+		string dir = AppContext.BaseDirectory;
+		while (dir != null && !File.Exists(Path.Combine(dir, "Game.sln")))
+			dir = Path.GetDirectoryName(dir);
+		return dir ?? Directory.GetCurrentDirectory();
+	}
+
+	static T Root<T>(string name) where T : Component
+	{
+		return PlayerLoop.CreatePlaceholder(name).AddComponent<T>();
+	}
+
+	// The first scene: the boot roots, with the TextAssets that the scene gives UpdatePatchManager.
+	static void BuildBootScene()
+	{
+		Root<AppBackButtonManager>("AppBackButtonManager");
+		Root<CSoundManager>("CSoundManager");
+		GameObject patch = PlayerLoop.CreatePlaceholder("UpdatePatchManager");
+		patch.SetActive(false);
+		UpdatePatchManager manager = patch.AddComponent<UpdatePatchManager>();
+		manager.m_PreLoadXMLText = Resources.Load("DB/UpdateTexts") as TextAsset;
+		manager.m_PreLoadXMLHeroin = Resources.Load("DB/Updateheroins") as TextAsset;
+		manager.m_PreLoadXMLProhibit = Resources.Load("DB/Prohibits") as TextAsset;
+		patch.SetActive(true);
+	}
+
+	static void RegisterScenes()
+	{
+		PlayerLoop.RegisterScene("loading", () => Root<Loading>("Loading"));
+		PlayerLoop.RegisterScene("Login", () => Root<LoginManager>("LoginManager"));
+		PlayerLoop.RegisterScene("main", () =>
+		{
+			Root<MenuMain>("MenuMain");
+			Root<MsgBoxManager>("MsgBoxManager");
+			Root<SubSceneManager>("SubSceneManager");
+			Root<MainSWFManager>("MainSWFManager");
+		});
+		PlayerLoop.RegisterScene("Battle", () =>
+		{
+			Root<BackBarPanelManager>("BackBarPanelManager");
+			Root<CardPanelManager>("CardPanelManager");
+			Root<BattlePanelManager>("BattlePanelManager");
+			Root<CommandPanelManager>("CommandPanelManager");
+			Root<PopupPanelManager>("PopupPanelManager");
+			Root<SkillPanelManager>("SkillPanelManager");
+			Root<SWFPanelManager>("SWFPanelManager");
+			Root<BackGroundPanelManager>("BackGroundPanelManager");
+			Root<BattleAutoAIManager>("BattleAutoAIManager");
+			Root<BattleSceneManager>("BattleSceneManager");
+		});
+		// Each sub-scene of SubSceneManager: a root holding its SubScene_* component.
+		var subScenes = new Dictionary<string, Type>
+		{
+			{ "mail", typeof(SubScene_Mail) }, { "collection", typeof(SubScene_Collection) },
+			{ "transfer_market", typeof(SubScene_TransferMarket) }, { "friend", typeof(SubScene_Friend) },
+			{ "profile", typeof(SubScene_Profile) }, { "sponsor", typeof(SubScene_Sponsor) },
+			{ "management", typeof(SubScene_Management) }, { "management_selection", typeof(SubScene_ManagementSelection) },
+			{ "allstar", typeof(SubScene_AllStar) }, { "CardManage", typeof(SubScene_CardManage) },
+			{ "Gacha", typeof(SubScene_Gacha) }, { "team_preview", typeof(SubScene_TeamPreview) },
+			{ "purchase_package", typeof(SubScene_PurchasePackage) }, { "pvp", typeof(SubScene_PVP) },
+		};
+		foreach (var scene in subScenes)
+			PlayerLoop.RegisterScene(scene.Key, () => PlayerLoop.CreatePlaceholder(scene.Value.Name).AddComponent(scene.Value));
+		// The SDK sample scenes.
+		PlayerLoop.RegisterScene("TitleGuestScene", () => Root<TitleGuest>("TitleGuest"));
+		PlayerLoop.RegisterScene("TitleUserScene", () => Root<TitleUser>("TitleUser"));
+		PlayerLoop.RegisterScene("GameScene", () => Root<Game>("Game"));
+		PlayerLoop.RegisterScene("RequestScene", () => Root<Request>("Request"));
+		PlayerLoop.RegisterScene("ShowDialogScene", () => Root<ShowDialog>("ShowDialog"));
+		PlayerLoop.RegisterScene("SocialScene", () => Root<Social>("Social"));
+	}
+}

@@ -1,0 +1,28 @@
+// Stand-in for Unity's engine API (UnityEngine attributes; the stand-in reads none of them); not Unity.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public class HeaderAttribute : Attribute
+	{
+		public readonly string header;
+		public HeaderAttribute(string header) { this.header = header; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	}
+}

@@ -1,0 +1,14 @@
+// Stand-in for Unity's engine API (UnityEngine.Debug, to standard error); not Unity.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
+
+		public static void Log(object message) { Console.Error.WriteLine(Text(message)); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogError(object message) { Console.Error.WriteLine("Error: " + Text(message)); }
+	}
+}

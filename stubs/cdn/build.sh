@@ -1,0 +1,46 @@
+#!/usr/bin/env bash
+# Stand-in for the game's patch CDN: builds stubs/cdn/www/ (served as the web root by a static HTTP server
+# on port 80) from the master data in src/Resources/DB. Paths, file names and the zip count are read from
+# the game's own constants in src/UpdatePatchManager.cs; the table list from DBManager.LoadAllXml.
+set -euo pipefail
+root="$(cd "$(dirname "$0")/../.." && pwd)"
+upm="$root/src/UpdatePatchManager.cs"
+db="$root/src/Resources/DB"
+www="$root/stubs/cdn/www"
+const() { sed -n "s/.*const [a-z]* $1 *= *\"\{0,1\}\([^\";]*\)\"\{0,1\};.*/\1/p" "$upm"; }
+url=$(const UpdateURL)                      # http://<patch host>/<game path>
+base="$www/${url#http://*/}$(const DeviceURL)"
+live="$base$(const ServicePath)"
+bundle=$(grep -rhoE 'BUNDLE_VERSION *= *"[^"]+"' "$root/stubs/Assembly-CSharp-firstpass" | sed 's/.*"\(.*\)"/\1/')
+tables=$(sed -n '/void LoadAllXml/,/CheckCompleteAllLoad()/s/.*LoadXml<[^>]*>("\([^"]*\)".*/\1/p' "$root/src/DBManager.cs")
+rm -rf "$www"
+mkdir -p "$live/ver1/DB"
+
+# the app version the client carries, no OBB version above the client's, no server stop, the live_ko server
+cat > "$live/AppInfo.xml" <<XML
+<?xml version="1.0" encoding="utf-8"?>
+<AppInfoFiles>
+  <AppInfoFile AppVersion="$bundle" ObbVersion="0" ServerStop="0" SpecServer="0" SpecServerOnly="1" />
+</AppInfoFiles>
+XML
+
+# every table at patch version 1, each a stand-in bundle: the 8 bytes "UnityWeb", then the XML
+{
+  echo '<?xml version="1.0" encoding="utf-8"?>'
+  echo '<PatchFiles>'
+  for t in $tables; do
+    { printf 'UnityWeb'; cat "$db/$t.xml"; } > "$live/ver1/DB/$t.scab"
+    echo "  <PatchFile Version=\"1\" Path=\"DB\" FileName=\"$t\" />"
+  done
+  echo '</PatchFiles>'
+} > "$live/UpdatePatchXml.xml"
+
+# the zips that the first start unpacks into persistentDataPath (the real ones held art): one small file each
+tmp=$(mktemp -d)
+for i in $(seq 1 "$(sed -n 's/.*const int c_ZipFileCount *= *\([0-9]*\);.*/\1/p' "$upm")"); do
+  name=$(const strZipFileName); name=${name/\{0\}/$i}
+  echo "zip $i of the patch CDN stand-in" > "$tmp/${name%.zip}.txt"
+  (cd "$tmp" && zip -qX "$base/$name" "${name%.zip}.txt")
+done
+rm -rf "$tmp"
+echo "CDN built in $www ($(echo $tables | wc -w) tables)"
