@@ -63,8 +63,6 @@ namespace UnityEngine
 			return new AssetBundleCreateRequest { assetBundle = FromBytes(binary), isDone = true, progress = 1f };
 		}
 
-		public Object Load(string name) { return mainAsset; }
-
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects) DestroyImmediate(mainAsset);
@@ -104,7 +102,6 @@ namespace UnityEngine
 			m_Pixels = new Color[width * height];
 		}
 		public void SetPixel(int x, int y, Color color) { m_Pixels[y * width + x] = color; }
-		public Color GetPixel(int x, int y) { return m_Pixels[y * width + x]; }
 		public void Apply() { }
 	}
 
@@ -122,18 +119,14 @@ namespace UnityEngine
 	{
 		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
-		public Color color { get; set; } = Color.white;
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { name = source.name; CopyPropertiesFromMaterial(source); }
 		public void CopyPropertiesFromMaterial(Material mat)
 		{
 			shader = mat.shader;
 			mainTexture = mat.mainTexture;
-			color = mat.color;
 		}
 	}
-
-	public sealed class Font : Object { }
 
 	public sealed class AudioClip : Object
 	{
@@ -147,9 +140,8 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float time { get; set; }
 		public bool loop { get; set; }
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; time = 0f; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { time = 0f; }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 	}
 
@@ -163,13 +155,6 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
 	}
 
-	public class Renderer : Component
-	{
-		public bool enabled { get; set; } = true;
-		public Material material { get; set; }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-	}
-
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
@@ -180,9 +165,6 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 	}
-
-	public sealed class Animation : Behaviour { }
-	public sealed class Rigidbody : Component { }
 
 	public sealed class GUIText : Behaviour
 	{

@@ -54,7 +54,7 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
 
-		public Vector3 lossyScale { get { return m_Parent == null ? localScale : Mul(m_Parent.lossyScale, localScale); } }
+		internal Vector3 lossyScale { get { return m_Parent == null ? localScale : Mul(m_Parent.lossyScale, localScale); } }
 		public Quaternion rotation
 		{
 			get { return m_Parent == null ? localRotation : m_Parent.rotation * localRotation; }
@@ -102,7 +102,6 @@ namespace UnityEngine
 			m_Parent = null;
 		}
 
-		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 		public int childCount { get { return m_Children.Count; } }
 		public int GetChildCount() { return m_Children.Count; }
 		public Transform GetChild(int index) { return m_Children[index]; }

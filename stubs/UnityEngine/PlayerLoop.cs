@@ -174,10 +174,12 @@ namespace UnityEngine
 			{
 				foreach (GameObject root in s_Roots.ToArray()) if (!root.m_KeepOnLoad) root.DestroyNow();
 				Application.loadedLevelName = name;
-				Application.loadedLevel = index;
 			}
 			s_Building = true;
 			try { Run(build); } finally { s_Building = false; }
+			// The new scene's Awakes all run before its OnEnables, so an OnEnable can use what any Awake set.
+			foreach (MonoBehaviour b in s_Behaviours.ToArray())
+				if (!b.m_Awoken && !b.m_Destroyed && b.gameObject.activeInHierarchy) { b.m_Awoken = true; b.Call("Awake"); }
 			foreach (GameObject root in s_Roots.ToArray()) root.Refresh();
 			if (!additive)
 				foreach (MonoBehaviour b in s_Behaviours.ToArray()) if (b.IsOn) b.Call("OnLevelWasLoaded", index);
@@ -188,7 +190,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get { return (float)PlayerLoop.s_Time; } }
-		public static float realtimeSinceStartup { get { return (float)PlayerLoop.s_Time; } }
 		public static float deltaTime { get; internal set; } = 1f / 30f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get { return PlayerLoop.s_Frame; } }
@@ -197,7 +198,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; }
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
