@@ -22,7 +22,7 @@ public class Chapter : IData<int>
 	    set { chapter_na_id_Symbol = new Symbol(value); }
 	}
 	
-	public Symbol chapter_na_id_Symbol { get; private set; }
+	[XmlIgnore] public Symbol chapter_na_id_Symbol { get; private set; }
 
 	[XmlAttribute]
 	public int chapter_num { get; set; }

@@ -37,7 +37,7 @@ public class Character : IData<int>
         get { return SymbolExt.GetStrSafe(Ch_Name_ID_Symbol); } 
         set { Ch_Name_ID_Symbol = new Symbol(value); }
     }
-    public Symbol               Ch_Name_ID_Symbol   { get; private set; }    // 캐릭터 이름
+    [XmlIgnore] public Symbol               Ch_Name_ID_Symbol   { get; private set; }    // 캐릭터 이름
     [XmlAttribute]
     public int                  Ch_Value { get; set; }                  // 캐릭터 가치    
     [XmlAttribute]
@@ -197,21 +197,21 @@ public class Character : IData<int>
 	        get { return SymbolExt.GetStrSafe(Ch_Illust_Symbol); } 
         set { Ch_Illust_Symbol = new Symbol(value); }
 	}
-	public Symbol				Ch_Illust_Symbol	{ get; private set; }	// 캐릭터 아이콘
+	[XmlIgnore] public Symbol				Ch_Illust_Symbol	{ get; private set; }	// 캐릭터 아이콘
     [XmlAttribute]
     public string				Ch_Cv 
     { 
         get { return SymbolExt.GetStrSafe(Ch_Cv_Symbol); }      
         set { Ch_Cv_Symbol = new Symbol(value); }
     }
-    public Symbol               Ch_Cv_Symbol { get; private set; }  // 성우이름    
+    [XmlIgnore] public Symbol               Ch_Cv_Symbol { get; private set; }  // 성우이름    
     [XmlAttribute]
     public string				Ch_Story 
     { 
         get { return SymbolExt.GetStrSafe(Ch_Story_Symbol); }      
         set { Ch_Story_Symbol = new Symbol(value); }
     }
-    public Symbol               Ch_Story_Symbol { get; private set; } // 캐릭터 설명
+    [XmlIgnore] public Symbol               Ch_Story_Symbol { get; private set; } // 캐릭터 설명
     [XmlAttribute]
     public int                  Ch_Season { get; set; }                // 시즌
     [XmlAttribute]

@@ -17,7 +17,7 @@ public class Match : IData<int>
 	    set { match_na_id_Symbol = new Symbol(value); }
 	}
 
-	public Symbol match_na_id_Symbol { get; private set; }
+	[XmlIgnore] public Symbol match_na_id_Symbol { get; private set; }
 	
 	[XmlAttribute]
 	public eMatchType match_type { get; set; }

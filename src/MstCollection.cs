@@ -51,7 +51,7 @@ public class Collection : IData<int> {
   [XmlAttribute]
   public string Col_Team_Id { get { return Col_Team_Id_Symbol.GetStrSafe(); } set { Col_Team_Id_Symbol = new Symbol(value); } }
   /// <summary>	チームID	section:任意</summary>
-  public Symbol Col_Team_Id_Symbol { get; private set; }
+  [XmlIgnore] public Symbol Col_Team_Id_Symbol { get; private set; }
 
   /// <summary>	ベース・メインカラー	section:任意</summary>
   /// <value>項目の初期値:0  (読み込まれない場合、0が入ります)</value>
@@ -143,7 +143,7 @@ public class Collection : IData<int> {
   [XmlAttribute]
   public string Col_Team_Story { get { return Col_Team_Story_Symbol.GetStrSafe(); } set { Col_Team_Story_Symbol = new Symbol(value); } }
   /// <summary>ストーリー名	section:任意</summary>
-  public Symbol Col_Team_Story_Symbol { get; private set; }
+  [XmlIgnore] public Symbol Col_Team_Story_Symbol { get; private set; }
 
   //--------------
 

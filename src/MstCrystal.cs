@@ -39,7 +39,7 @@ public class crystal : IData<int>
   [XmlAttribute]
   public string crystal_price_text { get { return crystal_price_text_Symbol.GetStrSafe(); } set { crystal_price_text_Symbol = new Symbol(value); } }
   /// <summary>アンドロイド向け表示テキスト	section:任意</summary>
-  public Symbol crystal_price_text_Symbol { get; private set; }
+  [XmlIgnore] public Symbol crystal_price_text_Symbol { get; private set; }
 
   /// <summary>商品ID (IOSストア用の課金商品用ID)	section:任意</summary>
   /// <value>項目の初期値:null  (読み込まれない場合、nullが入ります)</value>

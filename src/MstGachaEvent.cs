@@ -29,35 +29,35 @@ public class GachaEvent : IData<int>
   [XmlAttribute]
   public string Gacha_table_5 { get { return Gacha_table_5_Symbol.GetStrSafe(); } set { Gacha_table_5_Symbol = new Symbol(value); } }
   /// <summary>５倍が当たった場合のみ、ガチャ確率表の変更を行う。ガチャ確率表の変更先	section:任意</summary>
-  public Symbol Gacha_table_5_Symbol { get; private set; }
+  [XmlIgnore] public Symbol Gacha_table_5_Symbol { get; private set; }
 
   /// <summary>４倍が当たった場合のみ、ガチャ確率表の変更を行う。ガチャ確率表の変更先	section:任意</summary>
   /// <value>項目の初期値:null  (null, 読み込みエラーの場合、空文字列が入ります)</value>
   [XmlAttribute]
   public string Gacha_table_4 { get { return Gacha_table_4_Symbol.GetStrSafe(); } set { Gacha_table_4_Symbol = new Symbol(value); } }
   /// <summary>４倍が当たった場合のみ、ガチャ確率表の変更を行う。ガチャ確率表の変更先	section:任意</summary>
-  public Symbol Gacha_table_4_Symbol { get; private set; }
+  [XmlIgnore] public Symbol Gacha_table_4_Symbol { get; private set; }
 
   /// <summary>３倍が当たった場合のみ、ガチャ確率表の変更を行う。ガチャ確率表の変更先	section:任意</summary>
   /// <value>項目の初期値:null  (null, 読み込みエラーの場合、空文字列が入ります)</value>
   [XmlAttribute]
   public string Gacha_table_3 { get { return Gacha_table_3_Symbol.GetStrSafe(); } set { Gacha_table_3_Symbol = new Symbol(value); } }
   /// <summary>３倍が当たった場合のみ、ガチャ確率表の変更を行う。ガチャ確率表の変更先	section:任意</summary>
-  public Symbol Gacha_table_3_Symbol { get; private set; }
+  [XmlIgnore] public Symbol Gacha_table_3_Symbol { get; private set; }
 
   /// <summary>ガチャのacross文言差し替え用　片仮名で指定してください	section:任意</summary>
   /// <value>項目の初期値:null  (null, 読み込みエラーの場合、空文字列が入ります)</value>
   [XmlAttribute]
   public string Gacha_Bonus_Color { get { return Gacha_Bonus_Color_Symbol.GetStrSafe(); } set { Gacha_Bonus_Color_Symbol = new Symbol(value); } }
   /// <summary>ガチャのacross文言差し替え用　片仮名で指定してください	section:任意</summary>
-  public Symbol Gacha_Bonus_Color_Symbol { get; set; }
+  [XmlIgnore] public Symbol Gacha_Bonus_Color_Symbol { get; set; }
 
   /// <summary>ガチャのacross文言差し替え用　片仮名で指定してください	section:任意</summary>
   /// <value>項目の初期値:null  (null, 読み込みエラーの場合、空文字列が入ります)</value>
   [XmlAttribute]
   public string Gacha_Bonus_main { get { return Gacha_Bonus_main_Symbol.GetStrSafe(); } set { Gacha_Bonus_main_Symbol = new Symbol(value); } }
   /// <summary>ガチャのacross文言差し替え用　片仮名で指定してください	section:任意</summary>
-  public Symbol Gacha_Bonus_main_Symbol { get; set; }
+  [XmlIgnore] public Symbol Gacha_Bonus_main_Symbol { get; set; }
 
   /// <summary>ガチャイベント内で表示する写真名	section:任意</summary>
   /// <value>項目の初期値:null  (読み込まれない場合、nullが入ります)</value>

@@ -25,7 +25,7 @@ public class Item : IData<int>
   [XmlAttribute]
   public string It_na_id { get { return It_na_id_Symbol.GetStrSafe(); } set { It_na_id_Symbol = new Symbol(value); } }
   /// <summary> アイテム名	section:任意</summary>
-  public Symbol It_na_id_Symbol { get; set; }
+  [XmlIgnore] public Symbol It_na_id_Symbol { get; set; }
 
   /// <summary> 売却金額	section:任意</summary>
   /// <value>項目の初期値:0  (読み込まれない場合、0が入ります)</value>

@@ -27,7 +27,7 @@ public class LtCharacter : IData<int>
   [XmlAttribute]
   public string Lt_character_text_id { get { return Lt_character_text_id_Symbol.GetStrSafe(); } set { Lt_character_text_id_Symbol = new Symbol(value); } }
   /// <summary>台詞文ID section:任意</summary>
-  public Symbol Lt_character_text_id_Symbol { get; private set; }
+  [XmlIgnore] public Symbol Lt_character_text_id_Symbol { get; private set; }
 
   //--------------
 

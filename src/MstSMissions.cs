@@ -26,7 +26,7 @@ public class CMission : IData<int>
   public string cmission_na_id1 { get { return cmission_na_id1_Symbol.GetStrSafe(); } set { cmission_na_id1_Symbol = new Symbol(value); } }
   /// <summary>定期クエスト (氏名入力データ) クエスト名(LocalizeID)	section:任意</summary>
   /// <value>項目の初期値:""  (null, 読み込みエラーの場合、空文字列が入ります)</value>
-  public Symbol cmission_na_id1_Symbol { get; private set; }
+  [XmlIgnore] public Symbol cmission_na_id1_Symbol { get; private set; }
 
   /// <summary>定期クエスト (氏名入力データ) クリア条件タイプ<para>(1: 氏名入力)</para>section:任意</summary>
   /// <value>項目の初期値:0  (読み込みエラーの場合もしくは変換エラーの場合、0が入ります)</value>

@@ -33,7 +33,7 @@ public class Skill : IData<int>
     /// Set only by deserialization through Sk_na_id; code that needs the name key should use this
     /// Symbol rather than re-parsing the string.
     /// </summary>
-    public Symbol Sk_na_id_Symbol { get; private set; }
+    [XmlIgnore] public Symbol Sk_na_id_Symbol { get; private set; }
 
     [XmlAttribute()]
     public string Sk_de_id
@@ -42,7 +42,7 @@ public class Skill : IData<int>
         set { Sk_de_id_Symbol = new Symbol(value); }
     }
 
-    public Symbol Sk_de_id_Symbol { get; private set; }
+    [XmlIgnore] public Symbol Sk_de_id_Symbol { get; private set; }
 
     [XmlAttribute]
     public eSkType Sk_Type { get; set; }
@@ -293,7 +293,7 @@ public class Skill : IData<int>
         set { Sk_effect_text_Symbol = new Symbol(value); }
     }
 
-    public Symbol Sk_effect_text_Symbol { get; private set; }
+    [XmlIgnore] public Symbol Sk_effect_text_Symbol { get; private set; }
     #endregion
 
     #region IData members

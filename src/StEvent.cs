@@ -10,8 +10,8 @@ public class StEvent
 	/// ST_text1 to ST_text3 fill ST_texts1, and ST_text4 to ST_text6 fill ST_texts2. The lists
 	/// start empty, so an attribute missing from the row leaves its list shorter.
 	/// </summary>
-	public List<Symbol> ST_texts1 = new List<Symbol>();
-	public List<Symbol> ST_texts2 = new List<Symbol>();
+	[XmlIgnore] public List<Symbol> ST_texts1 = new List<Symbol>();
+	[XmlIgnore] public List<Symbol> ST_texts2 = new List<Symbol>();
 
 	#region IDataEntry implements
 	public int Key { get { return ST_Id; } }

@@ -47,7 +47,7 @@ public class Mission : IData<int>
     /// <summary>
     /// Holds the parsed form of the name id. Only the string setter writes it.
     /// </summary>
-    public Symbol mission_na_id1_Symbol { get; private set; }
+    [XmlIgnore] public Symbol mission_na_id1_Symbol { get; private set; }
 
     [XmlAttribute]
     public eMissionType mission_type1
@@ -153,7 +153,7 @@ public class Mission : IData<int>
         }
     }
 
-    public Symbol mission_sponser_info_Symbol { get; private set; }
+    [XmlIgnore] public Symbol mission_sponser_info_Symbol { get; private set; }
 
     [XmlAttribute]
     public int mission_manager { get; set; }
@@ -183,7 +183,7 @@ public class Missions : IDataList<Mission, int>
 /// <summary>
 /// スペシャルミッション
 /// </summary>
-public class SMission : Mission
+public class SMission : Mission, IData<int>
 {
     /// <summary>
     /// The base constructor runs first and allocates 3-slot arrays. This one then replaces them
@@ -223,7 +223,7 @@ public class SMission : Mission
     /// This Symbol is separate from Mission.mission_na_id1_Symbol of the same name. A caller typed
     /// as Mission reads the base one.
     /// </summary>
-    public Symbol mission_na_id1_Symbol { get; private set; }
+    [XmlIgnore] public Symbol mission_na_id1_Symbol { get; private set; }
 
     /// <summary>
     /// This second name id exists only on special missions. Its Symbol stays null when the
@@ -242,7 +242,7 @@ public class SMission : Mission
         }
     }
 
-    public Symbol mission_na_id2_Symbol { get; private set; }
+    [XmlIgnore] public Symbol mission_na_id2_Symbol { get; private set; }
 
     /// <summary>
     /// The start and end days are stored as read. Nothing here checks that start precedes end.
@@ -690,7 +690,7 @@ public class SMission : Mission
         }
     }
 
-    public Symbol mission_sponser_info_Symbol { get; private set; }
+    [XmlIgnore] public Symbol mission_sponser_info_Symbol { get; private set; }
 
     /// <summary>
     /// This mission_manager hides the base field of the same name. Values set through one are not

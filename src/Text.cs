@@ -13,7 +13,7 @@ public class Text : IData<int>
 	    set { Text_ID_Symbol = new Symbol(value); }
 	}
 
-	public Symbol Text_ID_Symbol { get; private set; }
+	[XmlIgnore] public Symbol Text_ID_Symbol { get; private set; }
 
 	private string m_Text_Content;
 	[XmlAttribute]

@@ -680,6 +680,7 @@ public class UpdatePatchManager : MonoBehaviour
 
 		// 다운로드 끝난 주체
 		LocalZipFile = nFileIndex;
+		m_ClientZipCount = LocalZipFile;
 		if (!m_bStopSaveUnZip)
 		{
 			PlayerPrefs.SetInt(c_strSaveZipCount, LocalZipFile);

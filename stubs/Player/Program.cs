@@ -15,10 +15,20 @@ static class Program
 	{
 		string root = FindProjectRoot();
 		PlayerLoop.ResourcesPath = Path.Combine(root, "src", "Resources");
-		PlayerLoop.PersistentDataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "persistent");
+		// The device's folders: <dir>/Android/data/<package>/files, and the expansion file that the store installs
+		// with the app (a blank one here: it holds art) in <dir>/Android/obb/<package>.
+		string device = Path.GetFullPath(args.Length > 0 ? args[0] : "persistent");
+		PlayerLoop.PersistentDataPath = Path.Combine(device, "Android", "data", Util.GetAppName(), "files");
+		string obb = Path.Combine(device, "Android", "obb", Util.GetAppName());
+		Directory.CreateDirectory(PlayerLoop.PersistentDataPath);
+		Directory.CreateDirectory(obb);
+		if (Directory.GetFiles(obb).Length == 0)
+			File.WriteAllBytes(Path.Combine(obb, "main." + Util.GetAppVersionCode() + "." + Util.GetAppName() + ".obb"), new byte[0]);
 		DRATADEXStandIns.Register();
+		PlayerLoop.RegisterScene("boot", BuildBootScene);
 		RegisterScenes();
-		BuildBootScene();
+		Application.LoadLevel("boot");
+		PlayerLoop.Frame();
 
 		var commands = new System.Collections.Concurrent.BlockingCollection<string>();
 		new Thread(() => { string line; while ((line = Console.In.ReadLine()) != null) commands.Add(line); commands.CompleteAdding(); }) { IsBackground = true }.Start();
@@ -28,7 +38,7 @@ static class Program
 			if (words.Length == 0 || words[0].StartsWith("#"))
 				continue;
 			Console.WriteLine("> " + line.Trim());
-			if (words[0] == "quit")
+			if (words[0] == "quit" || PlayerLoop.HasQuit)
 				break;
 			try
 			{
@@ -60,6 +70,18 @@ static class Program
 			return;
 		}
 		GameObject target = FindPath(words[1]);
+		if (target == null && words[0] == "tap")
+		{
+			// A button that the scene wires to a method of a script on the object above it.
+			int slash = words[1].LastIndexOf('/');
+			GameObject owner = slash > 0 ? FindPath(words[1].Substring(0, slash)) : null;
+			string method = words[1].Substring(slash + 1);
+			if (owner == null || !Buttons(owner).Contains(method))
+				throw new Exception("no active object " + words[1]);
+			owner.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+			Frames(FrameTime);
+			return;
+		}
 		if (target == null)
 			throw new Exception("no active object " + words[1]);
 		switch (words[0])
@@ -87,7 +109,7 @@ static class Program
 	{
 		int count = Math.Max(1, (int)Math.Round(seconds / FrameTime));
 		var clock = System.Diagnostics.Stopwatch.StartNew();
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < count && !PlayerLoop.HasQuit; i++)
 		{
 			PlayerLoop.Frame();
 			int ahead = (int)((i + 1) * FrameTime * 1000 - clock.ElapsedMilliseconds);
@@ -98,8 +120,7 @@ static class Program
 
 	static IEnumerable<Transform> Roots()
 	{
-		return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()
-			.Where(t => t.parent == null && t.gameObject.activeSelf).OrderBy(t => t.name);
+		return PlayerLoop.Roots.Where(go => go != null && go.activeSelf).Select(go => go.transform);
 	}
 
 	static GameObject FindPath(string path)
@@ -145,6 +166,8 @@ static class Program
 			if (c is MonoBehaviour && (c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null))
 				shown.Add("[tap]");
 		}
+		foreach (string method in Buttons(t.gameObject))
+			shown.Add("[tap /" + method + "]");
 		if (shown.Count > 0)
 			Console.WriteLine(path + "  " + string.Join(" ", shown.Distinct()));
 		foreach (Transform child in t)
@@ -152,6 +175,15 @@ static class Program
 			if (child.gameObject.activeSelf)
 				Print(child, path + "/" + child.name);
 		}
+	}
+
+	// The game's click handlers that take no argument: the scenes' buttons call them.
+	static IEnumerable<string> Buttons(GameObject go)
+	{
+		return go.GetComponents<MonoBehaviour>()
+			.SelectMany(c => c.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+			.Where(m => m.DeclaringType.Assembly == typeof(UpdatePatchManager).Assembly && m.Name.Contains("Click") && !m.Name.StartsWith("<") && m.GetParameters().Length == 0)
+			.Select(m => m.Name).Distinct();
 	}
 
 	static string FindProjectRoot()
@@ -172,13 +204,11 @@ static class Program
 	{
 		Root<AppBackButtonManager>("AppBackButtonManager");
 		Root<CSoundManager>("CSoundManager");
-		GameObject patch = PlayerLoop.CreatePlaceholder("UpdatePatchManager");
-		patch.SetActive(false);
-		UpdatePatchManager manager = patch.AddComponent<UpdatePatchManager>();
+		UpdatePatchManager manager = Root<UpdatePatchManager>("UpdatePatchManager");
 		manager.m_PreLoadXMLText = Resources.Load("DB/UpdateTexts") as TextAsset;
 		manager.m_PreLoadXMLHeroin = Resources.Load("DB/Updateheroins") as TextAsset;
 		manager.m_PreLoadXMLProhibit = Resources.Load("DB/Prohibits") as TextAsset;
-		patch.SetActive(true);
+		manager.m_MsgBoxOption.gameObject.SetActive(false);
 	}
 
 	static void RegisterScenes()

@@ -93,15 +93,14 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		Color[] m_Pixels = new Color[1];
+		Color[] m_Pixels;
 		Texture2D() { }
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
-			m_Pixels = new Color[width * height];
 		}
-		public void SetPixel(int x, int y, Color color) { m_Pixels[y * width + x] = color; }
+		public void SetPixel(int x, int y, Color color) { (m_Pixels = m_Pixels ?? new Color[width * height])[y * width + x] = color; }
 		public void Apply() { }
 	}
 
@@ -133,7 +132,7 @@ namespace UnityEngine
 		public float length { get; internal set; }
 	}
 
-	// No sound device: the source keeps its settings and what it plays.
+	// No sound device: the source keeps its settings.
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }

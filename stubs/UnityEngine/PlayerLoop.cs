@@ -202,7 +202,7 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.Korean; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
 		public static string persistentDataPath
 		{

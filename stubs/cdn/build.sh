@@ -12,6 +12,7 @@ url=$(const UpdateURL)                      # http://<patch host>/<game path>
 base="$www/${url#http://*/}$(const DeviceURL)"
 live="$base$(const ServicePath)"
 bundle=$(grep -rhoE 'BUNDLE_VERSION *= *"[^"]+"' "$root/stubs/Assembly-CSharp-firstpass" | sed 's/.*"\(.*\)"/\1/')
+: "${bundle:?no BUNDLE_VERSION found in stubs/Assembly-CSharp-firstpass}"
 tables=$(sed -n '/void LoadAllXml/,/CheckCompleteAllLoad()/s/.*LoadXml<[^>]*>("\([^"]*\)".*/\1/p' "$root/src/DBManager.cs")
 rm -rf "$www"
 mkdir -p "$live/ver1/DB"
@@ -35,12 +36,13 @@ XML
   echo '</PatchFiles>'
 } > "$live/UpdatePatchXml.xml"
 
-# the zips that the first start unpacks into persistentDataPath (the real ones held art): one small file each
+# the zips that the first start unpacks into persistentDataPath (the real ones held art bundles): one small
+# stand-in bundle each, since Unzip refuses any entry that does not start with "UnityWeb"
 tmp=$(mktemp -d)
 for i in $(seq 1 "$(sed -n 's/.*const int c_ZipFileCount *= *\([0-9]*\);.*/\1/p' "$upm")"); do
   name=$(const strZipFileName); name=${name/\{0\}/$i}
-  echo "zip $i of the patch CDN stand-in" > "$tmp/${name%.zip}.txt"
-  (cd "$tmp" && zip -qX "$base/$name" "${name%.zip}.txt")
+  { printf 'UnityWeb'; echo "zip $i of the patch CDN stand-in"; } > "$tmp/${name%.zip}.scab"
+  (cd "$tmp" && zip -qX "$base/$name" "${name%.zip}.scab")
 done
 rm -rf "$tmp"
 echo "CDN built in $www ($(echo $tables | wc -w) tables)"
