@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Serialization;
 
 namespace GameServerStandIn
@@ -31,14 +30,8 @@ namespace GameServerStandIn
 				Server.Log("missing master data " + path);
 				return rows;
 			}
-			// Properties with a private setter (the Symbol ones) are skipped, as Mono's XmlSerializer skips them;
-			// .NET's refuses the type instead.
-			var skip = new XmlAttributeOverrides();
-			foreach (PropertyInfo property in typeof(T).GetProperties())
-				if (property.SetMethod != null && !property.SetMethod.IsPublic)
-					skip.Add(typeof(T), property.Name, new XmlAttributes { XmlIgnore = true });
 			using (Stream file = File.OpenRead(path))
-				foreach (T row in ((Ts)new XmlSerializer(typeof(Ts), skip).Deserialize(file)).DataList)
+				foreach (T row in ((Ts)new XmlSerializer(typeof(Ts)).Deserialize(file)).DataList)
 					rows.TryAdd(row.Key, row);
 			return rows;
 		}

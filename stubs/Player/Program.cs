@@ -214,7 +214,7 @@ static class Program
 	static void RegisterScenes()
 	{
 		PlayerLoop.RegisterScene("loading", () => Root<Loading>("Loading"));
-		PlayerLoop.RegisterScene("Login", () => Root<LoginManager>("LoginManager"));
+		PlayerLoop.RegisterScene("Login", () => Root<LoginManager>("LoginManager").m_IsOnline = true);
 		PlayerLoop.RegisterScene("main", () =>
 		{
 			Root<MenuMain>("MenuMain");

@@ -35,22 +35,41 @@ namespace DRATADEXHub2Plugin
 	/// <summary>Every method returns 0 (request accepted); the answer comes with the callback.</summary>
 	public class HubPlugin
 	{
-		/// <summary>The id of the one device that this process plays.</summary>
+		/// <summary>The id of the one device that this player plays.</summary>
 		internal const string DeviceId = "400000000000001";
 		const int ERROR_GUEST = 1402;       // no such guest (LoginManager then offers the account login)
 		const int ERROR_NOT_SIGNED_IN = 1403;
 		const int ERROR_CANDIDATE = 1405;   // GuestBind to a uid that GuestAcquireUid did not hand out
 		const int ERROR_PATH = 1404;
 
-		private int m_LastId = 100000000;
+		private int m_LastId = new System.Random().Next(100000000, 900000000);   // each device its own ids, kept in hub.json
 		private readonly HashSet<string> m_Guests = new HashSet<string>();        // made by guest/create, not bound yet
 		private readonly HashSet<string> m_Candidates = new HashSet<string>();    // handed out by GuestAcquireUid
 		private string m_DeviceAccount;   // the account bound to this device: device/registered says is_registered
 		private string m_SignedIn;        // the account signed in (Auth, GuestBind), read by user/me
 
+		/// <summary>Reads back the ids that earlier runs made, which the hub's server would keep (file hub.json).</summary>
 		public int Initialize()
 		{
+			string path = System.IO.Path.Combine(Application.persistentDataPath, "hub.json");
+			if (!System.IO.File.Exists(path))
+				return 0;
+			JsonNode state = JsonNode.Parse(System.IO.File.ReadAllText(path));
+			m_LastId = (int)state["last"];
+			m_DeviceAccount = (string)state["device"];
+			foreach (JsonNode guest in state["guests"].AsArray())
+				m_Guests.Add((string)guest);
 			return 0;
+		}
+
+		private void Save()
+		{
+			var guests = new JsonArray();
+			foreach (string guest in m_Guests)
+				guests.Add(guest);
+			var state = new JsonObject { ["last"] = m_LastId, ["device"] = m_DeviceAccount, ["guests"] = guests };
+			System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "hub.json"), state.ToJsonString());
 		}
 
 		public int AsyncRequest(string path, string json, GameObject target, string callback)
@@ -65,6 +84,7 @@ namespace DRATADEXHub2Plugin
 				case "guest/create":
 					string guest = NewId();
 					m_Guests.Add(guest);
+					Save();
 					reply = Ok();
 					reply["guest_uid"] = guest;
 					reply["did"] = DeviceId;
@@ -104,7 +124,10 @@ namespace DRATADEXHub2Plugin
 		public int Auth(GameObject target, string callback)
 		{
 			if (m_DeviceAccount == null)
+			{
 				m_DeviceAccount = NewId();
+				Save();
+			}
 			return Answer(target, callback, SignIn(m_DeviceAccount));
 		}
 
@@ -132,6 +155,7 @@ namespace DRATADEXHub2Plugin
 				return Answer(target, callback, Error(ERROR_CANDIDATE, "uid " + candidateUid + " was not acquired"));
 			m_Guests.Remove(guestUid);
 			m_DeviceAccount = candidateUid;
+			Save();
 			return Answer(target, callback, SignIn(candidateUid));
 		}
 
