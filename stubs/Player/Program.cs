@@ -7,28 +7,13 @@ using System.Linq;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	const float FrameTime = 1f / 30f;
 
 	static int Main(string[] args)
 	{
-		string root = FindProjectRoot();
-		PlayerLoop.ResourcesPath = Path.Combine(root, "src", "Resources");
-		// The device's folders: <dir>/Android/data/<package>/files, and the expansion file that the store installs
-		// with the app (a blank one here: it holds art) in <dir>/Android/obb/<package>.
-		string device = Path.GetFullPath(args.Length > 0 ? args[0] : "persistent");
-		PlayerLoop.PersistentDataPath = Path.Combine(device, "Android", "data", Util.GetAppName(), "files");
-		string obb = Path.Combine(device, "Android", "obb", Util.GetAppName());
-		Directory.CreateDirectory(PlayerLoop.PersistentDataPath);
-		Directory.CreateDirectory(obb);
-		if (Directory.GetFiles(obb).Length == 0)
-			File.WriteAllBytes(Path.Combine(obb, "main." + Util.GetAppVersionCode() + "." + Util.GetAppName() + ".obb"), new byte[0]);
-		DRATADEXStandIns.Register();
-		PlayerLoop.RegisterScene("boot", BuildBootScene);
-		RegisterScenes();
-		Application.LoadLevel("boot");
-		PlayerLoop.Frame();
+		Boot(args.Length > 0 ? args[0] : "persistent");
 
 		var commands = new System.Collections.Concurrent.BlockingCollection<string>();
 		new Thread(() => { string line; while ((line = Console.In.ReadLine()) != null) commands.Add(line); commands.CompleteAdding(); }) { IsBackground = true }.Start();
@@ -51,6 +36,26 @@ static class Program
 		}
 		PlayerLoop.Quit();
 		return 0;
+	}
+
+	// Installs the game on a device folder and loads its first scene.
+	public static void Boot(string deviceFolder)
+	{
+		PlayerLoop.ResourcesPath = Path.Combine(FindProjectRoot(), "src", "Resources");
+		// The device's folders: <dir>/Android/data/<package>/files, and the expansion file that the store installs
+		// with the app (a blank one here: it holds art) in <dir>/Android/obb/<package>.
+		string device = Path.GetFullPath(deviceFolder);
+		PlayerLoop.PersistentDataPath = Path.Combine(device, "Android", "data", Util.GetAppName(), "files");
+		string obb = Path.Combine(device, "Android", "obb", Util.GetAppName());
+		Directory.CreateDirectory(PlayerLoop.PersistentDataPath);
+		Directory.CreateDirectory(obb);
+		if (Directory.GetFiles(obb).Length == 0)
+			File.WriteAllBytes(Path.Combine(obb, "main." + Util.GetAppVersionCode() + "." + Util.GetAppName() + ".obb"), new byte[0]);
+		DRATADEXStandIns.Register();
+		PlayerLoop.RegisterScene("boot", BuildBootScene);
+		RegisterScenes();
+		Application.LoadLevel("boot");
+		PlayerLoop.Frame();
 	}
 
 	static void Run(string[] words)

@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class JobTests
+{
+	// J01: the boot scene downloaded the patch from the CDN and loaded the master data from its bundles.
+	[Fact]
+	public void BootLoadsTheMasterDataFromThePatch()
+	{
+		Assert.Equal(1f, PlayerPrefs.GetFloat(UpdatePatchManager.c_strSavePatchVersion));
+		Character kai = SingletonBehaviour<DBManager>.Instance.GetCharacter(10101);
+		Assert.Equal("카이", SingletonBehaviour<DBManager>.Instance.GetText(kai.Ch_Name_ID));
+		Assert.Equal(eChElement.fire, kai.Ch_Element);
+		Assert.Equal(192, kai.Ch_MaxPOW);
+		Assert.Equal("함께할 팀을 고르세요", SingletonBehaviour<DBManager>.Instance.GetText("ui_tutorial_select_title"));
+	}
+
+	// J03, J04: a new guest logs in, gets the nickname prompt, refuses an empty name, sets one and reaches the
+	// main scene; logging in again keeps the nickname.
+	[Fact]
+	public void NewGuestLogsInAndSetsANickname()
+	{
+		LoginManager login = UnityEngine.Object.FindObjectOfType<LoginManager>();
+		login.SendMessage("OnClickGuest");
+		GameFixture.Until(() => login.m_hubBtnBox.m_TitleLabel.text != "");
+		login.m_hubBtnBox.SendMessage("OnClick1stBtn");
+		GameFixture.Until(() => login.m_InputBox.m_TitleLabel.text != "");
+
+		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+		Assert.Equal("", asset.NickName);
+		Assert.Equal(0, asset.AssetInfo.Tutorial);
+		Assert.Empty(Singleton<Inventory>.Instance.Cards);
+
+		login.m_InputBox.SendMessage("OnClickYesBtn");
+		Assert.True(login.m_ErrorBox.gameObject.activeSelf);
+		login.m_ErrorBox.SendMessage("OnClickYesBtn");
+		GameFixture.Until(() => login.m_InputBox.gameObject.activeSelf);
+
+		string name = "t" + new System.Random().Next(1000000);
+		login.m_NickNameInput.Type(name);
+		login.m_InputBox.SendMessage("OnClickYesBtn");
+		GameFixture.Until(() => login.m_2BtnBox.gameObject.activeSelf && login.m_2BtnBox.m_TitleLabel.text != "");
+		login.m_2BtnBox.SendMessage("OnClick1stBtn");
+		GameFixture.Until(() => Application.loadedLevelName == "main");
+		Assert.Equal(name, asset.NickName);
+
+		SingletonBehaviour<NetworkManager>.Instance.Initialize();
+		asset.AssetInfo.NickName = new byte[0];
+		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
+		LoginManager first = login;
+		GameFixture.Until(() => (login = UnityEngine.Object.FindObjectOfType<LoginManager>()) != null && login != first);
+		float shown = Time.time;
+		GameFixture.Until(() => Time.time > shown + 3f);
+		login.SendMessage("OnClickGuest");
+		GameFixture.Until(() => Application.loadedLevelName == "main");
+		Assert.Equal(name, asset.NickName);
+	}
+}
