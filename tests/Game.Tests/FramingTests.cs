@@ -1,22 +1,23 @@
-using System.IO;
+using System.Collections.Generic;
 using System.Reflection;
 using Xunit;
 
 [Collection("game")]
 public class FramingTests
 {
-	// A message with attached records that the socket hands over in two reads (the first cut inside the
-	// header): the receive path keeps the unfinished bytes and dispatches the message once, whole.
+	// SC_ALL_BASIC_DATA with a card record attached, handed over by the socket in two reads (the first cut
+	// inside the header): the receive path keeps the unfinished bytes and dispatches the message once, whole.
 	[Fact]
 	public void AttachedRecordsSplitAcrossTwoReadsAreDispatchedOnce()
 	{
-		var frame = new MemoryStream();
-		var writer = new BinaryWriter(frame);
-		new MsgBase { msg = MSG_COMMAND.SC_FLAG, size = 31 + 2 }.WriteArray(writer);
-		writer.Write(new byte[20] { (byte)'S', (byte)'P', (byte)'L', (byte)'I', (byte)'T', 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
-		writer.Write(false);
-		writer.Write(2);
-		writer.Write(new[] { (byte)'4', (byte)'2' });
+		var data = new SC_AllBasicData();
+		var card = new BasicCard { iHandle = 77, iId = 10101, iLv = 3 };
+		int cardSize = CNetConverter.GetSize<BasicCard>();
+		data.msgBase = new MsgBase { msg = MSG_COMMAND.SC_ALL_BASIC_DATA, size = CNetConverter.GetSize<SC_AllBasicData>() + cardSize };
+		data.accountInfo.iGold = 1234;
+		data.card_count = 1;
+		var frame = new List<byte>(CNetConverter.ObjectToByteArray(data));
+		frame.AddRange(CNetConverter.ObjectToByteArray(card));
 		var server = new Cipher();
 		server.Init();
 		byte[] wire = server.Encrypt(frame.ToArray());
@@ -24,6 +25,7 @@ public class FramingTests
 		NetworkManager network = SingletonBehaviour<NetworkManager>.Instance;
 		MethodInfo procMsgs = typeof(NetworkManager).GetMethod("ProcMsgs", BindingFlags.Instance | BindingFlags.NonPublic);
 		Singleton<Cipher>.Instance.Init();
+		Singleton<Inventory>.Instance.Clear();
 		int carried = 0;
 		foreach (int[] read in new[] { new[] { 0, 4 }, new[] { 4, wire.Length - 4 } })
 		{
@@ -34,9 +36,10 @@ public class FramingTests
 			object[] args = { carried + read[1], network.RecvBuf, 0 };
 			procMsgs.Invoke(network, args);
 			carried = (int)args[2];
-			Assert.Equal(read[0] != 0, Singleton<FlagManager>.Instance.IsExistFlag("SPLIT"));
+			Assert.Equal(read[0] == 0 ? 0 : 1, Singleton<Inventory>.Instance.Cards.Count);
 		}
 		Assert.Equal(0, carried);
-		Assert.Equal("42", Singleton<FlagManager>.Instance.GetFlag("SPLIT"));
+		Assert.Equal(1234, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+		Assert.Equal(10101, Singleton<Inventory>.Instance.Cards[77].ID);
 	}
 }
