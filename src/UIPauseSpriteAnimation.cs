@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,37 +9,34 @@ using UnityEngine;
 /// </summary>
 
 [AddComponentMenu("NGUI/UI/Pause Sprite Animation")]
-public class UIPauseSpriteAnimation : MonoBehaviour
+public class UIPauseSpriteAnimation : UISpriteAnimation
 {
-	public int framesPerSecond = 30;
-	public string namePrefix = "";
-
 	/// <summary>
 	/// The frame to hold on; a negative index holds on the last frame.
 	/// </summary>
 	public int pauseIndex = -1;
 	public float pauseTime = 1f;
 
-	UISprite mSprite;
-	List<string> mSpriteNames = new List<string>();
-	int mIndex = 0;
-	float mDelta = 0f;
-	bool mPlaying = false;
 	bool mPaused = false;
 
 	Action mActionEnd;
 	Action mActionPause;
 
-	void Update ()
+	void Awake ()
 	{
-		if (!mPlaying || framesPerSecond <= 0) return;
+		mActive = false;
+	}
+
+	protected override void Update ()
+	{
+		if (!mActive || framesPerSecond <= 0) return;
 
 		mDelta += Time.deltaTime;
 		float rate = 1f / framesPerSecond;
 		int lastIndex = Mathf.Max(1, mSpriteNames.Count) - 1;
 		int pause = (pauseIndex < 0) ? lastIndex : Mathf.Min(pauseIndex, lastIndex);
 
-		while (mPlaying && mDelta >= rate)
+		while (mActive && mDelta >= rate)
 		{
 			if (!mPaused && mIndex == pause)
 			{
@@ -60,35 +56,9 @@ public class UIPauseSpriteAnimation : MonoBehaviour
 			}
 			else
 			{
-				mPlaying = false;
-				enabled = false;
+				mActive = false;
 				if (mActionEnd != null) mActionEnd();
 			}
-		}
-	}
-
-	void RebuildSpriteList ()
-	{
-		if (mSprite == null) mSprite = GetComponent<UISprite>();
-		mSpriteNames.Clear();
-
-		if (mSprite != null && mSprite.atlas != null)
-		{
-			foreach (UIAtlas.Sprite sp in mSprite.atlas.spriteList)
-			{
-				if (string.IsNullOrEmpty(namePrefix) || sp.name.StartsWith(namePrefix))
-					mSpriteNames.Add(sp.name);
-			}
-			mSpriteNames.Sort();
-		}
-	}
-
-	void ShowFrame ()
-	{
-		if (mSprite != null && mIndex < mSpriteNames.Count)
-		{
-			mSprite.spriteName = mSpriteNames[mIndex];
-			mSprite.MakePixelPerfect();
 		}
 	}
 
@@ -104,15 +74,10 @@ public class UIPauseSpriteAnimation : MonoBehaviour
 	/// <summary>
 	/// Plays from the first frame again.
 	/// </summary>
-	public void Reset ()
+	public new void Reset ()
 	{
-		enabled = true;
-		mPlaying = true;
-
 		RebuildSpriteList();
-		mIndex = 0;
-		mDelta = 0f;
 		mPaused = false;
-		ShowFrame();
+		base.Reset();
 	}
 }
