@@ -17,8 +17,8 @@ public class JobTests
 		Assert.Equal("함께할 팀을 고르세요", SingletonBehaviour<DBManager>.Instance.GetText("ui_tutorial_select_title"));
 	}
 
-	// J03, J04: a new guest logs in, gets the nickname prompt, refuses an empty name, sets one and reaches the
-	// main scene; logging in again keeps the nickname.
+	// J03, J04, J06: a new guest logs in, gets the nickname prompt, refuses an empty name, sets one and reaches
+	// the main scene; a resume refreshes the stamina from the server; logging in again keeps the nickname.
 	[Fact]
 	public void NewGuestLogsInAndSetsANickname()
 	{
@@ -45,6 +45,12 @@ public class JobTests
 		login.m_2BtnBox.SendMessage("OnClick1stBtn");
 		GameFixture.Until(() => Application.loadedLevelName == "main");
 		Assert.Equal(name, asset.NickName);
+
+		// J06: back from a pause, the client asks the server for its stamina and spirit again.
+		asset.AssetInfo.Stamina = 3;
+		PlayerLoop.Pause(true);
+		PlayerLoop.Pause(false);
+		GameFixture.Until(() => asset.ST == asset.AssetInfo.MaxStamina);
 
 		SingletonBehaviour<NetworkManager>.Instance.Initialize();
 		asset.AssetInfo.NickName = new byte[0];
