@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 namespace GameServerStandIn
 {
 	/// <summary>The master data tables the server reads: the client's XML files, through the game's own row classes.</summary>
-	public class MasterData
+	public partial class MasterData
 	{
 		public readonly string Dir;
 		public readonly Dictionary<int, Character> Characters;
@@ -85,7 +85,7 @@ namespace GameServerStandIn
 	}
 
 	/// <summary>One account, as the server keeps it.</summary>
-	public class User
+	public partial class User
 	{
 		public string Id;
 		public int Handle;
@@ -179,6 +179,11 @@ namespace GameServerStandIn
 			User user;
 			m_Users.TryGetValue(id, out user);
 			return user;
+		}
+
+		public void Remove(string id)
+		{
+			m_Users.Remove(id);
 		}
 
 		public User FindByNickName(string nickName)

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Threading;
 using UnityEngine;
 
-public static class Program
+public static partial class Program
 {
 	const float FrameTime = 1f / 30f;
 

@@ -1,17 +1,25 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // The game installed on a new device folder and started as the player starts it, once for all tests: it runs
-// against the CDN and the game server that stubs/services.sh starts.
+// against the CDN that `stubs/services.sh cdn` starts and the game server stand-in, run here in the tests' own
+// process so that a test can look at or change an account (under Server.Sync).
 public class GameFixture
 {
+	public static Server Server;
+
 	public GameFixture()
 	{
+		Server.Log = line => { };
+		Server = new Server(MasterData.FindDefaultDir());
+		Server.Start();
 		Program.Boot(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 		UpdatePatchManager patch = UnityEngine.Object.FindObjectOfType<UpdatePatchManager>();
 		// A new device asks before it downloads the resources (the box is hidden at Start, then opened).
@@ -33,6 +41,88 @@ public class GameFixture
 			PlayerLoop.Frame();
 			Thread.Sleep(5);
 		}
+	}
+
+	// Runs frames for the given game time.
+	public static void Wait(float seconds)
+	{
+		float end = Time.time + seconds;
+		Until(() => Time.time >= end);
+	}
+
+	// The account that the game is logged in as.
+	public static GameServerStandIn.User Player
+	{
+		get { lock (Server.Sync) return Server.Accounts.All.First(user => user.Session != null); }
+	}
+
+	// The game in the main scene, logged in as a player who has a nickname, picked the starter team and finished
+	// the tutorial (as a returning player); logs in (a new guest on the first call) where needed.
+	public static void EnterMain()
+	{
+		if (Application.loadedLevelName != "main")
+			LogIn();
+		if (Player.Tutorial == TutorialManager.c_nCompleteStep)
+			return;
+		if (Player.DefaultCard == 0)
+		{
+			// The tutorial's starter pick, as TP_CharacterSelect sends it.
+			SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_DefaultCard { index = 1 });
+			Until(() => Player.DefaultCard != 0 && Singleton<Inventory>.Instance.Cards.Count > 0);
+		}
+		lock (Server.Sync)
+			Player.Tutorial = TutorialManager.c_nCompleteStep;
+		Relogin();
+	}
+
+	// Back to the title and in again, so that the client reads the account afresh.
+	public static void Relogin()
+	{
+		ToTitle();
+		LogIn();
+	}
+
+	// Back to the title scene, as a server or language change does.
+	public static void ToTitle()
+	{
+		SingletonBehaviour<NetworkManager>.Instance.Initialize();
+		LoginManager first = UnityEngine.Object.FindObjectOfType<LoginManager>();
+		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
+		Until(() => UnityEngine.Object.FindObjectOfType<LoginManager>() is LoginManager l && l != first);
+		Wait(3f);
+	}
+
+	// The next login of this device's guest id makes a new account (the server forgets the current one).
+	public static void NewAccount()
+	{
+		if (Application.loadedLevelName == "Login")
+			return;
+		lock (Server.Sync)
+			Server.Accounts.Remove(Player.Id);
+		ToTitle();
+	}
+
+	// From the title: the guest button, the hub's guest confirmation and the nickname prompt where they come.
+	public static void LogIn()
+	{
+		LoginManager login = UnityEngine.Object.FindObjectOfType<LoginManager>();
+		login.SendMessage("OnClickGuest");
+		Until(() => Application.loadedLevelName == "main" || login.m_hubBtnBox.gameObject.activeSelf && login.m_hubBtnBox.m_TitleLabel.text != ""
+			|| login.m_InputBox.gameObject.activeSelf && login.m_InputBox.m_TitleLabel.text != "");
+		if (login.m_hubBtnBox.gameObject.activeSelf && login.m_hubBtnBox.m_TitleLabel.text != "")
+		{
+			login.m_hubBtnBox.SendMessage("OnClick1stBtn");
+			Until(() => Application.loadedLevelName == "main" || login.m_InputBox.gameObject.activeSelf && login.m_InputBox.m_TitleLabel.text != "");
+		}
+		if (Application.loadedLevelName != "main")
+		{
+			login.m_NickNameInput.Type("p" + new System.Random().Next(1000000));
+			login.m_InputBox.SendMessage("OnClickYesBtn");
+			Until(() => login.m_2BtnBox.gameObject.activeSelf && login.m_2BtnBox.m_TitleLabel.text != "");
+			login.m_2BtnBox.SendMessage("OnClick1stBtn");
+		}
+		Until(() => Application.loadedLevelName == "main");
+		Wait(2f);
 	}
 }
 

@@ -22,10 +22,13 @@ public class JobTests
 	[Fact]
 	public void NewGuestLogsInAndSetsANickname()
 	{
+		GameFixture.NewAccount();
 		LoginManager login = UnityEngine.Object.FindObjectOfType<LoginManager>();
 		login.SendMessage("OnClickGuest");
-		GameFixture.Until(() => login.m_hubBtnBox.m_TitleLabel.text != "");
-		login.m_hubBtnBox.SendMessage("OnClick1stBtn");
+		// The hub asks to confirm a guest only when this device makes its first one.
+		GameFixture.Until(() => login.m_hubBtnBox.m_TitleLabel.text != "" || login.m_InputBox.m_TitleLabel.text != "");
+		if (login.m_InputBox.m_TitleLabel.text == "")
+			login.m_hubBtnBox.SendMessage("OnClick1stBtn");
 		GameFixture.Until(() => login.m_InputBox.m_TitleLabel.text != "");
 
 		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
