@@ -158,32 +158,41 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The tutorial's starter pick (TP_CharacterSelect, index 1 left, 2 right). The first pick gives the side's
-		/// main character and its three members as cards (SC_CARD), the main one deployed in team 1 as its ace
-		/// (SC_UPDATE_TEAM); the members stay undeployed for the formation steps. Then SC_DEFAULT_CARD result 0
-		/// (the tutorial's next step).
+		/// starter cards (SC_CARD) and team 1 (SC_UPDATE_TEAM). Then SC_DEFAULT_CARD result 0 (the tutorial's next step).
 		/// </summary>
+		/// <summary>
+		/// The side's main character and its three members as cards, the main one deployed in team 1 as its ace; the
+		/// members stay undeployed for the formation steps.
+		/// </summary>
+		public static void GiveStarter(AccountStore accounts, User user, int index)
+		{
+			string side = index == 2 ? "Right" : "Left";
+			foreach (string name in new[] { "CharId", "Sub0Id", "Sub1Id", "Sub2Id" }) {
+				FieldInfo field = typeof(TP_CharacterSelect).GetField("c_n" + side + name, BindingFlags.NonPublic | BindingFlags.Static);
+				user.Cards.Add(accounts.NewCard((int)field.GetRawConstantValue()));
+			}
+			BasicCard main = user.Cards[user.Cards.Count - 4];
+			eChPosition pos = accounts.PositionOf(main.iId);
+			Team team = Wire.New<Team>();
+			team.iAceIndex = (sbyte)(pos == eChPosition.GK ? 9 : ((int)pos - 1) * 3);
+			team.iCardHandle[team.iAceIndex] = main.iHandle;
+			user.Teams[0] = team;
+		}
+
 		static void OnDefaultCard(Session s, CS_DefaultCard msg)
 		{
 			User user = s.User;
 			if (user.DefaultCard == 0) {
-				string side = msg.index == 2 ? "Right" : "Left";
-				foreach (string name in new[] { "CharId", "Sub0Id", "Sub1Id", "Sub2Id" }) {
-					FieldInfo field = typeof(TP_CharacterSelect).GetField("c_n" + side + name, BindingFlags.NonPublic | BindingFlags.Static);
-					BasicCard card = s.Server.Accounts.NewCard((int)field.GetRawConstantValue());
-					user.Cards.Add(card);
+				int first = user.Cards.Count;
+				GiveStarter(s.Server.Accounts, user, msg.index);
+				foreach (BasicCard card in user.Cards.GetRange(first, user.Cards.Count - first)) {
 					SC_Card cardMsg = Wire.New<SC_Card>();
 					cardMsg.card = card;
 					s.Send(MSG_COMMAND.SC_CARD, cardMsg);
 				}
-				BasicCard main = user.Cards[user.Cards.Count - 4];
-				eChPosition pos = s.Server.Accounts.PositionOf(main.iId);
-				Team team = Wire.New<Team>();
-				team.iAceIndex = (sbyte)(pos == eChPosition.GK ? 9 : ((int)pos - 1) * 3);
-				team.iCardHandle[team.iAceIndex] = main.iHandle;
-				user.Teams[0] = team;
 				SC_UpdateTeam teamMsg = Wire.New<SC_UpdateTeam>();
 				teamMsg.isMainTeam = 1;
-				teamMsg.updated_team = team;
+				teamMsg.updated_team = user.Teams[0];
 				s.Send(MSG_COMMAND.SC_UPDATE_TEAM, teamMsg);
 			}
 			user.DefaultCard = (byte)msg.index;

@@ -52,6 +52,7 @@ public static partial class Program
 		if (Directory.GetFiles(obb).Length == 0)
 			File.WriteAllBytes(Path.Combine(obb, "main." + Util.GetAppVersionCode() + "." + Util.GetAppName() + ".obb"), new byte[0]);
 		DRATADEXStandIns.Register();
+		RegisterSceneContent();
 		PlayerLoop.RegisterScene("boot", BuildBootScene);
 		RegisterScenes();
 		Application.LoadLevel("boot");

@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine API (UnityEngine.GameObject, with the stand-in's placeholders); not Unity.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -60,7 +61,7 @@ namespace UnityEngine
 		{
 			if (componentType == null) { Debug.LogError("AddComponent: no such component type"); return null; }
 			Component c = Attach(componentType);
-			if (m_Placeholder && s_WireDepth < 3)
+			if (m_Placeholder && s_WireDepth < 6)
 			{
 				s_WireDepth++;
 				try { Wire(c); } finally { s_WireDepth--; }
@@ -71,17 +72,57 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(string className) { return AddComponent(PlayerLoop.FindType(className)); }
 
-		// On a placeholder, a null serialized GameObject/Transform/Component field gets the child named after the field.
+		// On a placeholder, a null serialized GameObject/Transform/Component field gets the child named after the field,
+		// and an array or list of them gets children named after the field and the index: as many as its length,
+		// or as PlayerLoop.ListLengths gives for an empty one. What a scene keeps hidden until the code opens it
+		// (a message box or popup, by its field or type name, or a field that PlayerLoop.HiddenFields names) starts hidden.
 		void Wire(Component c)
 		{
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
 				Type ft = f.FieldType;
-				if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
-				if ((Object)f.GetValue(c) != null || ft.IsAbstract || typeof(MonoBehaviour).IsAssignableFrom(ft) && InAncestors(ft)) continue;
-				Transform child = m_Transform.Find(f.Name);
-				f.SetValue(c, ft == typeof(GameObject) ? (object)child.gameObject : child.GetComponent(ft));
+				if (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+				{
+					WireList(c, f, ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0]);
+					continue;
+				}
+				if (!Wirable(ft) || (Object)f.GetValue(c) != null || typeof(MonoBehaviour).IsAssignableFrom(ft) && InAncestors(ft)) continue;
+				f.SetValue(c, WireChild(f.Name, ft, PlayerLoop.HiddenFields.Contains(c.GetType().Name + "." + f.Name)));
 			}
+		}
+
+		static bool Wirable(Type t) { return (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) && (!t.IsAbstract || PlayerLoop.Concrete.ContainsKey(t)); }
+
+		void WireList(Component c, FieldInfo f, Type et)
+		{
+			if (!Wirable(et) || typeof(MonoBehaviour).IsAssignableFrom(et) && InAncestors(et)) return;
+			IList list = (IList)f.GetValue(c);
+			int length = list != null && list.Count > 0 ? list.Count
+				: PlayerLoop.ListLengths.TryGetValue(c.GetType().Name + "." + f.Name, out int n) ? n : 0;
+			if (length == 0) return;
+			if (list == null || list.Count == 0)
+			{
+				list = f.FieldType.IsArray ? Array.CreateInstance(et, length) : (IList)Activator.CreateInstance(f.FieldType);
+				if (!f.FieldType.IsArray) for (int i = 0; i < length; i++) list.Add(null);
+				f.SetValue(c, list);
+			}
+			for (int i = 0; i < length; i++)
+				if ((Object)list[i] == null) list[i] = WireChild(f.Name + i, et, false);
+		}
+
+		object WireChild(string name, Type type, bool hidden)
+		{
+			Transform child = m_Transform.Find(name);
+			if (child.gameObject.m_Components.Count == 1 && (hidden || Hidden(name, type))) child.gameObject.m_Active = false;
+			if (type == typeof(GameObject)) return child.gameObject;
+			return child.GetComponent(type) ?? child.gameObject.AddComponent(PlayerLoop.Concrete[type]);
+		}
+
+		static bool Hidden(string name, Type type)
+		{
+			foreach (string n in new[] { name, type.Name })
+				if (n.Contains("Popup") || n.Contains("MsgBox") || n.EndsWith("Box")) return true;
+			return false;
 		}
 
 		bool InAncestors(Type type)

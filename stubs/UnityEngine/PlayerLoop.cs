@@ -29,6 +29,14 @@ namespace UnityEngine
 		public static string ResourcesPath { get; set; } = "Resources";
 		// What Application.persistentDataPath names (created when asked for).
 		public static string PersistentDataPath { get; set; } = "./persistent";
+		// Scene content: how many elements an empty serialized array or list of a placeholder holds, by
+		// "Class.field" (see GameObject.Wire).
+		public static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>();
+		// Fields ("Class.field") whose object the scene keeps hidden until the code shows it, beside the message boxes
+		// and popups that GameObject.Wire knows by name.
+		public static readonly HashSet<string> HiddenFields = new HashSet<string>();
+		// The class a placeholder gets for a field of an abstract component type (a scene holds some subclass).
+		public static readonly Dictionary<Type, Type> Concrete = new Dictionary<Type, Type>();
 		// The scene roots (objects without a parent, not prefabs), in creation order.
 		public static IReadOnlyList<GameObject> Roots { get { return s_Roots; } }
 		// Set once OnApplicationQuit has been sent (Application.Quit or Quit()).
@@ -212,6 +220,10 @@ namespace UnityEngine
 				return Path.GetFullPath(PlayerLoop.PersistentDataPath).TrimEnd('/');
 			}
 		}
+
+		internal static LogCallback s_LogCallback;
+		// Errors only: the tests watch them.
+		public static void RegisterLogCallback(LogCallback handler) { s_LogCallback = handler; }
 
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 		// OnApplicationQuit is sent at the end of the frame.

@@ -62,44 +62,42 @@ public class GameFixture
 	{
 		if (Application.loadedLevelName != "main")
 			LogIn();
-		if (Player.Tutorial == TutorialManager.c_nCompleteStep)
+		GameServerStandIn.User user = Player;
+		if (user.Tutorial == TutorialManager.c_nCompleteStep)
 			return;
-		if (Player.DefaultCard == 0)
-		{
-			// The tutorial's starter pick, as TP_CharacterSelect sends it.
-			SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_DefaultCard { index = 1 });
-			Until(() => Player.DefaultCard != 0 && Singleton<Inventory>.Instance.Cards.Count > 0);
-		}
 		lock (Server.Sync)
-			Player.Tutorial = TutorialManager.c_nCompleteStep;
+		{
+			// The tutorial's starter pick (CS_DefaultCard) and its end, as the server keeps them.
+			if (user.DefaultCard == 0)
+				Login.GiveStarter(Server.Accounts, user, user.DefaultCard = 1);
+			user.Tutorial = TutorialManager.c_nCompleteStep;
+		}
 		Relogin();
 	}
 
-	// Back to the title and in again, so that the client reads the account afresh.
+	// Back to the title, which logs the player in again by itself, so that the client reads the account afresh.
 	public static void Relogin()
 	{
-		ToTitle();
-		LogIn();
-	}
-
-	// Back to the title scene, as a server or language change does.
-	public static void ToTitle()
-	{
 		SingletonBehaviour<NetworkManager>.Instance.Initialize();
-		LoginManager first = UnityEngine.Object.FindObjectOfType<LoginManager>();
+		MenuMain first = MenuMain.instance;
 		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
-		Until(() => UnityEngine.Object.FindObjectOfType<LoginManager>() is LoginManager l && l != first);
-		Wait(3f);
+		Until(() => Application.loadedLevelName == "main" && MenuMain.instance != first);
+		Wait(2f);
 	}
 
-	// The next login of this device's guest id makes a new account (the server forgets the current one).
+	// The title as after a new start of the app, where the next login of this device's guest id makes a new
+	// account (the server forgets the current one).
 	public static void NewAccount()
 	{
 		if (Application.loadedLevelName == "Login")
 			return;
 		lock (Server.Sync)
 			Server.Accounts.Remove(Player.Id);
-		ToTitle();
+		SingletonBehaviour<NetworkManager>.Instance.Initialize();
+		SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle = 0;
+		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
+		Until(() => UnityEngine.Object.FindObjectOfType<LoginManager>() != null);
+		Wait(3f);
 	}
 
 	// From the title: the guest button, the hub's guest confirmation and the nickname prompt where they come.

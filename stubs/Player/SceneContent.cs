@@ -1,0 +1,25 @@
+// Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
+// elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
+// which objects start hidden, and the class that a field of an abstract type holds.
+using UnityEngine;
+
+public static partial class Program
+{
+	static void RegisterSceneContent()
+	{
+		PlayerLoop.Concrete[typeof(UITweener)] = typeof(TweenPosition);
+		foreach (var entry in new (string, int)[]
+		{
+			("MenuMain.arHeroinAtlas", 2),                  // eHeroinAtlas
+			("MenuMain.MainBackgroundSprs", 1),
+			("MainBackground.m_ContentObjs", (int)eMAINPAGE.MAX),
+			("ShopSubMenu.m_ContentTwList", 1),
+			("ShopSubMenu.m_BuyCashPageComeOutObjList", 1),
+			("CardManageSubMenu.m_ContentTwList", 1),
+			("RarityStarsBehaviour.m_SmallStars", 5),      // up to four silver stars, or a gold one and four more
+		})
+			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
+		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj" })
+			PlayerLoop.HiddenFields.Add(field);
+	}
+}
