@@ -209,7 +209,13 @@ public static partial class Program
 	static void BuildBootScene()
 	{
 		Root<AppBackButtonManager>("AppBackButtonManager");
-		Root<CSoundManager>("CSoundManager");
+		// The heroines' voice clips that the scene gives the sound manager (named as the Heroins tables' snd_voice).
+		CSoundManager sound = Root<CSoundManager>("CSoundManager");
+		for (int i = 0; i < sound.ManHeroinMentList.Length; i++)
+		{
+			sound.ManHeroinMentList[i] = Resources.Load(string.Format("Sound/snd_heroin_m_{0:00}", i + 1)) as AudioClip;
+			sound.WomanHeroinMentList[i] = Resources.Load(string.Format("Sound/snd_heroin_w_{0:00}", i + 1)) as AudioClip;
+		}
 		UpdatePatchManager manager = Root<UpdatePatchManager>("UpdatePatchManager");
 		manager.m_PreLoadXMLText = Resources.Load("DB/UpdateTexts") as TextAsset;
 		manager.m_PreLoadXMLHeroin = Resources.Load("DB/Updateheroins") as TextAsset;

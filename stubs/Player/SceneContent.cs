@@ -16,6 +16,10 @@ public static partial class Program
 			("ShopSubMenu.m_ContentTwList", 1),
 			("ShopSubMenu.m_BuyCashPageComeOutObjList", 1),
 			("CardManageSubMenu.m_ContentTwList", 1),
+			("MailPanel.m_ComeOutObjList", 1),
+			("FriendListPanel.m_ComeOutObjList", 1),
+			("CollectionPanel.m_ComeOutObjList", 1),
+			("AllStarRoomPanel.m_ComeOutObjList", 1),
 			("RarityStarsBehaviour.m_SmallStars", 5),      // up to four silver stars, or a gold one and four more
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;

@@ -169,13 +169,15 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : m_Placeholder ? GetComponent<T>() : null;
+			return all.Length > 0 ? all[0] : null;
 		}
 
+		// On a placeholder that has none, one is added here.
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
 		{
 			List<T> list = new List<T>();
 			Collect(list, includeInactive);
+			if (list.Count == 0 && m_Placeholder && !typeof(T).IsAbstract && (includeInactive || activeInHierarchy)) list.Add(GetComponent<T>());
 			return list.ToArray();
 		}
 		void Collect<T>(List<T> list, bool includeInactive) where T : Component
