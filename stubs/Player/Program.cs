@@ -13,7 +13,7 @@ public static partial class Program
 
 	static int Main(string[] args)
 	{
-		Boot(args.Length > 0 ? args[0] : "persistent");
+		Boot(args.Length > 0 ? args[0] : "persistent", args.Length > 1 ? args[1] : "boot");
 
 		var commands = new System.Collections.Concurrent.BlockingCollection<string>();
 		new Thread(() => { string line; while ((line = Console.In.ReadLine()) != null) commands.Add(line); commands.CompleteAdding(); }) { IsBackground = true }.Start();
@@ -38,8 +38,8 @@ public static partial class Program
 		return 0;
 	}
 
-	// Installs the game on a device folder and loads its first scene.
-	public static void Boot(string deviceFolder)
+	// Installs the game on a device folder and loads its first scene: the game's boot scene, or a sample's.
+	public static void Boot(string deviceFolder, string firstScene = "boot")
 	{
 		PlayerLoop.ResourcesPath = Path.Combine(FindProjectRoot(), "src", "Resources");
 		// The device's folders: <dir>/Android/data/<package>/files, and the expansion file that the store installs
@@ -54,7 +54,7 @@ public static partial class Program
 		DRATADEXStandIns.Register();
 		PlayerLoop.RegisterScene("boot", BuildBootScene);
 		RegisterScenes();
-		Application.LoadLevel("boot");
+		Application.LoadLevel(firstScene);
 		PlayerLoop.Frame();
 	}
 
@@ -253,7 +253,23 @@ public static partial class Program
 		};
 		foreach (var scene in subScenes)
 			PlayerLoop.RegisterScene(scene.Key, () => PlayerLoop.CreatePlaceholder(scene.Value.Name).AddComponent(scene.Value));
-		// The SDK sample scenes.
+		// The SDK sample scenes: the hub sample's first scene (its singletons) and later ones, and each other
+		// sample's script on the scene's camera (the plugins answer the samples at "Main Camera").
+		PlayerLoop.RegisterScene("HubSample", () =>
+		{
+			GameObject hub = PlayerLoop.CreatePlaceholder("HubManager");
+			hub.AddComponent<DebugWindow>();
+			hub.AddComponent<ProgressView>();
+			hub.AddComponent<HubManager>();
+		});
+		var samples = new Dictionary<string, Type>
+		{
+			{ "InAppSample", typeof(InAppSampleScript) }, { "PushSample", typeof(PushSampleScripts) },
+			{ "OfferwallSample", typeof(OfferwallSampleScripts) }, { "MercurySample", typeof(MercurySample) },
+			{ "ActiveUserSample", typeof(ActiveUserSampleScript) }, { "ChartboostSample", typeof(DRATADEXChartboostScript) },
+		};
+		foreach (var sample in samples)
+			PlayerLoop.RegisterScene(sample.Key, () => PlayerLoop.CreatePlaceholder("Main Camera").AddComponent(sample.Value));
 		PlayerLoop.RegisterScene("TitleGuestScene", () => Root<TitleGuest>("TitleGuest"));
 		PlayerLoop.RegisterScene("TitleUserScene", () => Root<TitleUser>("TitleUser"));
 		PlayerLoop.RegisterScene("GameScene", () => Root<Game>("Game"));

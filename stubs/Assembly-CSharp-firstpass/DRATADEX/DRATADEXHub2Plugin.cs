@@ -1,6 +1,6 @@
 // Stand-in for the publisher SDK's sign-in hub plugin (namespace DRATADEXHub2Plugin); not the SDK. It plays the
 // hub server too: guests and accounts live in memory, and each request is answered next frame, as a native
-// callback would be, by SendMessage(callback, json) on the GameObject that the caller names.
+// callback would be, by SendMessage(callback, json) on the GameObject that the caller names; each answer is logged as it goes.
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -217,7 +217,12 @@ namespace DRATADEXHub2Plugin
 		private static int Answer(GameObject target, string callback, JsonObject reply)
 		{
 			string json = reply.ToJsonString();
-			PlayerLoop.Post(() => { if (target != null) target.SendMessage(callback, json); });
+			PlayerLoop.Post(() =>
+			{
+				Debug.Log("Hub " + callback + ": " + json);
+				if (target != null)
+					target.SendMessage(callback, json);
+			});
 			return 0;
 		}
 	}

@@ -1,7 +1,8 @@
 // Stand-in for the Java side of the publisher SDK's Android plugins (billing, push, ads) that the game's
 // DRATADEX*Plugin wrappers reach through AndroidJavaObject; not the SDK. Answers go, as UnitySendMessage would,
 // next frame to the GameObject named by the wrapper. Billing reports "not paid" unless a test sets BillingPays;
-// the licence check always refuses.
+// the licence check always refuses. Push and ads log what they do (Debug.Log) while the caller has turned their
+// log on.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,6 +20,8 @@ public static class DRATADEXStandIns
 	private static int s_LastOrder;
 	private static readonly Dictionary<string, int> s_PushSettings = new Dictionary<string, int>();
 	private static string s_AdsObject, s_AdsMethod;
+	private static bool s_AdsEnabled = true;
+	private static readonly HashSet<AndroidJavaObject> s_Logged = new HashSet<AndroidJavaObject>();
 
 	public static void Register()
 	{
@@ -89,9 +92,14 @@ public static class DRATADEXStandIns
 			case "registerLocalpush":
 				LocalPushes.RemoveAll(p => Equals(p[0], args[0]));
 				LocalPushes.Add(args);
+				Log(self, "local pushes: " + string.Join(", ", LocalPushes.ConvertAll(p => p[0] + " " + p[1])));
 				break;
 			case "unRegisterLocalpush":
 				LocalPushes.RemoveAll(p => Equals(p[0], args[0]));
+				Log(self, "local pushes: " + string.Join(", ", LocalPushes.ConvertAll(p => p[0] + " " + p[1])));
+				break;
+			case "setLogged":
+				SetLogged(self, (bool)args[0]);
 				break;
 			case "getVersion":
 				return Version;
@@ -99,7 +107,8 @@ public static class DRATADEXStandIns
 		return null;
 	}
 
-	/// <summary>ChartboostUnityPlugin(activity): no ad is ever loaded, so load and show report CB_LOAD_FAILED.</summary>
+	/// <summary>ChartboostUnityPlugin(activity): no ad is ever loaded, so load and show report CB_LOAD_FAILED while
+	/// ads are enabled; disabled, they ask for nothing.</summary>
 	private static object Ads(AndroidJavaObject self, string method, object[] args)
 	{
 		switch (method)
@@ -108,15 +117,37 @@ public static class DRATADEXStandIns
 				s_AdsObject = (string)args[0];
 				s_AdsMethod = (string)args[1];
 				break;
+			case "setEnable":
+				s_AdsEnabled = (bool)args[0];
+				Log(self, "ads " + (s_AdsEnabled ? "enabled" : "disabled"));
+				break;
 			case "loadInterstitial":
 			case "showInterstitial":
-				if (s_AdsObject != null)
+				Log(self, method + (s_AdsEnabled ? ": no ad" : ": ads disabled"));
+				if (s_AdsObject != null && s_AdsEnabled)
 					Send(s_AdsObject, s_AdsMethod, CB_LOAD_FAILED.ToString());
+				break;
+			case "setLog":
+				SetLogged(self, (bool)args[0]);
 				break;
 			case "getVersion":
 				return 1;
 		}
 		return null;
+	}
+
+	private static void SetLogged(AndroidJavaObject plugin, bool logged)
+	{
+		if (logged)
+			s_Logged.Add(plugin);
+		else
+			s_Logged.Remove(plugin);
+	}
+
+	private static void Log(AndroidJavaObject plugin, string text)
+	{
+		if (s_Logged.Contains(plugin))
+			Debug.Log(plugin.ClassName.Substring(plugin.ClassName.LastIndexOf('.') + 1) + ": " + text);
 	}
 
 	/// <summary>Next frame, sends each (method, value) pair in turn to the active GameObject of that name.</summary>
