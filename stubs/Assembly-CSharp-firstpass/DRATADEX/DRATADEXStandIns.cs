@@ -90,13 +90,11 @@ public static class DRATADEXStandIns
 				int value;
 				return s_PushSettings.TryGetValue(method.Substring(3), out value) ? value : 1;   // DEFAULT_TRUE
 			case "registerLocalpush":
-				LocalPushes.RemoveAll(p => Equals(p[0], args[0]));
-				LocalPushes.Add(args);
-				Log(self, "local pushes: " + string.Join(", ", LocalPushes.ConvertAll(p => p[0] + " " + p[1])));
-				break;
 			case "unRegisterLocalpush":
 				LocalPushes.RemoveAll(p => Equals(p[0], args[0]));
-				Log(self, "local pushes: " + string.Join(", ", LocalPushes.ConvertAll(p => p[0] + " " + p[1])));
+				if (method == "registerLocalpush")
+					LocalPushes.Add(args);
+				Log(self, "local pushes: " + (LocalPushes.Count == 0 ? "none" : string.Join(", ", LocalPushes.ConvertAll(p => p[0] + " " + p[1]))));
 				break;
 			case "setLogged":
 				SetLogged(self, (bool)args[0]);
