@@ -23,7 +23,7 @@ namespace GameServerStandIn
 		/// <summary>
 		/// Guest or hub id; a new id gets a new account. A connection already logged in with the id gets SC_DUP_LOGIN
 		/// and loses the account. Then the seven replies the client waits for, SC_CHAIN_MISSION_LIST last, since
-		/// its handler moves the login on (CS_SPONSOR_LIST, nickname box or notices).
+		/// its handler moves the login on (CS_SPONSOR_LIST, nickname box or notices). The day's login reward comes on the way.
 		/// </summary>
 		static void OnLogin(Session s, CS_Login msg)
 		{
@@ -74,6 +74,8 @@ namespace GameServerStandIn
 			SC_UpdateManager managers = Wire.New<SC_UpdateManager>();
 			managers.updated_manager = (Manager[])user.Managers.Clone();
 			s.Send(MSG_COMMAND.SC_UPDATE_MANAGER, managers);
+
+			Rewards.DailyEvent(s);
 
 			// No cash products are on sale until the shop's handlers add them.
 			SC_CashList cash = Wire.New<SC_CashList>();

@@ -35,6 +35,7 @@ namespace GameServerStandIn
 			Data = new MasterData(dbDir);
 			Accounts = new AccountStore(Data);
 			Login.Register(this);
+			Lobby.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }

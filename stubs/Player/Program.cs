@@ -229,8 +229,9 @@ public static partial class Program
 		PlayerLoop.RegisterScene("Login", () => Root<LoginManager>("LoginManager").m_IsOnline = true);
 		PlayerLoop.RegisterScene("main", () =>
 		{
-			Root<MenuMain>("MenuMain");
+			// The message boxes come first: MenuMain's Awake opens them (the project runs MsgBoxManager early).
 			Root<MsgBoxManager>("MsgBoxManager");
+			Root<MenuMain>("MenuMain");
 			Root<SubSceneManager>("SubSceneManager");
 			Root<MainSWFManager>("MainSWFManager");
 		});

@@ -23,7 +23,9 @@ public static partial class Program
 			("RarityStarsBehaviour.m_SmallStars", 5),      // up to four silver stars, or a gold one and four more
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
-		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj" })
-			PlayerLoop.HiddenFields.Add(field);
+		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })
+			PlayerLoop.ActiveFields[field] = false;
+		// Shown through a child that it hides and shows itself.
+		PlayerLoop.ActiveFields["MenuMain.OptionPopup"] = true;
 	}
 }

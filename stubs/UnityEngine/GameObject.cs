@@ -75,7 +75,7 @@ namespace UnityEngine
 		// On a placeholder, a null serialized GameObject/Transform/Component field gets the child named after the field,
 		// and an array or list of them gets children named after the field and the index: as many as its length,
 		// or as PlayerLoop.ListLengths gives for an empty one. What a scene keeps hidden until the code opens it
-		// (a message box or popup, by its field or type name, or a field that PlayerLoop.HiddenFields names) starts hidden.
+		// (a message box or popup, by its field or type name, unless PlayerLoop.ActiveFields says otherwise) starts hidden.
 		void Wire(Component c)
 		{
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
@@ -87,7 +87,7 @@ namespace UnityEngine
 					continue;
 				}
 				if (!Wirable(ft) || (Object)f.GetValue(c) != null || typeof(MonoBehaviour).IsAssignableFrom(ft) && InAncestors(ft)) continue;
-				f.SetValue(c, WireChild(f.Name, ft, PlayerLoop.HiddenFields.Contains(c.GetType().Name + "." + f.Name)));
+				f.SetValue(c, WireChild(c.GetType().Name + "." + f.Name, f.Name, ft));
 			}
 		}
 
@@ -107,13 +107,14 @@ namespace UnityEngine
 				f.SetValue(c, list);
 			}
 			for (int i = 0; i < length; i++)
-				if ((Object)list[i] == null) list[i] = WireChild(f.Name + i, et, false);
+				if ((Object)list[i] == null) list[i] = WireChild("", f.Name + i, et);
 		}
 
-		object WireChild(string name, Type type, bool hidden)
+		object WireChild(string field, string name, Type type)
 		{
 			Transform child = m_Transform.Find(name);
-			if (child.gameObject.m_Components.Count == 1 && (hidden || Hidden(name, type))) child.gameObject.m_Active = false;
+			if (child.gameObject.m_Components.Count == 1)
+				child.gameObject.m_Active = PlayerLoop.ActiveFields.TryGetValue(field, out bool active) ? active : !Hidden(name, type);
 			if (type == typeof(GameObject)) return child.gameObject;
 			return child.GetComponent(type) ?? child.gameObject.AddComponent(PlayerLoop.Concrete[type]);
 		}

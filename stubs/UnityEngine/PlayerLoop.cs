@@ -32,9 +32,9 @@ namespace UnityEngine
 		// Scene content: how many elements an empty serialized array or list of a placeholder holds, by
 		// "Class.field" (see GameObject.Wire).
 		public static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>();
-		// Fields ("Class.field") whose object the scene keeps hidden until the code shows it, beside the message boxes
-		// and popups that GameObject.Wire knows by name.
-		public static readonly HashSet<string> HiddenFields = new HashSet<string>();
+		// Fields ("Class.field") whose object starts active (true) or hidden until the code shows it (false), where
+		// GameObject.Wire's rule by name (message boxes and popups start hidden) does not tell.
+		public static readonly Dictionary<string, bool> ActiveFields = new Dictionary<string, bool>();
 		// The class a placeholder gets for a field of an abstract component type (a scene holds some subclass).
 		public static readonly Dictionary<Type, Type> Concrete = new Dictionary<Type, Type>();
 		// The scene roots (objects without a parent, not prefabs), in creation order.

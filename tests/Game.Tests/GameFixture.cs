@@ -60,7 +60,9 @@ public class GameFixture
 	// the tutorial (as a returning player); logs in (a new guest on the first call) where needed.
 	public static void EnterMain()
 	{
-		if (Application.loadedLevelName != "main")
+		if (Application.loadedLevelName != "main" && SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle != 0)
+			Until(() => Application.loadedLevelName == "main");
+		else if (Application.loadedLevelName != "main")
 			LogIn();
 		GameServerStandIn.User user = Player;
 		if (user.Tutorial == TutorialManager.c_nCompleteStep)
@@ -72,6 +74,9 @@ public class GameFixture
 				Login.GiveStarter(Server.Accounts, user, user.DefaultCard = 1);
 			user.Tutorial = TutorialManager.c_nCompleteStep;
 		}
+		// The client's side of the tutorial's end.
+		if (TutorialManager.CreateInstance)
+			SingletonBehaviour<TutorialManager>.Instance.AllClearTutorialSystem();
 		Relogin();
 	}
 
@@ -85,6 +90,16 @@ public class GameFixture
 		Wait(2f);
 	}
 
+	// Back to the title scene, as a server or language change does; a player who was logged in is logged in again
+	// by the title itself.
+	public static void ToTitle()
+	{
+		SingletonBehaviour<NetworkManager>.Instance.Initialize();
+		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
+		Until(() => UnityEngine.Object.FindObjectOfType<LoginManager>() != null);
+		Wait(3f);
+	}
+
 	// The title as after a new start of the app, where the next login of this device's guest id makes a new
 	// account (the server forgets the current one).
 	public static void NewAccount()
@@ -93,11 +108,8 @@ public class GameFixture
 			return;
 		lock (Server.Sync)
 			Server.Accounts.Remove(Player.Id);
-		SingletonBehaviour<NetworkManager>.Instance.Initialize();
 		SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle = 0;
-		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
-		Until(() => UnityEngine.Object.FindObjectOfType<LoginManager>() != null);
-		Wait(3f);
+		ToTitle();
 	}
 
 	// From the title: the guest button, the hub's guest confirmation and the nickname prompt where they come.
