@@ -36,6 +36,7 @@ namespace GameServerStandIn
 			Accounts = new AccountStore(Data);
 			Login.Register(this);
 			Lobby.Register(this);
+			TutorialProgress.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }

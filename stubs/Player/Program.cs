@@ -55,6 +55,7 @@ public static partial class Program
 		RegisterSceneContent();
 		PlayerLoop.RegisterScene("boot", BuildBootScene);
 		RegisterScenes();
+		RegisterPrefabs();
 		Application.LoadLevel(firstScene);
 		PlayerLoop.Frame();
 	}
@@ -183,12 +184,13 @@ public static partial class Program
 		}
 	}
 
-	// The game's click handlers that take no argument: the scenes' buttons call them.
+	// The game's click handlers that take no argument or the button's object: the scenes' buttons call them.
 	static IEnumerable<string> Buttons(GameObject go)
 	{
 		return go.GetComponents<MonoBehaviour>()
 			.SelectMany(c => c.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-			.Where(m => m.DeclaringType.Assembly == typeof(UpdatePatchManager).Assembly && m.Name.Contains("Click") && !m.Name.StartsWith("<") && m.GetParameters().Length == 0)
+			.Where(m => m.DeclaringType.Assembly == typeof(UpdatePatchManager).Assembly && m.Name.Contains("Click") && !m.Name.StartsWith("<")
+				&& m.GetParameters().All(p => p.ParameterType == typeof(GameObject)) && m.GetParameters().Length <= 1)
 			.Select(m => m.Name).Distinct();
 	}
 

@@ -13,8 +13,9 @@ namespace UnityEngine
 		public static Object Load(string path) { return Load(path, null); }
 
 		// A text file (path + .xml/.txt/.bytes under PlayerLoop.ResourcesPath) is a TextAsset. Anything else is
-		// not written, so a blank placeholder of the asked type stands in (a prefab whose scripts do not run;
-		// without a type, the folder tells what it would have been); a missing TextAsset is null. The same
+		// not written, so a blank placeholder of the asked type stands in (a prefab whose scripts do not run,
+		// unless a builder registered for the path gives it what it holds; without a type, the folder tells what
+		// it would have been); a missing TextAsset is null. The same
 		// path gives the same asset again, as in Unity.
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -28,8 +29,12 @@ namespace UnityEngine
 			}
 			Type type = systemTypeInstance ?? (path.StartsWith("Sound/") ? typeof(AudioClip) : path.StartsWith("Prefab/") ? typeof(GameObject) : typeof(Texture2D));
 			if (asset != null && !type.IsInstanceOfType(asset) && systemTypeInstance != null) asset = null;
-			else if (asset == null && type == typeof(GameObject)) asset = new GameObject(leaf, true, true, null);
-			else if (asset == null && typeof(Component).IsAssignableFrom(type)) asset = new GameObject(leaf, true, true, null).GetComponent(type);
+			else if (asset == null && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+			{
+				GameObject prefab = new GameObject(leaf, true, true, null);
+				PlayerLoop.BuildPrefab(path, prefab);
+				asset = type == typeof(GameObject) ? (Object)prefab : prefab.GetComponent(type);
+			}
 			else if (asset == null && type != typeof(TextAsset) && typeof(Object).IsAssignableFrom(type))
 			{
 				asset = (Object)Activator.CreateInstance(type, true);

@@ -19,6 +19,7 @@ namespace UnityEngine
 		static readonly List<(string name, bool additive, AsyncOperation op)> s_Loads = new List<(string, bool, AsyncOperation)>();
 		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
 		static readonly List<string> s_SceneOrder = new List<string>();
+		static readonly Dictionary<string, Action<GameObject>> s_Prefabs = new Dictionary<string, Action<GameObject>>();
 		static readonly List<Action> s_Posted = new List<Action>();
 		static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 		internal static int s_Frame, s_Tick;
@@ -50,6 +51,10 @@ namespace UnityEngine
 		}
 
 		public static GameObject CreatePlaceholder(string name) { return new GameObject(name, true, false, null); }
+
+		// build gives the prefab at a Resources path (a blank placeholder) the scripts, children and values it holds.
+		public static void RegisterPrefab(string path, Action<GameObject> build) { s_Prefabs[path] = build; }
+		internal static void BuildPrefab(string path, GameObject prefab) { if (s_Prefabs.TryGetValue(path, out Action<GameObject> build)) build(prefab); }
 
 		// Runs a at the start of the next frame (safe to call from any thread).
 		public static void Post(Action a) { lock (s_Posted) s_Posted.Add(a); }
