@@ -21,6 +21,14 @@ public static partial class Program
 		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_Arrow", go => go.AddComponent<TP_Arrow>().transform.Find("SprAnim").GetComponent<UIPauseSpriteAnimation>());
 		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TutorialAtlasList", go =>
 			go.AddComponent<TutorialAtlasList>().ar_IllustAtlas = new[] { go.transform.Find("AtlasLeft").GetComponent<UIAtlas>(), go.transform.Find("AtlasRight").GetComponent<UIAtlas>() });
+		// A card's rarity badge (RarityStarsHelper): five small stars and the big one.
+		PlayerLoop.RegisterPrefab("Prefab/RarityStars", go =>
+		{
+			RarityStarsBehaviour stars = go.AddComponent<RarityStarsBehaviour>();
+			stars.m_SmallStars = new System.Collections.Generic.List<UISprite>();
+			for (int i = 0; i < 5; i++)
+				stars.m_SmallStars.Add(go.transform.Find("SmallStar" + i).GetComponent<UISprite>());
+		});
 		// The story events (StoryEventManager, SE_*) use the tutorial's captions and pictures and their own tap.
 		PlayerLoop.RegisterPrefab("Prefab/StoryEvent/SP_TouchScreen", go => Button(go.AddComponent<SP_TouchScreen>(), "ScreenTouch"));
 	}
@@ -49,5 +57,9 @@ public static partial class Program
 		leftInfo.from = Vector3.left * 660;
 		leftInfo.to = Vector3.left * 80;
 		select.m_ParentLeftInfo.localPosition = leftInfo.from;
+		// The members' thumbnails get their rarity badge at run time (RarityStarsHelper makes it).
+		foreach (Transform info in new[] { select.m_ParentLeftInfo, select.m_ParentRightInfo })
+			for (int i = 0; i < 3; i++)
+				info.Find("Sub" + i).gameObject.AddComponent<RarityStarsHelper>().m_Stars = null;
 	}
 }
