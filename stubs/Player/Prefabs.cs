@@ -1,4 +1,4 @@
-// Stand-in for the Unity player: the prefabs under Resources/Prefab that hold the game's scripts, built with
+// Stand-in for the Unity player: the prefabs under Resources/Prefab whose scripts nothing asks for by type, built with
 // the scripts, children and values they hold (art is blank). A prefab not built here stays a blank placeholder.
 using UnityEngine;
 
@@ -6,30 +6,12 @@ public static partial class Program
 {
 	static void RegisterPrefabs()
 	{
-		// The tutorial (TutorialManager, TT_*): the starter pick of STEP_CHARACTER_SEL, the tap that moves a step on,
-		// the skip button, the captions and pictures, the arrow, and the two illustration atlases (left, right team).
+		// The tutorial (TutorialManager, TT_*): the starter pick of STEP_CHARACTER_SEL, the tap that moves a step on and
+		// the skip button. (The captions, pictures and arrow get their scripts where the code asks for them.)
 		PlayerLoop.RegisterPrefab("Prefab/Tutorial/STEP_CHARACTER_SEL", BuildCharacterSelect);
 		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_TouchScreen", go => Button(go.AddComponent<TP_TouchScreen>(), "ScreenTouch"));
 		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_SkipStep", go => Button(go.AddComponent<TP_SkipStep>(), "SkipBtnClick"));
-		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_DescLeft", go => go.AddComponent<TP_DescLeft>());
-		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_DescRight", go => go.AddComponent<TP_DescRight>());
-		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_DescImg", go => go.AddComponent<TP_DescImg>());
-		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_ImgLeft", go => go.AddComponent<TP_ImgLeft>());
-		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_ImgLeftGray", go => go.AddComponent<TP_ImgLeftGray>());
-		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_ImgRight", go => go.AddComponent<TP_ImgRight>());
-		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_ImgRightGray", go => go.AddComponent<TP_ImgRightGray>());
-		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_Arrow", go => go.AddComponent<TP_Arrow>().transform.Find("SprAnim").GetComponent<UIPauseSpriteAnimation>());
-		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TutorialAtlasList", go =>
-			go.AddComponent<TutorialAtlasList>().ar_IllustAtlas = new[] { go.transform.Find("AtlasLeft").GetComponent<UIAtlas>(), go.transform.Find("AtlasRight").GetComponent<UIAtlas>() });
-		// A card's rarity badge (RarityStarsHelper): five small stars and the big one.
-		PlayerLoop.RegisterPrefab("Prefab/RarityStars", go =>
-		{
-			RarityStarsBehaviour stars = go.AddComponent<RarityStarsBehaviour>();
-			stars.m_SmallStars = new System.Collections.Generic.List<UISprite>();
-			for (int i = 0; i < 5; i++)
-				stars.m_SmallStars.Add(go.transform.Find("SmallStar" + i).GetComponent<UISprite>());
-		});
-		// The story events (StoryEventManager, SE_*) use the tutorial's captions and pictures and their own tap.
+		// The story events' tap (StoryEventManager, SE_TouchScreen).
 		PlayerLoop.RegisterPrefab("Prefab/StoryEvent/SP_TouchScreen", go => Button(go.AddComponent<SP_TouchScreen>(), "ScreenTouch"));
 	}
 
@@ -57,9 +39,5 @@ public static partial class Program
 		leftInfo.from = Vector3.left * 660;
 		leftInfo.to = Vector3.left * 80;
 		select.m_ParentLeftInfo.localPosition = leftInfo.from;
-		// The members' thumbnails get their rarity badge at run time (RarityStarsHelper makes it).
-		foreach (Transform info in new[] { select.m_ParentLeftInfo, select.m_ParentRightInfo })
-			for (int i = 0; i < 3; i++)
-				info.Find("Sub" + i).gameObject.AddComponent<RarityStarsHelper>().m_Stars = null;
 	}
 }

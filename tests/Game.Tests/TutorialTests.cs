@@ -22,7 +22,6 @@ public class TutorialTests
 		MsgBox2BtnBehaviour prompt = MsgBoxManager.Instance.MsgBox2Btn;
 		Assert.True(prompt.gameObject.activeSelf);
 		prompt.SendMessage(button);
-		GameFixture.Wait(1f);
 	}
 
 	// J37: a new player picks the starter team, taps through the first talk, skips the rest of it up to the
@@ -52,6 +51,7 @@ public class TutorialTests
 
 		// After the scout (STEP_GACHA8) the tutorial saves at its last talk.
 		LogInAtSavedStep((int)eTutorialStep.STEP_END_TUTORIAL1, "OnClick1stBtn");
+		GameFixture.Wait(0.5f);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_END_TUTORIAL1));
 		Tap("TT_TouchScreen");
 		Tap("TT_TouchScreen");
@@ -71,10 +71,11 @@ public class TutorialTests
 	{
 		GameFixture.EnterMain();
 		LogInAtSavedStep((int)eTutorialStep.STEP_TALK_2_1, "OnClick2ndBtn");
-		GameFixture.Until(() => Application.loadedLevelName == "Login");
+		MenuMain first = MenuMain.instance;
+		// The title logs the player in again by itself.
+		GameFixture.Until(() => Application.loadedLevelName == "main" && MenuMain.instance != first && MenuMain.instance != null);
 		Assert.Equal(0, GameFixture.Player.Tutorial);
-		GameFixture.Wait(3f);
-		GameFixture.LogIn();
+		GameFixture.Wait(2f);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_CHARACTER_SEL));
 		Assert.NotNull(Object.FindObjectOfType<TP_CharacterSelect>());
 		Assert.NotEmpty(Singleton<Inventory>.Instance.Cards);
