@@ -96,6 +96,7 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
 	{
 		// 메뉴튜토리얼 중이라고 알림.
 		CreateInstance = true;
+		EndTutorial = false;
 
 		base.Awake();
 		gameObject.layer = (int)Layer.Tutorial;
