@@ -83,6 +83,8 @@ public class GameFixture
 	// Back to the title, which logs the player in again by itself, so that the client reads the account afresh.
 	public static void Relogin()
 	{
+		// Once the requests on the way are answered, as a player who goes back to the title waits for them.
+		Until(() => SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
 		SingletonBehaviour<NetworkManager>.Instance.Initialize();
 		MenuMain first = MenuMain.instance;
 		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
@@ -94,6 +96,8 @@ public class GameFixture
 	// by the title itself.
 	public static void ToTitle()
 	{
+		// Once the requests on the way are answered, as a player who goes back to the title waits for them.
+		Until(() => SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
 		SingletonBehaviour<NetworkManager>.Instance.Initialize();
 		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
 		Until(() => UnityEngine.Object.FindObjectOfType<LoginManager>() != null);
