@@ -85,6 +85,7 @@ namespace GameServerStandIn
 			SC_ChainMissionList chain = Wire.New<SC_ChainMissionList>();
 			chain.chain_mission_count = user.ChainMissions.Count;
 			s.Send(MSG_COMMAND.SC_CHAIN_MISSION_LIST, chain, user.ChainMissions);
+			Social.SendCounts(user);
 		}
 
 		/// <summary>Silent reconnect (szID is the account id): resumes the login of a known account, result 1.</summary>
@@ -137,8 +138,10 @@ namespace GameServerStandIn
 				: holder != null && holder != s.User ? 4
 				: recommend.Length > 0 && s.Server.Accounts.FindByNickName(recommend) == null ? 6
 				: 0;
-			if (result == 0)
+			if (result == 0) {
 				s.User.NickName = nickName;
+				Social.Referred(s.Server, s.User, recommend);
+			}
 			SC_SetNickName reply = Wire.New<SC_SetNickName>();
 			reply.nickname = msg.nickname;
 			reply.result = result;

@@ -37,6 +37,7 @@ namespace GameServerStandIn
 			Login.Register(this);
 			Lobby.Register(this);
 			TutorialProgress.Register(this);
+			Social.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
