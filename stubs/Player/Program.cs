@@ -262,7 +262,13 @@ public static partial class Program
 			{ "purchase_package", typeof(SubScene_PurchasePackage) }, { "pvp", typeof(SubScene_PVP) },
 		};
 		foreach (var scene in subScenes)
-			PlayerLoop.RegisterScene(scene.Key, () => PlayerLoop.CreatePlaceholder(scene.Value.Name).AddComponent(scene.Value));
+			PlayerLoop.RegisterScene(scene.Key, () =>
+			{
+				GameObject root = PlayerLoop.CreatePlaceholder(scene.Value.Name);
+				if (SubSceneContent.TryGetValue(scene.Key, out Action<Transform> content))
+					content(root.transform);
+				root.AddComponent(scene.Value);
+			});
 		// The SDK sample scenes: the hub sample's first scene (its singletons) and later ones, and each other
 		// sample's script on the scene's camera (the plugins answer the samples at "Main Camera").
 		PlayerLoop.RegisterScene("HubSample", () =>
