@@ -21,6 +21,9 @@ public static partial class Program
 			("CollectionPanel.m_ComeOutObjList", 1),
 			("AllStarRoomPanel.m_ComeOutObjList", 1),
 			("RarityStarsBehaviour.m_SmallStars", 5),      // up to four silver stars, or a gold one and four more
+			("InvitePageBehaviour.m_RewardContentList", 3), // the Vevents rows with a count
+			("InvitePageBehaviour.m_FacebookFriendContentList", 5),
+			("CollectionListItem.m_Characters", 7),         // Collection.ColPlayerInfoList
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })

@@ -27,8 +27,9 @@ public class SocialTests
 
 	static FriendListPanel OpenFriends()
 	{
-		Singleton<FriendListManager>.Instance.ReqFriendList(false, () => MenuMain.instance.FriendListPanel.OpenSafe(true, FriendListPanel.FriendListState.MANAGEMENT));
+		MenuMain.instance.SendMessage("FriendBtnClick");
 		GameFixture.Until(() => MenuMain.instance.FriendListPanel != null && MenuMain.instance.FriendListPanel.gameObject.activeSelf);
+		GameFixture.Wait(0.5f);
 		return MenuMain.instance.FriendListPanel;
 	}
 
