@@ -25,12 +25,13 @@ public static partial class Program
 		}
 	}
 
-	// A list's grid that starts empty: the rows are made from a prefab.
-	static void Grid(Transform parent, string name)
+	// A list's grid: only the rows that the scene or the code puts there.
+	static Transform Grid(Transform parent, string name)
 	{
 		GameObject grid = new GameObject(name);
 		grid.transform.parent = parent;
 		grid.AddComponent<UIGrid>();
+		return grid.transform;
 	}
 
 	// A row prefab of the scene (not in the scene itself), with the children its script looks for by name.
@@ -45,9 +46,11 @@ public static partial class Program
 	// Five friend rows; the tab group.
 	static void FriendPanel(Transform t)
 	{
+		Transform grid = Grid(t, "m_Grid");
 		for (int i = 0; i < 5; i++)
 		{
-			Transform row = t.Find("m_Grid/Item" + i);
+			Transform row = PlayerLoop.CreatePlaceholder("Item" + i).transform;
+			row.parent = grid;
 			FriendListItem(row);
 			row.gameObject.AddComponent<MenuFriendListItem>();
 		}

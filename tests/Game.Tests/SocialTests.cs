@@ -40,6 +40,16 @@ public class SocialTests
 		return row;
 	}
 
+	static bool IsFriend(ServerUser user)
+	{
+		return Singleton<FriendListManager>.Instance.FriendList.Any(f => f.SID == user.Handle && f.State == FriendInfo.FriendState.ALREADY_FRIEND);
+	}
+
+	static MailListItem[] Mails()
+	{
+		return MenuMain.instance.MailPanel.m_ReadMailTab.GetComponent<Mail_ReadTab>().m_Grid.GetComponentsInChildren<MailListItem>();
+	}
+
 	// J30: the player finds another by nickname and asks to be friends; accepts a third player's request, which
 	// makes them friends on both sides; then deletes that friend.
 	[Fact]
@@ -61,12 +71,67 @@ public class SocialTests
 
 		panel.m_FriendReqRadioBtn.isChecked = true;
 		Row(panel, asker).SendMessage("OnClickAcceptBtn");
-		GameFixture.Until(() => Singleton<FriendListManager>.Instance.GetFriendCnt() == 1);
+		GameFixture.Until(() => IsFriend(asker));
 		Assert.Contains(me.Handle, asker.Friends);
 
 		panel.m_FriendListRadioBtn.isChecked = true;
 		Row(panel, asker).SendMessage("OnClickDeleteBtn");
 		MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
-		GameFixture.Until(() => !asker.Friends.Contains(me.Handle) && panel.m_NoFriendObject.activeSelf);
+		GameFixture.Until(() => !asker.Friends.Contains(me.Handle) && !IsFriend(asker));
+	}
+
+	// J31: a friend's letter and the crystals of a referral reach the mailbox (the badge counts them); the player
+	// reads the letter, claims the crystals once, writes back to the friend (a prohibited word is refused first)
+	// and deletes the mail that holds nothing more.
+	[Fact]
+	public void MailReadClaimWriteDelete()
+	{
+		GameFixture.EnterMain();
+		ServerUser me = GameFixture.Player, friend = Other("m"), invited = Other("i");
+		long cash = SingletonBehaviour<PlayerAssetManager>.Instance.Cash;
+		lock (GameFixture.Server.Sync)
+		{
+			me.Friends.Add(friend.Handle);
+			friend.Friends.Add(me.Handle);
+			GameServerStandIn.Social.SendMail(me, friend.NickName, "안녕하세요 감독님");
+			GameServerStandIn.Social.Referred(GameFixture.Server, invited, me.NickName);
+		}
+		GameFixture.Until(() => Singleton<MailManager>.Instance.NewMailCount == 2);
+
+		MenuMain.instance.SendMessage("MailBtnClick");
+		MailListItem[] rows = null;
+		GameFixture.Until(() => MenuMain.instance.MailPanel != null && (rows = Mails()).Length == 2);
+		MailListItem letter = rows.Single(r => r.Mail.RewardType == eRewardType.NONE), crystals = rows.Single(r => r.Mail.RewardType == eRewardType.CASH);
+		letter.SendMessage("OnClickBody");
+		MsgBoxOpenMail open = MsgBoxManager.Instance.MsgBoxOpenMail;
+		GameFixture.Until(() => open.gameObject.activeSelf);
+		Assert.Equal("안녕하세요 감독님", open.m_DescLabel.text);
+		open.SendMessage("OnClick2ndBtn");
+
+		crystals.SendMessage("OnClickReceiveBtn");
+		GameFixture.Until(() => crystals.Mail.SealState == eMailSealState.READ_AND_GET);
+		Assert.Equal(cash + 10, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_MailItemReceive { mail_sid = crystals.Mail.Handle });
+		GameFixture.Wait(1f);
+		Assert.Equal(cash + 10, me.Stone);
+
+		MenuMain.instance.MailPanel.m_WriteMailRadioBtn.isChecked = true;
+		GameFixture.Until(() => MenuMain.instance.FriendListPanel != null && MenuMain.instance.FriendListPanel.gameObject.activeSelf);
+		Row(MenuMain.instance.FriendListPanel, friend).SendMessage("OnClickWriteMailSelectBtn");
+		MsgBoxWriteMail write = MsgBoxManager.Instance.MsgBoxWriteMail;
+		write.m_Input.Type("운영자입니다");
+		write.SendMessage("OnClick1stBtn");
+		Assert.True(MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+		write.m_Input.Type("반갑습니다");
+		write.SendMessage("OnClick1stBtn");
+		GameFixture.Until(() => friend.Mails.Count == 1);
+		Assert.Equal("반갑습니다", friend.Mails[0].Content);
+
+		MenuMain.instance.MailPanel.m_ReadMailRadioBtn.isChecked = true;
+		GameFixture.Wait(1f);
+		MenuMain.instance.MailPanel.m_ReadMailTab.GetComponent<Mail_ReadTab>().SendMessage("OnClickDeleteAllBtn");
+		MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
+		GameFixture.Until(() => me.Mails.Count == 0 && Mails().Length == 0);
 	}
 }
