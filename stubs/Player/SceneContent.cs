@@ -24,6 +24,7 @@ public static partial class Program
 			("InvitePageBehaviour.m_RewardContentList", 3), // the Vevents rows with a count
 			("InvitePageBehaviour.m_FacebookFriendContentList", 5),
 			("CollectionListItem.m_Characters", 7),         // Collection.ColPlayerInfoList
+			("MsgBoxRewardBehaviour.m_RewardListItems", 4), // 보상 리스트(4개)
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })

@@ -134,4 +134,34 @@ public class SocialTests
 		MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
 		GameFixture.Until(() => me.Mails.Count == 0 && Mails().Length == 0);
 	}
+
+	// J34: with every player of the first fire collection, its reward (crystals) is claimed once; an incomplete
+	// collection and a second claim are refused; the story button opens the collection's popup.
+	[Fact]
+	public void CollectionRewardOnce()
+	{
+		GameFixture.EnterMain();
+		ServerUser me = GameFixture.Player;
+		lock (GameFixture.Server.Sync)
+			foreach (int id in new[] { 31101, 31102, 31112, 31201, 31202, 31301, 31302 })
+				me.Cards.Add(GameFixture.Server.Accounts.NewCard(id));
+		long cash = SingletonBehaviour<PlayerAssetManager>.Instance.Cash;
+		MenuMain.instance.SendMessage("CollectionBtnClick");
+		CollectionListItem[] rows = null;
+		GameFixture.Until(() => MenuMain.instance.CollectionPanel != null && (rows = MenuMain.instance.CollectionPanel.m_Grid.GetComponentsInChildren<CollectionListItem>()).Length > 0);
+		CollectionListItem complete = rows.Single(r => r.CollectionInfo.Col_ID == 1);
+
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_CollectionReward { id = 2 });
+		complete.SendMessage("OnClickGetBtn");
+		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxReward.gameObject.activeSelf);
+		Assert.Equal(cash + complete.CollectionInfo.Col_Rewordrate, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+		Assert.Equal(1, Singleton<CollectionManager>.Instance.GetInfo(1).reward);
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_CollectionReward { id = 1 });
+		GameFixture.Wait(1f);
+		Assert.Equal(cash + complete.CollectionInfo.Col_Rewordrate, me.Stone);
+
+		complete = MenuMain.instance.CollectionPanel.m_Grid.GetComponentsInChildren<CollectionListItem>().Single(r => r.CollectionInfo.Col_ID == 1);
+		complete.SendMessage("OnClickStoryBtn");
+		Assert.True(MenuMain.instance.CollectionPanel.m_CollectionPopup.gameObject.activeSelf);
+	}
 }
