@@ -164,4 +164,47 @@ public class SocialTests
 		complete.SendMessage("OnClickStoryBtn");
 		Assert.True(MenuMain.instance.CollectionPanel.m_CollectionPopup.gameObject.activeSelf);
 	}
+
+	// J35: the player's own profile shows its cards and takes a new memo (a prohibited one is refused); a friend's
+	// profile, opened from the friend list, shows the friend and no edit button; an unknown player's is refused.
+	[Fact]
+	public void ProfileOwnMemoAndFriends()
+	{
+		GameFixture.EnterMain();
+		ServerUser me = GameFixture.Player, friend = Other("p");
+		lock (GameFixture.Server.Sync)
+		{
+			me.Friends.Add(friend.Handle);
+			friend.Friends.Add(me.Handle);
+			friend.Memo = "잘 부탁해요";
+		}
+		MenuMain.instance.SendMessage("ProfileBtnClick");
+		GameFixture.Until(() => MenuMain.instance.ProfileInfoPopup != null && MenuMain.instance.ProfileInfoPopup.gameObject.activeSelf);
+		ProfileInfoPopup popup = MenuMain.instance.ProfileInfoPopup;
+		Assert.Equal(me.NickName, popup.ProfileItemInfo.m_PlayerNameLabel.text);
+		Assert.Equal(me.Cards.Count + "명", popup.m_CPlay.arProfilePlay[2].transform.Find("CardCount/LabelValue").GetComponent<UILabel>().text);
+
+		popup.SendMessage("EditMemoBtnClick");
+		MsgBoxWriteMemo memo = MsgBoxManager.Instance.MsgBoxWriteMemo;
+		memo.m_Input.Type("운영자");
+		memo.SendMessage("OnClick1stBtn");
+		Assert.True(MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+		popup.SendMessage("EditMemoBtnClick");
+		memo.m_Input.Type("반가워요");
+		memo.SendMessage("OnClick1stBtn");
+		GameFixture.Until(() => popup.m_CMemo.LabelMemo.text == "반가워요");
+		Assert.Equal("반가워요", me.Memo);
+
+		MenuMain.instance.SendMessage("FriendBtnClick");
+		GameFixture.Until(() => MenuMain.instance.FriendListPanel != null && MenuMain.instance.FriendListPanel.gameObject.activeSelf);
+		Row(MenuMain.instance.FriendListPanel, friend).SendMessage("FriendClick");
+		GameFixture.Until(() => popup.ProfileItemInfo.m_PlayerNameLabel.text == friend.NickName);
+		Assert.Equal("잘 부탁해요", popup.m_CMemo.LabelMemo.text);
+		Assert.False(popup.m_CMemo.EditMemoBtnObject.activeSelf);
+
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_Profile { target_sid = 999999 });
+		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_n_error_profile"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
+	}
 }
