@@ -207,4 +207,33 @@ public class SocialTests
 		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
 		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_n_error_profile"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
 	}
+
+	// J40: the invite page counts the players who named this one as referrer at their nickname and ticks the
+	// rewards reached; KakaoTalk is not on the device (its error is shown); the Facebook list comes back empty.
+	[Fact]
+	public void InvitePageCountsReferrals()
+	{
+		GameFixture.EnterMain();
+		ServerUser me = GameFixture.Player;
+		lock (GameFixture.Server.Sync)
+			for (int i = 0; i < 2; i++)
+				GameServerStandIn.Social.Referred(GameFixture.Server, Other("r"), me.NickName);
+		MenuMain.instance.SendMessage("FriendBtnClick");
+		GameFixture.Until(() => MenuMain.instance.FriendListPanel != null && MenuMain.instance.FriendListPanel.gameObject.activeSelf);
+		FriendListPanel panel = MenuMain.instance.FriendListPanel;
+		GameFixture.Wait(0.5f);
+		panel.m_FriendInviteRadioBtn.isChecked = true;
+		InvitePageBehaviour page = panel.m_InviteObj.GetComponent<InvitePageBehaviour>();
+		GameFixture.Until(() => page.m_InviteCountLabel.text == "초대한 친구: 2명");
+		Assert.True(page.m_RewardContentList[0].transform.Find("GetCheck").gameObject.activeSelf);
+		Assert.False(page.m_RewardContentList[1].transform.Find("GetCheck").gameObject.activeSelf);
+
+		page.SendMessage("OnClickKakaoInviteBtn");
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("friend_invitation_kakaotalk_error"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
+		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+		page.SendMessage("OnClickFacebookRadioBtn");
+		GameFixture.Wait(0.5f);
+		Assert.Equal("1 / 1", page.m_FacebookFriendPageLabel.text);
+		Assert.True(page.m_FacebookObj.activeSelf);
+	}
 }
