@@ -80,6 +80,25 @@ public class SocialTests
 		GameFixture.Until(() => !asker.Friends.Contains(me.Handle) && !IsFriend(asker));
 	}
 
+	// J30: a request to a player whose friend list is full is refused with the client's message, and not filed.
+	[Fact]
+	public void FriendRequestToAFullListIsRefused()
+	{
+		GameFixture.EnterMain();
+		ServerUser me = GameFixture.Player, full = Other("x");
+		lock (GameFixture.Server.Sync)
+			full.MaxFriend = 0;
+		FriendListPanel panel = OpenFriends();
+		panel.m_FriendFindRadioBtn.isChecked = true;
+		panel.m_FindInput.Type(full.NickName);
+		panel.SendMessage("OnClickFindBtn");
+		Row(panel, full).SendMessage("OnClickReqFriendBtn");
+		string fullError = SingletonBehaviour<DBManager>.Instance.GetText("ui_friend_full_apply_error");
+		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf && MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text == fullError);
+		Assert.Empty(full.FriendRequests);
+		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+	}
+
 	// J31: a friend's letter and the crystals of a referral reach the mailbox (the badge counts them); the player
 	// reads the letter, claims the crystals once, writes back to the friend (a prohibited word is refused first)
 	// and deletes the mail that holds nothing more.
@@ -204,8 +223,8 @@ public class SocialTests
 		Assert.False(popup.m_CMemo.EditMemoBtnObject.activeSelf);
 
 		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_Profile { target_sid = 999999 });
-		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
-		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_n_error_profile"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
+		string unknown = SingletonBehaviour<DBManager>.Instance.GetText("ui_n_error_profile");
+		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf && MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text == unknown);
 	}
 
 	// J40: the invite page counts the players who named this one as referrer at their nickname and ticks the
