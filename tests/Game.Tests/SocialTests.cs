@@ -215,9 +215,7 @@ public class SocialTests
 		GameFixture.Until(() => popup.m_CMemo.LabelMemo.text == "반가워요");
 		Assert.Equal("반가워요", me.Memo);
 
-		MenuMain.instance.SendMessage("FriendBtnClick");
-		GameFixture.Until(() => MenuMain.instance.FriendListPanel != null && MenuMain.instance.FriendListPanel.gameObject.activeSelf);
-		Row(MenuMain.instance.FriendListPanel, friend).SendMessage("FriendClick");
+		Row(OpenFriends(), friend).SendMessage("FriendClick");
 		GameFixture.Until(() => popup.ProfileItemInfo.m_PlayerNameLabel.text == friend.NickName);
 		Assert.Equal("잘 부탁해요", popup.m_CMemo.LabelMemo.text);
 		Assert.False(popup.m_CMemo.EditMemoBtnObject.activeSelf);
@@ -237,10 +235,7 @@ public class SocialTests
 		lock (GameFixture.Server.Sync)
 			for (int i = 0; i < 2; i++)
 				GameServerStandIn.Social.Referred(GameFixture.Server, Other("r"), me.NickName);
-		MenuMain.instance.SendMessage("FriendBtnClick");
-		GameFixture.Until(() => MenuMain.instance.FriendListPanel != null && MenuMain.instance.FriendListPanel.gameObject.activeSelf);
-		FriendListPanel panel = MenuMain.instance.FriendListPanel;
-		GameFixture.Wait(0.5f);
+		FriendListPanel panel = OpenFriends();
 		panel.m_FriendInviteRadioBtn.isChecked = true;
 		InvitePageBehaviour page = panel.m_InviteObj.GetComponent<InvitePageBehaviour>();
 		GameFixture.Until(() => page.m_InviteCountLabel.text == "초대한 친구: 2명");
