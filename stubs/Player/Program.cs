@@ -233,7 +233,10 @@ public static partial class Program
 		{
 			// The message boxes come first: MenuMain's Awake opens them (the project runs MsgBoxManager early).
 			Root<MsgBoxManager>("MsgBoxManager");
-			Root<MenuMain>("MenuMain");
+			MenuMain menu = Root<MenuMain>("MenuMain");
+			// Each language and server item of the options holds its checkbox.
+			foreach (GameObject item in menu.OptionPopup.LangItemList.Concat(menu.OptionPopup.ServerList))
+				item.transform.Find("Checkbox").gameObject.AddComponent<UICheckbox>();
 			Root<SubSceneManager>("SubSceneManager");
 			Root<MainSWFManager>("MainSWFManager");
 		});

@@ -169,16 +169,15 @@ namespace UnityEngine
 		// Active objects only; on a placeholder that has none, the component is added here.
 		public T GetComponentInChildren<T>() where T : Component
 		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : null;
+			List<T> list = new List<T>();
+			Collect(list, false);
+			return list.Count > 0 ? list[0] : m_Placeholder ? GetComponent<T>() : null;
 		}
 
-		// On a placeholder that has none, one is added here.
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
 		{
 			List<T> list = new List<T>();
 			Collect(list, includeInactive);
-			if (list.Count == 0 && m_Placeholder && !typeof(T).IsAbstract && (includeInactive || activeInHierarchy)) list.Add(GetComponent<T>());
 			return list.ToArray();
 		}
 		void Collect<T>(List<T> list, bool includeInactive) where T : Component
