@@ -146,6 +146,12 @@ namespace GameServerStandIn
 			a.iTutorial = Tutorial;
 			a.iDefaultCard = DefaultCard;
 			a.etc = (byte[])Etc.Clone();
+			a.iMaxScore = MaxScore;
+			int[] league = Leagues.GetValueOrDefault(LeagueChapter) ?? new int[4];
+			a.iLeague_Result_My = league[0];
+			a.iLeague_Result_T1 = league[1];
+			a.iLeague_Result_T2 = league[2];
+			a.iLeague_Result_T3 = league[3];
 			return a;
 		}
 
@@ -193,7 +199,7 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// A new account: no nickname, tutorial not started, no starter side, home level 1 with the limits of rank 1
-		/// (Ranks.xml), stamina, spirit and globes full, the starting gold and cash, no cards, teams, matches or
+		/// (Ranks.xml), stamina, spirit and globes full, the starting gold and cash, the first league chapter open, no cards, teams or
 		/// missions yet (the tutorial's starter pick, CS_DefaultCard, brings the first cards and team).
 		/// </summary>
 		public User Create(string id)
@@ -212,6 +218,7 @@ namespace GameServerStandIn
 				Spirit = new Meter(rank.Pl_Max_Sp, rank.Pl_Max_Sp, PlayerAssetManager.c_nBPRefillTime),
 				Globe = new Meter(PlayerAssetManager.c_nMaxGlobe, PlayerAssetManager.c_nMaxGlobe, PlayerAssetManager.c_nGlobeRefillTime),
 			};
+			MatchPlay.OpenFirstLeague(m_Data, user);
 			m_Users.Add(id, user);
 			Server.Log("new account " + id);
 			return user;

@@ -38,6 +38,7 @@ namespace GameServerStandIn
 			Lobby.Register(this);
 			TutorialProgress.Register(this);
 			Social.Register(this);
+			MatchPlay.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
