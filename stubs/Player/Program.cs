@@ -241,7 +241,8 @@ public static partial class Program
 			for (eCONTENT content = 0; content < eCONTENT.MAX; content++)
 				menu.gameList.transform.Find(content.ToString()).gameObject.AddComponent("GameList" + content);
 			Root<SubSceneManager>("SubSceneManager");
-			Root<MainSWFManager>("MainSWFManager");
+			// The new-league clip moves the normal list.
+			Root<MainSWFManager>("MainSWFManager").m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
 		});
 		PlayerLoop.RegisterScene("Battle", () =>
 		{

@@ -31,5 +31,13 @@ public static partial class Program
 			PlayerLoop.ActiveFields[field] = false;
 		// Shown through a child that it hides and shows itself.
 		PlayerLoop.ActiveFields["MenuMain.OptionPopup"] = true;
+		// The script that a prefab's root holds.
+		foreach (var prefab in new (string, System.Type)[]
+		{
+			("Prefab/Main/CardThumb", typeof(MenuCardThumb)),
+			("Prefab/Main/CardThumbFriend", typeof(MenuCardThumbFriend)),
+			("Prefab/StoryEvent/SP_TouchScreen", typeof(SP_TouchScreen)),
+		})
+			((GameObject)Resources.Load(prefab.Item1)).AddComponent(prefab.Item2);
 	}
 }
