@@ -1886,7 +1886,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
 
         }
 
-        if (MenuMain.instance != null && MenuMain.instance.CurPage == eMAINPAGE.MAIN) {
+        if (MenuMain.instance != null && MenuMain.instance.CurPage == eMAINPAGE.BATTLE) {
             if (MenuMain.instance.eGameContent == eCONTENT.NOTHING)
                 MenuMain.instance.SetGameList(eCONTENT.SPECIAL);
             else if (MenuMain.instance.eGameContent == eCONTENT.SPECIAL) {

@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class MatchTests
+{
+	// A new player in the main scene, with another account on the server to play beside.
+	static MenuMain NewPlayer()
+	{
+		GameFixture.NewAccount();
+		lock (GameFixture.Server.Sync)
+		{
+			GameServerStandIn.User partner = GameFixture.Server.Accounts.Create("partner" + Guid.NewGuid().ToString("N"));
+			partner.NickName = "Partner";
+			GameServerStandIn.Login.GiveStarter(GameFixture.Server.Accounts, partner, 2);
+		}
+		GameFixture.EnterMain();
+		return MenuMain.instance;
+	}
+
+	// The BATTLE page's content button (0 league, 1 special), pressed as the player does.
+	static GameList OpenContent(MenuMain menu, int button)
+	{
+		menu.SendMessage("LeftArrowClick");
+		GameFixture.Wait(1f);
+		UICamera.Tap(menu.gameContents.transform.Find("ContentButton_" + button).gameObject);
+		GameFixture.Until(() => menu.eGameContent != eCONTENT.NOTHING && Shown<MenuChapterListItem>(menu.CurGameList).Length > 0);
+		return menu.CurGameList;
+	}
+
+	// The team preview of a match, as GameList.ShowBattleMatch opens it, with the server's recommended partner.
+	static MainBattleTeamFormationView Preview(MenuMain menu, eCONTENT content, int chapterId, int matchId)
+	{
+		Singleton<FriendListManager>.Instance.ReqFriendList(true, null);
+		GameFixture.Until(() => Singleton<FriendListManager>.Instance.FriendList.Count > 0);
+		DBManager db = SingletonBehaviour<DBManager>.Instance;
+		MainBattleTeamFormationViewExt.SetViewSafe(menu.teamformationView, content, content == eCONTENT.SPECIAL ? eCHAPTER.SPECIAL : eCHAPTER.NORMAL,
+			db.GetGameChapter(chapterId, content), db.GetGameMatch(matchId), Singleton<FriendListManager>.Instance.FriendList[0]);
+		GameFixture.Until(() => menu.teamformationView != null && menu.teamformationView.IsOpen);
+		return menu.teamformationView;
+	}
+
+	// The start button, then a tap on each screen of the story told before the match.
+	static void Start(MainBattleTeamFormationView view)
+	{
+		view.SendMessage("StartBtnClick");
+		GameFixture.Wait(0.5f);
+		while (GameObject.Find("SE_TouchScreen") != null)
+		{
+			GameObject.Find("SE_TouchScreen").SendMessage("ScreenTouch");
+			GameFixture.Wait(0.5f);
+		}
+	}
+
+	// The active rows of a kind under a list, as the screen shows them.
+	static T[] Shown<T>(Component root) where T : Component
+	{
+		return root.GetComponents<T>().Concat(root.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).SelectMany(t => Shown<T>(t))).ToArray();
+	}
+
+	static string Notice()
+	{
+		MsgBoxYNBehaviour box = MsgBoxManager.Instance.MsgBoxNotice;
+		return box.gameObject.activeSelf ? box.m_DescLabel.text : null;
+	}
+
+	// J22: the league lists the account's chapter and its matches, the first to play and the others locked; a
+	// locked match stays shut, the open one leads to the partner pick, the partner to the team preview.
+	[Fact]
+	public void LeagueListsTheMatchesAndLeadsToThePartnerPick()
+	{
+		MenuMain menu = NewPlayer();
+		GameList list = OpenContent(menu, 0);
+		MenuChapterListItem chapter = Assert.Single(Shown<MenuChapterListItem>(list));
+		Assert.Equal(101, chapter.m_ChapterInfo.chapter_id);
+
+		chapter.SendMessage("ItemClick");
+		GameFixture.Until(() => Shown<MenuMatchListItem>(list).Length == 3);
+		MenuMatchListItem[] matches = Shown<MenuMatchListItem>(list);
+		Assert.Equal(new[] { eNORMALMATCH.PROGRESS, eNORMALMATCH.DISABLE, eNORMALMATCH.DISABLE }, matches.Select(m => m.m_MatchTypeInfo));
+		matches[1].SendMessage("ItemClick");
+		GameFixture.Wait(1f);
+		Assert.Null(menu.FriendListPanel);
+
+		matches[0].SendMessage("ItemClick");
+		GameFixture.Until(() => menu.FriendListPanel != null && menu.FriendListPanel.gameObject.activeSelf);
+		MenuFriendListItem partner = Shown<MenuFriendListItem>(menu.FriendListPanel).First(f => f.FriendInfo != null);
+		Assert.Equal("Partner", partner.FriendInfo.NickName);
+		partner.SendMessage("FriendClick");
+		GameFixture.Until(() => menu.teamformationView != null && menu.teamformationView.IsOpen);
+	}
+}
