@@ -91,4 +91,58 @@ public class MatchTests
 		partner.SendMessage("FriendClick");
 		GameFixture.Until(() => menu.teamformationView != null && menu.teamformationView.IsOpen);
 	}
+
+	// J24: the preview shows the rival of the match's rows; the server refuses a start without stamina with the
+	// reason the client shows, then takes the stamina and the battle scene loads.
+	[Fact]
+	public void StartTakesTheStaminaAndLoadsTheBattle()
+	{
+		MenuMain menu = NewPlayer();
+		MainBattleTeamFormationView view = Preview(menu, eCONTENT.NORMAL, 101, 10101);
+
+		GameServerStandIn.User user = GameFixture.Player;
+		lock (GameFixture.Server.Sync)
+			user.Stamina.Value = 2;
+		Start(view);
+		GameFixture.Until(() => Notice() != null);
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_n_error_req_st"), Notice());
+		Assert.Contains(10501, Singleton<BattleInfo>.Instance.RivalPlayer.m_CardList.Cast<Card>().Select(c => c.data.CharInfo.Ch_ID));
+		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+
+		lock (GameFixture.Server.Sync)
+			user.Stamina.Value = 10;
+		Start(view);
+		GameFixture.Until(() => Application.loadedLevelName == "Battle");
+		Assert.Equal(7, SingletonBehaviour<PlayerAssetManager>.Instance.ST);
+		Assert.Equal(10101, Singleton<BattleInfo>.Instance.BattleMatch.match_id);
+		Assert.Equal(31201, Singleton<BattleInfo>.Instance.GetRewardID(0));
+	}
+
+	// J23: the special list shows the open chapters with their time left; a match whose entries are used up is
+	// refused and the refresh that the box offers shows it locked.
+	[Fact]
+	public void SpecialMatchWithoutEntriesIsRefused()
+	{
+		MenuMain menu = NewPlayer();
+		lock (GameFixture.Server.Sync)
+		{
+			// Special matches open at home level 5 (MenuContent.init).
+			GameServerStandIn.User user = GameFixture.Player;
+			user.HomeLv = 5;
+			user.HomeExp = 1000;
+			user.HomeMaxExp = 1500;
+		}
+		GameFixture.Relogin();
+		GameList list = OpenContent(MenuMain.instance, 1);
+		Assert.Equal(new[] { 301, 302 }, Shown<MenuChapterListItem>(list).Select(c => c.m_ChapterInfo.chapter_id).OrderBy(id => id));
+		Assert.True(Singleton<MatchManager>.Instance.dicChapterEndTimes[301] > DateTime.Now);
+
+		lock (GameFixture.Server.Sync)
+			GameFixture.Player.SpecialPlays[30101] = GameServerStandIn.MatchPlay.SpecialEntries;
+		Start(Preview(MenuMain.instance, eCONTENT.SPECIAL, 301, 30101));
+		GameFixture.Until(() => Notice() != null);
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_n_error_enter_Smatch"), Notice());
+		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+		GameFixture.Until(() => Singleton<MatchManager>.Instance.GetSpecialMatchInfo(30101)?.match.MatchStatus == GameServerStandIn.MatchPlay.Locked);
+	}
 }
