@@ -145,4 +145,36 @@ public class MatchTests
 		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
 		GameFixture.Until(() => Singleton<MatchManager>.Instance.GetSpecialMatchInfo(30101)?.match.MatchStatus == GameServerStandIn.MatchPlay.Locked);
 	}
+
+	// J26: a result that could not be sent is kept and sent at the next start of the main scene; the server
+	// grants the match (exp, gold, the reward cards of the goals, the next match opens) and the client clears it;
+	// the same result again gets the empty answer and grants nothing more.
+	[Fact]
+	public void ALostResultIsSentAgainAtTheNextStart()
+	{
+		MenuMain menu = NewPlayer();
+		Start(Preview(menu, eCONTENT.NORMAL, 101, 10101));
+		GameFixture.Until(() => Application.loadedLevelName == "Battle");
+		int rewardCard = Singleton<BattleInfo>.Instance.GetRewardID(1);
+		// As BattleState_StageEnd keeps the result before it sends it, here with the connection lost.
+		var result = new CS_MatchComplete { match_id = 10101, point = 2, lose_point = 1, score = 900, first_score = 300,
+			team_id = (byte)(Singleton<BattleInfo>.Instance.SelectedTeamIdx - 1) };
+		Singleton<MatchManager>.Instance.SaveFailMatchComplete(eFAILMATCH.MATCH, result);
+
+		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+		long gold = asset.AssetInfo.Gold;
+		GameFixture.Relogin();
+		GameFixture.Until(() => PlayerPrefs.GetString(MatchManager.c_SaveSendFailMatch) == "");
+		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
+		Assert.Equal(50u, asset.AssetInfo.HomeExp);
+		Assert.Equal(eACHIEVEMENT.WIN, Singleton<MatchManager>.Instance.GetMatchInfo(10101).MatchStatus);
+		Assert.Equal(GameServerStandIn.MatchPlay.ToPlay, Singleton<MatchManager>.Instance.GetMatchInfo(10102).MatchStatus);
+		Assert.Contains(31201, Singleton<Inventory>.Instance.Cards.Values.Select(c => c.CharInfo.Ch_ID));
+		Assert.Contains(rewardCard, Singleton<Inventory>.Instance.Cards.Values.Select(c => c.CharInfo.Ch_ID));
+
+		Singleton<MatchManager>.Instance.SaveFailMatchComplete(eFAILMATCH.MATCH, result);
+		GameFixture.Relogin();
+		GameFixture.Until(() => PlayerPrefs.GetString(MatchManager.c_SaveSendFailMatch) == "");
+		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
+	}
 }
