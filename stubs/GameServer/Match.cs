@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace GameServerStandIn
 {
-	/// <summary>The league, special match and drop tables.</summary>
+	/// <summary>The league, special match and mission tables.</summary>
 	public partial class MasterData
 	{
 		Dictionary<int, Chapter> m_Chapters, m_HChapters;
@@ -13,8 +13,6 @@ namespace GameServerStandIn
 		Dictionary<int, Match> m_Matchs;
 		Dictionary<int, HMatch> m_HMatchs;
 		Dictionary<int, SMatch> m_SMatchs;
-		Dictionary<int, Box> m_Boxs;
-		Dictionary<int, Drop> m_Drops;
 		Dictionary<int, Mission> m_Missions;
 		public Dictionary<int, Chapter> Chapters => m_Chapters ??= Load<Chapter, Chapters, int>("Chapters");
 		public Dictionary<int, Chapter> HChapters => m_HChapters ??= Load<HChapter, HChapters, int>("HChapters").ToDictionary(p => p.Key, p => (Chapter)p.Value);
@@ -22,8 +20,6 @@ namespace GameServerStandIn
 		public Dictionary<int, Match> Matchs => m_Matchs ??= Load<Match, Matchs, int>("Matchs");
 		public Dictionary<int, HMatch> HMatchs => m_HMatchs ??= Load<HMatch, HMatchs, int>("HMatchs");
 		public Dictionary<int, SMatch> SMatchs => m_SMatchs ??= Load<SMatch, SMatchs, int>("SMatchs");
-		public Dictionary<int, Box> Boxs => m_Boxs ??= Load<Box, Boxs, int>("Boxs");
-		public Dictionary<int, Drop> Drops => m_Drops ??= Load<Drop, Drops, int>("Drops");
 		public Dictionary<int, Mission> Missions => m_Missions ??= Load<Mission, Missions, int>("Missions");
 
 		/// <summary>A match of any of the three tables, as DBManager.GetGameMatch looks it up.</summary>
@@ -164,14 +160,13 @@ namespace GameServerStandIn
 			SendSTSP(s, user);
 
 			var started = new StartedMatch { MatchId = match.match_id, RewardCardLv = Math.Max(1, match.match_goal_reward_lv) };
-			var random = new Random();
 			Box box;
 			data.Boxs.TryGetValue(match.match_goal_reward, out box);
 			for (int i = 0; i < 5; i++) {
 				int card = i == 0 ? match.match_reward : 0;
 				Drop drop;
-				if (i > 0 && box != null && data.Drops.TryGetValue(box.GenDropID((float)random.NextDouble()), out drop) && drop.Drop_Cards.Count > 0)
-					card = drop.Drop_Cards[random.Next(drop.Drop_Cards.Count)];
+				if (i > 0 && box != null && data.Drops.TryGetValue(box.GenDropID(UnityEngine.Random.value), out drop))
+					card = drop.GenCardID();
 				started.RewardCardId[i] = card;
 				started.RewardType[i] = (byte)(card == 0 ? 4 : 0);
 			}

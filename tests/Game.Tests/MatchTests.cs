@@ -60,6 +60,20 @@ public class MatchTests
 		return root.GetComponents<T>().Concat(root.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).SelectMany(t => Shown<T>(t))).ToArray();
 	}
 
+	// Starts a league match of chapter 101 and ends it as BattleState_StageEnd does, except that the result is
+	// kept but the connection is lost before it goes out; then the next start of the main scene sends it.
+	static CS_MatchComplete PlayWithLostResult(int matchId, byte point, byte losePoint)
+	{
+		Start(Preview(MenuMain.instance, eCONTENT.NORMAL, 101, matchId));
+		GameFixture.Until(() => Application.loadedLevelName == "Battle");
+		var result = new CS_MatchComplete { match_id = matchId, point = point, lose_point = losePoint, score = 900, first_score = 300,
+			team_id = (byte)(Singleton<BattleInfo>.Instance.SelectedTeamIdx - 1) };
+		Singleton<MatchManager>.Instance.SaveFailMatchComplete(eFAILMATCH.MATCH, result);
+		GameFixture.Relogin();
+		GameFixture.Until(() => PlayerPrefs.GetString(MatchManager.c_SaveSendFailMatch) == "");
+		return result;
+	}
+
 	static string Notice()
 	{
 		MsgBoxYNBehaviour box = MsgBoxManager.Instance.MsgBoxNotice;
@@ -152,19 +166,11 @@ public class MatchTests
 	[Fact]
 	public void ALostResultIsSentAgainAtTheNextStart()
 	{
-		MenuMain menu = NewPlayer();
-		Start(Preview(menu, eCONTENT.NORMAL, 101, 10101));
-		GameFixture.Until(() => Application.loadedLevelName == "Battle");
-		int rewardCard = Singleton<BattleInfo>.Instance.GetRewardID(1);
-		// As BattleState_StageEnd keeps the result before it sends it, here with the connection lost.
-		var result = new CS_MatchComplete { match_id = 10101, point = 2, lose_point = 1, score = 900, first_score = 300,
-			team_id = (byte)(Singleton<BattleInfo>.Instance.SelectedTeamIdx - 1) };
-		Singleton<MatchManager>.Instance.SaveFailMatchComplete(eFAILMATCH.MATCH, result);
-
+		NewPlayer();
 		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
 		long gold = asset.AssetInfo.Gold;
-		GameFixture.Relogin();
-		GameFixture.Until(() => PlayerPrefs.GetString(MatchManager.c_SaveSendFailMatch) == "");
+		CS_MatchComplete result = PlayWithLostResult(10101, 2, 1);
+		int rewardCard = Singleton<BattleInfo>.Instance.GetRewardID(1);
 		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
 		Assert.Equal(50u, asset.AssetInfo.HomeExp);
 		Assert.Equal(eACHIEVEMENT.WIN, Singleton<MatchManager>.Instance.GetMatchInfo(10101).MatchStatus);
@@ -176,5 +182,31 @@ public class MatchTests
 		GameFixture.Relogin();
 		GameFixture.Until(() => PlayerPrefs.GetString(MatchManager.c_SaveSendFailMatch) == "");
 		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
+	}
+
+	// The league of a chapter ends with its last match: first place wins it (its matches free to replay, the next
+	// chapter opens, the ranking shows the player first), else it is lost and its matches are to play again.
+	[Theory]
+	[InlineData(1, 0, true)]
+	[InlineData(0, 1, false)]
+	public void TheLastMatchDecidesTheLeague(byte point, byte losePoint, bool won)
+	{
+		NewPlayer();
+		lock (GameFixture.Server.Sync)
+		{
+			GameServerStandIn.User user = GameFixture.Player;
+			foreach (int id in new[] { 10101, 10102 })
+				user.GetMatch(id).MatchStatus = (byte)(won ? eACHIEVEMENT.WIN : eACHIEVEMENT.LOSE);
+			user.GetMatch(10103).MatchStatus = GameServerStandIn.MatchPlay.ToPlay;
+			user.Leagues[101] = won ? new[] { 6, 0, 0, 0 } : new[] { 0, 3, 3, 0 };
+		}
+		PlayWithLostResult(10103, point, losePoint);
+
+		MatchManager matches = Singleton<MatchManager>.Instance;
+		Chapter chapter = SingletonBehaviour<DBManager>.Instance.GetGameChapter(101);
+		Assert.Equal(won, matches.IsCompleteLeague(chapter));
+		Assert.Equal(!won, matches.IsFailCompleteLeague(chapter));
+		Assert.Equal(won ? 0 : 3, matches.GetLeagueMyRank(chapter));
+		Assert.Equal(won, matches.GetMatchInfo(10201)?.MatchStatus == GameServerStandIn.MatchPlay.ToPlay);
 	}
 }
