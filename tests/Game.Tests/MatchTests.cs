@@ -65,7 +65,7 @@ public class MatchTests
 	static CS_MatchComplete PlayWithLostResult(int matchId, byte point, byte losePoint)
 	{
 		Start(Preview(MenuMain.instance, eCONTENT.NORMAL, 101, matchId));
-		GameFixture.Until(() => Application.loadedLevelName == "Battle");
+		GameFixture.Until(() => SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene == eSCENE.BATTLE);
 		var result = new CS_MatchComplete { match_id = matchId, point = point, lose_point = losePoint, score = 900, first_score = 300,
 			team_id = (byte)(Singleton<BattleInfo>.Instance.SelectedTeamIdx - 1) };
 		Singleton<MatchManager>.Instance.SaveFailMatchComplete(eFAILMATCH.MATCH, result);
@@ -126,7 +126,7 @@ public class MatchTests
 		lock (GameFixture.Server.Sync)
 			user.Stamina.Value = 10;
 		Start(view);
-		GameFixture.Until(() => Application.loadedLevelName == "Battle");
+		GameFixture.Until(() => SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene == eSCENE.BATTLE);
 		Assert.Equal(7, SingletonBehaviour<PlayerAssetManager>.Instance.ST);
 		Assert.Equal(10101, Singleton<BattleInfo>.Instance.BattleMatch.match_id);
 		Assert.Equal(31201, Singleton<BattleInfo>.Instance.GetRewardID(0));
