@@ -25,6 +25,11 @@ public static partial class Program
 			("InvitePageBehaviour.m_FacebookFriendContentList", 5),
 			("CollectionListItem.m_Characters", 7),         // Collection.ColPlayerInfoList
 			("MsgBoxRewardBehaviour.m_RewardListItems", 4), // 보상 리스트(4개)
+			("CListTweenPosition.TwPosList", 3),           // the result's MVP banner: in, flash, out
+			("BattleClearCardContentsPanel.m_FWList", 3),   // a team's cards by line, as TeamFormation holds them
+			("BattleClearCardContentsPanel.m_MFList", 3),
+			("BattleClearCardContentsPanel.m_DFList", 3),
+			("BattleClearCardContentsPanel.m_GKList", 1),
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })
@@ -37,6 +42,8 @@ public static partial class Program
 			("Prefab/Main/CardThumb", typeof(MenuCardThumb)),
 			("Prefab/Main/CardThumbFriend", typeof(MenuCardThumbFriend)),
 			("Prefab/StoryEvent/SP_TouchScreen", typeof(SP_TouchScreen)),
+			("Prefab/Battle_New/BattleClearPopup", typeof(BattleClearPopup)),
+			("Prefab/Battle_New/BattleLosePopup", typeof(BattleLosePopup)),
 		})
 			((GameObject)Resources.Load(prefab.Item1)).AddComponent(prefab.Item2);
 	}
