@@ -218,8 +218,9 @@ namespace GameServerStandIn
 				foreach (long handle in team.iCardHandle.Where(h => h != 0))
 					GrantCardExp(s, user, data, handle, exp);
 
-			for (int i = 0; i < Math.Min((int)msg.point, 5); i++) {
-				if (started.RewardCardId[i] == 0)
+			for (int i = 0; i < 5; i++) {
+				reply.reward_type[i] = 4;
+				if (i >= msg.point || started.RewardCardId[i] == 0)
 					continue;
 				reply.isnewcard[i] = (byte)(user.Cards.Any(c => c.iId == started.RewardCardId[i]) ? 0 : 1);
 				BasicCard card = s.Server.Accounts.NewCard(started.RewardCardId[i]);

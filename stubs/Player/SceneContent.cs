@@ -1,6 +1,6 @@
 // Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
 // elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
-// which objects start hidden, and the class that a field of an abstract type holds.
+// which objects start hidden, the class that a field of an abstract type holds, and the script that a prefab holds.
 using UnityEngine;
 
 public static partial class Program
