@@ -13,6 +13,11 @@ public static partial class Program
 		PlayerLoop.RegisterPrefab("Prefab/Tutorial/TP_SkipStep", go => Button(go.AddComponent<TP_SkipStep>(), "SkipBtnClick"));
 		// The story events' tap (StoryEventManager, SE_TouchScreen).
 		PlayerLoop.RegisterPrefab("Prefab/StoryEvent/SP_TouchScreen", go => Button(go.AddComponent<SP_TouchScreen>(), "ScreenTouch"));
+		// The card thumbnails of the team preview (MainBattleTeamFormationView) and the battle's result popups.
+		PlayerLoop.RegisterPrefab("Prefab/Main/CardThumb", go => go.AddComponent<MenuCardThumb>());
+		PlayerLoop.RegisterPrefab("Prefab/Main/CardThumbFriend", go => go.AddComponent<MenuCardThumbFriend>());
+		PlayerLoop.RegisterPrefab("Prefab/Battle_New/BattleClearPopup", go => go.AddComponent<BattleClearPopup>());
+		PlayerLoop.RegisterPrefab("Prefab/Battle_New/BattleLosePopup", go => go.AddComponent<BattleLosePopup>());
 	}
 
 	// A collider-less NGUI button on the script's own object that calls the script's method when tapped.

@@ -1,6 +1,6 @@
 // Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
 // elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
-// which objects start hidden, the class that a field of an abstract type holds, and the script that a prefab holds.
+// which objects start hidden, and the class that a field of an abstract type holds.
 using UnityEngine;
 
 public static partial class Program
@@ -36,15 +36,5 @@ public static partial class Program
 			PlayerLoop.ActiveFields[field] = false;
 		// Shown through a child that it hides and shows itself.
 		PlayerLoop.ActiveFields["MenuMain.OptionPopup"] = true;
-		// The script that a prefab's root holds.
-		foreach (var prefab in new (string, System.Type)[]
-		{
-			("Prefab/Main/CardThumb", typeof(MenuCardThumb)),
-			("Prefab/Main/CardThumbFriend", typeof(MenuCardThumbFriend)),
-			("Prefab/StoryEvent/SP_TouchScreen", typeof(SP_TouchScreen)),
-			("Prefab/Battle_New/BattleClearPopup", typeof(BattleClearPopup)),
-			("Prefab/Battle_New/BattleLosePopup", typeof(BattleLosePopup)),
-		})
-			((GameObject)Resources.Load(prefab.Item1)).AddComponent(prefab.Item2);
 	}
 }
