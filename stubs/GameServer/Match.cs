@@ -59,7 +59,7 @@ namespace GameServerStandIn
 	public partial class User
 	{
 		public StartedMatch Started;
-		/// <summary>League points by chapter id: the player's, then the three other teams' (the chapter's matches in order).</summary>
+		/// <summary>League results by chapter id (points and record, see MatchPlay.Record): the player's, then the three other teams' (the chapter's matches in order).</summary>
 		public Dictionary<int, int[]> Leagues = new Dictionary<int, int[]>();
 		/// <summary>The normal league chapter last played; its points come with the login (Account.iLeague_Result_*).</summary>
 		public int LeagueChapter;
@@ -270,10 +270,10 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Counts the match in its league: 3 points for a win and 1 for a draw to the winner or both; the other
-		/// teams also play each other, the higher match_score winning. When every match of the league is played,
-		/// first place (a tie goes to the player, as MatchManager.RankSort orders it) wins the league and opens the
-		/// next chapter; otherwise the league starts again. Returns the matches changed.
+		/// Counts the match in its league (Record: points, then the record); the other teams also play each other,
+		/// the higher match_score winning. When every match of the league is played, first place (a tie goes to the
+		/// player, as MatchManager.RankSort orders it) wins the league and opens the next chapter; otherwise the
+		/// league starts again. Returns the matches changed.
 		/// </summary>
 		static List<BasicMatch> PlayLeague(MasterData data, User user, Chapter league, BasicMatch state, CS_MatchComplete msg, out int[] points)
 		{
@@ -290,9 +290,9 @@ namespace GameServerStandIn
 			int index = Array.IndexOf(league.matchs, state.MatchId);
 			int result = msg.point > msg.lose_point ? eACHIEVEMENT.WIN : msg.point == msg.lose_point ? eACHIEVEMENT.DRAW : eACHIEVEMENT.LOSE;
 			state.MatchStatus = (byte)result;
-			points[0] += result == eACHIEVEMENT.WIN ? 3 : result == eACHIEVEMENT.DRAW ? 1 : 0;
+			points[0] += Record(result);
 			if (index < 3)
-				points[index + 1] += result == eACHIEVEMENT.LOSE ? 3 : result == eACHIEVEMENT.DRAW ? 1 : 0;
+				points[index + 1] += Record(eACHIEVEMENT.WIN + eACHIEVEMENT.LOSE - result);
 			BasicMatch next = matches.FirstOrDefault(m => m.MatchStatus == Locked);
 			if (next != null) {
 				next.MatchStatus = ToPlay;
@@ -305,8 +305,8 @@ namespace GameServerStandIn
 			for (int a = 0; a < Math.Min(3, matches.Count); a++)
 				for (int b = a + 1; b < Math.Min(3, matches.Count); b++) {
 					int sa = data.GetMatch(matches[a].MatchId).match_score, sb = data.GetMatch(matches[b].MatchId).match_score;
-					points[a + 1] += sa > sb ? 3 : sa == sb ? 1 : 0;
-					points[b + 1] += sb > sa ? 3 : sa == sb ? 1 : 0;
+					points[a + 1] += Record(sa > sb ? eACHIEVEMENT.WIN : sa == sb ? eACHIEVEMENT.DRAW : eACHIEVEMENT.LOSE);
+					points[b + 1] += Record(sb > sa ? eACHIEVEMENT.WIN : sa == sb ? eACHIEVEMENT.DRAW : eACHIEVEMENT.LOSE);
 				}
 			int mine = points[0];
 			bool won = points.Skip(1).All(p => mine >= p);
@@ -318,6 +318,12 @@ namespace GameServerStandIn
 			if (nextLeague != null && user.GetMatch(nextLeague.matchs[0]) == null)
 				changed.AddRange(OpenLeague(data, user, nextLeague));
 			return changed;
+		}
+
+		/// <summary>A game in a team's league result as MatchRankListItem reads it: points above the thousands (3 a win, 1 a draw), then the wins, draws and losses.</summary>
+		static int Record(int result)
+		{
+			return result == eACHIEVEMENT.WIN ? 3100 : result == eACHIEVEMENT.DRAW ? 1010 : 1;
 		}
 
 		/// <summary>The match's missions (Missions row of the match's mission id): GOAL goals scored, WIN wins, SCORE winning margin.</summary>

@@ -25,6 +25,7 @@ public static partial class Program
 			("InvitePageBehaviour.m_FacebookFriendContentList", 5),
 			("CollectionListItem.m_Characters", 7),         // Collection.ColPlayerInfoList
 			("MsgBoxRewardBehaviour.m_RewardListItems", 4), // 보상 리스트(4개)
+			("MatchRankingPopup.m_arRankObjList", 4),      // the player and a league's three other teams
 			("CListTweenPosition.TwPosList", 3),           // the result's MVP banner: in, flash, out
 			("BattleClearCardContentsPanel.m_FWList", 3),   // a team's cards by line, as TeamFormation holds them
 			("BattleClearCardContentsPanel.m_MFList", 3),

@@ -198,7 +198,8 @@ public class MatchTests
 			foreach (int id in new[] { 10101, 10102 })
 				user.GetMatch(id).MatchStatus = (byte)(won ? eACHIEVEMENT.WIN : eACHIEVEMENT.LOSE);
 			user.GetMatch(10103).MatchStatus = GameServerStandIn.MatchPlay.ToPlay;
-			user.Leagues[101] = won ? new[] { 6, 0, 0, 0 } : new[] { 0, 3, 3, 0 };
+			// Points above the thousands, then wins, draws and losses (MatchRankListItem).
+			user.Leagues[101] = won ? new[] { 6200, 1, 1, 0 } : new[] { 2, 3100, 3100, 0 };
 		}
 		PlayWithLostResult(10103, point, losePoint);
 
@@ -208,5 +209,13 @@ public class MatchTests
 		Assert.Equal(!won, matches.IsFailCompleteLeague(chapter));
 		Assert.Equal(won ? 0 : 3, matches.GetLeagueMyRank(chapter));
 		Assert.Equal(won, matches.GetMatchInfo(10201)?.MatchStatus == GameServerStandIn.MatchPlay.ToPlay);
+
+		// A lost league's chapter opens with its ranking.
+		MenuMain menu = MenuMain.instance;
+		Shown<MenuChapterListItem>(OpenContent(menu, 0)).First(c => c.m_ChapterInfo.chapter_id == 101).SendMessage("ItemClick");
+		GameFixture.Wait(3f);
+		Assert.Equal(!won, menu.m_MatchRankingPopup.gameObject.activeSelf);
+		if (!won)
+			Assert.Equal("4", menu.m_MatchRankingPopup.transform.Find("LabelRank").GetComponent<UILabel>().text);
 	}
 }
