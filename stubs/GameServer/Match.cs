@@ -75,7 +75,7 @@ namespace GameServerStandIn
 	}
 
 	/// <summary>
-	/// League and special matches: CS_MatchStart, CS_MatchComplete, CS_RefreshSpecialMatch, CS_FriendAndRecommend.
+	/// League and special matches: CS_MatchStart, CS_MatchComplete, CS_RefreshSpecialMatch.
 	/// A league chapter is one league of the player and the teams of its matches, played once each: BasicMatch
 	/// status 3 locked, 0 to play, 4/5/6 won/drawn/lost in this league, 1 the league won (free replay; the next
 	/// chapter opens), 2 the league lost (all matches to play again).
@@ -91,7 +91,6 @@ namespace GameServerStandIn
 			server.On<CS_MatchStart>(MSG_COMMAND.CS_MATCH_START, OnMatchStart);
 			server.On<CS_MatchComplete>(MSG_COMMAND.CS_MATCH_COMPLETE, OnMatchComplete);
 			server.On<CS_RefreshSpecialMatch>(MSG_COMMAND.CS_REFRESH_SPECIAL_MATCH, OnRefreshSpecialMatch);
-			server.On<CS_FriendAndRecommend>(MSG_COMMAND.CS_FRIEND_AND_RECOMMEND, OnFriendAndRecommend);
 		}
 
 		/// <summary>A new account's matches: the tutorial's event match and the first league chapter, open at their first match.</summary>
@@ -437,37 +436,6 @@ namespace GameServerStandIn
 			SC_AllSpecialMatch reply = Wire.New<SC_AllSpecialMatch>();
 			reply.match_count = open.Count;
 			s.Send(MSG_COMMAND.SC_ALL_SPECIAL_MATCH, reply, open);
-		}
-
-		/// <summary>
-		/// The partners to pick for a match: the other accounts that have a nickname and an ace in their main team,
-		/// as recommendations (friend_type 0), with their ace card; none is a valid answer.
-		/// </summary>
-		static void OnFriendAndRecommend(Session s, CS_FriendAndRecommend msg)
-		{
-			var list = new List<BasicFriendInfo>();
-			foreach (User other in s.Server.Accounts.All) {
-				Team team;
-				if (other == s.User || other.NickName.Length == 0 || !other.Teams.TryGetValue(other.MainTeamIndex, out team) || team.iAceIndex < 0)
-					continue;
-				BasicCard? ace = other.GetCard(team.iCardHandle[team.iAceIndex]) is BasicCard c && c.iHandle != 0 ? c : null;
-				if (ace == null)
-					continue;
-				BasicFriendInfo info = Wire.New<BasicFriendInfo>();
-				info.friend_info.friend_nickname = Wire.Bytes(other.NickName, 40);
-				info.friend_info.friend_lv = other.HomeLv;
-				info.friend_info.friend_sid = other.Handle;
-				info.friend_info.card_id = ace.Value.iId;
-				info.friend_info.card_lv = ace.Value.iLv;
-				info.friend_info.skill_lv = ace.Value.iSkillLv;
-				info.friend_info.iPassiveLv = (byte[])ace.Value.iPassiveLv.Clone();
-				info.agree_ck = 2;
-				info.friend_type = 0;
-				list.Add(info);
-			}
-			SC_FriendAndRecommend reply = Wire.New<SC_FriendAndRecommend>();
-			reply.count = list.Count;
-			s.Send(MSG_COMMAND.SC_FRIEND_AND_RECOMMEND, reply, list);
 		}
 	}
 }

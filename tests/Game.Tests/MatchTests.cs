@@ -6,17 +6,19 @@ using Xunit;
 [Collection("game")]
 public class MatchTests
 {
-	// A new player in the main scene, with another account on the server to play beside.
+	// A new player in the main scene, with a friend on the server to play beside.
 	static MenuMain NewPlayer()
 	{
 		GameFixture.NewAccount();
+		GameFixture.EnterMain();
 		lock (GameFixture.Server.Sync)
 		{
 			GameServerStandIn.User partner = GameFixture.Server.Accounts.Create("partner" + Guid.NewGuid().ToString("N"));
 			partner.NickName = "Partner";
 			GameServerStandIn.Login.GiveStarter(GameFixture.Server.Accounts, partner, 2);
+			partner.Friends.Add(GameFixture.Player.Handle);
+			GameFixture.Player.Friends.Add(partner.Handle);
 		}
-		GameFixture.EnterMain();
 		return MenuMain.instance;
 	}
 
@@ -34,10 +36,10 @@ public class MatchTests
 	static MainBattleTeamFormationView Preview(MenuMain menu, eCONTENT content, int chapterId, int matchId)
 	{
 		Singleton<FriendListManager>.Instance.ReqFriendList(true, null);
-		GameFixture.Until(() => Singleton<FriendListManager>.Instance.FriendList.Count > 0);
+		GameFixture.Until(() => Singleton<FriendListManager>.Instance.FriendList.Any(f => f.NickName == "Partner"));
 		DBManager db = SingletonBehaviour<DBManager>.Instance;
 		MainBattleTeamFormationViewExt.SetViewSafe(menu.teamformationView, content, content == eCONTENT.SPECIAL ? eCHAPTER.SPECIAL : eCHAPTER.NORMAL,
-			db.GetGameChapter(chapterId, content), db.GetGameMatch(matchId), Singleton<FriendListManager>.Instance.FriendList[0]);
+			db.GetGameChapter(chapterId, content), db.GetGameMatch(matchId), Singleton<FriendListManager>.Instance.FriendList.First(f => f.NickName == "Partner"));
 		GameFixture.Until(() => menu.teamformationView != null && menu.teamformationView.IsOpen);
 		return menu.teamformationView;
 	}
@@ -81,7 +83,7 @@ public class MatchTests
 	}
 
 	// J22: the league lists the account's chapter and its matches, the first to play and the others locked; a
-	// locked match stays shut, the open one leads to the partner pick, the partner to the team preview.
+	// locked match stays shut, the open one leads to the partner pick (the friends first), the partner to the team preview.
 	[Fact]
 	public void LeagueListsTheMatchesAndLeadsToThePartnerPick()
 	{
@@ -100,8 +102,9 @@ public class MatchTests
 
 		matches[0].SendMessage("ItemClick");
 		GameFixture.Until(() => menu.FriendListPanel != null && menu.FriendListPanel.gameObject.activeSelf);
-		MenuFriendListItem partner = Shown<MenuFriendListItem>(menu.FriendListPanel).First(f => f.FriendInfo != null);
+		MenuFriendListItem partner = Shown<MenuFriendListItem>(menu.FriendListPanel)[0];
 		Assert.Equal("Partner", partner.FriendInfo.NickName);
+		Assert.Equal(FriendInfo.FriendState.ALREADY_FRIEND, partner.FriendInfo.State);
 		partner.SendMessage("FriendClick");
 		GameFixture.Until(() => menu.teamformationView != null && menu.teamformationView.IsOpen);
 	}
