@@ -164,7 +164,7 @@ public class MatchTests
 	}
 
 	// J26: a result that could not be sent is kept and sent at the next start of the main scene; the server
-	// grants the match (exp, gold, the reward cards of the goals, the next match opens) and the client clears it;
+	// grants the match (exp, gold, the reward cards of the goals, its missions, the next match opens) and the client clears it;
 	// the same result again gets the empty answer and grants nothing more.
 	[Fact]
 	public void ALostResultIsSentAgainAtTheNextStart()
@@ -177,6 +177,8 @@ public class MatchTests
 		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
 		Assert.Equal(50u, asset.AssetInfo.HomeExp);
 		Assert.Equal(eACHIEVEMENT.WIN, Singleton<MatchManager>.Instance.GetMatchInfo(10101).MatchStatus);
+		// Its missions (Missions 10101): a goal and a win done, a two-goal margin not.
+		Assert.Equal(new byte[] { 1, 1, 0 }, Singleton<MatchManager>.Instance.GetMatchInfo(10101).sMission.MissionStatus);
 		Assert.Equal(GameServerStandIn.MatchPlay.ToPlay, Singleton<MatchManager>.Instance.GetMatchInfo(10102).MatchStatus);
 		Assert.Contains(31201, Singleton<Inventory>.Instance.Cards.Values.Select(c => c.CharInfo.Ch_ID));
 		Assert.Contains(rewardCard, Singleton<Inventory>.Instance.Cards.Values.Select(c => c.CharInfo.Ch_ID));
