@@ -17,6 +17,7 @@ public class TransferMarketPanel : MonoBehaviour
 	public int m_OpenSlotCost;
 
 	bool m_IsInit;
+	int m_ReloadFree;
 
 	void OnEnable()
 	{
@@ -69,6 +70,7 @@ public class TransferMarketPanel : MonoBehaviour
 	/// </summary>
 	void OnRecv_SC_TransferUpdate(SC_TransferUpdate msg)
 	{
+		m_ReloadFree = msg.reload_free;
 		Transform grid = m_Grid.transform;
 		for (int i = grid.childCount - 1; i >= 0; --i)
 		{
@@ -103,6 +105,17 @@ public class TransferMarketPanel : MonoBehaviour
 		}
 
 		m_Grid.Reposition();
+	}
+
+	/// <summary>
+	/// New players for the rows: a free reload (usetype 0) while one is left, else one for cash
+	/// (usetype 1); SC_TransferReload tells a failure, SC_TransferUpdate brings the rows.
+	/// </summary>
+	void OnClickReloadBtn()
+	{
+		var msg = new CS_TransferReload();
+		msg.usetype = m_ReloadFree > 0 ? 0 : 1;
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(msg);
 	}
 
 	public void AppBackButtonClick()

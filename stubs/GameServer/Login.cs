@@ -82,6 +82,7 @@ namespace GameServerStandIn
 			cash.package = user.CashPackage;
 			s.Send(MSG_COMMAND.SC_CASH_LIST, cash);
 
+			MissionPlay.Assign(s.Server.Data, user);
 			SC_ChainMissionList chain = Wire.New<SC_ChainMissionList>();
 			chain.chain_mission_count = user.ChainMissions.Count;
 			s.Send(MSG_COMMAND.SC_CHAIN_MISSION_LIST, chain, user.ChainMissions);

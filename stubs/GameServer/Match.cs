@@ -235,6 +235,7 @@ namespace GameServerStandIn
 
 			var changed = new List<BasicMatch> { state };
 			UpdateMissions(data, state, msg);
+			MissionPlay.MatchCompleted(s, msg);
 			Chapter league = data.LeagueOf(match.match_id);
 			int[] points = null;
 			if (league != null && state.MatchStatus != LeagueWon)

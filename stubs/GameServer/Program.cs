@@ -39,6 +39,8 @@ namespace GameServerStandIn
 			TutorialProgress.Register(this);
 			Social.Register(this);
 			MatchPlay.Register(this);
+			MissionPlay.Register(this);
+			TransferMarket.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }

@@ -31,6 +31,11 @@ public static partial class Program
 			("BattleClearCardContentsPanel.m_MFList", 3),
 			("BattleClearCardContentsPanel.m_DFList", 3),
 			("BattleClearCardContentsPanel.m_GKList", 1),
+			// MsgBoxManager's CardInfoPopup, as in the CardManage sub-scene
+			("LimitBreakInfoBehaviour.m_LimitBreakPoints", 5), // NumValCalculator.MaxLimitBreakCnt
+			("BasicStatDisplayBehaviour.m_GuideGauges", 1), // the gauge of the stat at the card's highest level
+			("CardInfoPopup.m_SpiritStoneSlotList", 4),    // BasicCard.iItemID
+			("CardInfoPopup.m_SpecializeSlots", 4),        // BasicCard.iPassiveLv
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })
