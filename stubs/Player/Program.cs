@@ -53,6 +53,7 @@ public static partial class Program
 			File.WriteAllBytes(Path.Combine(obb, "main." + Util.GetAppVersionCode() + "." + Util.GetAppName() + ".obb"), new byte[0]);
 		DRATADEXStandIns.Register();
 		RegisterSceneContent();
+		RegisterMissionScenes();
 		PlayerLoop.RegisterScene("boot", BuildBootScene);
 		RegisterScenes();
 		RegisterPrefabs();

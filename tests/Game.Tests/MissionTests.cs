@@ -49,4 +49,56 @@ public class MissionTests
 		MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
 		GameFixture.Until(() => user.TransferSlots == TransferMarket.StartSlots + 1 && asset.Cash == 0);
 	}
+
+	// J32: won matches advance the daily sponsor's and the chain's missions; the cleared chain mission shows its
+	// popup, its reward is taken in the sponsor screen and the next chain mission joins; the sponsor's cleared
+	// mission is claimed once, a second claim refused.
+	[Fact]
+	public void SponsorAndChainMissionsAdvanceAndAreClaimed()
+	{
+		GameFixture.EnterMain();
+		GameServerStandIn.User user = GameFixture.Player;
+		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+		SMission sponsor = SingletonBehaviour<DBManager>.Instance.GetSMission(user.DailySponsor.sponsor_id);
+		Assert.Equal(eMissionType.WIN, sponsor.arMissionType[0]);
+		// The match loop's hook, for each won match (3:1).
+		CS_MatchComplete won = Wire.New<CS_MatchComplete>();
+		won.point = 3;
+		won.lose_point = 1;
+		for (int i = 0; i < sponsor.arMissionTarget[0]; i++)
+			lock (GameFixture.Server.Sync)
+				MissionPlay.MatchCompleted(user.Session, won);
+		GameFixture.Until(() => Singleton<SponsorManager>.Instance.GetSMission(sponsor.mission_id).status[0] == (byte)eMissionStatus.COMPLTE);
+		Assert.Equal((byte)eMissionStatus.COMPLTE, Singleton<SponsorManager>.Instance.GetCMission(1).status);
+
+		// The clear popups, as the match's result popup shows them.
+		Singleton<MissionRewardManager>.Instance.ShowMissionRewardPopup();
+		Assert.NotNull(Object.FindObjectOfType<AchievementPopup>());
+
+		MenuMain.instance.SendMessage("SponsorBtnClick");
+		GameFixture.Until(() => MenuMain.instance.SponsorMissionObjectUI != null && MenuMain.instance.SponsorMissionObjectUI.gameObject.activeSelf);
+		SponsorMissionPopup popup = MenuMain.instance.SponsorMissionObjectUI.m_MissionPopup.GetComponent<SponsorMissionPopup>();
+		Transform chain = popup.CMissionList.transform.Find("Grid");
+		Assert.Equal(1, chain.childCount);
+		long gold = asset.Gold;
+		chain.GetChild(0).SendMessage("ReceiveBtnClick", chain.GetChild(0).gameObject);
+		CMission first = SingletonBehaviour<DBManager>.Instance.GetCMission(1);
+		GameFixture.Until(() => asset.Gold == gold + first.cmission_rewordrate1 && Singleton<SponsorManager>.Instance.CMissionList.Count == 2);
+		Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Singleton<SponsorManager>.Instance.GetCMission(1).status);
+
+		popup.ParentLogoList.Find("Logo1").Find("SponsorLogo").SendMessage("SponsorLogoBtnClick");
+		Transform missions = popup.SMissionList.transform.Find("Grid");
+		Assert.Equal(3, missions.childCount);
+		gold = asset.Gold;
+		missions.GetChild(0).SendMessage("ReceiveBtnClick", missions.GetChild(0).gameObject);
+		GameFixture.Until(() => asset.Gold == gold + sponsor.arMissionRewardRate[0]);
+		Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Singleton<SponsorManager>.Instance.GetSMission(sponsor.mission_id).status[0]);
+		missions = popup.SMissionList.transform.Find("Grid");
+		missions.GetChild(0).SendMessage("ReceiveBtnClick", missions.GetChild(0).gameObject);
+		MsgBoxYNBehaviour notice = MsgBoxManager.Instance.MsgBoxNotice;
+		GameFixture.Until(() => notice.gameObject.activeSelf && notice.m_DescLabel.text == SingletonBehaviour<DBManager>.Instance.GetText("error_0003"));
+		Assert.Equal(gold + sponsor.arMissionRewardRate[0], asset.Gold);
+		notice.SendMessage("OnClickCloseBtn");
+		MenuMain.instance.ShowSponsorMissionPopup(false);
+	}
 }

@@ -1,0 +1,19 @@
+// Stand-in for the content of the sponsor sub-scene (what its Unity scene holds): the sponsor screen, which hides
+// itself as it wakes, with its mission popup and its sponsor change popup.
+using UnityEngine;
+
+public static partial class Program
+{
+	static void RegisterMissionScenes()
+	{
+		// The mission popup and its lists wake with the scene, before the screen hides itself (the sub-scene,
+		// whose OnLoad shows the screen, wakes after them).
+		SubSceneContent["sponsor"] = root =>
+		{
+			Transform screen = root.Find("m_SponsorMissionUI");
+			screen.Find("m_MissionPopup").gameObject.AddComponent<SponsorMissionPopup>();
+			SponsorMissionUI ui = screen.gameObject.AddComponent<SponsorMissionUI>();
+			ui.m_ChangePopup.gameObject.AddComponent<SponsorChangePopup>();
+		};
+	}
+}
