@@ -101,4 +101,49 @@ public class MissionTests
 		notice.SendMessage("OnClickCloseBtn");
 		MenuMain.instance.ShowSponsorMissionPopup(false);
 	}
+
+	// J33: a match's mission list shows the missions that its play cleared; one is claimed once (a second claim
+	// refused), the rest by claim-all, and the list follows the match state that SC_UpdateMatch brings.
+	[Fact]
+	public void MatchMissionIsClaimedOnce()
+	{
+		GameFixture.EnterMain();
+		GameServerStandIn.User user = GameFixture.Player;
+		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+		Mission mission = SingletonBehaviour<DBManager>.Instance.GetMission(10101);
+		// A won free match whose first two missions its play cleared.
+		lock (GameFixture.Server.Sync)
+		{
+			user.Matches.RemoveAll(m => m.MatchId == mission.mission_id);
+			BasicMatch match = Wire.New<BasicMatch>();
+			match.MatchId = match.sMission.MissionId = mission.mission_id;
+			match.MatchStatus = 1;
+			match.sMission.MissionStatus = new byte[] { (byte)eMissionStatus.COMPLTE, (byte)eMissionStatus.COMPLTE, (byte)eMissionStatus.PROGRESS };
+			user.Matches.Add(match);
+		}
+		GameFixture.Relogin();
+		BasicMatch info = Singleton<MatchManager>.Instance.GetMatchInfo(mission.mission_id);
+
+		// As the free match's row opens it (MenuMatchListItem.ShowMissionListUI).
+		MenuMain.instance.MissionListPopup.SetActive(true);
+		CMissionListPopup popup = MenuMain.instance.MissionListPopup.GetComponent<CMissionListPopup>();
+		popup.SetMissionListPopup(mission.mission_id, null);
+		long gold = asset.Gold;
+		popup.arMission[0].SendMessage("ReceiveBtnClick", popup.arMission[0].gameObject);
+		GameFixture.Until(() => info.sMission.MissionStatus[0] == (byte)eMissionStatus.COMPLTE_RECEIVE);
+		Assert.Equal(gold + mission.mission_rewordrate1, asset.Gold);
+		Assert.True(MsgBoxManager.Instance.MsgBoxReward.gameObject.activeSelf);
+
+		popup.arMission[0].SendMessage("ReceiveBtnClick", popup.arMission[0].gameObject);
+		MsgBoxYNBehaviour notice = MsgBoxManager.Instance.MsgBoxNotice;
+		GameFixture.Until(() => notice.gameObject.activeSelf && notice.m_DescLabel.text == SingletonBehaviour<DBManager>.Instance.GetText("error_0003"));
+		Assert.Equal(gold + mission.mission_rewordrate1, asset.Gold);
+		notice.SendMessage("OnClickCloseBtn");
+
+		popup.SendMessage("AllReceiveBtnClick");
+		GameFixture.Until(() => info.sMission.MissionStatus[1] == (byte)eMissionStatus.COMPLTE_RECEIVE);
+		Assert.Equal((byte)eMissionStatus.PROGRESS, info.sMission.MissionStatus[2]);
+		Assert.Equal(new byte[] { 2, 2, 0 }, user.Matches.First(m => m.MatchId == mission.mission_id).sMission.MissionStatus);
+		popup.SendMessage("CloseBtnClick");
+	}
 }
