@@ -7,7 +7,7 @@ using Xunit;
 public class MissionTests
 {
 	// J39: the market lists the week's players; one is bought for its GP price and its card is in the inventory,
-	// the row empties; another is refused when the GP runs short; a slot opens for crystals.
+	// the row empties; another is refused when the GP runs short; a slot opens for crystals; a reload.
 	[Fact]
 	public void TransferMarketBuysAPlayerForGP()
 	{
@@ -48,6 +48,10 @@ public class MissionTests
 		MenuMain.instance.TransferMarketPanel.m_Grid.transform.GetChild(TransferMarket.StartSlots).SendMessage("OnClickOpenSlotBtn");
 		MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
 		GameFixture.Until(() => user.TransferSlots == TransferMarket.StartSlots + 1 && asset.Cash == 0);
+
+		// The week's free reload draws the rows afresh, the bought one too.
+		MenuMain.instance.TransferMarketPanel.SendMessage("OnClickReloadBtn");
+		GameFixture.Until(() => user.TransferReloadFree == 0 && user.TransferIds[0] != 0);
 	}
 
 	// J32: won matches advance the daily sponsor's and the chain's missions; the cleared chain mission shows its
