@@ -6,6 +6,11 @@ public static partial class Program
 {
 	static void RegisterMissionScenes()
 	{
+		// The change popup is in the scene, out of sight until its body slides in; the popups' sliding bodies
+		// close one popup and then open the other.
+		PlayerLoop.ActiveFields["SponsorMissionUI.m_ChangePopup"] = true;
+		PlayerLoop.ActiveFields["SponsorMissionPopup.PopupTwPos"] = true;
+		PlayerLoop.ActiveFields["SponsorChangePopup.PopupTwPos"] = true;
 		// The mission popup and its lists wake with the scene, before the screen hides itself (the sub-scene,
 		// whose OnLoad shows the screen, wakes after them).
 		SubSceneContent["sponsor"] = root =>

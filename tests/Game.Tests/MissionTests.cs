@@ -56,10 +56,12 @@ public class MissionTests
 
 	// J32: won matches advance the daily sponsor's and the chain's missions; the cleared chain mission shows its
 	// popup, its reward is taken in the sponsor screen and the next chain mission joins; the sponsor's cleared
-	// mission is claimed once, a second claim refused.
+	// mission is claimed once, a second claim refused; a sponsor change starts its missions afresh.
 	[Fact]
 	public void SponsorAndChainMissionsAdvanceAndAreClaimed()
 	{
+		// A new account: its first sponsors and chain mission, untouched by other tests' matches.
+		GameFixture.NewAccount();
 		GameFixture.EnterMain();
 		GameServerStandIn.User user = GameFixture.Player;
 		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
@@ -103,6 +105,17 @@ public class MissionTests
 		GameFixture.Until(() => notice.gameObject.activeSelf && notice.m_DescLabel.text == SingletonBehaviour<DBManager>.Instance.GetText("error_0003"));
 		Assert.Equal(gold + sponsor.arMissionRewardRate[0], asset.Gold);
 		notice.SendMessage("OnClickCloseBtn");
+
+		// With the goals mission (cleared by the same matches) taken too, the sponsor is changed: its missions start
+		// afresh and the mission popup comes back.
+		missions.GetChild(1).SendMessage("ReceiveBtnClick", missions.GetChild(1).gameObject);
+		GameFixture.Until(() => Singleton<SponsorManager>.Instance.GetSMission(sponsor.mission_id).status[1] == (byte)eMissionStatus.COMPLTE_RECEIVE);
+		SponsorChangePopup change = MenuMain.instance.SponsorMissionObjectUI.m_ChangePopup.GetComponent<SponsorChangePopup>();
+		MenuMain.instance.SponsorMissionObjectUI.SendMessage("ChangeBtnClick");
+		GameFixture.Until(() => change.IsShow);
+		change.SendMessage("ChangeSMissionBtnClick");
+		GameFixture.Until(() => popup.IsShow && !change.IsShow);
+		Assert.Equal(new byte[18], Singleton<SponsorManager>.Instance.GetSMission(sponsor.mission_id).status);
 		MenuMain.instance.ShowSponsorMissionPopup(false);
 	}
 
