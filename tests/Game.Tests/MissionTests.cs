@@ -26,18 +26,20 @@ public class MissionTests
 		Transfer row = SingletonBehaviour<DBManager>.Instance.GetTransfer(user.TransferIds[0]);
 		Assert.Equal(row.Trans_Price.ToString(), grid.GetChild(0).GetComponent<MenuFriendListItem>().m_BuyCostLabel.text);
 
+		int cards = Singleton<Inventory>.Instance.CurCardCnt;
 		grid.GetChild(0).SendMessage("OnClickBuyBtn");
 		MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
-		GameFixture.Until(() => asset.GP == 1500 - row.Trans_Price);
-		GameFixture.Until(() => user.TransferIds[0] == 0);
+		GameFixture.Until(() => Singleton<Inventory>.Instance.CurCardCnt == cards + 1);
 		Assert.NotNull(Singleton<Inventory>.Instance.GetCardByID(row.Trans_CardID));
+		Assert.Equal(1500 - row.Trans_Price, asset.GP);
+		Assert.Equal(0, user.TransferIds[0]);
 
 		lock (GameFixture.Server.Sync)
 			user.GP = 0;
 		GameFixture.Relogin();
 		MenuMain.instance.SendMessage("TransferMarketBtnClick");
 		GameFixture.Until(() => MenuMain.instance.TransferMarketPanel != null && MenuMain.instance.TransferMarketPanel.m_Grid.transform.childCount == 5);
-		int cards = Singleton<Inventory>.Instance.CurCardCnt;
+		cards = Singleton<Inventory>.Instance.CurCardCnt;
 		MsgBoxYNBehaviour notice = MsgBoxManager.Instance.MsgBoxNotice;
 		MenuMain.instance.TransferMarketPanel.m_Grid.transform.GetChild(1).SendMessage("OnClickBuyBtn");
 		MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
