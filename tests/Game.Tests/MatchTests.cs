@@ -7,7 +7,7 @@ using Xunit;
 public class MatchTests
 {
 	// A new player in the main scene, with a friend on the server to play beside.
-	static MenuMain NewPlayer()
+	internal static MenuMain NewPlayer()
 	{
 		GameFixture.NewAccount();
 		GameFixture.EnterMain();
@@ -64,7 +64,7 @@ public class MatchTests
 
 	// Starts a league match of chapter 101 and ends it as BattleState_StageEnd does, except that the result is
 	// kept but the connection is lost before it goes out; then the next start of the main scene sends it.
-	static CS_MatchComplete PlayWithLostResult(int matchId, byte point, byte losePoint)
+	internal static CS_MatchComplete PlayWithLostResult(int matchId, byte point, byte losePoint)
 	{
 		Start(Preview(MenuMain.instance, eCONTENT.NORMAL, 101, matchId));
 		GameFixture.Until(() => SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene == eSCENE.BATTLE);

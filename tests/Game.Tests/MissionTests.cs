@@ -56,28 +56,23 @@ public class MissionTests
 		GameFixture.Until(() => user.TransferReloadFree == 0 && user.TransferIds[0] != 0);
 	}
 
-	// J32: won matches advance the daily sponsor's and the chain's missions; the cleared chain mission shows its
+	// J32: a won match advances the daily sponsor's and the chain's missions; the cleared chain mission shows its
 	// popup, its reward is taken in the sponsor screen and the next chain mission joins; the sponsor's cleared
 	// mission is claimed once, a second claim refused; a sponsor change starts its missions afresh.
 	[Fact]
 	public void SponsorAndChainMissionsAdvanceAndAreClaimed()
 	{
-		// A new account: its first sponsors and chain mission, untouched by other tests' matches.
-		GameFixture.NewAccount();
-		GameFixture.EnterMain();
+		// A new account (its first sponsors and chain mission), two wins into its daily sponsor's win mission.
+		MatchTests.NewPlayer();
 		GameServerStandIn.User user = GameFixture.Player;
 		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
 		SMission sponsor = SingletonBehaviour<DBManager>.Instance.GetSMission(user.DailySponsor.sponsor_id);
 		Assert.Equal(eMissionType.WIN, sponsor.arMissionType[0]);
-		// The match loop's hook, for each won match (3:1).
-		CS_MatchComplete won = Wire.New<CS_MatchComplete>();
-		won.point = 3;
-		won.lose_point = 1;
-		for (int i = 0; i < sponsor.arMissionTarget[0]; i++)
-			lock (GameFixture.Server.Sync)
-				MissionPlay.MatchCompleted(user.Session, won);
+		lock (GameFixture.Server.Sync)
+			user.DailySponsor.val[0] = sponsor.arMissionTarget[0] - 1;
+		MatchTests.PlayWithLostResult(10101, 2, 1);
 		GameFixture.Until(() => Singleton<SponsorManager>.Instance.GetSMission(sponsor.mission_id).status[0] == (byte)eMissionStatus.COMPLTE);
-		Assert.Equal((byte)eMissionStatus.COMPLTE, Singleton<SponsorManager>.Instance.GetCMission(1).status);
+		GameFixture.Until(() => Singleton<SponsorManager>.Instance.GetCMission(1).status == (byte)eMissionStatus.COMPLTE);
 
 		// The clear popups, as the match's result popup shows them.
 		Singleton<MissionRewardManager>.Instance.ShowMissionRewardPopup();
@@ -108,10 +103,8 @@ public class MissionTests
 		Assert.Equal(gold + sponsor.arMissionRewardRate[0], asset.Gold);
 		notice.SendMessage("OnClickCloseBtn");
 
-		// With the goals mission (cleared by the same matches) taken too, the sponsor is changed: its missions start
-		// afresh and the mission popup comes back.
-		missions.GetChild(1).SendMessage("ReceiveBtnClick", missions.GetChild(1).gameObject);
-		GameFixture.Until(() => Singleton<SponsorManager>.Instance.GetSMission(sponsor.mission_id).status[1] == (byte)eMissionStatus.COMPLTE_RECEIVE);
+		// With no cleared mission left to take, the sponsor is changed: its missions start afresh and the mission
+		// popup comes back.
 		SponsorChangePopup change = MenuMain.instance.SponsorMissionObjectUI.m_ChangePopup.GetComponent<SponsorChangePopup>();
 		MenuMain.instance.SponsorMissionObjectUI.SendMessage("ChangeBtnClick");
 		GameFixture.Until(() => change.IsShow);
@@ -126,24 +119,15 @@ public class MissionTests
 	[Fact]
 	public void MatchMissionIsClaimedOnce()
 	{
-		GameFixture.EnterMain();
+		// A won match (2:1) whose play cleared its first two missions.
+		MatchTests.NewPlayer();
+		MatchTests.PlayWithLostResult(10101, 2, 1);
 		GameServerStandIn.User user = GameFixture.Player;
 		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
 		Mission mission = SingletonBehaviour<DBManager>.Instance.GetMission(10101);
-		// A won free match whose first two missions its play cleared.
-		lock (GameFixture.Server.Sync)
-		{
-			user.Matches.RemoveAll(m => m.MatchId == mission.mission_id);
-			BasicMatch match = Wire.New<BasicMatch>();
-			match.MatchId = match.sMission.MissionId = mission.mission_id;
-			match.MatchStatus = 1;
-			match.sMission.MissionStatus = new byte[] { (byte)eMissionStatus.COMPLTE, (byte)eMissionStatus.COMPLTE, (byte)eMissionStatus.PROGRESS };
-			user.Matches.Add(match);
-		}
-		GameFixture.Relogin();
 		BasicMatch info = Singleton<MatchManager>.Instance.GetMatchInfo(mission.mission_id);
 
-		// As the free match's row opens it (MenuMatchListItem.ShowMissionListUI).
+		// As a free match's row opens it (MenuMatchListItem.ShowMissionListUI).
 		MenuMain.instance.MissionListPopup.SetActive(true);
 		CMissionListPopup popup = MenuMain.instance.MissionListPopup.GetComponent<CMissionListPopup>();
 		popup.SetMissionListPopup(mission.mission_id, null);
