@@ -343,7 +343,7 @@ namespace GameServerStandIn
 			}
 		}
 
-		static void GrantUserExp(Session s, User user, MasterData data, int exp)
+		public static void GrantUserExp(Session s, User user, MasterData data, int exp)
 		{
 			int prevLevel = user.HomeLv;
 			user.HomeExp += (uint)exp;

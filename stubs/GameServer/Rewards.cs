@@ -32,7 +32,7 @@ namespace GameServerStandIn
 		static long s_NextItemSid = 1;
 
 		/// <summary>
-		/// GOLD, CRY: SC_UPDATE_MONEY; GP: SC_UPDATE_GP; FP: SC_UPDATE_BUDDY_POINT; CARD: that card; CARDBOX: a card
+		/// GOLD, CRY: SC_UPDATE_MONEY; GP: SC_UPDATE_GP; FP: SC_UPDATE_BUDDY_POINT; EXP: the player's exp and level (MatchPlay.GrantUserExp); CARD: that card; CARDBOX: a card
 		/// drawn from the box (Boxs → Drops, by the game's Box.GenDropID and Drop.GenCardID), for each of Box_Min to
 		/// Box_Max; ITEMBOX: a spirit stone drawn from the item box (Boxitems) likewise. Cards go as SC_CARD,
 		/// stones as SC_ITEM_ADD.
@@ -63,6 +63,9 @@ namespace GameServerStandIn
 				SC_UpdateBuddyPoint fp = Wire.New<SC_UpdateBuddyPoint>();
 				fp.buddy_point = user.BuddyPoint;
 				s.Send(MSG_COMMAND.SC_UPDATE_BUDDY_POINT, fp);
+				break;
+			case eMissionRewardType.EXP:
+				MatchPlay.GrantUserExp(s, user, s.Server.Data, value);
 				break;
 			case eMissionRewardType.CARD:
 				GiveCard(s, value);
