@@ -265,10 +265,11 @@ public static partial class Program
 			{ "transfer_market", typeof(SubScene_TransferMarket) }, { "friend", typeof(SubScene_Friend) },
 			{ "profile", typeof(SubScene_Profile) }, { "sponsor", typeof(SubScene_Sponsor) },
 			{ "management", typeof(SubScene_Management) }, { "management_selection", typeof(SubScene_ManagementSelection) },
-			{ "allstar", typeof(SubScene_AllStar) }, { "CardManage", typeof(SubScene_CardManage) },
+			{ "allstar", typeof(SubScene_AllStar) },
 			{ "Gacha", typeof(SubScene_Gacha) }, { "team_preview", typeof(SubScene_TeamPreview) },
 			{ "purchase_package", typeof(SubScene_PurchasePackage) }, { "pvp", typeof(SubScene_PVP) },
 		};
+		PlayerLoop.RegisterScene("CardManage", BuildCardManageScene);
 		foreach (var scene in subScenes)
 			PlayerLoop.RegisterScene(scene.Key, () =>
 			{

@@ -1,0 +1,81 @@
+// Stand-in for the content of the CardManage sub-scene (what its Unity scene holds): the four tabs with their
+// slots, the card list that they share with its page of cards, the popups that they share, the tab buttons.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Program
+{
+	static void BuildCardManageScene()
+	{
+		SubScene_CardManage scene = Root<SubScene_CardManage>("SubScene_CardManage");
+		CardManageMain main = scene.m_CardManageMain;
+		CardListUI list = main.m_CardListUI;
+		list.m_CardContentList = Slots<CardListUIContent>(list.m_ScrollPanel.transform, "Card", 15);
+		foreach (CardListUIContent content in list.m_CardContentList)
+			content.GetComponent<UIButtonMessage>().functionName = "OnClickContent";
+		// The tab buttons: a radio group that starts with no tab chosen.
+		foreach (UICheckbox tab in new[] { main.m_FormationRadioBtn, main.m_EnchantRadioBtn, main.m_EvolutionRadioBtn, main.m_SellRadioBtn })
+		{
+			tab.radioButtonRoot = main.transform;
+			tab.startsChecked = false;
+		}
+		CardManagePopupUI popup = main.transform.Find("m_CardManagePopupUI").GetComponent<CardManagePopupUI>();
+		popup.m_CardListUI = Shared(popup.m_CardListUI, list);
+
+		FormationTap formation = main.m_FormationTap.gameObject.AddComponent<FormationTap>();
+		formation.m_CardListUI = Shared(formation.m_CardListUI, list);
+		formation.m_CardManagePopupUI = Shared(formation.m_CardManagePopupUI, popup);
+		formation.m_TeamIdxSpots = Slots<UISprite>(formation.transform, "Spot", 5);
+		formation.m_TeamObjList = new List<GameObject>();
+		for (int team = 1; team <= 5; team++)
+		{
+			Transform teamObj = formation.m_Grid.transform.Find(team.ToString());
+			formation.m_TeamObjList.Add(teamObj.gameObject);
+			foreach (eChPosition pos in new[] { eChPosition.FW, eChPosition.MF, eChPosition.DF, eChPosition.GK, eChPosition.PVP })
+				for (int i = 0; i < (pos == eChPosition.GK || pos == eChPosition.PVP ? 1 : 3); i++)
+				{
+					FormationUIContent slot = teamObj.Find(pos.ToString() + i).GetComponent<FormationUIContent>();
+					slot.m_Position = pos;
+					slot.m_Index = i;
+					slot.m_FocusOnObj.SetActive(false);
+					UIButtonMessage click = slot.GetComponent<UIButtonMessage>();
+					click.target = formation.gameObject;
+					click.functionName = "OnClickContent";
+				}
+		}
+
+		EnchantTap enchant = main.m_EnchantTap.gameObject.AddComponent<EnchantTap>();
+		enchant.m_CardListUI = Shared(enchant.m_CardListUI, list);
+		enchant.m_CardManagePopupUI = Shared(enchant.m_CardManagePopupUI, popup);
+		enchant.m_MatContentList = Slots<CardListUIContentCopy>(enchant.transform, "Mat", 8);
+
+		EvolutionTap evolution = main.m_EvolutionTap.gameObject.AddComponent<EvolutionTap>();
+		evolution.m_CardListUI = Shared(evolution.m_CardListUI, list);
+		evolution.m_CardManagePopupUI = Shared(evolution.m_CardManagePopupUI, popup);
+		evolution.m_MatContentList = Slots<CardListUIContentCopy>(evolution.transform, "Mat", 4);
+
+		SellTap sell = main.m_SellTap.gameObject.AddComponent<SellTap>();
+		sell.m_CardListUI = Shared(sell.m_CardListUI, list);
+		sell.m_ContentList = Slots<CardListUIContentCopy>(sell.transform, "Card", 12);
+
+		foreach (TabPageBehaviour page in new[] { main.m_FormationTap, main.m_EnchantTap, main.m_EvolutionTap, main.m_SellTap })
+			page.gameObject.SetActive(false);
+	}
+
+	// The children name0, name1, ... of a placeholder, with their component T.
+	static List<T> Slots<T>(Transform parent, string name, int count) where T : Component
+	{
+		var slots = new List<T>();
+		for (int i = 0; i < count; i++)
+			slots.Add(parent.Find(name + i).GetComponent<T>());
+		return slots;
+	}
+
+	// A reference to content that the scene shares between scripts, in place of the blank child made for the field.
+	static T Shared<T>(T blank, T shared) where T : Component
+	{
+		if (blank != null && blank != shared)
+			Object.DestroyImmediate(blank.gameObject);
+		return shared;
+	}
+}
