@@ -120,13 +120,6 @@ public class GameFixture
 	public static void LogIn()
 	{
 		LoginManager login = UnityEngine.Object.FindObjectOfType<LoginManager>();
-		if (login == null)
-		{
-			// The title logged in by itself with the device's remembered guest.
-			Until(() => Application.loadedLevelName == "main");
-			Wait(2f);
-			return;
-		}
 		login.SendMessage("OnClickGuest");
 		Until(() => Application.loadedLevelName == "main" || login.m_hubBtnBox.gameObject.activeSelf && login.m_hubBtnBox.m_TitleLabel.text != ""
 			|| login.m_InputBox.gameObject.activeSelf && login.m_InputBox.m_TitleLabel.text != "");
