@@ -7,10 +7,18 @@ public static partial class Program
 {
 	static void BuildCardManageScene()
 	{
+		foreach (var entry in new (string, int)[]
+		{
+			("CardListUI.m_CardContentList", 15),
+			("FormationTap.m_TeamIdxSpots", 5),            // the five teams
+			("EnchantTap.m_MatContentList", 8),            // CS_Enchant.resource_card
+			("EvolutionTap.m_MatContentList", 4),          // CS_Evolution.material_card_handle
+			("SellTap.m_ContentList", 12),                 // CS_SellCard.sell_card_handle
+		})
+			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		SubScene_CardManage scene = Root<SubScene_CardManage>("SubScene_CardManage");
 		CardManageMain main = scene.m_CardManageMain;
 		CardListUI list = main.m_CardListUI;
-		list.m_CardContentList = Slots<CardListUIContent>(list.m_ScrollPanel.transform, "Card", 15);
 		foreach (CardListUIContent content in list.m_CardContentList)
 			content.GetComponent<UIButtonMessage>().functionName = "OnClickContent";
 		// The tab buttons: a radio group that starts with no tab chosen.
@@ -25,7 +33,6 @@ public static partial class Program
 		FormationTap formation = main.m_FormationTap.gameObject.AddComponent<FormationTap>();
 		formation.m_CardListUI = Shared(formation.m_CardListUI, list);
 		formation.m_CardManagePopupUI = Shared(formation.m_CardManagePopupUI, popup);
-		formation.m_TeamIdxSpots = Slots<UISprite>(formation.transform, "Spot", 5);
 		formation.m_TeamObjList = new List<GameObject>();
 		for (int team = 1; team <= 5; team++)
 		{
@@ -47,28 +54,16 @@ public static partial class Program
 		EnchantTap enchant = main.m_EnchantTap.gameObject.AddComponent<EnchantTap>();
 		enchant.m_CardListUI = Shared(enchant.m_CardListUI, list);
 		enchant.m_CardManagePopupUI = Shared(enchant.m_CardManagePopupUI, popup);
-		enchant.m_MatContentList = Slots<CardListUIContentCopy>(enchant.transform, "Mat", 8);
 
 		EvolutionTap evolution = main.m_EvolutionTap.gameObject.AddComponent<EvolutionTap>();
 		evolution.m_CardListUI = Shared(evolution.m_CardListUI, list);
 		evolution.m_CardManagePopupUI = Shared(evolution.m_CardManagePopupUI, popup);
-		evolution.m_MatContentList = Slots<CardListUIContentCopy>(evolution.transform, "Mat", 4);
 
 		SellTap sell = main.m_SellTap.gameObject.AddComponent<SellTap>();
 		sell.m_CardListUI = Shared(sell.m_CardListUI, list);
-		sell.m_ContentList = Slots<CardListUIContentCopy>(sell.transform, "Card", 12);
 
 		foreach (TabPageBehaviour page in new[] { main.m_FormationTap, main.m_EnchantTap, main.m_EvolutionTap, main.m_SellTap })
 			page.gameObject.SetActive(false);
-	}
-
-	// The children name0, name1, ... of a placeholder, with their component T.
-	static List<T> Slots<T>(Transform parent, string name, int count) where T : Component
-	{
-		var slots = new List<T>();
-		for (int i = 0; i < count; i++)
-			slots.Add(parent.Find(name + i).GetComponent<T>());
-		return slots;
 	}
 
 	// A reference to content that the scene shares between scripts, in place of the blank child made for the field.
