@@ -41,6 +41,7 @@ namespace GameServerStandIn
 			MatchPlay.Register(this);
 			MissionPlay.Register(this);
 			TransferMarket.Register(this);
+			Cards.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }

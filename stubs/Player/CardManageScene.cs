@@ -14,6 +14,7 @@ public static partial class Program
 			("EnchantTap.m_MatContentList", 8),            // CS_Enchant.resource_card
 			("EvolutionTap.m_MatContentList", 4),          // CS_Evolution.material_card_handle
 			("SellTap.m_ContentList", 12),                 // CS_SellCard.sell_card_handle
+			("BasicStatDisplayBehaviour.m_GuideGauges", 1), // the gauge of the stat at the card's highest level
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		SubScene_CardManage scene = Root<SubScene_CardManage>("SubScene_CardManage");
@@ -29,6 +30,7 @@ public static partial class Program
 		}
 		CardManagePopupUI popup = main.transform.Find("m_CardManagePopupUI").GetComponent<CardManagePopupUI>();
 		popup.m_CardListUI = Shared(popup.m_CardListUI, list);
+		popup.gameObject.SetActive(false);
 
 		FormationTap formation = main.m_FormationTap.gameObject.AddComponent<FormationTap>();
 		formation.m_CardListUI = Shared(formation.m_CardListUI, list);

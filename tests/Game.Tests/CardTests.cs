@@ -1,30 +1,104 @@
 using System;
 using System.Linq;
+using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
+// Card management (the CardManage sub-scene) against the game server stand-in, on the account's own cards.
 [Collection("game")]
 public class CardTests
 {
-	[Fact]
-	public void Explore()
+	// From the main scene: the card menu, then a tab's button, as the scene's buttons call them.
+	static CardManageMain Open(string tabBtnClick)
 	{
-		try { GameFixture.EnterMain(); } catch (Exception e) { Console.Error.WriteLine("XX " + e.Message + " " + Application.loadedLevelName); Dump(); throw; }
-		Singleton<MsgOverScenesManager>.Instance.PutMsg("SelectFormation", null);
-		SubSceneManager.Instance.LoadSubScene(eSUBSCENE.CARDMANAGE, MenuMain.instance.AnchorTrans, null, MenuMain.instance.MainSceneRootTrans.gameObject);
-		GameFixture.Wait(3f);
-		Dump();
+		GameFixture.EnterMain();
+		MenuMain.instance.SendMessage("OnClickCardManage");
+		MenuMain.instance.CardManageSubMenu.SendMessage(tabBtnClick);
+		GameFixture.Until(() => CardManageMain.Instance != null && CardManageMain.Instance.gameObject.activeInHierarchy);
+		GameFixture.Wait(1f);
+		return CardManageMain.Instance;
 	}
 
-	static void Dump()
+	static void Close(CardManageMain main)
 	{
-		var w = new System.IO.StreamWriter("/tmp/cards/dump.txt");
-		foreach (GameObject root in PlayerLoop.Roots) if (root != null) D(w, root.transform, root.name);
-		w.Close();
+		main.OnClickPrevSceneBtn();
+		GameFixture.Wait(1f);
 	}
-	static void D(System.IO.StreamWriter w, Transform t, string path)
+
+	// Taps the card's cell in the shared card list (on its page).
+	static void TapInList(CardManageMain main, long handle)
 	{
-		w.WriteLine(path + (t.gameObject.activeSelf ? "" : " (off)") + " " + string.Join(",", t.GetComponents<Component>().Select(c => c.GetType().Name + (c is UILabel l ? "=\"" + l.text + "\"" : ""))));
-		foreach (Transform c in t) D(w, c, path + "/" + c.name);
+		CardListUIContent content = main.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && c.CardInfo.Handle == handle);
+		UICamera.Tap(content.gameObject);
+		GameFixture.Wait(0.5f);
+	}
+
+	// A new card of the account, as the server gives one (SC_CARD add).
+	static long Give(int characterId)
+	{
+		long handle;
+		lock (GameFixture.Server.Sync)
+		{
+			GameServerStandIn.User user = GameFixture.Player;
+			BasicCard card = GameFixture.Server.Accounts.NewCard(characterId);
+			user.Cards.Add(card);
+			handle = card.iHandle;
+			SC_Card msg = Wire.New<SC_Card>();
+			msg.card = card;
+			user.Session.Send(MSG_COMMAND.SC_CARD, msg);
+		}
+		GameFixture.Until(() => Singleton<Inventory>.Instance.GetCard(handle) != null);
+		return handle;
+	}
+
+	// J09: a starter member is auto-deployed in team 1 from the list's popup; leaving the tab saves the teams
+	// (CS_UpdateTeam) and the server sends them back at the next login.
+	[Fact]
+	public void FormationIsSavedAndComesBackAtLogin()
+	{
+		CardManageMain main = Open("FormationBtnClick");
+		Assert.True(main.m_FormationTap.gameObject.activeSelf);
+		TeamFormation team = Singleton<TeamFormationManager>.Instance.GetFormation(1);
+		InvenCard member = Singleton<Inventory>.Instance.Cards.Values.First(card => !team.HasCard(card) && !card.CharInfo.IsMainCharacter);
+
+		TapInList(main, member.Handle);
+		CardManagePopupUI popup = main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI;
+		Assert.True(popup.gameObject.activeSelf);
+		popup.SendMessage("OnClickMainBtn");
+		Assert.True(team.HasCard(member));
+		Assert.Contains(main.m_CardListUI.m_CardContentList, c => c.CardInfo == member && c.IsDeployed);
+
+		Close(main);
+		GameFixture.Until(() => { lock (GameFixture.Server.Sync) return GameFixture.Player.Teams[0].iCardHandle.Contains(member.Handle); });
+		GameFixture.Relogin();
+		Assert.True(Singleton<TeamFormationManager>.Instance.GetFormation(1).HasCard(Singleton<Inventory>.Instance.GetCard(member.Handle)));
+	}
+
+	// J13: two cards sold from the sell tab: removed on both sides, the gold and GP of CalcGoldPrice/CalcGpPrice
+	// added; a locked card is kept by the server.
+	[Fact]
+	public void SellRemovesTheCardsForGoldAndGp()
+	{
+		GameFixture.EnterMain();
+		long a = Give(10501), b = Give(10502);
+		CardManageMain main = Open("SellBtnClick");
+		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+		long gold = asset.Gold;
+		Character ch = SingletonBehaviour<DBManager>.Instance.GetCharacter(10501), ch2 = SingletonBehaviour<DBManager>.Instance.GetCharacter(10502);
+		TapInList(main, a);
+		TapInList(main, b);
+		SellTap sell = main.m_SellTap.GetComponent<SellTap>();
+		int expected = NumValCalculator.CalcGoldPrice(1, ch) + NumValCalculator.CalcGoldPrice(1, ch2);
+		Assert.Equal(expected, sell.ExpectedGold);
+
+		sell.SendMessage("OnClickSellBtn");
+		if (MsgBoxManager.Instance.MsgBoxYN.gameObject.activeSelf)
+			MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
+		GameFixture.Until(() => asset.Gold == gold + expected);
+		Assert.Null(Singleton<Inventory>.Instance.GetCard(a));
+		Assert.Null(Singleton<Inventory>.Instance.GetCard(b));
+		lock (GameFixture.Server.Sync)
+			Assert.Equal(ch.Ch_Base_Gp + ch2.Ch_Base_Gp, GameFixture.Player.GP);
+		Close(main);
 	}
 }

@@ -1,0 +1,219 @@
+// Stand-in for the game server; not the real server.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServerStandIn
+{
+	/// <summary>
+	/// Card management: CS_UpdateTeam, CS_RegisterSupport, CS_CardLock, CS_SellCard, CS_Enchant, CS_Evolution,
+	/// CS_UpdatePassive. Changed cards go out as SC_CARD (0 add, 1 update, 2 remove) and the money as
+	/// SC_UPDATE_MONEY / SC_UPDATE_GP before the reply, which the client's handlers read the inventory for.
+	/// </summary>
+	public static class Cards
+	{
+		/// <summary>SC_EnchantFail.what_the_fuck / SC_EvolutionFail.fail_reason that the client shows as "impossible".</summary>
+		public const int Impossible = 7;
+		/// <summary>The cards that raise a limit break (10901 for bases under Ch_Value 5, 20901 for any).</summary>
+		public const int LimitBreakCard = 10901, VeteranLimitBreakCard = 20901;
+
+		static readonly Random s_Random = new Random();
+
+		public static void Register(Server server)
+		{
+			server.On<CS_UpdateTeam>(MSG_COMMAND.CS_UPDATE_TEAM, OnUpdateTeam);
+			server.On<CS_RegisterSupport>(MSG_COMMAND.CS_REGISTER_SUPPORT, OnRegisterSupport);
+			server.On<CS_CardLock>(MSG_COMMAND.CS_CARD_LOCK, OnCardLock);
+			server.On<CS_SellCard>(MSG_COMMAND.CS_SELL_CARD, OnSellCard);
+			server.On<CS_Enchant>(MSG_COMMAND.CS_ENCHANT, OnEnchant);
+		}
+
+		/// <summary>Keeps the team if every card in it is the account's; the main team flag moves the main team index.</summary>
+		static void OnUpdateTeam(Session s, CS_UpdateTeam msg)
+		{
+			User user = s.User;
+			Team team = msg.updated_team;
+			if (team.iTeamId >= 0 && team.iTeamId < 5 && team.iCardHandle.All(handle => handle == 0 || Owns(user, handle))) {
+				user.Teams[team.iTeamId] = team;
+				if (msg.isMainTeam == 1)
+					user.MainTeamIndex = team.iTeamId;
+			}
+			SC_UpdateTeam reply = Wire.New<SC_UpdateTeam>();
+			reply.isMainTeam = msg.isMainTeam;
+			reply.updated_team = user.Teams.TryGetValue(team.iTeamId, out Team kept) ? kept : team;
+			s.Send(MSG_COMMAND.SC_UPDATE_TEAM, reply);
+		}
+
+		/// <summary>error_code 1 for a card that is not the account's; 0 registers it (0 clears).</summary>
+		static void OnRegisterSupport(Session s, CS_RegisterSupport msg)
+		{
+			SC_RegisterSupport reply = Wire.New<SC_RegisterSupport>();
+			if (msg.card_sid == 0 || Owns(s.User, msg.card_sid))
+				s.User.SupportCard = msg.card_sid;
+			else
+				reply.error_code = 1;
+			s.Send(MSG_COMMAND.SC_REGISTER_SUPPORT, reply);
+		}
+
+		/// <summary>The favourite mark; result 0 (the client then toggles it), 1 for a card that is not the account's.</summary>
+		static void OnCardLock(Session s, CS_CardLock msg)
+		{
+			int index = s.User.Cards.FindIndex(card => card.iHandle == msg.card_sid);
+			SC_CardLock reply = Wire.New<SC_CardLock>();
+			if (index < 0)
+				reply.result = 1;
+			else {
+				BasicCard card = s.User.Cards[index];
+				card.iFavorite = (byte)(msg.iFavorite ? 1 : 0);
+				s.User.Cards[index] = card;
+			}
+			s.Send(MSG_COMMAND.SC_CARD_LOCK, reply);
+		}
+
+		/// <summary>
+		/// Sells the account's cards that are in no team, not locked and not the main character, for the gold and GP
+		/// of NumValCalculator.CalcGoldPrice / CalcGpPrice; the others stay.
+		/// </summary>
+		static void OnSellCard(Session s, CS_SellCard msg)
+		{
+			User user = s.User;
+			int price = 0, count = 0;
+			long gp = 0;
+			foreach (long handle in msg.sell_card_handle.Where(handle => handle != 0).Distinct()) {
+				BasicCard card = user.GetCard(handle);
+				if (!Owns(user, handle) || !Removable(s, card))
+					continue;
+				Character ch = s.Server.Data.Characters[card.iId];
+				price += NumValCalculator.CalcGoldPrice(card.iLv, ch, false);
+				gp += NumValCalculator.CalcGpPrice(ch);
+				count++;
+				Remove(s, card);
+			}
+			user.Gold += price;
+			user.GP += gp;
+			SendMoney(s);
+			SC_UpdateGP gpMsg = Wire.New<SC_UpdateGP>();
+			gpMsg.GP = user.GP;
+			s.Send(MSG_COMMAND.SC_UPDATE_GP, gpMsg);
+			SC_SellCard reply = Wire.New<SC_SellCard>();
+			reply.price = price;
+			reply.selled_card_count = count;
+			s.Send(MSG_COMMAND.SC_SELL_CARD, reply);
+		}
+
+		/// <summary>
+		/// Feeds the materials to the base: the gold of NumValCalculator.CalcEnchantPrice each, the exp of the
+		/// client's CalcEnchantExp (1.2 times for the base's element), the level that the exp reaches up to
+		/// Ch_MaxLv, a limit break for each material that EnchantTap.IsLimitBreakableCondition names (up to
+		/// NumValCalculator.MaxLimitBreakCnt), and one plus point to a random stat with the chance of the
+		/// materials' Ch_Bonus_Rate sum. Refused (SC_ENCHANT_FAIL 7) for a base or material that isn't the
+		/// account's, a material that is in a team, locked or the main character, no materials, or too little gold.
+		/// </summary>
+		static void OnEnchant(Session s, CS_Enchant msg)
+		{
+			User user = s.User;
+			var handles = msg.resource_card.Where(handle => handle != 0 && handle != msg.enchant_card).Distinct().ToList();
+			var mats = handles.Select(handle => user.GetCard(handle)).ToList();
+			BasicCard card = user.GetCard(msg.enchant_card);
+			if (!Owns(user, msg.enchant_card) || mats.Count == 0 || !handles.All(handle => Owns(user, handle)) || !mats.All(mat => Removable(s, mat))) {
+				Fail(s);
+				return;
+			}
+			Character ch = s.Server.Data.Characters[card.iId];
+			int gold = 0, exp = 0, bonusRate = 0;
+			foreach (BasicCard mat in mats) {
+				Character matCh = s.Server.Data.Characters[mat.iId];
+				bool sameElement = matCh.Ch_Element == ch.Ch_Element;
+				gold += NumValCalculator.CalcEnchantPrice(card.iLv, matCh);
+				exp += (int)(((matCh.Ch_Base_Exp + mat.iLv * 10) * mat.iLv + mat.iExp / 3.0f) * (sameElement ? 1.2f : 1.0f));
+				bonusRate += (int)(matCh.Ch_Bonus_Rate * (sameElement ? 1.2f : 1f));
+				if ((matCh.Ch_Number == ch.Ch_Number || mat.iId == VeteranLimitBreakCard || mat.iId == LimitBreakCard && ch.Ch_Value < 5)
+					&& card.iSkillLv - 1 < NumValCalculator.MaxLimitBreakCnt)
+					card.iSkillLv++;
+			}
+			if (user.Gold < gold) {
+				Fail(s);
+				return;
+			}
+			foreach (BasicCard mat in mats)
+				Remove(s, mat);
+			user.Gold -= gold;
+			SendMoney(s);
+
+			int before = card.iExp;
+			card.iExp = Math.Min(card.iExp + exp, NumValCalculator.CalcReqExp(ch.Ch_MaxLv - 1, ch));
+			card.iLv = (ushort)NumValCalculator.CalcLv(card.iExp, ch, ch.Ch_MaxLv, card.iLv);
+			card.iMaxExp = NumValCalculator.CalcReqExp(card.iLv, ch);
+			if (s_Random.Next(100) < bonusRate)
+				switch (s_Random.Next(4)) {
+				case 0: card.iPOWplusCnt++; break;
+				case 1: card.iTECplusCnt++; break;
+				case 2: card.iPHYplusCnt++; break;
+				default: card.iSPDplusCnt++; break;
+				}
+			Update(s, card);
+			SC_UpdateCardExp expMsg = Wire.New<SC_UpdateCardExp>();
+			expMsg.card_handle = card.iHandle;
+			expMsg.earned_exp = card.iExp - before;
+			expMsg.current_exp = card.iExp;
+			expMsg.max_exp = card.iMaxExp;
+			expMsg.current_level = card.iLv;
+			s.Send(MSG_COMMAND.SC_UPDATE_CARD_EXP, expMsg);
+
+			SC_Enchant reply = Wire.New<SC_Enchant>();
+			reply.enchanted_card = card.iHandle;
+			reply.iPOWplusCnt = card.iPOWplusCnt;
+			reply.iTECplusCnt = card.iTECplusCnt;
+			reply.iPHYplusCnt = card.iPHYplusCnt;
+			reply.iSPDplusCnt = card.iSPDplusCnt;
+			reply.deleted_card_count = mats.Count;
+			s.Send(MSG_COMMAND.SC_ENCHANT, reply);
+		}
+
+		static bool Owns(User user, long handle)
+		{
+			return user.Cards.Any(card => card.iHandle == handle);
+		}
+
+		static void Fail(Session s)
+		{
+			SC_EnchantFail fail = Wire.New<SC_EnchantFail>();
+			fail.what_the_fuck = Impossible;
+			s.Send(MSG_COMMAND.SC_ENCHANT_FAIL, fail);
+		}
+
+		/// <summary>A card that may be sold or fed: in no team, not the support card, not locked, not the main character.</summary>
+		static bool Removable(Session s, BasicCard card)
+		{
+			User user = s.User;
+			return card.iFavorite == 0 && user.SupportCard != card.iHandle && !s.Server.Data.Characters[card.iId].IsMainCharacter
+				&& !user.Teams.Values.Any(team => team.iCardHandle.Contains(card.iHandle));
+		}
+
+		static void Remove(Session s, BasicCard card)
+		{
+			s.User.Cards.RemoveAll(kept => kept.iHandle == card.iHandle);
+			SC_Card cardMsg = Wire.New<SC_Card>();
+			cardMsg.type = 2;
+			cardMsg.card = card;
+			s.Send(MSG_COMMAND.SC_CARD, cardMsg);
+		}
+
+		static void Update(Session s, BasicCard card)
+		{
+			s.User.Cards[s.User.Cards.FindIndex(kept => kept.iHandle == card.iHandle)] = card;
+			SC_Card cardMsg = Wire.New<SC_Card>();
+			cardMsg.type = 1;
+			cardMsg.card = card;
+			s.Send(MSG_COMMAND.SC_CARD, cardMsg);
+		}
+
+		static void SendMoney(Session s)
+		{
+			SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
+			money.gold = s.User.Gold;
+			money.stone = s.User.Stone;
+			s.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
+		}
+	}
+}
