@@ -15,6 +15,7 @@ public static partial class Program
 			("EvolutionTap.m_MatContentList", 4),          // CS_Evolution.material_card_handle
 			("SellTap.m_ContentList", 12),                 // CS_SellCard.sell_card_handle
 			("BasicStatDisplayBehaviour.m_GuideGauges", 1), // the gauge of the stat at the card's highest level
+			("LimitBreakInfoBehaviour.m_LimitBreakPoints", 5), // NumValCalculator.MaxLimitBreakCnt
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		SubScene_CardManage scene = Root<SubScene_CardManage>("SubScene_CardManage");
@@ -63,6 +64,8 @@ public static partial class Program
 
 		SellTap sell = main.m_SellTap.gameObject.AddComponent<SellTap>();
 		sell.m_CardListUI = Shared(sell.m_CardListUI, list);
+		sell.m_GetGoldGpDisplay.gameObject.AddComponent<TweenScale>();
+		sell.m_GetGoldGpDisplay.gameObject.SetActive(false);
 
 		foreach (TabPageBehaviour page in new[] { main.m_FormationTap, main.m_EnchantTap, main.m_EvolutionTap, main.m_SellTap })
 			page.gameObject.SetActive(false);

@@ -101,4 +101,59 @@ public class CardTests
 			Assert.Equal(ch.Ch_Base_Gp + ch2.Ch_Base_Gp, GameFixture.Player.GP);
 		Close(main);
 	}
+
+	// J11: a card fed to another from the enchant tab: the material gone, the gold of CalcEnchantPrice taken, the
+	// base's exp and level as the game's rules give them, kept on the server.
+	[Fact]
+	public void EnchantFeedsTheMaterialToTheBase()
+	{
+		GameFixture.EnterMain();
+		long baseHandle = Give(10501), mat = Give(10502);
+		CardManageMain main = Open("EnchantBtnClick");
+		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+		long gold = asset.Gold;
+		EnchantTap enchant = main.m_EnchantTap.GetComponent<EnchantTap>();
+		TapInList(main, baseHandle);
+		enchant.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
+		TapInList(main, mat);
+		InvenCard matCard = Singleton<Inventory>.Instance.GetCard(mat);
+		Assert.Equal(NumValCalculator.CalcEnchantPrice(1, matCard.CharInfo), enchant.ExpectedGold);
+		int exp = enchant.ExpectedExp;
+
+		enchant.SendMessage("OnClickEnchantBtn");
+		if (MsgBoxManager.Instance.MsgBoxYN.gameObject.activeSelf)
+			MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
+		InvenCard fed = Singleton<Inventory>.Instance.GetCard(baseHandle);
+		GameFixture.Until(() => fed.Exp == exp);
+		Assert.Null(Singleton<Inventory>.Instance.GetCard(mat));
+		Assert.Equal(NumValCalculator.CalcLv(exp, fed.CharInfo, fed.CharInfo.Ch_MaxLv), fed.Lv);
+		Assert.Equal(gold - enchant.ExpectedGold, asset.Gold);
+		lock (GameFixture.Server.Sync)
+			Assert.Equal(fed.Lv, GameFixture.Player.GetCard(baseHandle).iLv);
+		Close(main);
+	}
+
+	// J10: the lock from a card's popup in the list (CS_CardLock) marks it on both sides; a locked card can't be
+	// fed to another (SC_ENCHANT_FAIL, the client's "impossible" box).
+	[Fact]
+	public void LockedCardIsKeptFromEnchant()
+	{
+		GameFixture.EnterMain();
+		long baseHandle = Give(10501), mat = Give(10502);
+		CardManageMain main = Open("FormationBtnClick");
+		TapInList(main, mat);
+		CardManagePopupUI popup = main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI;
+		popup.SendMessage("OnClickFavoriteBtn");
+		GameFixture.Until(() => Singleton<Inventory>.Instance.GetCard(mat).Favorite == 1);
+		lock (GameFixture.Server.Sync)
+			Assert.Equal(1, GameFixture.Player.GetCard(mat).iFavorite);
+		Close(main);
+
+		CS_Enchant req = new CS_Enchant { enchant_card = baseHandle };
+		req.resource_card[0] = mat;
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(req);
+		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+		Assert.NotNull(Singleton<Inventory>.Instance.GetCard(mat));
+		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+	}
 }
