@@ -26,6 +26,7 @@ namespace GameServerStandIn
 			server.On<CS_CardLock>(MSG_COMMAND.CS_CARD_LOCK, OnCardLock);
 			server.On<CS_SellCard>(MSG_COMMAND.CS_SELL_CARD, OnSellCard);
 			server.On<CS_Enchant>(MSG_COMMAND.CS_ENCHANT, OnEnchant);
+			server.On<CS_Evolution>(MSG_COMMAND.CS_EVOLUTION, OnEvolution);
 		}
 
 		/// <summary>Keeps the team if every card in it is the account's; the main team flag moves the main team index.</summary>
@@ -170,6 +171,46 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_ENCHANT, reply);
 		}
 
+		/// <summary>
+		/// The base's recipe (Character.Ch_Evolution1 in the Evolutions table) turns the base, at its Ch_MaxLv, into
+		/// Evol_Result at level 1 (limit breaks and plus points kept) for Evol_Cost gold and the recipe's materials.
+		/// Refused (SC_EVOLUTION_FAIL 1) without a recipe, below the level, without the materials free to use
+		/// (see Removable) or the gold. isnewcard is 1 when the account had no card of the result.
+		/// </summary>
+		static void OnEvolution(Session s, CS_Evolution msg)
+		{
+			User user = s.User;
+			BasicCard card = user.GetCard(msg.original_card_handle);
+			Character ch = Owns(user, card.iHandle) ? s.Server.Data.Characters[card.iId] : null;
+			Evolution recipe = ch != null && s.Server.Data.Evolutions.TryGetValue(ch.Ch_Evolution1, out Evolution found) ? found : null;
+			var handles = msg.material_card_handle.Where(handle => handle != 0 && handle != card.iHandle).Distinct().ToList();
+			var mats = handles.Select(handle => user.GetCard(handle)).ToList();
+			if (recipe == null || card.iLv < ch.Ch_MaxLv || user.Gold < recipe.Evol_Cost || !handles.All(handle => Owns(user, handle))
+				|| !mats.All(mat => Removable(s, mat)) || !mats.Select(mat => mat.iId).OrderBy(id => id).SequenceEqual(recipe.Evol_Materials.OrderBy(id => id))) {
+				SC_EvolutionFail fail = Wire.New<SC_EvolutionFail>();
+				fail.fail_reason = 1;
+				s.Send(MSG_COMMAND.SC_EVOLUTION_FAIL, fail);
+				return;
+			}
+			foreach (BasicCard mat in mats)
+				Remove(s, mat);
+			user.Gold -= recipe.Evol_Cost;
+			SendMoney(s);
+			SC_Evolution reply = Wire.New<SC_Evolution>();
+			reply.original_card = card;
+			reply.isnewcard = (byte)(user.Cards.Any(kept => kept.iId == recipe.Evol_Result) ? 0 : 1);
+			Character result = s.Server.Data.Characters[recipe.Evol_Result];
+			card.iId = recipe.Evol_Result;
+			card.iLv = 1;
+			card.iExp = 0;
+			card.iMaxExp = NumValCalculator.CalcReqExp(1, result);
+			Update(s, card);
+			reply.price = recipe.Evol_Cost;
+			reply.replaced_card = card;
+			reply.removed_card_count = mats.Count;
+			s.Send(MSG_COMMAND.SC_EVOLUTION, reply);
+		}
+
 		static bool Owns(User user, long handle)
 		{
 			return user.Cards.Any(card => card.iHandle == handle);
@@ -215,5 +256,11 @@ namespace GameServerStandIn
 			money.stone = s.User.Stone;
 			s.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
 		}
+	}
+
+	public partial class MasterData
+	{
+		Dictionary<int, Evolution> m_Evolutions;
+		public Dictionary<int, Evolution> Evolutions => m_Evolutions ??= Load<Evolution, Evolutions, int>("Evolutions");
 	}
 }

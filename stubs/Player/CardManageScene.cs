@@ -5,7 +5,8 @@ using UnityEngine;
 
 public static partial class Program
 {
-	static void BuildCardManageScene()
+	// The lengths of the card screens' lists, in this scene and in the main scene's card popups.
+	static void RegisterCardManageContent()
 	{
 		foreach (var entry in new (string, int)[]
 		{
@@ -18,6 +19,10 @@ public static partial class Program
 			("LimitBreakInfoBehaviour.m_LimitBreakPoints", 5), // NumValCalculator.MaxLimitBreakCnt
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
+	}
+
+	static void BuildCardManageScene()
+	{
 		SubScene_CardManage scene = Root<SubScene_CardManage>("SubScene_CardManage");
 		CardManageMain main = scene.m_CardManageMain;
 		CardListUI list = main.m_CardListUI;
@@ -58,6 +63,8 @@ public static partial class Program
 		enchant.m_CardListUI = Shared(enchant.m_CardListUI, list);
 		enchant.m_CardManagePopupUI = Shared(enchant.m_CardManagePopupUI, popup);
 
+		// The evolution clip's behaviour starts before the tab that reads its root (the project's script order).
+		main.m_EvolutionTap.transform.Find("m_EvolutionSwf").gameObject.AddComponent<BasePumpkinBehaviour>();
 		EvolutionTap evolution = main.m_EvolutionTap.gameObject.AddComponent<EvolutionTap>();
 		evolution.m_CardListUI = Shared(evolution.m_CardListUI, list);
 		evolution.m_CardManagePopupUI = Shared(evolution.m_CardManagePopupUI, popup);

@@ -54,6 +54,7 @@ public static partial class Program
 		DRATADEXStandIns.Register();
 		RegisterSceneContent();
 		RegisterMissionScenes();
+		RegisterCardManageContent();
 		PlayerLoop.RegisterScene("boot", BuildBootScene);
 		RegisterScenes();
 		RegisterPrefabs();

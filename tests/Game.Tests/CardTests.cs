@@ -34,13 +34,14 @@ public class CardTests
 	}
 
 	// A new card of the account, as the server gives one (SC_CARD add).
-	static long Give(int characterId)
+	static long Give(int characterId, ushort level = 1)
 	{
 		long handle;
 		lock (GameFixture.Server.Sync)
 		{
 			GameServerStandIn.User user = GameFixture.Player;
 			BasicCard card = GameFixture.Server.Accounts.NewCard(characterId);
+			card.iLv = level;
 			user.Cards.Add(card);
 			handle = card.iHandle;
 			SC_Card msg = Wire.New<SC_Card>();
@@ -155,5 +156,39 @@ public class CardTests
 		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
 		Assert.NotNull(Singleton<Inventory>.Instance.GetCard(mat));
 		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+	}
+
+	// J12: a card at its highest level evolves by its recipe (Evolutions: 31102 with 31101 and 31201 into 31112)
+	// for the recipe's gold; the materials are gone and the card is the result at level 1, on both sides.
+	[Fact]
+	public void EvolutionTurnsTheCardIntoTheRecipesResult()
+	{
+		GameFixture.EnterMain();
+		long baseHandle = Give(31102, 40), a = Give(31101), b = Give(31201);
+		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+		lock (GameFixture.Server.Sync)
+		{
+			SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
+			money.gold = GameFixture.Player.Gold = 30000;
+			GameFixture.Player.Session.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
+		}
+		GameFixture.Until(() => asset.Gold == 30000);
+		CardManageMain main = Open("EvolutionBtnClick");
+		EvolutionTap evolution = main.m_EvolutionTap.GetComponent<EvolutionTap>();
+		TapInList(main, baseHandle);
+		evolution.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
+		Assert.Equal(20000, evolution.ExpectedGold);
+
+		evolution.SendMessage("OnClickEvolutionBtn");
+		InvenCard card = Singleton<Inventory>.Instance.GetCard(baseHandle);
+		GameFixture.Until(() => card.ID == 31112);
+		Assert.Equal(1, card.Lv);
+		Assert.Null(Singleton<Inventory>.Instance.GetCard(a));
+		Assert.Null(Singleton<Inventory>.Instance.GetCard(b));
+		Assert.Equal(10000, asset.Gold);
+		lock (GameFixture.Server.Sync)
+			Assert.Equal(31112, GameFixture.Player.GetCard(baseHandle).iId);
+		GameFixture.Wait(5f);
+		Close(main);
 	}
 }
