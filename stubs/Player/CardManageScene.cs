@@ -17,6 +17,10 @@ public static partial class Program
 			("SellTap.m_ContentList", 12),                 // CS_SellCard.sell_card_handle
 			("BasicStatDisplayBehaviour.m_GuideGauges", 1), // the gauge of the stat at the card's highest level
 			("LimitBreakInfoBehaviour.m_LimitBreakPoints", 5), // NumValCalculator.MaxLimitBreakCnt
+			("CardInfoPopup.m_SpiritStoneSlotList", 4),    // BasicCard.iItemID
+			("CardInfoPopup.m_SpecializeSlots", 4),        // BasicCard.iPassiveLv
+			("SpecializePopupBehaviour.m_Slots", 4),
+			("SpecializePopupBehaviour.m_PlusBtns", 4),
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 	}

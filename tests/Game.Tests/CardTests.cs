@@ -134,20 +134,29 @@ public class CardTests
 		Close(main);
 	}
 
-	// J10: the lock from a card's popup in the list (CS_CardLock) marks it on both sides; a locked card can't be
-	// fed to another (SC_ENCHANT_FAIL, the client's "impossible" box).
+	// J10: a card's details from its popup in the list (level, stats as InvenCard computes them) and its lock
+	// (CS_CardLock) there, marked on both sides; a locked card can't be fed to another (SC_ENCHANT_FAIL, the
+	// client's "impossible" box).
 	[Fact]
-	public void LockedCardIsKeptFromEnchant()
+	public void CardDetailLocksTheCardAgainstEnchant()
 	{
 		GameFixture.EnterMain();
 		long baseHandle = Give(10501), mat = Give(10502);
 		CardManageMain main = Open("FormationBtnClick");
 		TapInList(main, mat);
-		CardManagePopupUI popup = main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI;
-		popup.SendMessage("OnClickFavoriteBtn");
-		GameFixture.Until(() => Singleton<Inventory>.Instance.GetCard(mat).Favorite == 1);
+		main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI.SendMessage("OnClickInformBtn");
+		CardInfoPopup info = MsgBoxManager.Instance.CardInfoPopup;
+		GameFixture.Until(() => info.gameObject.activeInHierarchy);
+		InvenCard card = Singleton<Inventory>.Instance.GetCard(mat);
+		Assert.Same(card, info.CardInfo);
+		Assert.Equal(string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_ch_level"), 1), info.m_CurLvLabel.text);
+		Assert.Equal(NumValCalculator.CalcPOW(1, card.CharInfo), card.POW);
+		info.SendMessage("OnClickPlayVoiceBtn");
+		info.SendMessage("OnClickFavoriteBtn");
+		GameFixture.Until(() => card.Favorite == 1);
 		lock (GameFixture.Server.Sync)
 			Assert.Equal(1, GameFixture.Player.GetCard(mat).iFavorite);
+		info.Close();
 		Close(main);
 
 		CS_Enchant req = new CS_Enchant { enchant_card = baseHandle };
