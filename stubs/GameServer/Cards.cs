@@ -27,6 +27,7 @@ namespace GameServerStandIn
 			server.On<CS_SellCard>(MSG_COMMAND.CS_SELL_CARD, OnSellCard);
 			server.On<CS_Enchant>(MSG_COMMAND.CS_ENCHANT, OnEnchant);
 			server.On<CS_Evolution>(MSG_COMMAND.CS_EVOLUTION, OnEvolution);
+			server.On<CS_UpdatePassive>(MSG_COMMAND.CS_UPDATE_PASSIVE, OnUpdatePassive);
 		}
 
 		/// <summary>Keeps the team if every card in it is the account's; the main team flag moves the main team index.</summary>
@@ -209,6 +210,29 @@ namespace GameServerStandIn
 			reply.replaced_card = card;
 			reply.removed_card_count = mats.Count;
 			s.Send(MSG_COMMAND.SC_EVOLUTION, reply);
+		}
+
+		/// <summary>
+		/// The card's specialisation levels (InvenCard's rules): type 0 sets them, none lower than now nor above
+		/// 5, the first at least 1, their sum within 1 + Lv / 5 + limit breaks; type 1 resets them to 1, 0, 0, 0.
+		/// error_code 2 where there is nothing to reset or the levels break the rules.
+		/// </summary>
+		static void OnUpdatePassive(Session s, CS_UpdatePassive msg)
+		{
+			User user = s.User;
+			BasicCard card = user.GetCard(msg.card_sid);
+			byte[] levels = msg.type == 1 ? new byte[] { 1, 0, 0, 0 } : msg.passive_lv;
+			int points = 1 + card.iLv / 5 + card.iSkillLv - 1;
+			bool valid = msg.type == 1 ? card.iPassiveLv.Sum(lv => lv) > 1
+				: levels[0] >= 1 && levels.Sum(lv => lv) <= points && levels.Select((lv, i) => lv <= 5 && lv >= card.iPassiveLv[i]).All(ok => ok);
+			SC_UpdatePassive reply = Wire.New<SC_UpdatePassive>();
+			if (Owns(user, card.iHandle) && valid) {
+				card.iPassiveLv = (byte[])levels.Clone();
+				Update(s, card);
+			}
+			else
+				reply.error_code = 2;
+			s.Send(MSG_COMMAND.SC_UPDATE_PASSIVE, reply);
 		}
 
 		static bool Owns(User user, long handle)

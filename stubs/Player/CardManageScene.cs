@@ -82,6 +82,24 @@ public static partial class Program
 			page.gameObject.SetActive(false);
 	}
 
+	// The main scene's card popup: the objects that its scripts tell apart by their names (the specialisation's
+	// plus buttons and the card's rarity stars, named by their index).
+	static MsgBoxManager CardPopupContent(MsgBoxManager boxes)
+	{
+		Transform stars = boxes.CardInfoPopup.m_FullSizeCard.m_RarityStarObj.transform;
+		for (int i = 0; i < 7; i++)
+			stars.Find(i + "/Eff").GetComponent<UISpriteAnimationInstant>();
+		SpecializePopupBehaviour specialize = boxes.CardInfoPopup.m_SpecializePopup;
+		for (int i = 0; i < specialize.m_PlusBtns.Count; i++)
+		{
+			specialize.m_PlusBtns[i].name = i.ToString();
+			UIButtonMessage click = specialize.m_PlusBtns[i].GetComponent<UIButtonMessage>();
+			click.target = specialize.gameObject;
+			click.functionName = "OnClickPlusBtn";
+		}
+		return boxes;
+	}
+
 	// A reference to content that the scene shares between scripts, in place of the blank child made for the field.
 	static T Shared<T>(T blank, T shared) where T : Component
 	{

@@ -234,7 +234,7 @@ public static partial class Program
 		PlayerLoop.RegisterScene("main", () =>
 		{
 			// The message boxes come first: MenuMain's Awake opens them (the project runs MsgBoxManager early).
-			Root<MsgBoxManager>("MsgBoxManager");
+			CardPopupContent(Root<MsgBoxManager>("MsgBoxManager"));
 			MenuMain menu = Root<MenuMain>("MenuMain");
 			// Each language and server item of the options holds its checkbox.
 			foreach (GameObject item in menu.OptionPopup.LangItemList.Concat(menu.OptionPopup.ServerList))

@@ -200,4 +200,36 @@ public class CardTests
 		GameFixture.Wait(5f);
 		Close(main);
 	}
+
+	// J14: two points of a level-10 card (1 + 10 / 5) put into its first special skill from its detail, confirmed
+	// (CS_UpdatePassive), kept on both sides; a reset brings the levels back.
+	[Fact]
+	public void SpecializationIsConfirmedAndReset()
+	{
+		GameFixture.EnterMain();
+		long handle = Give(10501, 10);
+		CardManageMain main = Open("FormationBtnClick");
+		TapInList(main, handle);
+		main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI.SendMessage("OnClickInformBtn");
+		CardInfoPopup info = MsgBoxManager.Instance.CardInfoPopup;
+		GameFixture.Until(() => info.gameObject.activeInHierarchy);
+		info.SendMessage("OnClickOpenSpecializePopupBtn");
+		SpecializePopupBehaviour specialize = info.m_SpecializePopup;
+		Assert.Equal(2, specialize.RemainPoint);
+		UICamera.Tap(specialize.m_PlusBtns[1].gameObject);
+		UICamera.Tap(specialize.m_PlusBtns[1].gameObject);
+		Assert.Equal(0, specialize.RemainPoint);
+
+		specialize.SendMessage("OnClickConfirmBtn");
+		InvenCard card = Singleton<Inventory>.Instance.GetCard(handle);
+		GameFixture.Until(() => card.GetSpecializeLv(1) == 2);
+		lock (GameFixture.Server.Sync)
+			Assert.Equal(2, GameFixture.Player.GetCard(handle).iPassiveLv[1]);
+
+		info.SendMessage("OnClickOpenSpecializePopupBtn");
+		specialize.SendMessage("OnConfirmReset");
+		GameFixture.Until(() => card.GetSpecializeLv(1) == 0);
+		info.Close();
+		Close(main);
+	}
 }
