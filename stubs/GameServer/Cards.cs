@@ -17,6 +17,9 @@ namespace GameServerStandIn
 		/// <summary>The cards that raise a limit break (10901 for bases under Ch_Value 5, 20901 for any).</summary>
 		public const int LimitBreakCard = 10901, VeteranLimitBreakCard = 20901;
 
+		/// <summary>SpiritStone.MaxLv.</summary>
+		public const int MaxStoneLv = 6;
+
 		static readonly Random s_Random = new Random();
 
 		public static void Register(Server server)
@@ -28,6 +31,11 @@ namespace GameServerStandIn
 			server.On<CS_Enchant>(MSG_COMMAND.CS_ENCHANT, OnEnchant);
 			server.On<CS_Evolution>(MSG_COMMAND.CS_EVOLUTION, OnEvolution);
 			server.On<CS_UpdatePassive>(MSG_COMMAND.CS_UPDATE_PASSIVE, OnUpdatePassive);
+			server.On<CS_Item_List>(MSG_COMMAND.CS_ITEM_LIST, OnItemList);
+			server.On<CS_Item_Equip>(MSG_COMMAND.CS_ITEM_EQUIP, OnItemEquip);
+			server.On<CS_Item_Enchant>(MSG_COMMAND.CS_ITEM_ENCHANT, OnItemEnchant);
+			server.On<CS_Item_Evol>(MSG_COMMAND.CS_ITEM_EVOL, OnItemEvol);
+			server.On<CS_Item_Sell>(MSG_COMMAND.CS_ITEM_SELL, OnItemSell);
 		}
 
 		/// <summary>Keeps the team if every card in it is the account's; the main team flag moves the main team index.</summary>
@@ -235,6 +243,104 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_UPDATE_PASSIVE, reply);
 		}
 
+		/// <summary>The account's spirit stones that no card holds.</summary>
+		static void OnItemList(Session s, CS_Item_List msg)
+		{
+			SC_Item_List reply = Wire.New<SC_Item_List>();
+			reply.count = s.User.Items.Count;
+			s.Send(MSG_COMMAND.SC_ITEM_LIST, reply, s.User.Items);
+		}
+
+		/// <summary>
+		/// Puts a stone of the account into a card's slot (slot i holds stones of the card's element i + 1, up to
+		/// Character.SpiritStoneSlotCnt); a stone already there goes back to the list. result 1 where it doesn't fit.
+		/// </summary>
+		static void OnItemEquip(Session s, CS_Item_Equip msg)
+		{
+			User user = s.User;
+			BasicItem item = user.Items.Find(kept => kept.sid == msg.item_sid);
+			BasicCard card = user.GetCard(msg.card_sid);
+			Character ch = Owns(user, card.iHandle) ? s.Server.Data.Characters[card.iId] : null;
+			SC_Item_Equip reply = Wire.New<SC_Item_Equip>();
+			if (item == null || ch == null || msg.slot >= ch.SpiritStoneSlotCnt || ch.Ch_Elements[msg.slot + 1] != s.Server.Data.Stones[item.id].It_Element) {
+				reply.result = 1;
+				s.Send(MSG_COMMAND.SC_ITEM_EQUIP, reply);
+				return;
+			}
+			RemoveItem(s, item);
+			if (card.iItemID[msg.slot] != 0) {
+				BasicItem old = new BasicItem { sid = user.Items.Concat(new[] { item }).Max(kept => kept.sid) + 1, id = card.iItemID[msg.slot], exp = card.iItemExp[msg.slot] };
+				user.Items.Add(old);
+				SC_Item_Add add = Wire.New<SC_Item_Add>();
+				add.item = old;
+				s.Send(MSG_COMMAND.SC_ITEM_ADD, add);
+			}
+			card.iItemID[msg.slot] = item.id;
+			card.iItemExp[msg.slot] = item.exp;
+			Update(s, card);
+			s.Send(MSG_COMMAND.SC_ITEM_EQUIP, reply);
+		}
+
+		/// <summary>
+		/// Feeds a stone of the list to the stone in a card's slot: its It_Base_Exp, up to the last level (SpiritStone:
+		/// a level per It_Need_Exp, 6 at most), for NumValCalculator.CalcSpiritStoneEnchantPrice. result 4 without
+		/// the gold, 1 where there is no such stone or the slot's stone is at its last level.
+		/// </summary>
+		static void OnItemEnchant(Session s, CS_Item_Enchant msg)
+		{
+			User user = s.User;
+			BasicItem mat = user.Items.Find(kept => kept.sid == msg.item_sid);
+			BasicCard card = user.GetCard(msg.card_sid);
+			SC_Item_Enchant reply = Wire.New<SC_Item_Enchant>();
+			Item stone = Owns(user, card.iHandle) && msg.slot < card.iItemID.Length && s.Server.Data.Stones.TryGetValue(card.iItemID[msg.slot], out Item found) ? found : null;
+			int maxExp = stone == null ? 0 : (MaxStoneLv - 1) * stone.It_Need_Exp;
+			int price = stone == null ? 0 : NumValCalculator.CalcSpiritStoneEnchantPrice(Math.Min(MaxStoneLv, card.iItemExp[msg.slot] / stone.It_Need_Exp + 1), stone);
+			reply.result = mat == null || stone == null || card.iItemExp[msg.slot] >= maxExp ? 1 : user.Gold < price ? 4 : 0;
+			if (reply.result == 0) {
+				RemoveItem(s, mat);
+				user.Gold -= price;
+				SendMoney(s);
+				card.iItemExp[msg.slot] = Math.Min(maxExp, card.iItemExp[msg.slot] + s.Server.Data.Stones[mat.id].It_Base_Exp);
+				Update(s, card);
+			}
+			s.Send(MSG_COMMAND.SC_ITEM_ENCHANT, reply);
+		}
+
+		/// <summary>The Items table names no stone that another evolves into, so an evolution is refused (result 1).</summary>
+		static void OnItemEvol(Session s, CS_Item_Evol msg)
+		{
+			SC_Item_Evol reply = Wire.New<SC_Item_Evol>();
+			reply.result = 1;
+			s.Send(MSG_COMMAND.SC_ITEM_EVOL, reply);
+		}
+
+		/// <summary>Sells the account's stones of the list for their It_Selling_Price.</summary>
+		static void OnItemSell(Session s, CS_Item_Sell msg)
+		{
+			User user = s.User;
+			SC_Item_Sell reply = Wire.New<SC_Item_Sell>();
+			int i = 0;
+			foreach (long sid in msg.sell_item_sid.Where(sid => sid != 0).Distinct()) {
+				BasicItem item = user.Items.Find(kept => kept.sid == sid);
+				if (item == null)
+					continue;
+				reply.get_gold += s.Server.Data.Stones[item.id].It_Selling_Price;
+				reply.sell_item_sid[i++] = sid;
+				RemoveItem(s, item);
+			}
+			user.Gold += reply.get_gold;
+			SendMoney(s);
+			s.Send(MSG_COMMAND.SC_ITEM_SELL, reply);
+		}
+
+		static void RemoveItem(Session s, BasicItem item)
+		{
+			s.User.Items.Remove(item);
+			SC_Item_Remove remove = Wire.New<SC_Item_Remove>();
+			remove.sid = item.sid;
+			s.Send(MSG_COMMAND.SC_ITEM_REMOVE, remove);
+		}
+
 		static bool Owns(User user, long handle)
 		{
 			return user.Cards.Any(card => card.iHandle == handle);
@@ -285,6 +391,9 @@ namespace GameServerStandIn
 	public partial class MasterData
 	{
 		Dictionary<int, Evolution> m_Evolutions;
+		Dictionary<int, Item> m_Stones;
 		public Dictionary<int, Evolution> Evolutions => m_Evolutions ??= Load<Evolution, Evolutions, int>("Evolutions");
+		/// <summary>The Items table: spirit stones.</summary>
+		public Dictionary<int, Item> Stones => m_Stones ??= Load<Item, Items, int>("Items");
 	}
 }

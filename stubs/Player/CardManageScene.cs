@@ -21,6 +21,9 @@ public static partial class Program
 			("CardInfoPopup.m_SpecializeSlots", 4),        // BasicCard.iPassiveLv
 			("SpecializePopupBehaviour.m_Slots", 4),
 			("SpecializePopupBehaviour.m_PlusBtns", 4),
+			("SpiritStonePopup.m_StoneContentList", 12),   // a page of stones
+			("SpiritStonePopup.m_SlotSkillObjList", 3),    // Item.It_Skill_ids
+			("SpiritStonePopup.m_SelectedStoneSkillObjList", 3),
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 	}
@@ -75,21 +78,36 @@ public static partial class Program
 
 		SellTap sell = main.m_SellTap.gameObject.AddComponent<SellTap>();
 		sell.m_CardListUI = Shared(sell.m_CardListUI, list);
-		sell.m_GetGoldGpDisplay.gameObject.AddComponent<TweenScale>();
-		sell.m_GetGoldGpDisplay.gameObject.SetActive(false);
+		GoldGpDisplay(sell.m_GetGoldGpDisplay);
 
 		foreach (TabPageBehaviour page in new[] { main.m_FormationTap, main.m_EnchantTap, main.m_EvolutionTap, main.m_SellTap })
 			page.gameObject.SetActive(false);
 	}
 
 	// The main scene's card popup: the objects that its scripts tell apart by their names (the specialisation's
-	// plus buttons and the card's rarity stars, named by their index).
+	// plus buttons, the card's rarity stars and the spirit stone list's cells, named by their index), and the
+	// spirit stone slots' popup.
 	static MsgBoxManager CardPopupContent(MsgBoxManager boxes)
 	{
-		Transform stars = boxes.CardInfoPopup.m_FullSizeCard.m_RarityStarObj.transform;
+		CardInfoPopup info = boxes.CardInfoPopup;
+		foreach (SpiritStoneSlotBehaviour slot in info.m_SpiritStoneSlotList)
+		{
+			slot.m_Parent = info;
+			slot.GetComponent<UIButtonMessage>().functionName = "OnClickSlot";
+		}
+		SpiritStonePopup stones = info.m_SpiritStonePopup;
+		GoldGpDisplay(stones.m_GetGoldGpDisplay);
+		for (int i = 0; i < stones.m_StoneContentList.Count; i++)
+		{
+			stones.m_StoneContentList[i].name = i.ToString();
+			UIButtonMessage click = stones.m_StoneContentList[i].GetComponent<UIButtonMessage>();
+			click.target = stones.gameObject;
+			click.functionName = "OnClickStoneListContent";
+		}
+		Transform stars = info.m_FullSizeCard.m_RarityStarObj.transform;
 		for (int i = 0; i < 7; i++)
 			stars.Find(i + "/Eff").GetComponent<UISpriteAnimationInstant>();
-		SpecializePopupBehaviour specialize = boxes.CardInfoPopup.m_SpecializePopup;
+		SpecializePopupBehaviour specialize = info.m_SpecializePopup;
 		for (int i = 0; i < specialize.m_PlusBtns.Count; i++)
 		{
 			specialize.m_PlusBtns[i].name = i.ToString();
@@ -98,6 +116,13 @@ public static partial class Program
 			click.functionName = "OnClickPlusBtn";
 		}
 		return boxes;
+	}
+
+	// The gold and GP display: hidden until opened, with the tween that closes it.
+	static void GoldGpDisplay(GetGoldGpDisplayBehaviour display)
+	{
+		display.gameObject.AddComponent<TweenScale>();
+		display.gameObject.SetActive(false);
 	}
 
 	// A reference to content that the scene shares between scripts, in place of the blank child made for the field.

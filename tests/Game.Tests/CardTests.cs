@@ -232,4 +232,68 @@ public class CardTests
 		info.Close();
 		Close(main);
 	}
+
+	// J15: from the detail of a starter card with a fire slot (10121), a fire stone of the account's list is
+	// equipped (CS_Item_Equip), another is fed to it for CalcSpiritStoneEnchantPrice (CS_Item_Enchant), a third
+	// is sold for its It_Selling_Price (CS_Item_Sell); the list and the card follow on both sides.
+	[Fact]
+	public void SpiritStonesAreEquippedEnchantedAndSold()
+	{
+		GameFixture.EnterMain();
+		long[] sids = new long[3];
+		lock (GameFixture.Server.Sync)
+		{
+			GameServerStandIn.User user = GameFixture.Player;
+			for (int i = 0; i < 3; i++)
+			{
+				BasicItem item = new BasicItem { sid = 1000000 + user.Items.Count + i * 1000 + new System.Random().Next(1000), id = 1001 };
+				user.Items.Add(item);
+				sids[i] = item.sid;
+				SC_Item_Add add = Wire.New<SC_Item_Add>();
+				add.item = item;
+				user.Session.Send(MSG_COMMAND.SC_ITEM_ADD, add);
+			}
+		}
+		InvenCard card = Singleton<Inventory>.Instance.Cards.Values.First(c => c.ID == 10121);
+		CardManageMain main = Open("FormationBtnClick");
+		TapInList(main, card.Handle);
+		main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI.SendMessage("OnClickInformBtn");
+		CardInfoPopup info = MsgBoxManager.Instance.CardInfoPopup;
+		GameFixture.Until(() => info.gameObject.activeInHierarchy);
+		UICamera.Tap(info.m_SpiritStoneSlotList[0].gameObject);
+		SpiritStonePopup popup = info.m_SpiritStonePopup;
+		GameFixture.Until(() => popup.m_SpiritStoneListObj.activeSelf && Singleton<SpiritStoneInventory>.Instance.IsInit);
+		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+
+		Choose(popup, sids[0], "OnClickAddPopupChangeBtn", info);
+		GameFixture.Until(() => card.GetSpiritStone(0) != null && card.GetSpiritStone(0).ID == 1001);
+		Assert.Null(Singleton<SpiritStoneInventory>.Instance.GetSpiritStone(sids[0]));
+
+		long gold = asset.Gold;
+		Choose(popup, sids[1], "OnClickAddPopupEnchantBtn", info);
+		GameFixture.Until(() => card.GetSpiritStone(0).Exp == 50);
+		Assert.Equal(gold - 100, asset.Gold);
+
+		Choose(popup, sids[2], "OnClickAddPopupSellBtn", info);
+		GameFixture.Until(() => Singleton<SpiritStoneInventory>.Instance.GetSpiritStone(sids[2]) == null);
+		Assert.Equal(gold, asset.Gold);
+		lock (GameFixture.Server.Sync)
+		{
+			Assert.DoesNotContain(GameFixture.Player.Items, item => sids.Contains(item.sid));
+			Assert.Equal(50, GameFixture.Player.GetCard(card.Handle).iItemExp[0]);
+		}
+		info.Close();
+		Close(main);
+	}
+
+	// Taps the stone's cell in the spirit stone list, then the button of its detail, and confirms.
+	static void Choose(SpiritStonePopup popup, long sid, string button, CardInfoPopup info)
+	{
+		SpiritStoneBehaviour cell = popup.m_StoneContentList.First(c => c.StoneInfo != null && c.StoneInfo.Handle == sid);
+		UICamera.Tap(cell.gameObject);
+		popup.SendMessage(button);
+		Assert.True(info.m_MsgBoxYN.gameObject.activeSelf);
+		info.m_MsgBoxYN.SendMessage("OnClickYesBtn");
+		GameFixture.Wait(1f);
+	}
 }
