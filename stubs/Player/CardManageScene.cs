@@ -35,6 +35,22 @@ public static partial class Program
 		CardListUI list = main.m_CardListUI;
 		foreach (CardListUIContent content in list.m_CardContentList)
 			content.GetComponent<UIButtonMessage>().functionName = "OnClickContent";
+		// The element filters: a radio group on the list, All chosen; the sort options, named by their category.
+		foreach (var filter in new[] { (list.m_AllFilterBtn, "All"), (list.m_FireFilterBtn, "Fire"), (list.m_WindFilterBtn, "Wind"),
+			(list.m_ElectricFilterBtn, "Electric"), (list.m_LightFilterBtn, "Light"), (list.m_DarknessFilterBtn, "Darkness"), (list.m_MnFilterBtn, "Mn") })
+		{
+			filter.Item1.radioButtonRoot = list.transform;
+			filter.Item1.eventReceiver = list.gameObject;
+			filter.Item1.functionName = "OnActivate" + filter.Item2 + "FilterBtn";
+			filter.Item1.startsChecked = filter.Item2 == "All";
+		}
+		foreach (CardListUI.eSortCategory category in System.Enum.GetValues(typeof(CardListUI.eSortCategory)))
+		{
+			UIButtonMessage option = list.m_SortOptionListObj.transform.Find("ListBox/" + category).GetComponent<UIButtonMessage>();
+			option.target = list.gameObject;
+			option.functionName = "OnClickSortOptionBtn";
+		}
+		list.m_SortOptionListObj.SetActive(false);
 		// The tab buttons: a radio group that starts with no tab chosen.
 		foreach (UICheckbox tab in new[] { main.m_FormationRadioBtn, main.m_EnchantRadioBtn, main.m_EvolutionRadioBtn, main.m_SellRadioBtn })
 		{

@@ -134,7 +134,8 @@ public class CardTests
 		Close(main);
 	}
 
-	// J10: a card's details from its popup in the list (level, stats as InvenCard computes them) and its lock
+	// J10: the card list's element filter and sort; a card's details from its popup in the list (level, stats as
+	// InvenCard computes them) and its lock
 	// (CS_CardLock) there, marked on both sides; a locked card can't be fed to another (SC_ENCHANT_FAIL, the
 	// client's "impossible" box).
 	[Fact]
@@ -143,6 +144,16 @@ public class CardTests
 		GameFixture.EnterMain();
 		long baseHandle = Give(10501), mat = Give(10502);
 		CardManageMain main = Open("FormationBtnClick");
+		CardListUI list = main.m_CardListUI;
+		UICamera.Tap(list.m_FireFilterBtn.gameObject);
+		Assert.Contains(list.m_CardContentList, c => c.CardInfo != null && c.CardInfo.Handle == mat);
+		Assert.All(list.m_CardContentList.Where(c => c.CardInfo != null), c => Assert.Equal(eChElement.fire, c.CardInfo.CharInfo.Ch_Element));
+		UICamera.Tap(list.m_AllFilterBtn.gameObject);
+		list.SendMessage("OnClickSortCategoryBtn");
+		UICamera.Tap(list.m_SortOptionListObj.transform.Find("ListBox/LV").gameObject);
+		Assert.Equal(CardListUI.eSortCategory.LV, list.SortCategory);
+		Assert.Equal(Singleton<Inventory>.Instance.Cards.Values.Where(c => !c.CharInfo.Ch_Position.IsManager()).Max(c => c.Lv), list.m_CardContentList[0].CardInfo.Lv);
+
 		TapInList(main, mat);
 		main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI.SendMessage("OnClickInformBtn");
 		CardInfoPopup info = MsgBoxManager.Instance.CardInfoPopup;
