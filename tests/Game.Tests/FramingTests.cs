@@ -24,14 +24,17 @@ public class FramingTests
 
 		NetworkManager network = SingletonBehaviour<NetworkManager>.Instance;
 		MethodInfo procMsgs = typeof(NetworkManager).GetMethod("ProcMsgs", BindingFlags.Instance | BindingFlags.NonPublic);
-		Singleton<Cipher>.Instance.Init();
+		// The client's side of a new connection (the live connection's cipher is left as it is).
+		int userHandle = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle;
+		var client = new Cipher();
+		client.Init();
 		Singleton<Inventory>.Instance.Clear();
 		int carried = 0;
 		foreach (int[] read in new[] { new[] { 0, 4 }, new[] { 4, wire.Length - 4 } })
 		{
 			// As RecvRoutine does: the new bytes go after the carried ones and are decrypted where they lie.
 			System.Buffer.BlockCopy(wire, read[0], network.RecvBuf, carried, read[1]);
-			byte[] plain = Singleton<Cipher>.Instance.Decrypt(network.RecvBuf, read[1], carried);
+			byte[] plain = client.Decrypt(network.RecvBuf, read[1], carried);
 			System.Buffer.BlockCopy(plain, 0, network.RecvBuf, carried, read[1]);
 			object[] args = { carried + read[1], network.RecvBuf, 0 };
 			procMsgs.Invoke(network, args);
@@ -41,5 +44,9 @@ public class FramingTests
 		Assert.Equal(0, carried);
 		Assert.Equal(1234, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
 		Assert.Equal(10101, Singleton<Inventory>.Instance.Cards[77].ID);
+		// The account that the test overwrote, read afresh by the title's own login.
+		SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle = userHandle;
+		if (userHandle != 0 && UnityEngine.Application.loadedLevelName == "main")
+			GameFixture.Relogin();
 	}
 }
