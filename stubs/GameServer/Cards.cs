@@ -243,6 +243,14 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_UPDATE_PASSIVE, reply);
 		}
 
+		/// <summary>The count of the account's spirit stones, sent at login: the client's cap warning reads it until it asks for the list.</summary>
+		public static void SendItemCount(Session s)
+		{
+			SC_Item_Count msg = Wire.New<SC_Item_Count>();
+			msg.count = s.User.Items.Count;
+			s.Send(MSG_COMMAND.SC_ITEM_COUNT, msg);
+		}
+
 		/// <summary>The account's spirit stones that no card holds.</summary>
 		static void OnItemList(Session s, CS_Item_List msg)
 		{

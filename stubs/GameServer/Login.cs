@@ -74,6 +74,7 @@ namespace GameServerStandIn
 			SC_UpdateManager managers = Wire.New<SC_UpdateManager>();
 			managers.updated_manager = (Manager[])user.Managers.Clone();
 			s.Send(MSG_COMMAND.SC_UPDATE_MANAGER, managers);
+			Cards.SendItemCount(s);
 
 			Rewards.DailyEvent(s);
 

@@ -24,6 +24,8 @@ public static partial class Program
 			("SpiritStonePopup.m_StoneContentList", 12),   // a page of stones
 			("SpiritStonePopup.m_SlotSkillObjList", 3),    // Item.It_Skill_ids
 			("SpiritStonePopup.m_SelectedStoneSkillObjList", 3),
+			("MsgBoxSpiritStoneLimitOver.m_BtnList", 1),   // its one button (OK)
+			("MsgBoxSpiritStoneLimitOver.m_BtnLabelList", 1),
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 	}

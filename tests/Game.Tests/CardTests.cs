@@ -307,4 +307,26 @@ public class CardTests
 		info.m_MsgBoxYN.SendMessage("OnClickYesBtn");
 		GameFixture.Wait(1f);
 	}
+
+	// J15: the cap warning of the battle page, on a new start of the app with more stones than the cap (the count
+	// that the server sends at login, SC_ITEM_COUNT).
+	[Fact]
+	public void SpiritStonesOverTheCapAreWarnedOf()
+	{
+		GameFixture.EnterMain();
+		SpiritStoneInventory stones = Singleton<SpiritStoneInventory>.Instance;
+		lock (GameFixture.Server.Sync)
+			for (int i = 0; i <= stones.MaxSpiritStoneCnt; i++)
+				GameFixture.Player.Items.Add(new BasicItem { sid = 2000000 + i, id = 1002 });
+		stones.Clear();
+		stones.IsInit = false;
+		GameFixture.Relogin();
+		MenuMain.instance.setMainPage(eMAINPAGE.BATTLE);
+		Assert.True(MsgBoxManager.Instance.MsgBoxSpiritStoneLimitOver.gameObject.activeSelf);
+
+		lock (GameFixture.Server.Sync)
+			GameFixture.Player.Items.RemoveAll(item => item.sid >= 2000000);
+		stones.IsInit = false;
+		GameFixture.Relogin();
+	}
 }
