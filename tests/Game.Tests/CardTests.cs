@@ -103,13 +103,14 @@ public class CardTests
 		Close(main);
 	}
 
-	// J11: a card fed to another from the enchant tab: the material gone, the gold of CalcEnchantPrice taken, the
-	// base's exp and level as the game's rules give them, kept on the server.
+	// J11: two cards fed to another from the enchant tab, one of its own character (a limit break, as
+	// IsLimitBreakableCondition counts it): the materials gone, the gold of CalcEnchantPrice taken, the base's exp,
+	// level and limit breaks as the game's rules give them, kept on the server.
 	[Fact]
 	public void EnchantFeedsTheMaterialToTheBase()
 	{
 		GameFixture.EnterMain();
-		long baseHandle = Give(10501), mat = Give(10502);
+		long baseHandle = Give(10501), mat = Give(10502), same = Give(10501);
 		CardManageMain main = Open("EnchantBtnClick");
 		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
 		long gold = asset.Gold;
@@ -117,9 +118,10 @@ public class CardTests
 		TapInList(main, baseHandle);
 		enchant.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
 		TapInList(main, mat);
-		InvenCard matCard = Singleton<Inventory>.Instance.GetCard(mat);
-		Assert.Equal(NumValCalculator.CalcEnchantPrice(1, matCard.CharInfo), enchant.ExpectedGold);
-		int exp = enchant.ExpectedExp;
+		TapInList(main, same);
+		InvenCard matCard = Singleton<Inventory>.Instance.GetCard(mat), sameCard = Singleton<Inventory>.Instance.GetCard(same);
+		Assert.Equal(NumValCalculator.CalcEnchantPrice(1, matCard.CharInfo) + NumValCalculator.CalcEnchantPrice(1, sameCard.CharInfo), enchant.ExpectedGold);
+		int exp = enchant.ExpectedExp, price = enchant.ExpectedGold;
 
 		enchant.SendMessage("OnClickEnchantBtn");
 		if (MsgBoxManager.Instance.MsgBoxYN.gameObject.activeSelf)
@@ -127,10 +129,15 @@ public class CardTests
 		InvenCard fed = Singleton<Inventory>.Instance.GetCard(baseHandle);
 		GameFixture.Until(() => fed.Exp == exp);
 		Assert.Null(Singleton<Inventory>.Instance.GetCard(mat));
+		Assert.Null(Singleton<Inventory>.Instance.GetCard(same));
+		Assert.Equal(1, fed.LimitBreakCnt);
 		Assert.Equal(NumValCalculator.CalcLv(exp, fed.CharInfo, fed.CharInfo.Ch_MaxLv), fed.Lv);
-		Assert.Equal(gold - enchant.ExpectedGold, asset.Gold);
+		Assert.Equal(gold - price, asset.Gold);
 		lock (GameFixture.Server.Sync)
+		{
 			Assert.Equal(fed.Lv, GameFixture.Player.GetCard(baseHandle).iLv);
+			Assert.Equal(2, GameFixture.Player.GetCard(baseHandle).iSkillLv);
+		}
 		Close(main);
 	}
 
