@@ -54,6 +54,7 @@ public static partial class Program
 		DRATADEXStandIns.Register();
 		RegisterSceneContent();
 		RegisterMissionScenes();
+		RegisterCardManageContent();
 		PlayerLoop.RegisterScene("boot", BuildBootScene);
 		RegisterScenes();
 		RegisterPrefabs();
@@ -233,7 +234,7 @@ public static partial class Program
 		PlayerLoop.RegisterScene("main", () =>
 		{
 			// The message boxes come first: MenuMain's Awake opens them (the project runs MsgBoxManager early).
-			Root<MsgBoxManager>("MsgBoxManager");
+			CardPopupContent(Root<MsgBoxManager>("MsgBoxManager"));
 			MenuMain menu = Root<MenuMain>("MenuMain");
 			// Each language and server item of the options holds its checkbox.
 			foreach (GameObject item in menu.OptionPopup.LangItemList.Concat(menu.OptionPopup.ServerList))
@@ -265,10 +266,11 @@ public static partial class Program
 			{ "transfer_market", typeof(SubScene_TransferMarket) }, { "friend", typeof(SubScene_Friend) },
 			{ "profile", typeof(SubScene_Profile) }, { "sponsor", typeof(SubScene_Sponsor) },
 			{ "management", typeof(SubScene_Management) }, { "management_selection", typeof(SubScene_ManagementSelection) },
-			{ "allstar", typeof(SubScene_AllStar) }, { "CardManage", typeof(SubScene_CardManage) },
+			{ "allstar", typeof(SubScene_AllStar) },
 			{ "Gacha", typeof(SubScene_Gacha) }, { "team_preview", typeof(SubScene_TeamPreview) },
 			{ "purchase_package", typeof(SubScene_PurchasePackage) }, { "pvp", typeof(SubScene_PVP) },
 		};
+		PlayerLoop.RegisterScene("CardManage", BuildCardManageScene);
 		foreach (var scene in subScenes)
 			PlayerLoop.RegisterScene(scene.Key, () =>
 			{
