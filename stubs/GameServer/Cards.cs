@@ -178,6 +178,7 @@ namespace GameServerStandIn
 			reply.iSPDplusCnt = card.iSPDplusCnt;
 			reply.deleted_card_count = mats.Count;
 			s.Send(MSG_COMMAND.SC_ENCHANT, reply);
+			MissionPlay.Advance(s, "ENCCO", 1);
 		}
 
 		/// <summary>
@@ -218,6 +219,7 @@ namespace GameServerStandIn
 			reply.replaced_card = card;
 			reply.removed_card_count = mats.Count;
 			s.Send(MSG_COMMAND.SC_EVOLUTION, reply);
+			MissionPlay.Advance(s, "EVLCO", 1);
 		}
 
 		/// <summary>
