@@ -60,7 +60,8 @@ namespace UnityEngine
 			}
 			byte[] main = new byte[bytes.Length - 8];
 			Array.Copy(bytes, 8, main, 0, main.Length);
-			return new AssetBundle { mainAsset = new TextAsset(main) };
+			// A bundle with nothing after its header is blank art: a prefab placeholder.
+			return new AssetBundle { mainAsset = main.Length == 0 ? new GameObject("blank art", true, true, null) : new TextAsset(main) };
 		}
 
 		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)

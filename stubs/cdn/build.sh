@@ -37,12 +37,19 @@ XML
 } > "$live/UpdatePatchXml.xml"
 
 # the zips that the first start unpacks into persistentDataPath (the real ones held art bundles): one small
-# stand-in bundle each, since Unzip refuses any entry that does not start with "UnityWeb"
+# stand-in bundle each, since Unzip refuses any entry that does not start with "UnityWeb"; the first also
+# holds a blank art bundle (the header alone) for each card's pictures, named as ResourceManager names them
 tmp=$(mktemp -d)
 for i in $(seq 1 "$(sed -n 's/.*const int c_ZipFileCount *= *\([0-9]*\);.*/\1/p' "$upm")"); do
   name=$(const strZipFileName); name=${name/\{0\}/$i}
   { printf 'UnityWeb'; echo "zip $i of the patch CDN stand-in"; } > "$tmp/${name%.zip}.scab"
   (cd "$tmp" && zip -qX "$base/$name" "${name%.zip}.scab")
 done
+mkdir "$tmp/art"
+for id in $(sed -n 's/.*Ch_Image_ID="\([^"]*\)".*/\1/p' "$db/Characters.xml" | sort -u); do
+  for kind in CS CO; do printf 'UnityWeb' > "$tmp/art/${id}_$kind"; done
+done
+name=$(const strZipFileName)
+(cd "$tmp/art" && zip -qX "$base/${name/\{0\}/1}" *)
 rm -rf "$tmp"
 echo "CDN built in $www ($(echo $tables | wc -w) tables)"

@@ -147,7 +147,8 @@ public class UIAtlas : MonoBehaviour
 		public Rect inner = new Rect(0f, 0f, 1f, 1f);
 	}
 
-	public Material spriteMaterial;
+	// A placeholder atlas (blank art) draws with a blank material.
+	public Material spriteMaterial = new Material((Shader)null) { mainTexture = new Texture2D(1, 1) };
 	public Texture alphaMap;
 	public List<Sprite> spriteList = new List<Sprite>();
 
