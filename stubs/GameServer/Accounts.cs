@@ -192,6 +192,14 @@ namespace GameServerStandIn
 			m_Users.Remove(id);
 		}
 
+		/// <summary>The account goes on under another id (a guest bound to a hub uid).</summary>
+		public void Rename(User user, string id)
+		{
+			m_Users.Remove(user.Id);
+			user.Id = id;
+			m_Users[id] = user;
+		}
+
 		public User FindByNickName(string nickName)
 		{
 			return m_Users.Values.FirstOrDefault(user => string.Equals(user.NickName, nickName, StringComparison.OrdinalIgnoreCase));

@@ -77,10 +77,7 @@ namespace GameServerStandIn
 
 			Rewards.DailyEvent(s);
 
-			// No cash products are on sale until the shop's handlers add them.
-			SC_CashList cash = Wire.New<SC_CashList>();
-			cash.package = user.CashPackage;
-			s.Send(MSG_COMMAND.SC_CASH_LIST, cash);
+			Shop.SendLoginData(s, user);
 
 			MissionPlay.Assign(s.Server.Data, user);
 			SC_ChainMissionList chain = Wire.New<SC_ChainMissionList>();

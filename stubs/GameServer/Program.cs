@@ -41,6 +41,7 @@ namespace GameServerStandIn
 			MatchPlay.Register(this);
 			MissionPlay.Register(this);
 			TransferMarket.Register(this);
+			Shop.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
