@@ -18,7 +18,7 @@ public static class DRATADEXStandIns
 	const int MAX_SUCCESS_STATE_VALUE = 39;
 	const int CB_LOAD_FAILED = 4;
 	private static int s_LastOrder;
-	private static readonly Dictionary<string, int> s_PushSettings = new Dictionary<string, int>();
+	private static Dictionary<string, int> s_PushSettings;
 	private static string s_AdsObject, s_AdsMethod;
 	private static bool s_AdsEnabled = true;
 	private static readonly HashSet<AndroidJavaObject> s_Logged = new HashSet<AndroidJavaObject>();
@@ -74,15 +74,23 @@ public static class DRATADEXStandIns
 		return null;
 	}
 
-	/// <summary>PushUnityPlugin(activity): keeps the settings and the registered local pushes; no push is delivered.</summary>
+	/// <summary>
+	/// PushUnityPlugin(activity): keeps the settings across starts, as the plugin's own preferences do (file
+	/// push.json in the app's files), and the registered local pushes; no push is delivered.
+	/// </summary>
 	private static object Push(AndroidJavaObject self, string method, object[] args)
 	{
+		string file = System.IO.Path.Combine(Application.persistentDataPath, "push.json");
+		s_PushSettings ??= System.IO.File.Exists(file)
+			? System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, int>>(System.IO.File.ReadAllText(file)) : new Dictionary<string, int>();
 		switch (method)
 		{
 			case "setPush":
 			case "setSound":
 			case "setVib":
 				s_PushSettings[method.Substring(3)] = (int)args[0];
+				System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+				System.IO.File.WriteAllText(file, System.Text.Json.JsonSerializer.Serialize(s_PushSettings));
 				break;
 			case "getPush":
 			case "getSound":
