@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,24 +8,90 @@ public class ShopTests
 {
 	static MenuMain Menu { get { return MenuMain.instance; } }
 	static MsgBoxManager Boxes { get { return MsgBoxManager.Instance; } }
+	static PlayerAssetManager Asset { get { return SingletonBehaviour<PlayerAssetManager>.Instance; } }
+
+	public ShopTests()
+	{
+		if (!(Console.Error is System.IO.StreamWriter)) Console.SetError(new System.IO.StreamWriter("/tmp/shop/log.txt", true) { AutoFlush = true }); // LOCAL
+	}
+
+	static void Answer(MonoBehaviour box, string button = "OnClickYesBtn")
+	{
+		GameFixture.Until(() => box.gameObject.activeSelf);
+		box.SendMessage(button);
+	}
 
 	// J18: stamina refill and a lodge slot for crystals, refused while the account has too few.
 	[Fact]
 	public void ShopRefillsStaminaAndExtendsTheLodgeForCrystals()
 	{
 		GameFixture.EnterMain();
-		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
 		lock (GameFixture.Server.Sync)
 		{
 			GameFixture.Player.Stone = 0;
 			GameFixture.Player.Stamina.Value = 1;
 		}
 		GameFixture.Relogin();
+		int lodge = Asset.AssetInfo.MaxInven;
 		Menu.SendMessage("ShopBtnClick");
-		GameFixture.Wait(1f);
 		Menu.ShopSubMenu.SendMessage("OnClickSTBtn");
-		Boxes.MsgBoxYN_Shop.SendMessage("OnClickYesBtn");
+		Answer(Boxes.MsgBoxYN_Shop);
 		GameFixture.Until(() => Boxes.MsgBoxYN.gameObject.activeSelf);
-		Assert.Equal(1, asset.ST);
+		Assert.Equal("크리스탈이 부족합니다.", Boxes.MsgBoxYN.m_DescLabel.text);
+		Assert.Equal(1, Asset.ST);
+		Boxes.MsgBoxYN.SendMessage("OnClickCloseBtn");
+
+		lock (GameFixture.Server.Sync)
+			GameFixture.Player.Stone = 10;
+		Menu.SendMessage("ShopBtnClick");
+		Menu.ShopSubMenu.SendMessage("OnClickSTBtn");
+		Answer(Boxes.MsgBoxYN_Shop);
+		GameFixture.Until(() => Boxes.MsgBoxNotice.gameObject.activeSelf);
+		Assert.Equal(Asset.AssetInfo.MaxStamina, Asset.ST);
+		Assert.Equal(5, Asset.Cash);
+		Boxes.MsgBoxNotice.SendMessage("OnClickCloseBtn");
+		Menu.SendMessage("ShopBtnClick");
+		Menu.ShopSubMenu.SendMessage("OnClickInvenBtn");
+		Answer(Boxes.MsgBoxYN_Shop);
+		GameFixture.Until(() => Boxes.MsgBoxIncResult.gameObject.activeSelf);
+		Assert.Equal(lodge + 3, Asset.AssetInfo.MaxInven);
+		Assert.Equal(0, Asset.Cash);
+	}
+
+	// J19: the crystal page lists the server's products; the unpaid billing grants no crystals and the client cancels
+	// its transaction; a purchase that the test makes billing pay grants the product's crystals.
+	[Fact]
+	public void CrystalsAreGrantedOnlyForAPaidPurchase()
+	{
+		GameFixture.EnterMain();
+		long stone = Asset.Cash;
+		Menu.SendMessage("ShopBtnClick");
+		Menu.ShopSubMenu.SendMessage("OnClickCashBtn");
+		// A guest is asked first whether to bind the account; the first button goes on.
+		Answer(Boxes.MsgBox2Btn_hub, "OnClick1stBtn");
+		CashListItem[] items = Menu.ShopSubMenu.m_BuyCashPageGrid.GetComponentsInChildren<CashListItem>();
+		Assert.Equal(new[] { "10", "50", "100", "300" }, items.Select(item => item.m_CntLabel.text));
+
+		items[0].SendMessage("OnClickBuyBtn");
+		Answer(Boxes.MsgBoxYN_Shop);
+		GameFixture.Until(() => Boxes.MsgBoxNotice.gameObject.activeSelf);
+		Assert.Equal("게스트 계정으로는 구매할 수 없습니다.", Boxes.MsgBoxNotice.m_DescLabel.text);
+		GameFixture.Until(() => GameFixture.Player.Transaction == null);
+		Assert.Equal(stone, Asset.Cash);
+		Assert.Equal(stone, GameFixture.Player.Stone);
+		Boxes.MsgBoxNotice.SendMessage("OnClickCloseBtn");
+
+		DRATADEXStandIns.BillingPays = true;
+		try
+		{
+			items[1].SendMessage("OnClickBuyBtn");
+			Answer(Boxes.MsgBoxYN_Shop);
+			GameFixture.Until(() => Asset.Cash == stone + 55);
+		}
+		finally
+		{
+			DRATADEXStandIns.BillingPays = false;
+		}
+		Assert.Equal(stone + 55, GameFixture.Player.Stone);
 	}
 }
