@@ -279,7 +279,7 @@ public class MsgBoxYN_BuyBeginnerPackage : MsgBoxYNBehaviour
 		// account.
 		if (SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest)
 		{
-			SingletonBehaviour<MsgBoxManager>.Instance.MsgBox2Btn_hub.Open(
+			MsgBoxManager.Instance.MsgBox2Btn_hub.Open(
 				SingletonBehaviour<DBManager>.Instance.GetText("ui_hub_select_contents_title"), 
 				SingletonBehaviour<DBManager>.Instance.GetText("login_guest_purchase"),
 				SingletonBehaviour<DBManager>.Instance.GetText("ui_match_ui_continue"), 

@@ -48,7 +48,7 @@ public class MsgBoxYN_BuyGiftBoxBehaviour : MsgBoxYNBehaviour
 		// Guests choose between continuing the purchase and binding their account.
 		if (SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest)
 		{
-			SingletonBehaviour<MsgBoxManager>.Instance.MsgBox2Btn_hub.Open(
+			MsgBoxManager.Instance.MsgBox2Btn_hub.Open(
 				SingletonBehaviour<DBManager>.Instance.GetText("ui_hub_select_contents_title"), 
 				SingletonBehaviour<DBManager>.Instance.GetText("login_guest_purchase"),
 				SingletonBehaviour<DBManager>.Instance.GetText("ui_match_ui_continue"), 

@@ -36,6 +36,8 @@ public static partial class Program
 			("BasicStatDisplayBehaviour.m_GuideGauges", 1), // the gauge of the stat at the card's highest level
 			("CardInfoPopup.m_SpiritStoneSlotList", 4),    // BasicCard.iItemID
 			("CardInfoPopup.m_SpecializeSlots", 4),        // BasicCard.iPassiveLv
+			("MsgBoxYN_BuyBeginnerPackage.m_RewardObjList", 4),
+			("MsgBoxOpenGiftBoxBehaviour.m_RewardObjList", 5),   // SC_UpdateGiftBox's day of rewards
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })

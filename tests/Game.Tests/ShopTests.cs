@@ -94,4 +94,49 @@ public class ShopTests
 		}
 		Assert.Equal(stone + 55, GameFixture.Player.Stone);
 	}
+
+	// Confirms a guest's purchase in the hub's box and waits for the failure notice of the unpaid billing.
+	static void RefusedAsGuest()
+	{
+		Answer(Boxes.MsgBox2Btn_hub, "OnClick1stBtn");
+		GameFixture.Until(() => Boxes.MsgBoxNotice.gameObject.activeSelf);
+		Assert.Equal("게스트 계정으로는 구매할 수 없습니다.", Boxes.MsgBoxNotice.m_DescLabel.text);
+		Boxes.MsgBoxNotice.SendMessage("OnClickCloseBtn");
+	}
+
+	// J20: the beginner package, the premium package offered after a crystal purchase and a gift box each end in
+	// the unpaid billing.
+	[Fact]
+	public void PackagesAndTheGiftBoxAreRefusedByTheUnpaidBilling()
+	{
+		GameFixture.NewAccount();
+		GameFixture.EnterMain();
+		long stone = Asset.Cash;
+		Assert.True(Menu.BeginnerPackage.activeSelf);
+		Menu.SendMessage("OnClickBeginnerPackage");
+		Answer(Boxes.MsgBoxBuyBeginnerPackage);
+		RefusedAsGuest();
+
+		DRATADEXStandIns.BillingPays = true;
+		try
+		{
+			SingletonBehaviour<DRATADEXInAppPurchaseManager>.Instance.BuyItem("crystal_pack_1");
+			GameFixture.Until(() => Boxes.MsgBoxNotice.gameObject.activeSelf);
+		}
+		finally
+		{
+			DRATADEXStandIns.BillingPays = false;
+		}
+		Boxes.MsgBoxNotice.SendMessage("OnClickYesBtn");
+		MsgBoxPurchasePackage package = null;
+		GameFixture.Until(() => (package = UnityEngine.Object.FindObjectOfType<MsgBoxPurchasePackage>()) != null);
+		package.SendMessage("OnClickPurchaseBtn");
+		RefusedAsGuest();
+
+		Menu.GiftBox.SendMessage("OnClickGiftBox");
+		Answer(Boxes.MsgBoxBuyGiftBox);
+		RefusedAsGuest();
+		Assert.Equal(stone + 10, GameFixture.Player.Stone);
+		Assert.Equal(0, GameFixture.Player.GiftBoxes);
+	}
 }
