@@ -232,8 +232,11 @@ public static partial class Program
 		PlayerLoop.RegisterScene("Login", () => Root<LoginManager>("LoginManager").m_IsOnline = true);
 		PlayerLoop.RegisterScene("main", () =>
 		{
-			// The message boxes come first: MenuMain's Awake opens them (the project runs MsgBoxManager early).
+			// The managers come first: MenuMain's Awake opens their message boxes and sub-scenes (the project runs
+			// them early).
 			Root<MsgBoxManager>("MsgBoxManager");
+			Root<SubSceneManager>("SubSceneManager");
+			MainSWFManager swf = Root<MainSWFManager>("MainSWFManager");
 			MenuMain menu = Root<MenuMain>("MenuMain");
 			// Each language and server item of the options holds its checkbox.
 			foreach (GameObject item in menu.OptionPopup.LangItemList.Concat(menu.OptionPopup.ServerList))
@@ -241,9 +244,8 @@ public static partial class Program
 			// The BATTLE page's lists: a child of gameList per content, named after it, with its GameList.
 			for (eCONTENT content = 0; content < eCONTENT.MAX; content++)
 				menu.gameList.transform.Find(content.ToString()).gameObject.AddComponent("GameList" + content);
-			Root<SubSceneManager>("SubSceneManager");
 			// The new-league clip moves the normal list.
-			Root<MainSWFManager>("MainSWFManager").m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
+			swf.m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
 		});
 		PlayerLoop.RegisterScene("Battle", () =>
 		{

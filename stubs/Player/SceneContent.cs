@@ -40,6 +40,8 @@ public static partial class Program
 			("MsgBoxOpenGiftBoxBehaviour.m_RewardObjList", 5),   // SC_UpdateGiftBox's day of rewards
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
+		// A gift box slot shows the next box (NONE, with its button) or the reward of an opened one, by reward type.
+		PlayerLoop.ListChildren["MsgBoxOpenGiftBoxBehaviour.m_RewardObjList"] = new[] { "NONE/OpenBtn", "GOLD", "GP", "CASH", "ITEM", "CARD" };
 		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })
 			PlayerLoop.ActiveFields[field] = false;
 		// Shown through a child that it hides and shows itself.

@@ -106,8 +106,12 @@ namespace UnityEngine
 				if (!f.FieldType.IsArray) for (int i = 0; i < length; i++) list.Add(null);
 				f.SetValue(c, list);
 			}
+			PlayerLoop.ListChildren.TryGetValue(c.GetType().Name + "." + f.Name, out string[] children);
 			for (int i = 0; i < length; i++)
+			{
 				if ((Object)list[i] == null) list[i] = WireChild("", f.Name + i, et);
+				foreach (string child in children ?? new string[0]) (list[i] as GameObject ?? ((Component)list[i]).gameObject).m_Transform.Find(child);
+			}
 		}
 
 		object WireChild(string field, string name, Type type)

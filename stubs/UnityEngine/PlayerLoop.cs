@@ -36,6 +36,9 @@ namespace UnityEngine
 		// Fields ("Class.field") whose object starts active (true) or hidden until the code shows it (false), where
 		// GameObject.Wire's rule by name (message boxes and popups start hidden) does not tell.
 		public static readonly Dictionary<string, bool> ActiveFields = new Dictionary<string, bool>();
+		// The children (paths) that each element of a serialized list ("Class.field") holds, where the code switches
+		// between them by name.
+		public static readonly Dictionary<string, string[]> ListChildren = new Dictionary<string, string[]>();
 		// The class a placeholder gets for a field of an abstract component type (a scene holds some subclass).
 		public static readonly Dictionary<Type, Type> Concrete = new Dictionary<Type, Type>();
 		// The scene roots (objects without a parent, not prefabs), in creation order.

@@ -10,11 +10,6 @@ public class ShopTests
 	static MsgBoxManager Boxes { get { return MsgBoxManager.Instance; } }
 	static PlayerAssetManager Asset { get { return SingletonBehaviour<PlayerAssetManager>.Instance; } }
 
-	public ShopTests()
-	{
-		if (!(Console.Error is System.IO.StreamWriter)) Console.SetError(new System.IO.StreamWriter("/tmp/shop/log.txt", true) { AutoFlush = true }); // LOCAL
-	}
-
 	static void Answer(MonoBehaviour box, string button = "OnClickYesBtn")
 	{
 		GameFixture.Until(() => box.gameObject.activeSelf);
@@ -138,5 +133,35 @@ public class ShopTests
 		RefusedAsGuest();
 		Assert.Equal(stone + 10, GameFixture.Player.Stone);
 		Assert.Equal(0, GameFixture.Player.GiftBoxes);
+	}
+
+	// J21: the gift boxes and buffs that the account holds come at login; a box opens into a card of the gift box's
+	// card box and the next one waits; a buff shows in the lobby and its popup.
+	[Fact]
+	public void GiftBoxOpensACardAndABuffShows()
+	{
+		GameFixture.EnterMain();
+		lock (GameFixture.Server.Sync)
+		{
+			GameFixture.Player.GiftBoxes = 2;
+			GameFixture.Player.GiftBoxNext = DateTime.UtcNow;
+			GameFixture.Player.Buffs.Add((1, DateTime.UtcNow.AddHours(24)));
+		}
+		GameFixture.Relogin();
+		int cards = Singleton<Inventory>.Instance.Cards.Count;
+		Assert.Equal("2/10", Menu.GiftBox.m_InfoLabel.text);
+		Menu.GiftBox.SendMessage("OnClickGiftBox");
+		Transform slot = Boxes.MsgBoxOpenGiftBox.m_RewardObjList[0].transform;
+		Assert.True(slot.Find("NONE/OpenBtn").gameObject.activeInHierarchy);
+		Boxes.MsgBoxOpenGiftBox.SendMessage("OnClickOpenBtn");
+		GameFixture.Until(() => Boxes.MsgBoxReward.gameObject.activeSelf && Menu.GiftBox.m_InfoLabel.text.Contains(":"));
+		Assert.Equal(cards + 1, Singleton<Inventory>.Instance.Cards.Count);
+		Character card = SingletonBehaviour<DBManager>.Instance.GetCharacter(Singleton<CashPriceManager>.Instance.GiftBoxHistory[0].Val);
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText(card.Ch_Name_ID_Symbol), slot.Find("CARD/RewardLabel").GetComponent<UILabel>().text);
+		Assert.False(Boxes.MsgBoxOpenGiftBox.m_RewardObjList[1].transform.Find("NONE/OpenBtn").gameObject.activeSelf);
+		Assert.Equal(1, GameFixture.Player.GiftBoxes);
+
+		Menu.BuffItemListObject.GetComponent<CMainBuffItemList>().arBuffItem[0].SendMessage("BuffItemClick");
+		Assert.Equal("경험치 2배", Boxes.MsgBoxBuffPopup.LabelDouble.text);
 	}
 }
