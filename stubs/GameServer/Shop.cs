@@ -222,7 +222,7 @@ namespace GameServerStandIn
 					SendGiftBox(s, user);
 				}
 				if (product.card_box_count[0] > 0)
-					GiveCard(s, user, (int)product.card_box[0]);
+					Rewards.Grant(s, eMissionRewardType.CARDBOX, (int)product.card_box[0]);
 				if (item.IsBeginnerPackage) {
 					user.Etc[0] = 1;
 					user.Flags["_BEGIN_SET"] = "1";
@@ -252,17 +252,11 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_BUFF, msg);
 		}
 
-		/// <summary>A card from a card box: the box's drop group (Boxs.xml) by its chances, then one of the group's cards (Drops.xml).</summary>
-		static int GiveCard(Session s, User user, int boxId)
+		/// <summary>One card of a card box (Boxs.xml → Drops.xml); its Characters.xml id.</summary>
+		static int GiveCard(Session s, int boxId)
 		{
-			var random = new Random();
-			Drop drop = s.Server.Data.Drops[s.Server.Data.Boxs[boxId].GenDropID((float)random.NextDouble())];
-			BasicCard card = s.Server.Accounts.NewCard(drop.Drop_Cards[random.Next(drop.Drop_Cards.Count)]);
-			user.Cards.Add(card);
-			SC_Card cardMsg = Wire.New<SC_Card>();
-			cardMsg.card = card;
-			s.Send(MSG_COMMAND.SC_CARD, cardMsg);
-			return card.iId;
+			Box box = s.Server.Data.Boxs[boxId];
+			return Rewards.GiveCard(s, s.Server.Data.Drops[box.GenDropID(UnityEngine.Random.value)].GenCardID()).iId;
 		}
 
 		/// <summary>The boxes left, the wait to the next one and today's rewards (UTC days).</summary>
@@ -296,7 +290,7 @@ namespace GameServerStandIn
 				user.GiftBoxes--;
 				reply.result = 0;
 				reply.type = (int)eRewardType.CARD;
-				reply.value = GiveCard(s, user, GiftBoxCardBox);
+				reply.value = GiveCard(s, GiftBoxCardBox);
 				user.GiftBoxRewards.Add(reply.value);
 				user.GiftBoxNext = user.GiftBoxRewards.Count >= GiftBoxDaily ? DateTime.UtcNow.Date.AddDays(1) : DateTime.UtcNow.AddSeconds(GiftBoxWaitSeconds);
 			}
@@ -363,13 +357,9 @@ namespace GameServerStandIn
 	{
 		Dictionary<int, crystal> m_Crystals;
 		Dictionary<int, Gold> m_Golds;
-		Dictionary<int, Box> m_Boxs;
-		Dictionary<int, Drop> m_Drops;
 		Dictionary<int, BuffItem> m_BuffItems;
 		public Dictionary<int, crystal> Crystals => m_Crystals ??= Load<crystal, crystals, int>("crystals");
 		public Dictionary<int, Gold> Golds => m_Golds ??= Load<Gold, Golds, int>("Golds");
-		public Dictionary<int, Box> Boxs => m_Boxs ??= Load<Box, Boxs, int>("Boxs");
-		public Dictionary<int, Drop> Drops => m_Drops ??= Load<Drop, Drops, int>("Drops");
 		public Dictionary<int, BuffItem> BuffItems => m_BuffItems ??= Load<BuffItem, BuffItems, int>("BuffItems");
 	}
 }
