@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -163,5 +164,36 @@ public class ShopTests
 
 		Menu.BuffItemListObject.GetComponent<CMainBuffItemList>().arBuffItem[0].SendMessage("BuffItemClick");
 		Assert.Equal("경험치 2배", Boxes.MsgBoxBuffPopup.LabelDouble.text);
+	}
+
+	// J05: the guest bound to a new hub account goes back to the title, which logs in as the hub account and finds
+	// the guest's account. Afterwards the device is a guest's again.
+	[Fact]
+	public void GuestBoundToAHubAccountLogsInAsIt()
+	{
+		GameFixture.EnterMain();
+		DRATADEXHubManager hub = SingletonBehaviour<DRATADEXHubManager>.Instance;
+		string hubFile = Path.Combine(Application.persistentDataPath, "hub.json");
+		string kept = File.ReadAllText(hubFile), guest = hub.GuestUID, name = Asset.NickName;
+		try
+		{
+			MenuMain first = Menu;
+			Menu.SendMessage("OnClickGuestBind");
+			// The title logs in by itself again, now as the hub account.
+			GameFixture.Until(() => Application.loadedLevelName == "main" && Menu != first);
+			GameFixture.Wait(2f);
+			Assert.False(hub.IsGuest);
+			Assert.Equal(hub.HubUID, GameFixture.Player.Id);
+			Assert.Equal(name, Asset.NickName);
+			Assert.False(Asset.AssetInfo.IsGuest);
+		}
+		finally
+		{
+			// The device as before, seen by a new start of the app's hub manager.
+			File.WriteAllText(hubFile, kept);
+			PlayerPrefs.SetString("guestuid", guest);
+			UnityEngine.Object.Destroy(hub.gameObject);
+			GameFixture.NewAccount();
+		}
 	}
 }
