@@ -238,9 +238,7 @@ public static partial class Program
 			Root<SubSceneManager>("SubSceneManager");
 			MainSWFManager swf = Root<MainSWFManager>("MainSWFManager");
 			MenuMain menu = Root<MenuMain>("MenuMain");
-			// Each language and server item of the options holds its checkbox.
-			foreach (GameObject item in menu.OptionPopup.LangItemList.Concat(menu.OptionPopup.ServerList))
-				item.transform.Find("Checkbox").gameObject.AddComponent<UICheckbox>();
+			OptionPopupContent(menu.OptionPopup);
 			// The BATTLE page's lists: a child of gameList per content, named after it, with its GameList.
 			for (eCONTENT content = 0; content < eCONTENT.MAX; content++)
 				menu.gameList.transform.Find(content.ToString()).gameObject.AddComponent("GameList" + content);

@@ -1,6 +1,6 @@
 // Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
 // elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
-// which objects start hidden, and the class that a field of an abstract type holds.
+// which objects start hidden, the class that a field of an abstract type holds, and the option popup's checkboxes.
 using UnityEngine;
 
 public static partial class Program
@@ -46,5 +46,21 @@ public static partial class Program
 			PlayerLoop.ActiveFields[field] = false;
 		// Shown through a child that it hides and shows itself.
 		PlayerLoop.ActiveFields["MenuMain.OptionPopup"] = true;
+	}
+
+	// The option popup's language and server items: each holds its checkbox, a radio group on each tab, unchecked
+	// until the popup checks the current one, each change told to the popup (OnActivateLang, OnActivateServer).
+	static void OptionPopupContent(OptionInfoPopup popup)
+	{
+		foreach (var (items, tab, function) in new[] { (popup.LangItemList, popup.m_TabLanguage, "OnActivateLang"), (popup.ServerList, popup.m_TabServer, "OnActivateServer") })
+			foreach (GameObject item in items)
+			{
+				item.transform.parent = tab.transform;
+				UICheckbox box = item.transform.Find("Checkbox").gameObject.AddComponent<UICheckbox>();
+				box.isChecked = false;
+				box.radioButtonRoot = tab.transform;
+				box.eventReceiver = popup.gameObject;
+				box.functionName = function;
+			}
 	}
 }

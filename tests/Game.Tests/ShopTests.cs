@@ -196,4 +196,45 @@ public class ShopTests
 			GameFixture.NewAccount();
 		}
 	}
+
+	// J36: the options switched off in the option popup are read back at the title (PlayerPrefs; push from the push
+	// plugin); a language change goes back to the title, in that language; the tutorial reset goes back to the
+	// title with the tutorial to do again.
+	[Fact]
+	public void OptionsAreKeptAndTheTutorialResets()
+	{
+		GameFixture.EnterMain();
+		OptionManager options = Singleton<OptionManager>.Instance;
+		try
+		{
+			Menu.SendMessage("OptionBtnClick");
+			OptionInfoPopup popup = Menu.OptionPopup;
+			foreach (int item in new[] { 0, 3, 4, 5 })   // music, push, vibration, speech bubbles
+				popup.ItemList[item].SendMessage("OffClickItem");
+			popup.LangItemList[1].GetComponentInChildren<UICheckbox>().SendMessage("OnClick");
+			popup.SendMessage("OnClickCloseBtn");
+			MenuMain first = Menu;
+			Answer(Boxes.MsgBoxNotice);
+			GameFixture.Until(() => Application.loadedLevelName == "main" && Menu != first);
+			Assert.Equal(eLanguage.en, options.Language);
+			Assert.Equal("Buy gold", SingletonBehaviour<DBManager>.Instance.GetText("ui_cashshop_gold_buy"));
+			Assert.False(options.SndBGMOn || options.PushOn || options.Vibration || options.SpeechBubble);
+			Assert.True(options.SndEffOn);
+			Assert.False(SingletonBehaviour<DRATADEXPushManager>.Instance.GetOnOffState());
+		}
+		finally
+		{
+			foreach (eOPTION option in new[] { eOPTION.BGM, eOPTION.PUSH, eOPTION.VIBRATION, eOPTION.SPEECHBUBBLE })
+				options.SaveOptionValue(option, true);
+			SingletonBehaviour<DRATADEXPushManager>.Instance.OnOff(true);
+			options.SaveLanguageValue(eLanguage.ko);
+			options.Initialize();
+		}
+
+		GameServerStandIn.User user = GameFixture.Player;
+		GameFixture.Wait(2f);
+		Menu.SendMessage("TutorialAllReset");
+		GameFixture.Until(() => Application.loadedLevelName == "Login");
+		Assert.Equal(0, user.Tutorial);
+	}
 }
