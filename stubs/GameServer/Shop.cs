@@ -9,7 +9,7 @@ namespace GameServerStandIn
 	/// <summary>
 	/// The shop and the account's purchases: crystals spent on stamina, spirit, lodge slots and gold; crystal
 	/// products bought through billing (transaction, then the receipt); the timed gift boxes; buffs; a guest
-	/// bound to a hub account; the tutorial reset.
+	/// bound to a hub account.
 	/// </summary>
 	public static class Shop
 	{
@@ -44,7 +44,6 @@ namespace GameServerStandIn
 			server.On<CS_UseGiftBox>(MSG_COMMAND.CS_USE_GIFTBOX, OnUseGiftBox);
 			server.On<CS_GuestExistData>(MSG_COMMAND.CS_GUEST_EXIST_DATA, OnGuestExistData);
 			server.On<CS_GuestBind>(MSG_COMMAND.CS_GUEST_BIND, OnGuestBind);
-			server.On<CS_Tutorial_Reset>(MSG_COMMAND.CS_TUTORIAL_RESET, OnTutorialReset);
 		}
 
 		static BasicCash Product(int id, uint price, uint stone = 0, uint bonus = 0, uint gold = 0, uint cardBox = 0)
@@ -329,13 +328,6 @@ namespace GameServerStandIn
 					s.Server.Accounts.Rename(guest, uid);
 			}
 			s.Send(MSG_COMMAND.SC_GUEST_BIND, reply);
-		}
-
-		/// <summary>The tutorial starts again from its first step at the next login.</summary>
-		static void OnTutorialReset(Session s, CS_Tutorial_Reset msg)
-		{
-			s.User.Tutorial = 0;
-			s.Send(MSG_COMMAND.SC_TUTORIAL_RESET, Wire.New<SC_Tutorial_Reset>());
 		}
 	}
 
