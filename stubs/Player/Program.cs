@@ -185,14 +185,21 @@ public static partial class Program
 		}
 	}
 
-	// The game's click handlers that take no argument or the button's object: the scenes' buttons call them.
+	// The game's click handlers that take no argument or the button's object (a base class's private ones too, such
+	// as a message box's OnClickYesBtn): the scenes' buttons call them.
 	static IEnumerable<string> Buttons(GameObject go)
 	{
 		return go.GetComponents<MonoBehaviour>()
-			.SelectMany(c => c.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+			.SelectMany(c => TypeChain(c.GetType()).SelectMany(t => t.GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)))
 			.Where(m => m.DeclaringType.Assembly == typeof(UpdatePatchManager).Assembly && m.Name.Contains("Click") && !m.Name.StartsWith("<")
 				&& m.GetParameters().All(p => p.ParameterType == typeof(GameObject)) && m.GetParameters().Length <= 1)
 			.Select(m => m.Name).Distinct();
+	}
+
+	static IEnumerable<Type> TypeChain(Type type)
+	{
+		for (; type != null; type = type.BaseType)
+			yield return type;
 	}
 
 	static string FindProjectRoot()

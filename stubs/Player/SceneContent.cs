@@ -1,6 +1,7 @@
 // Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
 // elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
 // which objects start hidden, the class that a field of an abstract type holds, and the option popup's checkboxes.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Program
@@ -42,6 +43,9 @@ public static partial class Program
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		// A gift box slot shows the next box (NONE, with its button) or the reward of an opened one, by reward type.
 		PlayerLoop.ListChildren["MsgBoxOpenGiftBoxBehaviour.m_RewardObjList"] = new[] { "NONE/OpenBtn", "GOLD", "GP", "CASH", "ITEM", "CARD" };
+		// A beginner package slot shows its reward by type.
+		PlayerLoop.ListChildren["MsgBoxYN_BuyBeginnerPackage.m_RewardObjList"] = new[] { "GOLD", "GP", "CASH", "ITEM", "CARD", "FP", "STAMINA", "BP", "TICKET", "CARDBOX", "ITEMBOX" }
+			.Select(type => "Reward/" + type).ToArray();
 		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })
 			PlayerLoop.ActiveFields[field] = false;
 		// Shown through a child that it hides and shows itself.
