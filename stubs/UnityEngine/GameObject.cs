@@ -170,12 +170,12 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		// Active objects only; on a placeholder that has none, the component is added here.
+		// Active objects only; on an active placeholder that has none, the component is added here.
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			List<T> list = new List<T>();
 			Collect(list, false);
-			return list.Count > 0 ? list[0] : m_Placeholder ? GetComponent<T>() : null;
+			return list.Count > 0 ? list[0] : m_Placeholder && activeInHierarchy ? GetComponent<T>() : null;
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
