@@ -42,6 +42,7 @@ namespace GameServerStandIn
 			MissionPlay.Register(this);
 			TransferMarket.Register(this);
 			Cards.Register(this);
+			Shop.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }

@@ -186,14 +186,21 @@ public static partial class Program
 		}
 	}
 
-	// The game's click handlers that take no argument or the button's object: the scenes' buttons call them.
+	// The game's click handlers that take no argument or the button's object (a base class's private ones too, such
+	// as a message box's OnClickYesBtn): the scenes' buttons call them.
 	static IEnumerable<string> Buttons(GameObject go)
 	{
 		return go.GetComponents<MonoBehaviour>()
-			.SelectMany(c => c.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+			.SelectMany(c => TypeChain(c.GetType()).SelectMany(t => t.GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)))
 			.Where(m => m.DeclaringType.Assembly == typeof(UpdatePatchManager).Assembly && m.Name.Contains("Click") && !m.Name.StartsWith("<")
 				&& m.GetParameters().All(p => p.ParameterType == typeof(GameObject)) && m.GetParameters().Length <= 1)
 			.Select(m => m.Name).Distinct();
+	}
+
+	static IEnumerable<Type> TypeChain(Type type)
+	{
+		for (; type != null; type = type.BaseType)
+			yield return type;
 	}
 
 	static string FindProjectRoot()
@@ -233,18 +240,18 @@ public static partial class Program
 		PlayerLoop.RegisterScene("Login", () => Root<LoginManager>("LoginManager").m_IsOnline = true);
 		PlayerLoop.RegisterScene("main", () =>
 		{
-			// The message boxes come first: MenuMain's Awake opens them (the project runs MsgBoxManager early).
+			// The managers come first: MenuMain's Awake opens their message boxes and sub-scenes (the project runs
+			// them early).
 			CardPopupContent(Root<MsgBoxManager>("MsgBoxManager"));
+			Root<SubSceneManager>("SubSceneManager");
+			MainSWFManager swf = Root<MainSWFManager>("MainSWFManager");
 			MenuMain menu = Root<MenuMain>("MenuMain");
-			// Each language and server item of the options holds its checkbox.
-			foreach (GameObject item in menu.OptionPopup.LangItemList.Concat(menu.OptionPopup.ServerList))
-				item.transform.Find("Checkbox").gameObject.AddComponent<UICheckbox>();
+			OptionPopupContent(menu.OptionPopup);
 			// The BATTLE page's lists: a child of gameList per content, named after it, with its GameList.
 			for (eCONTENT content = 0; content < eCONTENT.MAX; content++)
 				menu.gameList.transform.Find(content.ToString()).gameObject.AddComponent("GameList" + content);
-			Root<SubSceneManager>("SubSceneManager");
 			// The new-league clip moves the normal list.
-			Root<MainSWFManager>("MainSWFManager").m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
+			swf.m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
 		});
 		PlayerLoop.RegisterScene("Battle", () =>
 		{

@@ -1,6 +1,7 @@
 // Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
 // elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
-// which objects start hidden, and the class that a field of an abstract type holds.
+// which objects start hidden, the class that a field of an abstract type holds, and the option popup's checkboxes.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Program
@@ -36,11 +37,34 @@ public static partial class Program
 			("BasicStatDisplayBehaviour.m_GuideGauges", 1), // the gauge of the stat at the card's highest level
 			("CardInfoPopup.m_SpiritStoneSlotList", 4),    // BasicCard.iItemID
 			("CardInfoPopup.m_SpecializeSlots", 4),        // BasicCard.iPassiveLv
+			("MsgBoxYN_BuyBeginnerPackage.m_RewardObjList", 4),
+			("MsgBoxOpenGiftBoxBehaviour.m_RewardObjList", 5),   // SC_UpdateGiftBox's day of rewards
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
+		// A gift box slot shows the next box (NONE, with its button) or the reward of an opened one, by reward type.
+		PlayerLoop.ListChildren["MsgBoxOpenGiftBoxBehaviour.m_RewardObjList"] = new[] { "NONE/OpenBtn", "GOLD", "GP", "CASH", "ITEM", "CARD" };
+		// A beginner package slot shows its reward by type.
+		PlayerLoop.ListChildren["MsgBoxYN_BuyBeginnerPackage.m_RewardObjList"] = new[] { "GOLD", "GP", "CASH", "ITEM", "CARD", "FP", "STAMINA", "BP", "TICKET", "CARDBOX", "ITEMBOX" }
+			.Select(type => "Reward/" + type).ToArray();
 		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })
 			PlayerLoop.ActiveFields[field] = false;
 		// Shown through a child that it hides and shows itself.
 		PlayerLoop.ActiveFields["MenuMain.OptionPopup"] = true;
+	}
+
+	// The option popup's language and server items: each holds its checkbox, a radio group on each tab, unchecked
+	// until the popup checks the current one, each change told to the popup (OnActivateLang, OnActivateServer).
+	static void OptionPopupContent(OptionInfoPopup popup)
+	{
+		foreach (var (items, tab, function) in new[] { (popup.LangItemList, popup.m_TabLanguage, "OnActivateLang"), (popup.ServerList, popup.m_TabServer, "OnActivateServer") })
+			foreach (GameObject item in items)
+			{
+				item.transform.parent = tab.transform;
+				UICheckbox box = item.transform.Find("Checkbox").gameObject.AddComponent<UICheckbox>();
+				box.isChecked = false;
+				box.radioButtonRoot = tab.transform;
+				box.eventReceiver = popup.gameObject;
+				box.functionName = function;
+			}
 	}
 }

@@ -106,8 +106,12 @@ namespace UnityEngine
 				if (!f.FieldType.IsArray) for (int i = 0; i < length; i++) list.Add(null);
 				f.SetValue(c, list);
 			}
+			PlayerLoop.ListChildren.TryGetValue(c.GetType().Name + "." + f.Name, out string[] children);
 			for (int i = 0; i < length; i++)
+			{
 				if ((Object)list[i] == null) list[i] = WireChild("", f.Name + i, et);
+				foreach (string child in children ?? new string[0]) (list[i] as GameObject ?? ((Component)list[i]).gameObject).m_Transform.Find(child);
+			}
 		}
 
 		object WireChild(string field, string name, Type type)
@@ -166,12 +170,12 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		// Active objects only; on a placeholder that has none, the component is added here.
+		// Active objects only; on an active placeholder that has none, the component is added here.
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			List<T> list = new List<T>();
 			Collect(list, false);
-			return list.Count > 0 ? list[0] : m_Placeholder ? GetComponent<T>() : null;
+			return list.Count > 0 ? list[0] : m_Placeholder && activeInHierarchy ? GetComponent<T>() : null;
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
