@@ -152,6 +152,8 @@ namespace GameServerStandIn
 			a.iLeague_Result_T1 = league[1];
 			a.iLeague_Result_T2 = league[2];
 			a.iLeague_Result_T3 = league[3];
+			a.iGachaTicket = GachaTicket;
+			a.iGachaSavedPoint = GachaSavedPoint;
 			return a;
 		}
 

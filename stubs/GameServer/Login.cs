@@ -72,7 +72,7 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_ALL_NORMAL_MATCH, matches, user.Matches);
 
 			SC_UpdateManager managers = Wire.New<SC_UpdateManager>();
-			managers.updated_manager = (Manager[])user.Managers.Clone();
+			managers.updated_manager = user.ManagerList();
 			s.Send(MSG_COMMAND.SC_UPDATE_MANAGER, managers);
 			Cards.SendItemCount(s);
 

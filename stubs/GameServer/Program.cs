@@ -43,6 +43,7 @@ namespace GameServerStandIn
 			TransferMarket.Register(this);
 			Cards.Register(this);
 			Shop.Register(this);
+			Gacha.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }

@@ -286,6 +286,7 @@ public static partial class Program
 					content(root.transform);
 				root.AddComponent(scene.Value);
 			});
+		RegisterGachaScenes();
 		// The SDK sample scenes: the hub sample's first scene (its singletons) and later ones, and each other
 		// sample's script on the scene's camera (the plugins answer the samples at "Main Camera").
 		PlayerLoop.RegisterScene("HubSample", () =>
