@@ -158,6 +158,7 @@ public class GachaFinishPopupBehaviour : MonoBehaviour
             yield return null;
         }
         yield return new WaitForSeconds(0.1f);
+        IsOpenFinished = true;
     }
 
     public void OnClick()

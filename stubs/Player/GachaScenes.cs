@@ -17,13 +17,24 @@ public static partial class Program
 			("GachaFinishPopupBehaviour.m_CardList", 10),
 			("LimitBreakInfoBehaviour.m_LimitBreakPoints", NumValCalculator.MaxLimitBreakCnt),   // the new card's info popup
 			("BasicStatDisplayBehaviour.m_GuideGauges", 1),
+			("CardInfoPopup.m_SpiritStoneSlotList", 3),     // Character.SpiritStoneSlotCnt: up to three more elements
+			("CardInfoPopup.m_SpecializeSlots", 4),         // BasicCard.iPassiveLv
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		PlayerLoop.RegisterScene("Gacha", BuildGachaScene);
 	}
 
+	// A full-size card's star row: a star per rarity step (up to 7), each named by its index with its effect.
+	static void RarityStars(FullSizeCard card)
+	{
+		for (int i = 0; i < 7; i++)
+			card.m_RarityStarObj.transform.Find(i + "/Eff").GetComponent<UISpriteAnimationInstant>();
+	}
+
 	static void BuildGachaScene()
 	{
+		// The new card's info popup (main scene).
+		RarityStars(MsgBoxManager.Instance.CardInfoPopup.m_FullSizeCard);
 		GameObject root = PlayerLoop.CreatePlaceholder("SubScene_Gacha");
 		root.SetActive(false);
 		GachaScenePanel panel = root.AddComponent<SubScene_Gacha>().m_GachaScenePanel;
