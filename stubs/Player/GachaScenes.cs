@@ -17,11 +17,37 @@ public static partial class Program
 			("GachaFinishPopupBehaviour.m_CardList", 10),
 			("LimitBreakInfoBehaviour.m_LimitBreakPoints", NumValCalculator.MaxLimitBreakCnt),   // the new card's info popup
 			("BasicStatDisplayBehaviour.m_GuideGauges", 1),
-			("CardInfoPopup.m_SpiritStoneSlotList", 3),     // Character.SpiritStoneSlotCnt: up to three more elements
+			("CardListUI.m_CardContentList", 15),           // the manager selection's page of cards
+			("CardInfoPopup.m_SpiritStoneSlotList", 4),     // BasicCard.iItemID
 			("CardInfoPopup.m_SpecializeSlots", 4),         // BasicCard.iPassiveLv
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		PlayerLoop.RegisterScene("Gacha", BuildGachaScene);
+		PlayerLoop.RegisterScene("management", BuildManagementScene);
+	}
+
+	// The managers' page: the sponsor, trainer and scouter slots, each telling the page its position; the skill
+	// popup's two parts, each sliding in and then out.
+	static void BuildManagementScene()
+	{
+		GameObject root = PlayerLoop.CreatePlaceholder("SubScene_Management");
+		root.SetActive(false);
+		SubScene_Management scene = root.AddComponent<SubScene_Management>();
+		ManagementMain main = scene.m_ManagementMain;
+		foreach (var (slot, pos) in new[] { (main.m_SponsorSlot, eChPosition.SP), (main.m_TrainerSlot, eChPosition.TR), (main.m_ScouterSlot, eChPosition.CT) })
+		{
+			slot.m_Position = pos;
+			slot.m_ParentBehaviour = main;
+			RarityStars(slot.m_FullSizeCard);
+		}
+		foreach (GameObject part in new[] { scene.m_ManagerUseSkillPopup.m_MainObj, scene.m_ManagerUseSkillPopup.m_BottomObj })
+		{
+			part.AddComponent<TweenPosition>();
+			part.AddComponent<TweenPosition>();
+		}
+		// A part of the popup, shown with it.
+		scene.m_ManagerUseSkillPopup.m_SkillBarInfoPopup.gameObject.SetActive(true);
+		root.SetActive(true);
 	}
 
 	// A full-size card's star row: a star per rarity step (up to 7), each named by its index with its effect.
@@ -38,6 +64,10 @@ public static partial class Program
 		GameObject root = PlayerLoop.CreatePlaceholder("SubScene_Gacha");
 		root.SetActive(false);
 		GachaScenePanel panel = root.AddComponent<SubScene_Gacha>().m_GachaScenePanel;
+		// The tab pages start hidden: the panel's radio buttons show them.
+		foreach (TabPageBehaviour tab in new[] { panel.m_RareGachaTab, panel.m_FireGachaTab, panel.m_WindGachaTab, panel.m_ElectricGachaTab,
+			panel.m_LightGachaTab, panel.m_DarknessGachaTab, panel.m_FriendGachaTab })
+			tab.gameObject.SetActive(false);
 		panel.m_FriendGachaTab.GetComponent<GachaSceneTab>().m_TabType = GachaSceneTab.eTabType.FRIEND;
 		panel.m_FireGachaTab.GetComponent<GachaSceneTab>().m_TabColor = eChElement.fire;
 		panel.m_WindGachaTab.GetComponent<GachaSceneTab>().m_TabColor = eChElement.wind;

@@ -18,7 +18,7 @@ public class GachaTests
 
 	// A draw's performance tapped through to its finish popup, each new card's info popup closed, then the
 	// popup closed back to the panel; the drawn cards.
-	static List<InvenCard> PlayDraw(GachaScenePanel panel, int count)
+	static List<InvenCard> PlayDraw(GachaScenePanel panel, int count, bool backToPanel = true)
 	{
 		GachaPerformPage page = panel.m_PerformPage;
 		GachaFinishPopupBehaviour finish = page.m_GachaFinishPopup;
@@ -32,7 +32,7 @@ public class GachaTests
 		List<InvenCard> cards = (count == 1 ? new[] { finish.m_SingleCard } : finish.m_CardList.Take(count))
 			.Select(card => card.m_CardContent.CardInfo).ToList();
 		page.SendMessage("OnClickScreen");
-		GameFixture.Until(() => panel.gameObject.activeSelf && !page.gameObject.activeSelf);
+		GameFixture.Until(() => !page.gameObject.activeSelf && panel.gameObject.activeSelf == backToPanel);
 		return cards;
 	}
 
@@ -80,6 +80,71 @@ public class GachaTests
 			rare.SendMessage("OnClickGo10Btn");
 			MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
 			Assert.Equal("크리스탈 부족", MsgBoxManager.Instance.MsgBoxYN.m_TitleLabel.text);
+			Assert.Empty(errors);
+		}
+		finally
+		{
+			Application.RegisterLogCallback(null);
+			GameFixture.Relogin();
+		}
+	}
+
+	// A manager card put in its slot through the selection sub-scene, as a player picks it from the list.
+	static void Assign(ManagementMain main, ManagerSlotBehaviour slot, int characterId)
+	{
+		slot.SendMessage("OnClickSlot");
+		GameFixture.Until(() => main.ManagementSelection != null && main.ManagementSelection.gameObject.activeInHierarchy);
+		ManagementSelection selection = main.ManagementSelection;
+		GameFixture.Wait(1f);
+		CardListUIContent content = selection.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && c.CardInfo.ID == characterId);
+		selection.m_CardListUI.SendMessage("OnClickContent", content.gameObject);
+		selection.SendMessage("OnClickSelectBtn");
+		GameFixture.Until(() => !selection.gameObject.activeSelf);
+		Assert.Equal(characterId, Singleton<ManagementManager>.Instance.GetSlot(slot.m_Position).SlotCard?.ID);
+	}
+
+	// J16: on the MANAGE page a sponsor and a scouter are set from their slots; the sponsor's skill gives its gold,
+	// the scouter's skill scouts a card through the gacha's performance; a skill cooling down is refused.
+	[Fact]
+	public void ManagersAreSetAndUseTheirSkills()
+	{
+		GameFixture.EnterMain();
+		lock (GameFixture.Server.Sync)
+			foreach (int id in new[] { 31501, 33701 })
+				GameFixture.Player.Cards.Add(GameFixture.Server.Accounts.NewCard(id));
+		GameFixture.Relogin();
+		var errors = new List<string>();
+		Application.RegisterLogCallback((text, stack, type) => errors.Add(text));
+		try
+		{
+			MenuMain.instance.SendMessage("RightArrowClick");
+			GameFixture.Until(() => ManagementMain.Instance != null && ManagementMain.Instance.gameObject.activeInHierarchy);
+			ManagementMain main = ManagementMain.Instance;
+			Assign(main, main.m_SponsorSlot, 31501);
+			Assign(main, main.m_ScouterSlot, 33701);
+
+			PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+			long gold = asset.Gold;
+			Skill sponsorSkill = SingletonBehaviour<DBManager>.Instance.GetSkill(SingletonBehaviour<DBManager>.Instance.GetCharacter(31501).Skill_Main_ID);
+			main.m_SponsorSlot.SendMessage("OnClickUseBtn");
+			MsgBoxManager.Instance.MsgBoxUseManagerSkill.SendMessage("OnClickYesBtn");
+			GameFixture.Until(() => asset.Gold > gold);
+			Assert.Equal(gold + (long)NumValCalculator.CalcSkillEffectValue(sponsorSkill, 0, 1, 1), asset.Gold);
+			Assert.True(Singleton<ManagementManager>.Instance.GetSlot(eChPosition.SP).ChargeCompleteTime > DateTime.Now.AddSeconds(NumValCalculator.CalcSkillCoolTime(sponsorSkill, 1) - 60));
+
+			int before = Singleton<Inventory>.Instance.Cards.Count;
+			main.m_ScouterSlot.SendMessage("OnClickUseBtn");
+			MsgBoxManager.Instance.MsgBoxUseManagerSkill.SendMessage("OnClickYesBtn");
+			GameFixture.Until(() => GachaScenePanel.Instance != null && GachaScenePanel.Instance.m_PerformPage.gameObject.activeSelf, 20f);
+			Assert.True(GachaScenePanel.Instance.IsBySkill);
+			List<InvenCard> drawn = PlayDraw(GachaScenePanel.Instance, 1, false);
+			Assert.Equal(before + 1, Singleton<Inventory>.Instance.Cards.Count);
+			Assert.Contains(Singleton<Inventory>.Instance.Cards.Values, card => card.ID == drawn[0].ID && card.IsNew);
+
+			main.m_ScouterSlot.SendMessage("OnClickUseBtn");
+			MsgBoxManager.Instance.MsgBoxUseManagerSkill.SendMessage("OnClickYesBtn");
+			GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_n_error_skill_cooltime"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
 			Assert.Empty(errors);
 		}
 		finally
