@@ -43,7 +43,11 @@ public class GachaTests
 	{
 		GameFixture.EnterMain();
 		lock (GameFixture.Server.Sync)
+		{
 			GameFixture.Player.Stone = GachaSceneTab.GachaCashCost * 11;
+			GameFixture.Player.GachaSavedPoint = 0;
+			GameFixture.Player.FreeGachaTime = DateTime.UtcNow;
+		}
 		GameFixture.Relogin();
 		var errors = new List<string>();
 		Application.RegisterLogCallback((text, stack, type) => errors.Add(text));
@@ -54,6 +58,17 @@ public class GachaTests
 			GachaSceneTab rare = panel.m_RareGachaTab.GetComponent<GachaSceneTab>();
 			Assert.True(GachaScenePanel.IsFreeGachaTime);
 			int before = Singleton<Inventory>.Instance.Cards.Count;
+
+			// The event's card list, by rarity; a tab's character speaks.
+			rare.SendMessage("OnClickCardListBtn");
+			Assert.True(panel.m_MsgBoxCardList.gameObject.activeSelf);
+			Character star5 = SingletonBehaviour<DBManager>.Instance.GetGachaTable(GachaScenePanel.GachaEventInfo.Gacha_table, 5)[0];
+			Assert.Contains(SingletonBehaviour<DBManager>.Instance.GetText(star5.Ch_Name_ID_Symbol),
+				panel.m_MsgBoxCardList.m_Content5StarObj.transform.Find("ListLabel").GetComponent<UILabel>().text);
+			panel.m_MsgBoxCardList.SendMessage("OnClickCloseBtn");
+			panel.m_FireGachaRadioBtn.isChecked = true;
+			panel.m_FireGachaTab.SendMessage("OnClickPlayVoiceBtn");
+			panel.m_RareGachaRadioBtn.isChecked = true;
 
 			rare.SendMessage("OnClickGo1Btn");
 			List<InvenCard> drawn = PlayDraw(panel, 1);
@@ -85,6 +100,37 @@ public class GachaTests
 		finally
 		{
 			Application.RegisterLogCallback(null);
+			GameFixture.Relogin();
+		}
+	}
+
+	// A paid draw that the server finds unpaid (the crystals were spent since the client last heard of them) is
+	// refused with the game's shortage message, and nothing is drawn.
+	[Fact]
+	public void ADrawTheServerFindsUnpaidIsRefused()
+	{
+		GameFixture.EnterMain();
+		lock (GameFixture.Server.Sync)
+		{
+			GameFixture.Player.Stone = GachaSceneTab.GachaCashCost;
+			GameFixture.Player.FreeGachaTime = DateTime.UtcNow.AddDays(1);
+		}
+		GameFixture.Relogin();
+		try
+		{
+			GachaScenePanel panel = OpenGacha();
+			int before = Singleton<Inventory>.Instance.Cards.Count;
+			lock (GameFixture.Server.Sync)
+				GameFixture.Player.Stone = 0;
+			panel.m_RareGachaTab.SendMessage("OnClickGo1Btn");
+			MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
+			GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxYN.gameObject.activeSelf && MsgBoxManager.Instance.MsgBoxYN.m_TitleLabel.text == "크리스탈 부족");
+			GameFixture.Wait(1f);
+			Assert.False(panel.m_PerformPage.gameObject.activeSelf);
+			Assert.Equal(before, Singleton<Inventory>.Instance.Cards.Count);
+		}
+		finally
+		{
 			GameFixture.Relogin();
 		}
 	}
