@@ -11,7 +11,7 @@ namespace GameServerStandIn
 		/// <summary>Saved points a paid card adds; GachaSceneTab.GachaFullSavedPoint of them buy one mileage draw.</summary>
 		public const int SavedPointPerCard = 10;
 
-		public static readonly Random Rng = new Random();
+		static readonly Random Rng = new Random();
 
 		public static void Register(Server server)
 		{
@@ -273,7 +273,7 @@ namespace GameServerStandIn
 		/// <summary>The manager characters (sponsor, trainer, scouter), drawn by the friend gacha.</summary>
 		public List<Character> Managers => Characters.Values.Where(c => c.Ch_Position.IsManager()).OrderBy(c => c.Ch_ID).ToList();
 
-		/// <summary>The card ids of a gacha table (DB/&lt;table&gt;.xml, rows of class table minus its s).</summary>
+		/// <summary>The card ids of a gacha table (DB/&lt;table&gt;.xml; its row class is the table's name less the s).</summary>
 		public List<int> GachaTable(eGachaTable table)
 		{
 			string name = table.ToString();
