@@ -169,14 +169,13 @@ public class ManagementSelection : SimpleComeOutBehaviour
         Skill skill = SingletonBehaviour<DBManager>.Instance.GetSkill(cardInfo.CharInfo.Skill_Main_ID);
         m_ActiveSkillInfo.SetSkill(skill, cardInfo.Lv, 1, (int)cardInfo.MainSkLv);
 
+        // The active skill's cool time; when the value is 0 or less the label stays empty.
+        int coolTime = NumValCalculator.CalcSkillCoolTime(skill, cardInfo.MainSkLv);
+        m_ActiveSkillCoolTimeLabel.text = coolTime > 0 ? string.Format("@{0}", UIUtil.ConvertToCoolTimeStr(coolTime)) : string.Empty;
+
         skill = SingletonBehaviour<DBManager>.Instance.GetSkill(cardInfo.CharInfo.Skill_Talant_ID1);
         // The passive skill is passed without a main skill level, unlike the active skill above.
         m_PassiveSkillInfo.SetSkill(skill, cardInfo.Lv, cardInfo.ManagerPassiveSkLv, null);
-
-        // Passed the passive skill, which reuses the variable; when the value is 0 or less the
-        // label stays empty.
-        int coolTime = NumValCalculator.CalcSkillCoolTime(skill, 1);
-        m_ActiveSkillCoolTimeLabel.text = coolTime > 0 ? string.Format("@{0}", UIUtil.ConvertToCoolTimeStr(coolTime)) : string.Empty;
     }
 
     void OnClickBaseContent(GameObject baseContentObj)

@@ -144,6 +144,8 @@ public class GachaTests
 		GameFixture.Wait(1f);
 		CardListUIContent content = selection.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && c.CardInfo.ID == characterId);
 		selection.m_CardListUI.SendMessage("OnClickContent", content.gameObject);
+		Skill skill = SingletonBehaviour<DBManager>.Instance.GetSkill(content.CardInfo.CharInfo.Skill_Main_ID);
+		Assert.Equal("@" + UIUtil.ConvertToCoolTimeStr(NumValCalculator.CalcSkillCoolTime(skill, 1)), selection.m_ActiveSkillCoolTimeLabel.text);
 		selection.SendMessage("OnClickSelectBtn");
 		GameFixture.Until(() => !selection.gameObject.activeSelf);
 		Assert.Equal(characterId, Singleton<ManagementManager>.Instance.GetSlot(slot.m_Position).SlotCard?.ID);
