@@ -68,6 +68,13 @@ public static partial class Program
 		foreach (TabPageBehaviour tab in new[] { panel.m_RareGachaTab, panel.m_FireGachaTab, panel.m_WindGachaTab, panel.m_ElectricGachaTab,
 			panel.m_LightGachaTab, panel.m_DarknessGachaTab, panel.m_FriendGachaTab })
 			tab.gameObject.SetActive(false);
+		// The tab buttons: a radio group that starts with none chosen (the panel chooses the rare tab).
+		foreach (UICheckbox radio in new[] { panel.m_RareGachaRadioBtn, panel.m_FireGachaRadioBtn, panel.m_WindGachaRadioBtn, panel.m_ElectricGachaRadioBtn,
+			panel.m_LightGachaRadioBtn, panel.m_DarknessGachaRadioBtn, panel.m_FriendGachaRadioBtn })
+		{
+			radio.radioButtonRoot = panel.transform;
+			radio.startsChecked = false;
+		}
 		panel.m_FriendGachaTab.GetComponent<GachaSceneTab>().m_TabType = GachaSceneTab.eTabType.FRIEND;
 		panel.m_FireGachaTab.GetComponent<GachaSceneTab>().m_TabColor = eChElement.fire;
 		panel.m_WindGachaTab.GetComponent<GachaSceneTab>().m_TabColor = eChElement.wind;

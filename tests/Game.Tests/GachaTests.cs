@@ -66,9 +66,13 @@ public class GachaTests
 			Assert.Contains(SingletonBehaviour<DBManager>.Instance.GetText(star5.Ch_Name_ID_Symbol),
 				panel.m_MsgBoxCardList.m_Content5StarObj.transform.Find("ListLabel").GetComponent<UILabel>().text);
 			panel.m_MsgBoxCardList.SendMessage("OnClickCloseBtn");
-			panel.m_FireGachaRadioBtn.isChecked = true;
+			UICamera.Tap(panel.m_FireGachaRadioBtn.gameObject);
+			GameFixture.Wait(0.5f);
+			Assert.True(panel.m_FireGachaTab.gameObject.activeSelf);
 			panel.m_FireGachaTab.SendMessage("OnClickPlayVoiceBtn");
-			panel.m_RareGachaRadioBtn.isChecked = true;
+			UICamera.Tap(panel.m_RareGachaRadioBtn.gameObject);
+			GameFixture.Wait(0.5f);
+			Assert.True(panel.m_RareGachaTab.gameObject.activeSelf);
 
 			rare.SendMessage("OnClickGo1Btn");
 			List<InvenCard> drawn = PlayDraw(panel, 1);
