@@ -1,6 +1,7 @@
-// Stand-in for the Unity player: the content of the gacha sub-scene that the placeholders can't guess (see
-// SceneContent.cs): its lists' lengths, its tabs' types and colors, the performance page beside the panel
-// (the panel hides while it plays) and the touch prompt's two tweens.
+// Stand-in for the Unity player: the content of the gacha and management sub-scenes that the placeholders can't
+// guess (see SceneContent.cs): the gacha's lists' lengths, its tabs' radio group, types and colors, the performance
+// page beside the panel (the panel hides while it plays) and the touch prompt's two tweens; the manager slots'
+// positions and the skill popup's tweens.
 using System.Linq;
 using UnityEngine;
 
@@ -15,11 +16,7 @@ public static partial class Program
 			("GachaPerformPage.m_LandingPointList", 10),
 			("GachaPerformPage.m_ShipList", 10),
 			("GachaFinishPopupBehaviour.m_CardList", 10),
-			("LimitBreakInfoBehaviour.m_LimitBreakPoints", NumValCalculator.MaxLimitBreakCnt),   // the new card's info popup
-			("BasicStatDisplayBehaviour.m_GuideGauges", 1),
 			("CardListUI.m_CardContentList", 15),           // the manager selection's page of cards
-			("CardInfoPopup.m_SpiritStoneSlotList", 4),     // BasicCard.iItemID
-			("CardInfoPopup.m_SpecializeSlots", 4),         // BasicCard.iPassiveLv
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		PlayerLoop.RegisterScene("Gacha", BuildGachaScene);
