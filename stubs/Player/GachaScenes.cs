@@ -16,7 +16,6 @@ public static partial class Program
 			("GachaPerformPage.m_LandingPointList", 10),
 			("GachaPerformPage.m_ShipList", 10),
 			("GachaFinishPopupBehaviour.m_CardList", 10),
-			("CardListUI.m_CardContentList", 15),           // the manager selection's page of cards
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		PlayerLoop.RegisterScene("Gacha", BuildGachaScene);
@@ -56,8 +55,6 @@ public static partial class Program
 
 	static void BuildGachaScene()
 	{
-		// The new card's info popup (main scene).
-		RarityStars(MsgBoxManager.Instance.CardInfoPopup.m_FullSizeCard);
 		GameObject root = PlayerLoop.CreatePlaceholder("SubScene_Gacha");
 		root.SetActive(false);
 		GachaScenePanel panel = root.AddComponent<SubScene_Gacha>().m_GachaScenePanel;
