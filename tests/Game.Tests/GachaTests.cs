@@ -16,6 +16,18 @@ public class GachaTests
 		return GachaScenePanel.Instance;
 	}
 
+	// Back to the account's cards as they were before the test (the other tests look for theirs on the card list's
+	// first page), no managers, and in again.
+	static void Relogin(List<BasicCard> cards)
+	{
+		lock (GameFixture.Server.Sync)
+		{
+			GameFixture.Player.Cards = cards;
+			GameFixture.Player.Managers = new Manager[3];
+		}
+		GameFixture.Relogin();
+	}
+
 	// A draw's performance tapped through to its finish popup, each new card's info popup closed, then the
 	// popup closed back to the panel; the drawn cards.
 	static List<InvenCard> PlayDraw(GachaScenePanel panel, int count, bool backToPanel = true)
@@ -42,6 +54,7 @@ public class GachaTests
 	public void DrawsOnceFreeOncePaidAndTenTimes()
 	{
 		GameFixture.EnterMain();
+		List<BasicCard> cards = GameFixture.Player.Cards.ToList();
 		lock (GameFixture.Server.Sync)
 		{
 			GameFixture.Player.Stone = GachaSceneTab.GachaCashCost * 11;
@@ -104,7 +117,7 @@ public class GachaTests
 		finally
 		{
 			Application.RegisterLogCallback(null);
-			GameFixture.Relogin();
+			Relogin(cards);
 		}
 	}
 
@@ -161,6 +174,7 @@ public class GachaTests
 	public void ManagersAreSetAndUseTheirSkills()
 	{
 		GameFixture.EnterMain();
+		List<BasicCard> cards = GameFixture.Player.Cards.ToList();
 		lock (GameFixture.Server.Sync)
 			foreach (int id in new[] { 31501, 33701 })
 				GameFixture.Player.Cards.Add(GameFixture.Server.Accounts.NewCard(id));
@@ -202,7 +216,7 @@ public class GachaTests
 		finally
 		{
 			Application.RegisterLogCallback(null);
-			GameFixture.Relogin();
+			Relogin(cards);
 		}
 	}
 }
