@@ -253,19 +253,7 @@ public static partial class Program
 			// The new-league clip moves the normal list.
 			swf.m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
 		});
-		PlayerLoop.RegisterScene("Battle", () =>
-		{
-			Root<BackBarPanelManager>("BackBarPanelManager");
-			Root<CardPanelManager>("CardPanelManager");
-			Root<BattlePanelManager>("BattlePanelManager");
-			Root<CommandPanelManager>("CommandPanelManager");
-			Root<PopupPanelManager>("PopupPanelManager");
-			Root<SkillPanelManager>("SkillPanelManager");
-			Root<SWFPanelManager>("SWFPanelManager");
-			Root<BackGroundPanelManager>("BackGroundPanelManager");
-			Root<BattleAutoAIManager>("BattleAutoAIManager");
-			Root<BattleSceneManager>("BattleSceneManager");
-		});
+		PlayerLoop.RegisterScene("Battle", BuildBattleScene);
 		// Each sub-scene of SubSceneManager: a root holding its SubScene_* component.
 		var subScenes = new Dictionary<string, Type>
 		{
