@@ -6,17 +6,36 @@ public static partial class Program
 {
 	static void BuildBattleScene()
 	{
-		Root<BackBarPanelManager>("BackBarPanelManager");
 		CardPanelManager cards = Root<CardPanelManager>("CardPanelManager");
 		// The five card slots of each side's line.
 		foreach (string side in new[] { "PlayerCards", "RivalCards" })
 			for (int i = 0; i < CardPanelManager.c_nMaxCount; i++)
 				cards.transform.Find(side + "/BattleCard" + i);
-		Root<BattlePanelManager>("BattlePanelManager");
+		// The ball carries its three moves itself (CBallMove hides the tween's object at the end of a pass).
+		CBallMove ball = cards.m_BallMove;
+		foreach (TweenPosition tween in new[] { ball.TwPosCardToCard, ball.TwPosPutGround1, ball.TwPosPutGround2 })
+			UnityEngine.Object.DestroyImmediate(tween.gameObject);
+		ball.TwPosCardToCard = ball.gameObject.AddComponent<TweenPosition>();
+		ball.TwPosPutGround1 = ball.gameObject.AddComponent<TweenPosition>();
+		ball.TwPosPutGround2 = ball.gameObject.AddComponent<TweenPosition>();
+		BattlePanelManager panel = Root<BattlePanelManager>("BattlePanelManager");
+		// The cards in play are set at run time.
+		UnityEngine.Object.DestroyImmediate(cards.m_BattleActionCard.gameObject);
+		UnityEngine.Object.DestroyImmediate(cards.m_LinePushCard.gameObject);
+		UnityEngine.Object.DestroyImmediate(panel.m_AttackCard.gameObject);
+		UnityEngine.Object.DestroyImmediate(panel.m_TargetCard.gameObject);
+		cards.m_BattleActionCard = cards.m_LinePushCard = panel.m_AttackCard = panel.m_TargetCard = null;
 		Root<CommandPanelManager>("CommandPanelManager");
 		Root<PopupPanelManager>("PopupPanelManager");
+		// Wakes after the card and popup panels, which it reads.
+		Root<BackBarPanelManager>("BackBarPanelManager");
 		Root<SkillPanelManager>("SkillPanelManager");
-		Root<SWFPanelManager>("SWFPanelManager");
+		// The clips that draw the cards' art carry their scripts (which hide them at start).
+		SWFPanelManager swf = Root<SWFPanelManager>("SWFPanelManager");
+		swf.m_MC_Battle_LineMove_L_R.gameObject.AddComponent<CBattleMCAttackDefense>();
+		swf.m_MC_Battle_LineMove_R_L.gameObject.AddComponent<CBattleMCAttackDefense>();
+		swf.m_MC_Battle_Counter_L_L.gameObject.AddComponent<CBattleMCCounterAttack>();
+		swf.m_MC_Battle_Counter_R_R.gameObject.AddComponent<CBattleMCCounterAttack>();
 		Root<BackGroundPanelManager>("BackGroundPanelManager");
 		Root<BattleAutoAIManager>("BattleAutoAIManager");
 		Root<BattlePlayManager>("BattlePlayManager");
@@ -25,5 +44,4 @@ public static partial class Program
 		Root<BattleLogManager>("BattleLogManager");
 		Root<BattleSceneManager>("BattleSceneManager");
 	}
-
 }
