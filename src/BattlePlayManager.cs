@@ -402,7 +402,7 @@ public class BattlePlayManager : MonoBehaviour
 	
 	/// <summary>
 	/// Moves the winner's position value down by one and the loser's up by one. Nothing moves once
-	/// the winner stands on POS_DF.
+	/// the winner stands on POS_FW.
 	/// </summary>
 	public void UpdatePlayerPosition()
 	{
@@ -417,7 +417,7 @@ public class BattlePlayManager : MonoBehaviour
 	
 	public bool IsMovePosition()
 	{
-		if( LineWinner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_DF ) // Winner.POS_DF
+		if( LineWinner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW ) // Winner.POS_FW
 			return false;
 		
 		return true;

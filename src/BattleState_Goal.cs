@@ -13,6 +13,8 @@ public class BattleState_Goal : BattleState
 	/// </summary>
 	private void Awake()
 	{
+		// The side that put the ball in scores; the goal's reward was looked up by the score before it.
+		BattlePlayManager.Instance.GetGameContent(BattlePlayManager.Instance.GoalInUser).Score++;
 		CardPanelManager.Instance.SetStopAllCardATB();
 		BattlePlayManager.Instance.SetRoundTick(false);
 		CardPanelManager.Instance.CardLeaveInScene(Singleton<BattleInfo>.Instance.UserPlayer, null);

@@ -3,12 +3,25 @@ using pumpkin.display;
 
 /// <summary>
 /// Line-move clip of an attack (SWFPanelManager.PlayAttackDefense): the attacking card's art is drawn
-/// into mc_art01 and the target card's into mc_art02. EndMovieClip clears both when the clip stops.
+/// into mc_art01 and the target card's into mc_art02. At the clash (White_P1) both sides take the damage
+/// worked out for the exchange; EndMovieClip clears both arts when the clip stops.
 /// </summary>
 public class CBattleMCAttackDefense : BasePumpkinBehaviour
 {
 	protected MovieClip m_mcArtAttack;
 	protected MovieClip m_mcArtTarget;
+
+	public override void OnStart()
+	{
+		base.OnStart();
+		root.addFrameScript("White_P1", WhiteFrameCallBack);
+	}
+
+	void WhiteFrameCallBack(pumpkin.events.CEvent e)
+	{
+		CardPanelManager.Instance.UpdateTargetListByDamage(Singleton<BattleInfo>.Instance.UserPlayer);
+		CardPanelManager.Instance.UpdateTargetListByDamage(Singleton<BattleInfo>.Instance.RivalPlayer);
+	}
 
 	void Init()
 	{

@@ -25,7 +25,20 @@ public static partial class Program
 		UnityEngine.Object.DestroyImmediate(panel.m_AttackCard.gameObject);
 		UnityEngine.Object.DestroyImmediate(panel.m_TargetCard.gameObject);
 		cards.m_BattleActionCard = cards.m_LinePushCard = panel.m_AttackCard = panel.m_TargetCard = null;
-		Root<CommandPanelManager>("CommandPanelManager");
+		// The command menu: six command buttons that slide and fade themselves, each sending its command to the
+		// manager.
+		CommandPanelManager commands = Root<CommandPanelManager>("CommandPanelManager");
+		UnityEngine.Object.DestroyImmediate(commands.ParentCommand.gameObject);
+		commands.ParentCommand = commands.transform.Find("Command");
+		foreach (string name in new[] { "CommandAttack", "CommandPass", "CommandSkill", "CommandShoot", "CommandWait", "CommandLongPass" })
+		{
+			CBattleCommand command = commands.ParentCommand.Find(name).gameObject.AddComponent<CBattleCommand>();
+			UnityEngine.Object.DestroyImmediate(command.TwPos.gameObject);
+			UnityEngine.Object.DestroyImmediate(command.TwAlpha.gameObject);
+			command.TwPos = command.gameObject.AddComponent<TweenPosition>();
+			command.TwAlpha = command.gameObject.AddComponent<TweenAlpha>();
+			command.transform.Find("BattleCommandBtn").GetComponent<UIButtonMessage>().target = commands.gameObject;
+		}
 		Root<PopupPanelManager>("PopupPanelManager");
 		// Wakes after the card and popup panels, which it reads.
 		Root<BackBarPanelManager>("BackBarPanelManager");

@@ -6,11 +6,13 @@ using Xunit;
 [Collection("game")]
 public class BattleTests
 {
+	static readonly System.IO.StreamWriter DebugLog = new System.IO.StreamWriter("/tmp/battle-log.txt") { AutoFlush = true };
+	public BattleTests() { Console.SetError(DebugLog); }
+
 	// The account's team and the match's rival set up as the team preview does before it starts a match
 	// (MainBattleTeamFormationView.SetUserPlayerCards/SetRivalPlayerCards/OnGameStart), then the Battle scene.
-	static void StartBattle(int matchId)
+	static void StartBattle(int matchId, eCHAPTER chapter)
 	{
-		GameFixture.EnterMain();
 		TeamFormation team = Singleton<TeamFormationManager>.Instance.CurTeamFormation;
 		ArrayList userCards = new ArrayList();
 		int[] counts = { 3, 3, 3, 1 };
@@ -49,7 +51,7 @@ public class BattleTests
 		}
 		BattleInfo info = Singleton<BattleInfo>.Instance;
 		info.SetPlayerCards(userCards, FormationType.f334);
-		info.SetMatchData(eCONTENT.NORMAL, eCHAPTER.NORMAL, null, match);
+		info.SetMatchData(eCONTENT.NORMAL, chapter, null, match);
 		info.Friend = friend;
 		info.SetRivalCards(rivalCards, match.match_player_f4 != 0 ? FormationType.f334 : match.match_player_m4 != 0 ? FormationType.f343 : FormationType.f433);
 		info.SelectedTeamIdx = team.TeamIdx;
@@ -58,20 +60,105 @@ public class BattleTests
 		Singleton<MatchManager>.Instance.PlayMatchId = matchId;
 		Singleton<MatchManager>.Instance.m_PlayBattle = true;
 		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.BATTLE);
-		GameFixture.Until(() => BattleSceneManager.Instance != null);
-	}
-
-	[Fact]
-	public void AutoPlaysAMatchToItsEnd()
-	{
-		Console.SetError(new System.IO.StreamWriter("/tmp/battle-log.txt") { AutoFlush = true });
-		StartBattle(10101);
-		eSTATE_BATTLESCENE last = eSTATE_BATTLESCENE.STATE_MAX;
+		// The loading screen may wait for a character's art, a bundle that this checkout doesn't have: it shows blank.
 		GameFixture.Until(() =>
 		{
+			Loading loading = UnityEngine.Object.FindObjectOfType<Loading>();
+			if (loading != null)
+				loading.m_CharacterTypeCharImg.enabled = true;
+			return BattleSceneManager.Instance != null;
+		});
+		UnityEngine.Random.seed = matchId;
+	}
+
+	// Runs frames without pacing (a match needs no network until its end) until the condition holds.
+	static void PlayUntil(Func<bool> condition)
+	{
+		eSTATE_BATTLESCENE last = eSTATE_BATTLESCENE.STATE_MAX;
+		for (int frame = 0; !condition(); frame++)
+		{
 			if (BattleSceneManager.Instance.m_CurrentBattleState != last)
-				Console.Error.WriteLine("STATE " + (last = BattleSceneManager.Instance.m_CurrentBattleState) + " t=" + Time.time);
-			return last == eSTATE_BATTLESCENE.STATE_STAGEEND;
-		}, 200);
+			{
+				Console.Error.WriteLine("STATE " + (last = BattleSceneManager.Instance.m_CurrentBattleState) + " t=" + Time.time + " " + BattlePlayManager.Instance?.GetGameContent(ePLAYER.PLAYER_USER)?.Score + ":" + BattlePlayManager.Instance?.GetGameContent(ePLAYER.PLAYER_RIVAL)?.Score + " pos " + Singleton<BattleInfo>.Instance.UserPlayer.m_CurrentPosition + "/" + Singleton<BattleInfo>.Instance.RivalPlayer.m_CurrentPosition + " targets=" + CardPanelManager.Instance?.m_TargetObjectList.Count + " push=" + CardPanelManager.Instance?.m_LinePushCard?.m_Owner);
+				foreach (Card c in Singleton<BattleInfo>.Instance.UserPlayer.m_CardList) Console.Error.Write(" U" + c.data.ID + "L" + c.data.Lv);
+				foreach (Card c in Singleton<BattleInfo>.Instance.RivalPlayer.m_CardList) Console.Error.Write(" R" + c.data.ID + "L" + c.data.Lv);
+				Console.Error.WriteLine();
+			}
+			Assert.True(frame < 30 * 600, "the match stayed in " + BattleSceneManager.Instance.m_CurrentBattleState);
+			PlayerLoop.Frame();
+		}
+	}
+
+	// Until the match ends; the player taps a command whenever the menu has come in (the attack, else the pass,
+	// else waiting), or leaves it to the auto AI.
+	static BattlePlayManager PlayToTheEnd(bool byCommands)
+	{
+		PlayUntil(() =>
+		{
+			CommandPanelManager commands = CommandPanelManager.Instance;
+			if (byCommands && commands.IsEnableCommand())
+				foreach (string name in new[] { "CommandAttack", "CommandPass", "CommandWait" })
+				{
+					Transform command = commands.ParentCommand.Find(name);
+					if (command.gameObject.activeSelf && !command.GetComponent<TweenPosition>().enabled && command.Find("BattleCommandBtn/Enable").gameObject.activeSelf)
+					{
+						UICamera.Tap(command.Find("BattleCommandBtn").gameObject);
+						break;
+					}
+				}
+			return BattleSceneManager.Instance.m_CurrentBattleState == eSTATE_BATTLESCENE.STATE_STAGEEND;
+		});
+		Console.Error.WriteLine("END " + BattlePlayManager.Instance.StageResult + " " + BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_USER).Score + ":" + BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_RIVAL).Score + " goalin=" + BattlePlayManager.Instance.GoalInUser);
+		return BattlePlayManager.Instance;
+	}
+
+	// Cards of the account at the given level, as the client reads them at the next login.
+	static void SetCardLevels(ushort level)
+	{
+		if (Application.loadedLevelName == "Battle")
+		{
+			SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.MAIN);
+			GameFixture.Until(() => Application.loadedLevelName == "main");
+		}
+		GameFixture.EnterMain();
+		lock (GameFixture.Server.Sync)
+			for (int i = 0; i < GameFixture.Player.Cards.Count; i++)
+			{
+				BasicCard card = GameFixture.Player.Cards[i];
+				card.iLv = level;
+				GameFixture.Player.Cards[i] = card;
+			}
+		GameFixture.Relogin();
+	}
+
+	// J25: a cleared match replayed by the auto AI (the player's auto toggle), from the kick-off to the end: a
+	// strong team wins it and the result goes to the server.
+	[Fact]
+	public void AutoPlaysAClearedMatchToAWin()
+	{
+		SetCardLevels(40);
+		StartBattle(10101, eCHAPTER.FREE);
+		PlayUntil(() => BattleSceneManager.Instance.m_CurrentBattleState == eSTATE_BATTLESCENE.STATE_INTRO);
+		BattleAutoAIManager.Instance.SendMessage("AutoAIBtnClick");
+		Assert.True(BattleAutoAIManager.Instance.m_ReserveAuto);
+
+		BattlePlayManager play = PlayToTheEnd(false);
+		Assert.Equal(eSTAGERESULT.WIN, play.StageResult);
+		Assert.True(play.GetGameContent(ePLAYER.PLAYER_USER).Score > play.GetGameContent(ePLAYER.PLAYER_RIVAL).Score);
+	}
+
+	// J25: a new match played by the player's commands against a stronger team is lost; auto play is refused
+	// in a match not yet cleared.
+	[Fact]
+	public void CommandsPlayAMatchToALoss()
+	{
+		SetCardLevels(1);
+		StartBattle(10205, eCHAPTER.NORMAL);
+		PlayUntil(() => BattleSceneManager.Instance.m_CurrentBattleState == eSTATE_BATTLESCENE.STATE_INTRO);
+		BattleAutoAIManager.Instance.SendMessage("AutoAIBtnClick");
+		Assert.False(BattleAutoAIManager.Instance.m_ReserveAuto);
+
+		BattlePlayManager play = PlayToTheEnd(true);
+		Assert.Equal(eSTAGERESULT.LOSE, play.StageResult);
 	}
 }
