@@ -6,6 +6,8 @@ public static partial class Program
 {
 	static void BuildBattleScene()
 	{
+		// The battle menu (PopupPanelManager.TransformMenu): resume or give up.
+		PlayerLoop.RegisterPrefab("Prefab/Battle_New/BattleMenuPopup", go => go.AddComponent<BattleMenuPopup>());
 		CardPanelManager cards = Root<CardPanelManager>("CardPanelManager");
 		// The five card slots of each side's line.
 		foreach (string side in new[] { "PlayerCards", "RivalCards" })

@@ -6,14 +6,42 @@ using Xunit;
 [Collection("game")]
 public class BattleTests
 {
-	static readonly System.IO.StreamWriter DebugLog = new System.IO.StreamWriter("/tmp/battle-log.txt") { AutoFlush = true };
-	public BattleTests() { Console.SetError(DebugLog); }
+	// The main scene, left from a match as its result's home button does.
+	static void ToMain()
+	{
+		if (Application.loadedLevelName == "Battle")
+		{
+			SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.MAIN);
+			GameFixture.Until(() => Application.loadedLevelName == "main");
+		}
+		GameFixture.EnterMain();
+	}
 
-	// The account's team and the match's rival set up as the team preview does before it starts a match
-	// (MainBattleTeamFormationView.SetUserPlayerCards/SetRivalPlayerCards/OnGameStart), then the Battle scene.
+	// Cards of the account at the given level, as the client reads them at the next login.
+	static void SetCardLevels(ushort level)
+	{
+		ToMain();
+		lock (GameFixture.Server.Sync)
+		{
+			if (GameFixture.Player.Cards.TrueForAll(card => card.iLv == level))
+				return;
+			for (int i = 0; i < GameFixture.Player.Cards.Count; i++)
+			{
+				BasicCard card = GameFixture.Player.Cards[i];
+				card.iLv = level;
+				GameFixture.Player.Cards[i] = card;
+			}
+		}
+		GameFixture.Relogin();
+	}
+
+	// The account's team with a recommended player's forward and the match's rival, set up as the team preview
+	// does before it starts a match (MainBattleTeamFormationView.SetUserPlayerCards/SetRivalPlayerCards/
+	// StartBattlePlay/OnGameStart), then the Battle scene up to the kick-off.
 	static void StartBattle(int matchId, eCHAPTER chapter)
 	{
 		TeamFormation team = Singleton<TeamFormationManager>.Instance.CurTeamFormation;
+		FriendInfo friend = new FriendInfo(new InvenCard(Singleton<HandleGenerator>.Instance.Gen(), 10501, 1), FriendInfo.FriendState.ADVENTURER);
 		ArrayList userCards = new ArrayList();
 		int[] counts = { 3, 3, 3, 1 };
 		for (int pos = 0; pos < 4; pos++)
@@ -26,10 +54,9 @@ public class BattleTests
 				card.data.CalcGameStats();
 				userCards.Add(card);
 			}
-		// A recommended player's forward joins the forwards, as the friend pick gives one.
-		FriendInfo friend = new FriendInfo(new InvenCard(Singleton<HandleGenerator>.Instance.Gen(), 10501, 1), FriendInfo.FriendState.ADVENTURER);
-		userCards.Insert(3, new Card { data = friend.CardInfo, eHelpCard = eHELPCARD.FRIEND, eSkillEffPos = eSKILL_EFF_POS.FW });
 		friend.CardInfo.CalcGameStats();
+		userCards.Insert(3, new Card { data = friend.CardInfo, eHelpCard = eHELPCARD.FRIEND, eSkillEffPos = eSKILL_EFF_POS.FW });
+
 		Match match = SingletonBehaviour<DBManager>.Instance.GetGameMatch(matchId);
 		int[] rows = { match.match_player_f1, match.match_player_f2, match.match_player_f3, match.match_player_f4,
 			match.match_player_m1, match.match_player_m2, match.match_player_m3, match.match_player_m4,
@@ -37,18 +64,19 @@ public class BattleTests
 		int[] levels = { match.match_player_f1_lv, match.match_player_f2_lv, match.match_player_f3_lv, match.match_player_f4_lv,
 			match.match_player_m1_lv, match.match_player_m2_lv, match.match_player_m3_lv, match.match_player_m4_lv,
 			match.match_player_d1_lv, match.match_player_d2_lv, match.match_player_d3_lv, match.match_player_d4_lv, match.match_player_g_lv };
+		byte skillLv = (byte)Math.Max(1, match.match_skill_lv);
 		ArrayList rivalCards = new ArrayList();
 		for (int i = 0; i < rows.Length; i++)
 		{
 			if (rows[i] == 0)
 				continue;
-			byte lv = (byte)Math.Max(1, match.match_skill_lv);
-			Card card = new Card { data = new InvenCard(Singleton<HandleGenerator>.Instance.Gen(), rows[i], (ushort)levels[i], 0, 0, 0, 0, 0, 0, 0, new byte[] { lv, lv, lv, lv }) };
+			Card card = new Card { data = new InvenCard(Singleton<HandleGenerator>.Instance.Gen(), rows[i], (ushort)levels[i], 0, 0, 0, 0, 0, 0, 0, new byte[] { skillLv, skillLv, skillLv, skillLv }) };
 			card.isAce = rows[i] == match.match_player_ace;
 			card.IsGK = rows[i] == match.match_player_g;
 			card.eSkillEffPos = i >= 8 ? eSKILL_EFF_POS.DF : (eSKILL_EFF_POS)(i / 4);
 			rivalCards.Add(card);
 		}
+
 		BattleInfo info = Singleton<BattleInfo>.Instance;
 		info.SetPlayerCards(userCards, FormationType.f334);
 		info.SetMatchData(eCONTENT.NORMAL, chapter, null, match);
@@ -56,7 +84,7 @@ public class BattleTests
 		info.SetRivalCards(rivalCards, match.match_player_f4 != 0 ? FormationType.f334 : match.match_player_m4 != 0 ? FormationType.f343 : FormationType.f433);
 		info.SelectedTeamIdx = team.TeamIdx;
 		info.m_eHelpCard = eHELPCARD.FRIEND;
-		info.m_eFriendState = FriendInfo.FriendState.NONE;
+		info.m_eFriendState = friend.State;
 		Singleton<MatchManager>.Instance.PlayMatchId = matchId;
 		Singleton<MatchManager>.Instance.m_PlayBattle = true;
 		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.BATTLE);
@@ -68,31 +96,24 @@ public class BattleTests
 				loading.m_CharacterTypeCharImg.enabled = true;
 			return BattleSceneManager.Instance != null;
 		});
-		UnityEngine.Random.seed = matchId;
+		PlayUntil(() => BattleSceneManager.Instance.m_CurrentBattleState == eSTATE_BATTLESCENE.STATE_INTRO);
 	}
 
 	// Runs frames without pacing (a match needs no network until its end) until the condition holds.
 	static void PlayUntil(Func<bool> condition)
 	{
-		eSTATE_BATTLESCENE last = eSTATE_BATTLESCENE.STATE_MAX;
 		for (int frame = 0; !condition(); frame++)
 		{
-			if (BattleSceneManager.Instance.m_CurrentBattleState != last)
-			{
-				Console.Error.WriteLine("STATE " + (last = BattleSceneManager.Instance.m_CurrentBattleState) + " t=" + Time.time + " " + BattlePlayManager.Instance?.GetGameContent(ePLAYER.PLAYER_USER)?.Score + ":" + BattlePlayManager.Instance?.GetGameContent(ePLAYER.PLAYER_RIVAL)?.Score + " pos " + Singleton<BattleInfo>.Instance.UserPlayer.m_CurrentPosition + "/" + Singleton<BattleInfo>.Instance.RivalPlayer.m_CurrentPosition + " targets=" + CardPanelManager.Instance?.m_TargetObjectList.Count + " push=" + CardPanelManager.Instance?.m_LinePushCard?.m_Owner);
-				foreach (Card c in Singleton<BattleInfo>.Instance.UserPlayer.m_CardList) Console.Error.Write(" U" + c.data.ID + "L" + c.data.Lv);
-				foreach (Card c in Singleton<BattleInfo>.Instance.RivalPlayer.m_CardList) Console.Error.Write(" R" + c.data.ID + "L" + c.data.Lv);
-				Console.Error.WriteLine();
-			}
 			Assert.True(frame < 30 * 600, "the match stayed in " + BattleSceneManager.Instance.m_CurrentBattleState);
 			PlayerLoop.Frame();
 		}
 	}
 
-	// Until the match ends; the player taps a command whenever the menu has come in (the attack, else the pass,
-	// else waiting), or leaves it to the auto AI.
-	static BattlePlayManager PlayToTheEnd(bool byCommands)
+	// Until the match reaches the state; the player taps a command whenever the menu has come in (the attack or
+	// steal, else the pass or block, else waiting), or leaves it to the auto AI. Gives the number of commands taken.
+	static int Play(bool byCommands, eSTATE_BATTLESCENE state = eSTATE_BATTLESCENE.STATE_STAGEEND)
 	{
+		int taken = 0;
 		PlayUntil(() =>
 		{
 			CommandPanelManager commands = CommandPanelManager.Instance;
@@ -103,48 +124,47 @@ public class BattleTests
 					if (command.gameObject.activeSelf && !command.GetComponent<TweenPosition>().enabled && command.Find("BattleCommandBtn/Enable").gameObject.activeSelf)
 					{
 						UICamera.Tap(command.Find("BattleCommandBtn").gameObject);
+						taken++;
 						break;
 					}
 				}
-			return BattleSceneManager.Instance.m_CurrentBattleState == eSTATE_BATTLESCENE.STATE_STAGEEND;
+			return BattleSceneManager.Instance.m_CurrentBattleState == state;
 		});
-		Console.Error.WriteLine("END " + BattlePlayManager.Instance.StageResult + " " + BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_USER).Score + ":" + BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_RIVAL).Score + " goalin=" + BattlePlayManager.Instance.GoalInUser);
-		return BattlePlayManager.Instance;
+		return taken;
 	}
 
-	// Cards of the account at the given level, as the client reads them at the next login.
-	static void SetCardLevels(ushort level)
-	{
-		if (Application.loadedLevelName == "Battle")
-		{
-			SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.MAIN);
-			GameFixture.Until(() => Application.loadedLevelName == "main");
-		}
-		GameFixture.EnterMain();
-		lock (GameFixture.Server.Sync)
-			for (int i = 0; i < GameFixture.Player.Cards.Count; i++)
-			{
-				BasicCard card = GameFixture.Player.Cards[i];
-				card.iLv = level;
-				GameFixture.Player.Cards[i] = card;
-			}
-		GameFixture.Relogin();
-	}
-
-	// J25: a cleared match replayed by the auto AI (the player's auto toggle), from the kick-off to the end: a
-	// strong team wins it and the result goes to the server.
+	// J25: a cleared match replayed by the auto AI (the player's auto toggle), from the kick-off to the end: the
+	// stronger team scores and wins, and the result goes to the server.
 	[Fact]
 	public void AutoPlaysAClearedMatchToAWin()
 	{
 		SetCardLevels(40);
 		StartBattle(10101, eCHAPTER.FREE);
-		PlayUntil(() => BattleSceneManager.Instance.m_CurrentBattleState == eSTATE_BATTLESCENE.STATE_INTRO);
 		BattleAutoAIManager.Instance.SendMessage("AutoAIBtnClick");
 		Assert.True(BattleAutoAIManager.Instance.m_ReserveAuto);
 
-		BattlePlayManager play = PlayToTheEnd(false);
+		Assert.Equal(0, Play(false));
+		BattlePlayManager play = BattlePlayManager.Instance;
 		Assert.Equal(eSTAGERESULT.WIN, play.StageResult);
 		Assert.True(play.GetGameContent(ePLAYER.PLAYER_USER).Score > play.GetGameContent(ePLAYER.PLAYER_RIVAL).Score);
+	}
+
+	// J25: from the battle menu, resuming goes on with the match and giving up leaves it for the main scene.
+	[Fact]
+	public void TheMenuResumesOrGivesUpTheMatch()
+	{
+		ToMain();
+		StartBattle(10101, eCHAPTER.NORMAL);
+		PopupPanelManager popups = PopupPanelManager.Instance;
+		popups.SendMessage("MenuBtnClick");
+		Assert.True(popups.IsShowMenuPopup());
+		popups.TransformMenu.SendMessage("PlayBtnClick");
+		Play(true, eSTATE_BATTLESCENE.STATE_FIGHT);
+
+		popups.SendMessage("MenuBtnClick");
+		popups.TransformMenu.SendMessage("StopBtnClick");
+		GameFixture.Until(() => Application.loadedLevelName == "main");
+		Assert.Empty(Singleton<BattleInfo>.Instance.UserPlayer.m_CardList);
 	}
 
 	// J25: a new match played by the player's commands against a stronger team is lost; auto play is refused
@@ -154,11 +174,10 @@ public class BattleTests
 	{
 		SetCardLevels(1);
 		StartBattle(10205, eCHAPTER.NORMAL);
-		PlayUntil(() => BattleSceneManager.Instance.m_CurrentBattleState == eSTATE_BATTLESCENE.STATE_INTRO);
 		BattleAutoAIManager.Instance.SendMessage("AutoAIBtnClick");
 		Assert.False(BattleAutoAIManager.Instance.m_ReserveAuto);
 
-		BattlePlayManager play = PlayToTheEnd(true);
-		Assert.Equal(eSTAGERESULT.LOSE, play.StageResult);
+		Assert.True(Play(true) > 0);
+		Assert.Equal(eSTAGERESULT.LOSE, BattlePlayManager.Instance.StageResult);
 	}
 }
