@@ -21,6 +21,9 @@ public static partial class Program
 		ball.TwPosPutGround1 = ball.gameObject.AddComponent<TweenPosition>();
 		ball.TwPosPutGround2 = ball.gameObject.AddComponent<TweenPosition>();
 		BattlePanelManager panel = Root<BattlePanelManager>("BattlePanelManager");
+		// The minimap slides its own clipping.
+		Transform clipMap = panel.m_ParentMinimap.Find("ClipMap");
+		clipMap.gameObject.AddComponent<CPanelClippingMove>().m_ClipPanel = clipMap.GetComponent<UIPanel>();
 		// The cards in play are set at run time.
 		UnityEngine.Object.DestroyImmediate(cards.m_BattleActionCard.gameObject);
 		UnityEngine.Object.DestroyImmediate(cards.m_LinePushCard.gameObject);

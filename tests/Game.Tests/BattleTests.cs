@@ -109,8 +109,9 @@ public class BattleTests
 		}
 	}
 
-	// Until the match reaches the state; the player taps a command whenever the menu has come in (the attack or
-	// steal, else the pass or block, else waiting), or leaves it to the auto AI. Gives the number of commands taken.
+	// Until the match reaches the state; the player taps a command whenever the menu has come in (the skill, the
+	// shot, the attack or steal, the pass or block, or waiting: the first one enabled), or leaves it to the auto
+	// AI. Gives the number of commands taken.
 	static int Play(bool byCommands, eSTATE_BATTLESCENE state = eSTATE_BATTLESCENE.STATE_STAGEEND)
 	{
 		int taken = 0;
@@ -118,7 +119,7 @@ public class BattleTests
 		{
 			CommandPanelManager commands = CommandPanelManager.Instance;
 			if (byCommands && commands.IsEnableCommand())
-				foreach (string name in new[] { "CommandAttack", "CommandPass", "CommandWait" })
+				foreach (string name in new[] { "CommandSkill", "CommandShoot", "CommandAttack", "CommandPass", "CommandWait" })
 				{
 					Transform command = commands.ParentCommand.Find(name);
 					if (command.gameObject.activeSelf && !command.GetComponent<TweenPosition>().enabled && command.Find("BattleCommandBtn/Enable").gameObject.activeSelf)
