@@ -14,6 +14,9 @@ public class BattleTests
 			SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.MAIN);
 			GameFixture.Until(() => Application.loadedLevelName == "main");
 		}
+		// An account left before the tutorial's end makes way for a new one, which EnterMain makes a returning player.
+		if (GameFixture.Player.Tutorial != TutorialManager.c_nCompleteStep)
+			GameFixture.NewAccount();
 		GameFixture.EnterMain();
 	}
 
