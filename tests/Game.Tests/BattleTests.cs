@@ -15,27 +15,27 @@ public class BattleTests
 			GameFixture.Until(() => Application.loadedLevelName == "main");
 		}
 		// An account left before the tutorial's end makes way for a new one, which EnterMain makes a returning player.
-		if (GameFixture.Player.Tutorial != TutorialManager.c_nCompleteStep)
+		if (Application.loadedLevelName == "main" && GameFixture.Player.Tutorial != TutorialManager.c_nCompleteStep)
 			GameFixture.NewAccount();
 		GameFixture.EnterMain();
 	}
 
-	// Cards of the account at the given level, as the client reads them at the next login.
+	// The account's cards at the given level, as the server sends a changed card (SC_CARD).
 	static void SetCardLevels(ushort level)
 	{
 		ToMain();
 		lock (GameFixture.Server.Sync)
-		{
-			if (GameFixture.Player.Cards.TrueForAll(card => card.iLv == level))
-				return;
 			for (int i = 0; i < GameFixture.Player.Cards.Count; i++)
 			{
 				BasicCard card = GameFixture.Player.Cards[i];
 				card.iLv = level;
 				GameFixture.Player.Cards[i] = card;
+				SC_Card changed = GameServerStandIn.Wire.New<SC_Card>();
+				changed.type = 1;
+				changed.card = card;
+				GameFixture.Player.Session.Send(MSG_COMMAND.SC_CARD, changed);
 			}
-		}
-		GameFixture.Relogin();
+		GameFixture.Until(() => Singleton<TeamFormationManager>.Instance.CurTeamFormation.Ace.Lv == level);
 	}
 
 	// The account's team with a recommended player's forward and the match's rival, set up as the team preview
