@@ -44,6 +44,8 @@ namespace GameServerStandIn
 			Cards.Register(this);
 			Shop.Register(this);
 			Gacha.Register(this);
+			Colosseum.Register(this);
+			Galaxy.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }

@@ -29,7 +29,7 @@ namespace GameServerStandIn
 	/// <summary>Rewards of the table rows (eMissionRewardType and a value), given with the update that the client handles.</summary>
 	public static class Rewards
 	{
-		static long s_NextItemSid = 1;
+		public static long NextItemSid = 1;
 
 		/// <summary>
 		/// GOLD, CRY: SC_UPDATE_MONEY; GP: SC_UPDATE_GP; FP: SC_UPDATE_BUDDY_POINT; EXP: the player's exp and level (MatchPlay.GrantUserExp); CARD: that card; CARDBOX: a card
@@ -78,7 +78,7 @@ namespace GameServerStandIn
 			case eMissionRewardType.ITEMBOX:
 				Boxitem itemBox = s.Server.Data.Boxitems[value];
 				for (int n = UnityEngine.Random.Range(itemBox.Box_Min, itemBox.Box_Max + 1); n > 0; n--) {
-					BasicItem item = new BasicItem { sid = s_NextItemSid++, id = itemBox.GenDropID(UnityEngine.Random.value) };
+					BasicItem item = new BasicItem { sid = NextItemSid++, id = itemBox.GenDropID(UnityEngine.Random.value) };
 					user.Items.Add(item);
 					SC_Item_Add add = Wire.New<SC_Item_Add>();
 					add.item = item;
