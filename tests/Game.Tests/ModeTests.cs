@@ -1,0 +1,145 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class ModeTests
+{
+	// Another account on the server, with a nickname and the starter team.
+	static GameServerStandIn.User Rival(string nickName)
+	{
+		lock (GameFixture.Server.Sync)
+		{
+			GameServerStandIn.User rival = GameFixture.Server.Accounts.Create("rival" + Guid.NewGuid().ToString("N"));
+			rival.NickName = nickName;
+			GameServerStandIn.Login.GiveStarter(GameFixture.Server.Accounts, rival, 2);
+			return rival;
+		}
+	}
+
+	// Team 5 (server team 4) filled with new cards, three for each line and a keeper, and a support card.
+	static void GivePvpTeam(GameServerStandIn.User user)
+	{
+		lock (GameFixture.Server.Sync)
+		{
+			Team team = GameServerStandIn.Wire.New<Team>();
+			team.iTeamId = PVPLeagueManager.c_nPVPTeamIndex - 1;
+			for (int i = 0; i < 11; i++)
+			{
+				eChPosition pos = i >= 9 ? eChPosition.GK : (eChPosition)(i / 3 + 1);
+				Character character = GameFixture.Server.Data.Characters.Values.Where(c => c.Ch_Position == pos).OrderBy(c => c.Ch_Cost).ElementAt(i % 3);
+				BasicCard card = GameFixture.Server.Accounts.NewCard(character.Ch_ID);
+				user.Cards.Add(card);
+				if (i < 10)
+					team.iCardHandle[i] = card.iHandle;
+				else
+					user.SupportCard = card.iHandle;
+			}
+			user.Teams[team.iTeamId] = team;
+		}
+	}
+
+	// A new player in the main scene at home level 10, where the colosseum and the league open.
+	static void NewPlayer()
+	{
+		var log = new System.IO.StreamWriter("/tmp/modes-test.log") { AutoFlush = true }; Console.SetError(log); GameServerStandIn.Server.Log = l => log.WriteLine("[S] " + l);
+		GameFixture.NewAccount();
+		GameFixture.EnterMain();
+		lock (GameFixture.Server.Sync)
+		{
+			GameFixture.Player.HomeLv = PVPLeagueManager.c_nValidEnterLevel;
+			GameFixture.Player.Cost = (ushort)GameFixture.Server.Data.Ranks[PVPLeagueManager.c_nValidEnterLevel].Pl_Max_Cost;
+		}
+		GivePvpTeam(GameFixture.Player);
+		GameFixture.Relogin();
+	}
+
+	// The BATTLE page's content button (2 colosseum, 3 league), pressed as the player does.
+	static void OpenContent(MenuMain menu, int button)
+	{
+		menu.SendMessage("LeftArrowClick");
+		GameFixture.Wait(1f);
+		UICamera.Tap(menu.gameContents.transform.Find("ContentButton_" + button).gameObject);
+	}
+
+	// The start button of the team preview, then the battle scene that it loads.
+	static void StartBattle()
+	{
+		GameFixture.Until(() => MenuMain.instance.teamformationView != null && MenuMain.instance.teamformationView.IsOpen);
+		MenuMain.instance.teamformationView.SendMessage("StartBtnClick");
+		GameFixture.Until(() => SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene == eSCENE.BATTLE);
+	}
+
+	// The result as BattleState_StageEnd keeps it for a resend; the next start of the main scene sends it.
+	static void Complete(eFAILMATCH kind, object result)
+	{
+		Singleton<MatchManager>.Instance.SaveFailMatchComplete(kind, result);
+		GameFixture.Relogin();
+		GameFixture.Until(() => PlayerPrefs.GetString(MatchManager.c_SaveSendFailMatch) == "");
+	}
+
+	// J27: the colosseum ranks the other account that played the season; a round won against the CMatch team
+	// scores, gives the round's GP and puts the player first.
+	[Fact]
+	public void ColosseumRanksTheOtherAccountsAndAWonRoundMovesThePlayerUp()
+	{
+		GameServerStandIn.User rival = Rival("Arena");
+		lock (GameFixture.Server.Sync)
+		{
+			rival.ColoSeason = GameServerStandIn.Colosseum.Season(DateTime.UtcNow);
+			rival.ColoHighScore = rival.ColoScore = 500;
+			rival.ColoHighRound = 1;
+		}
+		NewPlayer();
+		OpenContent(MenuMain.instance, 2);
+		ColosseumManager colosseum = Singleton<ColosseumManager>.Instance;
+		GameFixture.Until(() => colosseum.MaxList == 1);
+		Assert.Equal("Arena", Util.GetStringTrimNull(colosseum.arRankList[0].strNickName));
+		Assert.Equal(0, colosseum.Rank);
+		Assert.Equal(40001, colosseum.Match);
+
+		MenuMain.instance.CurGameList.SendMessage("StartBtnClick");
+		StartBattle();
+		long gp = GameFixture.Player.GP;
+		Complete(eFAILMATCH.COLOSSEUM, new CS_ColosseumComplete { match_id = 40001, point = 2, lose_point = 1, score = 900, first_score = 300 });
+		Assert.Equal(gp + 100, GameFixture.Player.GP);
+
+		OpenContent(MenuMain.instance, 2);
+		GameFixture.Until(() => colosseum.MaxList == 2);
+		Assert.Equal(1, colosseum.Rank);
+		Assert.Equal(40002, colosseum.Match);
+		Assert.Equal(new[] { 900, 500 }, colosseum.arRankList.Take(2).Select(r => r.score));
+	}
+
+	// J29: the galaxy league puts the other account with a PVP team in the player's bracket; the match against
+	// its team wins the league (no one else is left), adds to the PVP score and ranks the player first.
+	[Fact]
+	public void GalaxyLeagueMatchesTheOtherAccountsTeamAndRanksTheWinner()
+	{
+		GameServerStandIn.User rival = Rival("Galaxy");
+		GivePvpTeam(rival);
+		NewPlayer();
+		OpenContent(MenuMain.instance, 3);
+		PVPLeagueManager league = Singleton<PVPLeagueManager>.Instance;
+		GameFixture.Until(() => league.SlotList[1].sid == rival.Handle);
+		Assert.Equal(16, league.NowStage);
+		Assert.Equal(-1, league.SlotList[2].sid);
+
+		GameListLEAGUEInfo info = null;
+		GameFixture.Until(() => (info = UnityEngine.Object.FindObjectOfType<GameListLEAGUEInfo>()) != null);
+		info.SendMessage("BattleStartBtnClick");
+		StartBattle();
+		Assert.Equal(PlayerAssetManager.c_nMaxGlobe - 1, SingletonBehaviour<PlayerAssetManager>.Instance.Globe);
+		Complete(eFAILMATCH.GALAXYMATCH, new CS_GalaxyMatchComplete { target_sid = rival.Handle, match_score = 900, first_score = 300, result = 1 });
+		Assert.True(league.LeagueComplete);
+		Assert.Equal(1, league.LeagueCompleteMsg.final_league);
+
+		OpenContent(MenuMain.instance, 3);
+		GameFixture.Until(() => league.NowStage == 1);
+		info = UnityEngine.Object.FindObjectOfType<GameListLEAGUEInfo>();
+		info.SendMessage("ShowPVPRankingBtnClick");
+		GameFixture.Until(() => league.UserRank == 1);
+		Assert.Equal(100, league.PVPScore);
+	}
+}
