@@ -580,7 +580,7 @@ public class GameListALLSTAR : GameList
 		if (flag)
 		{
 			Banner.setClose();
-			MenuMain.instance.AllStarRoomPanel.OpenForJoinRoom(RoomInfo);
+			MenuMain.instance.AllStarRoomPanel.OpenForJoinRoomSafe(RoomInfo);
 		}
 		else
 		{

@@ -46,6 +46,7 @@ namespace GameServerStandIn
 			Gacha.Register(this);
 			Colosseum.Register(this);
 			Galaxy.Register(this);
+			AllStar.Register(this);
 		}
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }

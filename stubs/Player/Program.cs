@@ -55,6 +55,7 @@ public static partial class Program
 		RegisterSceneContent();
 		RegisterMissionScenes();
 		RegisterCardManageContent();
+		RegisterModeContent();
 		PlayerLoop.RegisterScene("boot", BuildBootScene);
 		RegisterScenes();
 		RegisterPrefabs();

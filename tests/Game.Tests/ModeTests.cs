@@ -142,4 +142,39 @@ public class ModeTests
 		GameFixture.Until(() => league.UserRank == 1);
 		Assert.Equal(100, league.PVPScore);
 	}
+
+	// J28: a raid that another account created after a won match is listed; the player enters it, is given a free
+	// position and joins it with a card, which the room then holds.
+	[Fact]
+	public void AllStarRaidOfAnotherAccountIsJoined()
+	{
+		GameServerStandIn.User rival = Rival("Raider");
+		GameServerStandIn.AllStarRoom room;
+		lock (GameFixture.Server.Sync)
+		{
+			rival.Flags["_AS_OPEN"] = GameFixture.Server.Data.RMatchs.Keys.Min().ToString();
+			rival.Flags["_RaidLevel"] = "20";
+			room = GameServerStandIn.AllStar.Create(rival, rival.Cards[0], 0);
+		}
+		NewPlayer();
+		SingletonBehaviour<NetworkManager>.Instance.ReqAllStarList();
+		GameFixture.Until(() => MenuMain.instance.eGameContent == eCONTENT.ALLSTAR);
+		MenuAllStarRoomListItem item = null;
+		GameFixture.Until(() => (item = UnityEngine.Object.FindObjectOfType<MenuAllStarRoomListItem>()) != null);
+		Assert.Equal(room.Sid, item.RoomInfo.room_sid);
+		Assert.Equal(MenuAllStarRoomListItem.RoomState.NONE_JOIN, item.CurState);
+
+		item.SendMessage("ItemClick");
+		AllStarFormation formation = null;
+		GameFixture.Until(() => (formation = UnityEngine.Object.FindObjectOfType<AllStarFormation>()) != null && formation.EnterRoomInfo != null);
+		Assert.Equal(1, formation.EnterRoomInfo.my_reservation_index);
+		Assert.Equal(20, formation.EnterRoomInfo.raid_level);
+		InvenCard card = Inventory.Instance.GetCard(GameFixture.Player.Cards[0].iHandle);
+		var row = formation.m_CardListUI.gameObject.AddComponent<CardListUIContent>();
+		row.CardInfo = card;
+		formation.SendMessage("OnClickListContent", row);
+		formation.SendMessage("OnSelectCardConfirm");
+		GameFixture.Until(() => room.Slots.Count == 2);
+		Assert.Equal(card.Handle, room.Slots[1].Card.iHandle);
+	}
 }
