@@ -22,6 +22,12 @@ namespace GameServerStandIn
 		public bool Joined(User user) { return Slots.Values.Any(s => s.User == user); }
 	}
 
+	public partial class User
+	{
+		/// <summary>The powerful enemies found so far (the next one is the RMatch after them).</summary>
+		public int RaidTurn;
+	}
+
 	/// <summary>
 	/// The all-star raid (J28): CS_AllStarCreate, CS_AllStarList, CS_MyAllStar, CS_EnterRoom, CS_AllStarJoin,
 	/// CS_AllStarJoinCancel, CS_AllStarMatchStart, CS_AllStarReward, CS_AllStarGetReward. A won league match of an
@@ -77,13 +83,13 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>After a won league match (see the class): the powerful enemy's flags, unless one is waiting or a room is open.</summary>
-		public static void AfterWin(Session s, Match match, int wins)
+		public static void AfterWin(Session s, Match match)
 		{
 			User user = s.User;
 			List<RMatch> raids = s.Server.Data.RMatchs.Values.OrderBy(r => r.match_id).ToList();
 			if (raids.Count == 0 || user.Flags.ContainsKey("_AS_OPEN") || MyRoom(user) != null)
 				return;
-			SendFlag(s, "_AS_OPEN", raids[wins % raids.Count].match_id.ToString());
+			SendFlag(s, "_AS_OPEN", raids[user.RaidTurn++ % raids.Count].match_id.ToString());
 			SendFlag(s, "_RaidLevel", user.HomeLv.ToString());
 			if (match is HMatch)
 				SendFlag(s, "_HERO_OPEN", "1");
@@ -253,18 +259,25 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The result of the creator's raid (CS_MatchComplete of the room's match, as the battle sends it): the room
-		/// is won or lost and the creator gets SC_ALLSTAR_MATCH_COMPLETE. False when the account has no such raid.
+		/// is won or lost, SC_ALLSTAR_MATCH_COMPLETE, then SC_MATCH_COMPLETE with the score (the raid's rewards are
+		/// the room's). False when the account has no such raid.
 		/// </summary>
-		public static bool Complete(Session s, int matchId, bool won)
+		public static bool Complete(Session s, CS_MatchComplete msg)
 		{
 			AllStarRoom room = MyRoom(s.User);
-			if (room == null || room.MatchId != matchId)
+			if (room == null || room.MatchId != msg.match_id)
 				return false;
-			room.Status = (byte)(won ? 2 : 3);
-			SC_AllStarMatchComplete reply = Wire.New<SC_AllStarMatchComplete>();
-			reply.room_sid = room.Sid;
-			reply.match_id = room.MatchId;
-			s.Send(MSG_COMMAND.SC_ALLSTAR_MATCH_COMPLETE, reply);
+			room.Status = (byte)(msg.point > msg.lose_point ? 2 : 3);
+			SC_AllStarMatchComplete done = Wire.New<SC_AllStarMatchComplete>();
+			done.room_sid = room.Sid;
+			done.match_id = room.MatchId;
+			s.Send(MSG_COMMAND.SC_ALLSTAR_MATCH_COMPLETE, done);
+			SC_MatchComplete reply = Wire.New<SC_MatchComplete>();
+			reply.match_id = msg.match_id;
+			reply.point = msg.point;
+			reply.lose_point = msg.lose_point;
+			reply.score = msg.score;
+			s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, reply);
 			return true;
 		}
 

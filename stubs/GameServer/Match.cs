@@ -195,6 +195,8 @@ namespace GameServerStandIn
 			MasterData data = s.Server.Data;
 			StartedMatch started = user.Started;
 			SC_MatchComplete reply = Wire.New<SC_MatchComplete>();
+			if (AllStar.Complete(s, msg))
+				return;
 			if (started == null || started.MatchId != msg.match_id) {
 				s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, reply);
 				return;
@@ -240,6 +242,8 @@ namespace GameServerStandIn
 			int[] points = null;
 			if (league != null && state.MatchStatus != LeagueWon)
 				changed.AddRange(PlayLeague(data, user, league, state, msg, out points));
+			if (league != null && msg.point > msg.lose_point)
+				AllStar.AfterWin(s, match);
 			if (league != null && !data.HChapters.ContainsKey(league.Key))
 				user.LeagueChapter = league.Key;
 			foreach (BasicMatch m in changed.Distinct()) {

@@ -55,9 +55,9 @@ public static partial class Program
 		RegisterSceneContent();
 		RegisterMissionScenes();
 		RegisterCardManageContent();
-		RegisterModeContent();
 		PlayerLoop.RegisterScene("boot", BuildBootScene);
 		RegisterScenes();
+		RegisterModeContent();
 		RegisterPrefabs();
 		Application.LoadLevel(firstScene);
 		PlayerLoop.Frame();

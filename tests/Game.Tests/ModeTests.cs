@@ -68,6 +68,9 @@ public class ModeTests
 	{
 		GameFixture.Until(() => MenuMain.instance.teamformationView != null && MenuMain.instance.teamformationView.IsOpen);
 		MenuMain.instance.teamformationView.SendMessage("StartBtnClick");
+		// A tap on each screen of a story told before the match.
+		for (GameFixture.Wait(0.5f); GameObject.Find("SE_TouchScreen") != null; GameFixture.Wait(0.5f))
+			GameObject.Find("SE_TouchScreen").SendMessage("ScreenTouch");
 		GameFixture.Until(() => SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene == eSCENE.BATTLE);
 	}
 
@@ -176,5 +179,39 @@ public class ModeTests
 		formation.SendMessage("OnSelectCardConfirm");
 		GameFixture.Until(() => room.Slots.Count == 2);
 		Assert.Equal(card.Handle, room.Slots[1].Card.iHandle);
+	}
+
+	// J28: a won league match finds a powerful enemy (the server's flags); the player places an ace against it
+	// and opens its raid room, which other accounts then see.
+	[Fact]
+	public void AWonMatchFindsAPowerfulEnemyWhoseRoomThePlayerOpens()
+	{
+		GameServerStandIn.User rival = Rival("Partner");
+		NewPlayer();
+		Singleton<FriendListManager>.Instance.ReqFriendList(true, null);
+		GameFixture.Until(() => Singleton<FriendListManager>.Instance.FriendList.Count > 0);
+		DBManager db = SingletonBehaviour<DBManager>.Instance;
+		MainBattleTeamFormationViewExt.SetViewSafe(MenuMain.instance.teamformationView, eCONTENT.NORMAL, eCHAPTER.NORMAL,
+			db.GetGameChapter(101, eCONTENT.NORMAL), db.GetGameMatch(10101), Singleton<FriendListManager>.Instance.FriendList[0]);
+		StartBattle();
+		Complete(eFAILMATCH.MATCH, new CS_MatchComplete { match_id = 10101, point = 2, lose_point = 0, score = 900, first_score = 300 });
+		FlagManager flags = Singleton<FlagManager>.Instance;
+		Assert.True(flags.IsAppearPowerfulEnemy);
+		Assert.Equal(db.GetGameMatch(flags.PowerfulEnemyMatchID) is RMatch, true);
+		Assert.Equal(PVPLeagueManager.c_nValidEnterLevel, flags.RaidLevel);
+
+		MenuMain.instance.SendMessage("StartAllStarMatchCreate");
+		GameFixture.Until(() => MenuMain.instance.AllStarRoomPanel != null && MenuMain.instance.AllStarRoomPanel.gameObject.activeSelf);
+		AllStarFormation formation = MenuMain.instance.AllStarRoomPanel.m_Formation;
+		var row = formation.m_CardListUI.gameObject.AddComponent<CardListUIContent>();
+		row.CardInfo = Singleton<TeamFormationManager>.Instance.GetFormation(1).Ace;
+		formation.SendMessage("OnClickListContent", row);
+		formation.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
+		GameFixture.Until(() => MenuMain.instance.teamformationView != null && MenuMain.instance.teamformationView.IsOpen);
+		MenuMain.instance.teamformationView.SendMessage("StartBtnClick");
+		GameFixture.Until(() => Singleton<MatchManager>.Instance.MyAllStarRoomInfo.IsExist);
+		Assert.False(flags.IsAppearPowerfulEnemy);
+		lock (GameFixture.Server.Sync)
+			Assert.Equal(row.CardInfo.Handle, GameServerStandIn.AllStar.MyRoom(GameFixture.Player).Slots.Single().Value.Card.iHandle);
 	}
 }
