@@ -1913,7 +1913,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
             Singleton<MatchManager>.Instance.dicAllStarRoomInfo.Add(roomInfo.room_sid, roomInfo);
         }
 
-        if (MenuMain.instance != null && MenuMain.instance.CurPage == eMAINPAGE.MAIN) {
+        if (MenuMain.instance != null && MenuMain.instance.CurPage == eMAINPAGE.BATTLE) {
             if (MenuMain.instance.eGameContent == eCONTENT.NOTHING)
                 MenuMain.instance.SetGameList(eCONTENT.ALLSTAR);
             else if (MenuMain.instance.eGameContent == eCONTENT.ALLSTAR) {

@@ -160,11 +160,14 @@ public class ModeTests
 			room = GameServerStandIn.AllStar.Create(rival, rival.Cards[0], 0);
 		}
 		NewPlayer();
+		// The BATTLE page without a list open (a match before opens its list on return), as GameMenuALLSTAR asks.
+		MenuMain.instance.SendMessage("LeftArrowClick");
+		for (int i = 0; i < 3 && MenuMain.instance.eGameContent != eCONTENT.NOTHING; i++, GameFixture.Wait(1f))
+			MenuMain.instance.CurGameList.SendMessage("AppBackButtonClick");
 		SingletonBehaviour<NetworkManager>.Instance.ReqAllStarList();
 		GameFixture.Until(() => MenuMain.instance.eGameContent == eCONTENT.ALLSTAR);
 		MenuAllStarRoomListItem item = null;
-		GameFixture.Until(() => (item = UnityEngine.Object.FindObjectOfType<MenuAllStarRoomListItem>()) != null);
-		Assert.Equal(room.Sid, item.RoomInfo.room_sid);
+		GameFixture.Until(() => (item = UnityEngine.Object.FindObjectsOfType(typeof(MenuAllStarRoomListItem)).Cast<MenuAllStarRoomListItem>().FirstOrDefault(i => i.RoomInfo.room_sid == room.Sid)) != null);
 		Assert.Equal(MenuAllStarRoomListItem.RoomState.NONE_JOIN, item.CurState);
 
 		item.SendMessage("ItemClick");
