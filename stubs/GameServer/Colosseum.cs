@@ -109,7 +109,7 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// SC_COLOSSEUM_REMAIN_COUNT (the season's time left), then SC_COLOSSEUM_INFO: the run, the first page of
-		/// the ranking, the count ranked (max_list) and, as the friend ranking, every ranked account.
+		/// the ranking, the count ranked (max_list) and the friend ranking (the account and its friends who scored).
 		/// </summary>
 		static void OnInfo(Session s, CS_ColosseumInfo msg)
 		{
@@ -132,8 +132,9 @@ namespace GameServerStandIn
 			reply.max_list = ranking.Count;
 			reply.Rank = Page(s.Server, ranking, 0);
 			reply.reward_type = user.ColoPrevScore > 0 && !user.ColoPrevRewarded ? 1 : 0;
-			reply.friend_rank_count = ranking.Count;
-			s.Send(MSG_COMMAND.SC_COLOSSEUM_INFO, reply, ranking.Select((u, i) => Row(s.Server, u, i + 1)));
+			List<User> friends = ranking.Where(u => u == user || user.Friends.Contains(u.Handle)).ToList();
+			reply.friend_rank_count = friends.Count;
+			s.Send(MSG_COMMAND.SC_COLOSSEUM_INFO, reply, friends.Select(u => Row(s.Server, u, ranking.IndexOf(u) + 1)));
 		}
 
 		/// <summary>A page of the season's ranking (the page asked, or the last one).</summary>
@@ -209,8 +210,9 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// The started round's result (match_id -1 for another or none): a win adds the score to the run, gives
-		/// the round's GP (match_reward) and opens the next round; the run's best goes to the ranking.
+		/// The started round's result (match_id -1 for another or none): the round's exp to the account
+		/// (match_player_exp) and to the cards of the team played (match_exp); a win adds the score to the run,
+		/// gives the round's GP (match_reward) and opens the next round; the run's best goes to the ranking.
 		/// </summary>
 		static void OnComplete(Session s, CS_ColosseumComplete msg)
 		{
@@ -223,6 +225,13 @@ namespace GameServerStandIn
 			}
 			user.ColoStarted = 0;
 			CMatch round = s.Server.Data.CMatchs[msg.match_id];
+			MatchPlay.GrantUserExp(s, user, s.Server.Data, round.match_player_exp);
+			Team team;
+			if (user.Teams.TryGetValue(msg.team_id, out team))
+				foreach (long handle in team.iCardHandle.Where(h => h != 0))
+					MatchPlay.GrantCardExp(s, user, s.Server.Data, handle, round.match_exp);
+			reply.get_exp = (ushort)round.match_exp;
+			reply.get_player_exp = (ushort)round.match_player_exp;
 			if (msg.point > msg.lose_point) {
 				user.ColoScore += msg.score;
 				user.ColoHighScore = Math.Max(user.ColoHighScore, user.ColoScore);

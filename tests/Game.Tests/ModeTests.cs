@@ -43,7 +43,6 @@ public class ModeTests
 	// A new player in the main scene at home level 10, where the colosseum and the league open.
 	static void NewPlayer()
 	{
-		var log = new System.IO.StreamWriter("/tmp/modes-test.log") { AutoFlush = true }; Console.SetError(log); GameServerStandIn.Server.Log = l => log.WriteLine("[S] " + l);
 		GameFixture.NewAccount();
 		GameFixture.EnterMain();
 		lock (GameFixture.Server.Sync)
