@@ -375,7 +375,7 @@ namespace GameServerStandIn
 			}
 		}
 
-		internal static void GrantCardExp(Session s, User user, MasterData data, long handle, int exp)
+		public static void GrantCardExp(Session s, User user, MasterData data, long handle, int exp)
 		{
 			int index = user.Cards.FindIndex(c => c.iHandle == handle);
 			if (index < 0)

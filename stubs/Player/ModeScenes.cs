@@ -1,5 +1,5 @@
 // Stand-in for the content of the other modes' screens (what their Unity scenes and prefabs hold): the all-star
-// room rows, the all-star sub-scene's card list and its formation's slots.
+// room rows and the all-star sub-scene's formation slots.
 using UnityEngine;
 
 public static partial class Program
@@ -9,9 +9,7 @@ public static partial class Program
 		foreach (var entry in new (string, int)[]
 		{
 			("MenuAllStarRoomListItem.m_JoinSlots", 10),   // the raid team's ten positions
-			("CardListUI.m_CardContentList", 15),          // a page of cards, as in the card screens
 			("AllStarRoomPanel.m_TwAlphaObjList", 1),
-			("BasicStatDisplayBehaviour.m_GuideGauges", 1), // the card popup's gauge, as in the card screens
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		PlayerLoop.RegisterScene("allstar", () =>
