@@ -62,6 +62,15 @@ public class ModeTests
 		UICamera.Tap(menu.gameContents.transform.Find("ContentButton_" + button).gameObject);
 	}
 
+	// The BATTLE page without a list open (a match played before opens its list on the return), where the raid
+	// list shows as GameMenuALLSTAR asks for it.
+	static void BattlePage()
+	{
+		MenuMain.instance.SendMessage("LeftArrowClick");
+		for (int i = 0; i < 3 && MenuMain.instance.eGameContent != eCONTENT.NOTHING; i++, GameFixture.Wait(1f))
+			MenuMain.instance.CurGameList.SendMessage("AppBackButtonClick");
+	}
+
 	// The start button of the team preview, then the battle scene that it loads.
 	static void StartBattle()
 	{
@@ -159,10 +168,7 @@ public class ModeTests
 			room = GameServerStandIn.AllStar.Create(rival, rival.Cards[0], 0);
 		}
 		NewPlayer();
-		// The BATTLE page without a list open (a match before opens its list on return), as GameMenuALLSTAR asks.
-		MenuMain.instance.SendMessage("LeftArrowClick");
-		for (int i = 0; i < 3 && MenuMain.instance.eGameContent != eCONTENT.NOTHING; i++, GameFixture.Wait(1f))
-			MenuMain.instance.CurGameList.SendMessage("AppBackButtonClick");
+		BattlePage();
 		SingletonBehaviour<NetworkManager>.Instance.ReqAllStarList();
 		GameFixture.Until(() => MenuMain.instance.eGameContent == eCONTENT.ALLSTAR);
 		MenuAllStarRoomListItem item = null;
@@ -215,5 +221,38 @@ public class ModeTests
 		Assert.False(flags.IsAppearPowerfulEnemy);
 		lock (GameFixture.Server.Sync)
 			Assert.Equal(row.CardInfo.Handle, GameServerStandIn.AllStar.MyRoom(GameFixture.Player).Slots.Single().Value.Card.iHandle);
+	}
+
+	// J28: the creator of a raid plays it from the raid list's match button with the cards that joined; its
+	// result (the battle's CS_MatchComplete of the raid) wins the room and clears the player's open room.
+	[Fact]
+	public void TheCreatorPlaysItsRaidWithTheCardsJoined()
+	{
+		GameServerStandIn.User ally = Rival("Ally");
+		NewPlayer();
+		GameServerStandIn.AllStarRoom room;
+		lock (GameFixture.Server.Sync)
+		{
+			GameServerStandIn.User player = GameFixture.Player;
+			player.Flags["_AS_OPEN"] = GameFixture.Server.Data.RMatchs.Keys.Min().ToString();
+			room = GameServerStandIn.AllStar.Create(player, player.Cards[0], 0);
+			player.Flags.Clear();
+			room.Slots[3] = (ally, ally.Cards[0]);
+		}
+		// The BATTLE page's buttons ask for the raid and the colosseum (MatchButtonInfo's Reset); the return from
+		// a raid (an RMatch) opens the colosseum's info.
+		BattlePage();
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_ColosseumInfo());
+		Singleton<MatchManager>.Instance.Send_CS_MyAllStar(null);
+		GameFixture.Until(() => Singleton<MatchManager>.Instance.MyAllStarRoomInfo.IsExist);
+		SingletonBehaviour<NetworkManager>.Instance.ReqAllStarList();
+		GameFixture.Until(() => MenuMain.instance.eGameContent == eCONTENT.ALLSTAR);
+		((GameListALLSTAR)MenuMain.instance.CurGameList).OnClickMatchBtn();
+		StartBattle();
+		Assert.Equal(room.MatchId, Singleton<BattleInfo>.Instance.BattleMatch.match_id);
+
+		Complete(eFAILMATCH.MATCH, new CS_MatchComplete { match_id = room.MatchId, point = 3, lose_point = 1, score = 900, first_score = 300 });
+		Assert.Equal(2, room.Status);
+		Assert.False(Singleton<MatchManager>.Instance.MyAllStarRoomInfo.IsExist);
 	}
 }
