@@ -40,6 +40,15 @@ public class ModeTests
 		}
 	}
 
+	// The only other account with a PVP team (the earlier tests' accounts keep none), so it is the player's rival.
+	static void OnlyPvpRival(GameServerStandIn.User rival)
+	{
+		lock (GameFixture.Server.Sync)
+			foreach (GameServerStandIn.User user in GameFixture.Server.Accounts.All)
+				user.Teams.Remove(PVPLeagueManager.c_nPVPTeamIndex - 1);
+		GivePvpTeam(rival);
+	}
+
 	// A new player in the main scene at home level 10, where the colosseum and the league open.
 	static void NewPlayer()
 	{
@@ -129,7 +138,7 @@ public class ModeTests
 	public void GalaxyLeagueMatchesTheOtherAccountsTeamAndRanksTheWinner()
 	{
 		GameServerStandIn.User rival = Rival("Galaxy");
-		GivePvpTeam(rival);
+		OnlyPvpRival(rival);
 		NewPlayer();
 		OpenContent(MenuMain.instance, 3);
 		PVPLeagueManager league = Singleton<PVPLeagueManager>.Instance;
@@ -152,6 +161,27 @@ public class ModeTests
 		info.SendMessage("ShowPVPRankingBtnClick");
 		GameFixture.Until(() => league.UserRank == 1);
 		Assert.Equal(100, league.PVPScore);
+	}
+
+	// J29: a lost galaxy match puts the player out of the league with no score, and the rival's team, which won
+	// while away, has its away win and gold waiting.
+	[Fact]
+	public void ALostGalaxyMatchEndsTheLeagueAndGivesTheRivalAnAwayWin()
+	{
+		GameServerStandIn.User rival = Rival("Keeper");
+		OnlyPvpRival(rival);
+		NewPlayer();
+		OpenContent(MenuMain.instance, 3);
+		PVPLeagueManager league = Singleton<PVPLeagueManager>.Instance;
+		GameFixture.Until(() => league.SlotList[1].sid == rival.Handle);
+		GameListLEAGUEInfo info = null;
+		GameFixture.Until(() => (info = UnityEngine.Object.FindObjectOfType<GameListLEAGUEInfo>()) != null);
+		info.SendMessage("BattleStartBtnClick");
+		StartBattle();
+		Complete(eFAILMATCH.GALAXYMATCH, new CS_GalaxyMatchComplete { target_sid = rival.Handle, match_score = 400, first_score = 100, result = 2 });
+		Assert.Equal(16, league.LeagueCompleteMsg.final_league);
+		Assert.Equal(0, league.LeagueCompleteMsg.earn_score);
+		Assert.Equal((1, GameServerStandIn.Galaxy.AwayWinGold), (rival.AwayWins, rival.AwayGold));
 	}
 
 	// J28: a raid that another account created after a won match is listed; the player enters it, is given a free
