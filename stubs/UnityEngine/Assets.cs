@@ -60,8 +60,14 @@ namespace UnityEngine
 			}
 			byte[] main = new byte[bytes.Length - 8];
 			Array.Copy(bytes, 8, main, 0, main.Length);
-			// A bundle with nothing after its header is blank art: a prefab placeholder.
-			return new AssetBundle { mainAsset = main.Length == 0 ? new GameObject("blank art", true, true, null) : new TextAsset(main) };
+			// A bundle with nothing after its header is blank art: a prefab placeholder; a PNG image is a texture.
+			if (main.Length == 0) return new AssetBundle { mainAsset = new GameObject("blank art", true, true, null) };
+			if (main.Length > 24 && Encoding.ASCII.GetString(main, 1, 3) == "PNG")
+				return new AssetBundle { mainAsset = new Texture2D(BigEndian(main, 16), BigEndian(main, 20)) };
+			return new AssetBundle { mainAsset = new TextAsset(main) };
+		}
+
+		static int BigEndian(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3];
 		}
 
 		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)

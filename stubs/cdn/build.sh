@@ -51,5 +51,13 @@ for id in $(sed -n 's/.*Ch_Image_ID="\([^"]*\)".*/\1/p' "$db/Characters.xml" | s
 done
 name=$(const strZipFileName)
 (cd "$tmp/art" && zip -qX "$base/${name/\{0\}/1}" *)
+
+# the full-size card pictures that CDownloadTexture fetches from the card-art host: a blank 1x1 PNG each
+cdt="$root/src/CDownloadTexture.cs"
+high="$www/$(sed -n 's/.*UpdateURL = "http:\/\/[^/]*\/\([^"]*\)".*/\1/p' "$cdt")$(sed -n 's/.*DeviceURL = "\([^"]*\)".*/\1/p' "$cdt")"
+mkdir -p "$high"
+for f in "$tmp"/art/*_CS; do
+  { printf 'UnityWeb'; echo iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg== | base64 -d; } > "$high/$(basename "$f").scab"
+done
 rm -rf "$tmp"
 echo "CDN built in $www ($(echo $tables | wc -w) tables)"

@@ -170,6 +170,10 @@ public class CardTests
 		Assert.Equal(string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_ch_level"), 1), info.m_CurLvLabel.text);
 		Assert.Equal(NumValCalculator.CalcPOW(1, card.CharInfo), card.POW);
 		info.SendMessage("OnClickPlayVoiceBtn");
+		// The full-size view fetches the card's picture from the card-art host.
+		info.SendMessage("OnClickFullSizeCard");
+		GameFixture.Until(() => info.m_FullSizeCard.m_HighImgTexture.enabled);
+		info.SendMessage("OnClickFullSizeCard");
 		info.SendMessage("OnClickFavoriteBtn");
 		GameFixture.Until(() => card.Favorite == 1);
 		lock (GameFixture.Server.Sync)
