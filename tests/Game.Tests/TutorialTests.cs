@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,8 +25,50 @@ public class TutorialTests
 		prompt.SendMessage(button);
 	}
 
-	// J37: a new player picks the starter team, taps through the first talk, skips the rest of it up to the
-	// event match; resumed at the last save point, the tutorial runs to its end, and the next login leaves it off.
+	// The command that the event match's step points at (the kick-off pass, the skill, the attack), else the
+	// attack, and the shot once the explanations are over.
+	static string[] PointedCommands()
+	{
+		switch ((eTutorialStep)Tutorial.m_CurrentStep)
+		{
+			case eTutorialStep.STEP_EVENTMATCH3_1: return new[] { "CommandPass" };
+			case eTutorialStep.STEP_EVENTMATCH4_1: case eTutorialStep.STEP_EVENTMATCH6_7: return new[] { "CommandSkill" };
+			case eTutorialStep.STEP_EVENTMATCH7: return new[] { "CommandShoot", "CommandAttack", "CommandPass", "CommandWait" };
+			default: return new[] { "CommandAttack", "CommandShoot", "CommandPass", "CommandWait" };
+		}
+	}
+
+	// The event match as the player follows it to its end: each talk tapped on, the skill's use popup confirmed,
+	// the pointed command taken when the command menu has come in.
+	static void PlayEventMatch()
+	{
+		for (int frame = 0; BattleSceneManager.Instance.m_CurrentBattleState != eSTATE_BATTLESCENE.STATE_STAGEEND; frame++)
+		{
+			Assert.True(frame < 30 * 600, "the event match stayed at " + (eTutorialStep)Tutorial.m_CurrentStep);
+			GameObject touch = Tutorial.GetObject("TT_TouchScreen");
+			Transform use = PopupPanelManager.Instance.TransformSkillInfoUse;
+			if (frame % 15 == 0 && touch != null)
+				UICamera.Tap(touch);
+			else if (frame % 15 == 0 && use.gameObject.activeInHierarchy && use.GetComponent<SkillInfoPopupBehaviour>() != null)
+				use.SendMessage("OnClickUseBtn");
+			else if (CommandPanelManager.Instance.IsEnableCommand())
+				foreach (string name in PointedCommands())
+				{
+					Transform command = CommandPanelManager.Instance.ParentCommand.Find(name);
+					if (command.gameObject.activeSelf && !command.GetComponent<TweenPosition>().enabled && command.Find("BattleCommandBtn/Enable").gameObject.activeSelf)
+					{
+						UICamera.Tap(command.Find("BattleCommandBtn").gameObject);
+						break;
+					}
+				}
+			PlayerLoop.Frame();
+		}
+	}
+
+	// J37: a new player picks the starter team, taps through the first talk, skips the rest of it, plays the
+	// event match as its steps point, skips the talk after it, then sets a card in the formation as pointed.
+	// The second match, enchant, the matches, managers, missions and gacha are jumped over: resumed at the last
+	// save point, the tutorial runs to its end, and the next login leaves it off.
 	[Fact]
 	public void NewPlayerTapsThroughTheTutorialToItsEnd()
 	{
@@ -48,6 +91,38 @@ public class TutorialTests
 		Tap("TT_SkipStep");
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_TALK50));
 		Assert.Null(Tutorial.GetObject("TT_SkipStep"));
+
+		Tap("TT_TouchScreen");
+		GameFixture.Until(() => Application.loadedLevelName == "Battle" && Tutorial.IsState(eTutorialStep.STEP_EVENTMATCH1_1));
+		PlayEventMatch();
+		Assert.Equal(eSTAGERESULT.WIN, BattlePlayManager.Instance.StageResult);
+		// Home, as the result's home button loads the main scene: the talk after the event match, which may be skipped.
+		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.MAIN);
+		GameFixture.Until(() => Application.loadedLevelName == "main" && MenuMain.instance != null && Tutorial.IsState(eTutorialStep.STEP_TALK_2_1));
+		Tap("TT_SkipStep");
+		for (int i = 0; i < 4; i++)
+			Tap("TT_TouchScreen");
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_FORMAION4));
+
+		// Formation: the card menu, its formation tab, a card of the list tapped, then a slot for it, and back.
+		MenuMain.instance.SendMessage("OnClickCardManage");
+		Tap("TT_TouchScreen");
+		MenuMain.instance.CardManageSubMenu.SendMessage("FormationBtnClick");
+		GameFixture.Until(() => CardManageMain.Instance != null && CardManageMain.Instance.gameObject.activeInHierarchy);
+		GameFixture.Wait(1f);
+		Tap("TT_TouchScreen");
+		CardManageMain main = CardManageMain.Instance;
+		TeamFormation team = Singleton<TeamFormationManager>.Instance.GetFormation(1);
+		CardListUIContent card = main.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && !team.HasCard(c.CardInfo));
+		UICamera.Tap(card.gameObject);
+		for (int i = 0; i < 5; i++)
+			Tap("TT_TouchScreen");
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_FORMAION14));
+		FormationUIContent slot = main.m_FormationTap.GetComponentsInChildren<FormationUIContent>().First(c => c.IsFocused);
+		main.m_FormationTap.SendMessage("OnClickContent", slot.gameObject);
+		Assert.True(team.HasCard(card.CardInfo));
+		main.OnClickPrevSceneBtn();
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MATCH1);
 
 		// After the scout (STEP_GACHA8) the tutorial saves at its last talk.
 		LogInAtSavedStep((int)eTutorialStep.STEP_END_TUTORIAL1, "OnClick1stBtn");
