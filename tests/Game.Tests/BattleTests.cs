@@ -112,16 +112,19 @@ public class BattleTests
 		}
 	}
 
-	// Until the match reaches the state; the player taps a command whenever the menu has come in (the skill, the
-	// shot, the attack or steal, the pass or block, or waiting: the first one enabled), or leaves it to the auto
-	// AI. Gives the number of commands taken.
+	// Until the match reaches the state; the player confirms the skill's use popup, and taps a command whenever the
+	// menu has come in (the skill, the shot, the attack or steal, the pass or block, or waiting: the first one
+	// enabled), or leaves it to the auto AI. Gives the number of commands taken.
 	static int Play(bool byCommands, eSTATE_BATTLESCENE state = eSTATE_BATTLESCENE.STATE_STAGEEND)
 	{
 		int taken = 0;
 		PlayUntil(() =>
 		{
 			CommandPanelManager commands = CommandPanelManager.Instance;
-			if (byCommands && commands.IsEnableCommand())
+			Transform use = PopupPanelManager.Instance.TransformSkillInfoUse;
+			if (byCommands && use.gameObject.activeInHierarchy && use.GetComponent<SkillInfoPopupBehaviour>() != null)
+				use.SendMessage("OnClickUseBtn");
+			else if (byCommands && commands.IsEnableCommand())
 				foreach (string name in new[] { "CommandSkill", "CommandShoot", "CommandAttack", "CommandPass", "CommandWait" })
 				{
 					Transform command = commands.ParentCommand.Find(name);
