@@ -16,8 +16,22 @@ public static partial class Program
 		// The card thumbnails of the team preview (MainBattleTeamFormationView) and the battle's result popups.
 		PlayerLoop.RegisterPrefab("Prefab/Main/CardThumb", go => go.AddComponent<MenuCardThumb>());
 		PlayerLoop.RegisterPrefab("Prefab/Main/CardThumbFriend", go => go.AddComponent<MenuCardThumbFriend>());
-		PlayerLoop.RegisterPrefab("Prefab/Battle_New/BattleClearPopup", go => go.AddComponent<BattleClearPopup>());
+		PlayerLoop.RegisterPrefab("Prefab/Battle_New/BattleClearPopup", BuildClearPopup);
 		PlayerLoop.RegisterPrefab("Prefab/Battle_New/BattleLosePopup", go => go.AddComponent<BattleLosePopup>());
+	}
+
+	// The clear popup: its five reward boxes' flashes fade in and out on their own object (EndFadeIn).
+	static void BuildClearPopup(GameObject go)
+	{
+		BattleClearPopup popup = go.AddComponent<BattleClearPopup>();
+		for (int i = 0; i < 5; i++)
+		{
+			CFadeInOut flash = popup.ParentClearPopup.Find("Box" + i + "/BoxFlash").gameObject.AddComponent<CFadeInOut>();
+			UnityEngine.Object.DestroyImmediate(flash.FadeIn.gameObject);
+			UnityEngine.Object.DestroyImmediate(flash.FadeOut.gameObject);
+			flash.FadeIn = flash.gameObject.AddComponent<TweenAlpha>();
+			flash.FadeOut = flash.gameObject.AddComponent<TweenAlpha>();
+		}
 	}
 
 	// A collider-less NGUI button on the script's own object that calls the script's method when tapped.
