@@ -83,7 +83,10 @@ public class GameFixture
 	// Back to the title, which logs the player in again by itself, so that the client reads the account afresh.
 	public static void Relogin()
 	{
-		// Once the requests on the way are answered, as a player who goes back to the title waits for them.
+		// Once the scene has started (a main scene that starts after the reset sends its notice request, which
+		// reconnects without a login) and the requests on the way are answered, as a player who goes back to the
+		// title waits for them.
+		Wait(0.1f);
 		Until(() => SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
 		SingletonBehaviour<NetworkManager>.Instance.Initialize();
 		MenuMain first = MenuMain.instance;
@@ -96,7 +99,8 @@ public class GameFixture
 	// by the title itself.
 	public static void ToTitle()
 	{
-		// Once the requests on the way are answered, as a player who goes back to the title waits for them.
+		// Once the scene has started and the requests on the way are answered (see Relogin).
+		Wait(0.1f);
 		Until(() => SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
 		SingletonBehaviour<NetworkManager>.Instance.Initialize();
 		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.LOGIN);
