@@ -115,7 +115,7 @@ public class BattleTests
 	// Until the match reaches the state; the player taps a command whenever the menu has come in (the skill, the
 	// shot, the attack or steal, the pass or block, or waiting: the first one enabled), or leaves it to the auto
 	// AI. Gives the number of commands taken.
-	static int Play(bool byCommands, eSTATE_BATTLESCENE state = eSTATE_BATTLESCENE.STATE_STAGEEND)
+	internal static int Play(bool byCommands, eSTATE_BATTLESCENE state = eSTATE_BATTLESCENE.STATE_STAGEEND)
 	{
 		int taken = 0;
 		PlayUntil(() =>

@@ -163,27 +163,58 @@ public class MatchTests
 		GameFixture.Until(() => Singleton<MatchManager>.Instance.GetSpecialMatchInfo(30101)?.match.MatchStatus == GameServerStandIn.MatchPlay.Locked);
 	}
 
-	// J26: a result that could not be sent is kept and sent at the next start of the main scene; the server
-	// grants the match (exp, gold, the reward cards of the goals, its missions, the next match opens) and the client clears it;
-	// the same result again gets the empty answer and grants nothing more.
+	// J26: a league match picked from the list with a partner and won by the player's commands: its result goes
+	// to the server, which grants the match (exp, gold, the reward cards of the goals, its missions, the next match
+	// opens); the result and clear popups show it and home returns to the main scene. The same result, kept as
+	// unsent and sent again at the next start, gets the empty answer and grants nothing more.
 	[Fact]
-	public void ALostResultIsSentAgainAtTheNextStart()
+	public void APlayedMatchIsGrantedAndHomeReturnsToMain()
 	{
 		NewPlayer();
+		lock (GameFixture.Server.Sync)
+			for (int i = 0; i < GameFixture.Player.Cards.Count; i++)
+			{
+				BasicCard card = GameFixture.Player.Cards[i];
+				card.iLv = 40;
+				GameFixture.Player.Cards[i] = card;
+			}
+		GameFixture.Relogin();
+		MenuMain menu = MenuMain.instance;
 		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
 		long gold = asset.AssetInfo.Gold;
-		CS_MatchComplete result = PlayWithLostResult(10101, 2, 1);
-		int rewardCard = Singleton<BattleInfo>.Instance.GetRewardID(1);
+		GameList list = OpenContent(menu, 0);
+		Shown<MenuChapterListItem>(list)[0].SendMessage("ItemClick");
+		GameFixture.Until(() => Shown<MenuMatchListItem>(list).Length == 3);
+		Shown<MenuMatchListItem>(list)[0].SendMessage("ItemClick");
+		GameFixture.Until(() => menu.FriendListPanel != null && menu.FriendListPanel.gameObject.activeSelf);
+		Shown<MenuFriendListItem>(menu.FriendListPanel)[0].SendMessage("FriendClick");
+		GameFixture.Until(() => menu.teamformationView != null && menu.teamformationView.IsOpen);
+		Start(menu.teamformationView);
+		GameFixture.Until(() => BattleSceneManager.Instance != null);
+
+		Assert.True(BattleTests.Play(true) > 0);
+		Assert.Equal(eSTAGERESULT.WIN, BattlePlayManager.Instance.StageResult);
+		GameFixture.Wait(1f);
+		GameFixture.Until(() => PlayerPrefs.GetString(MatchManager.c_SaveSendFailMatch) == "");
+		Assert.Equal(200, Singleton<BattleInfo>.Instance.GoldGained);
+		PopupPanelManager.Instance.TransformResult.SendMessage("CloseBtnClick");
+		BattleClearPopup clear = UnityEngine.Object.FindObjectOfType<BattleClearPopup>();
+		// A tap a second on the clear popup: its counts, then its reward boxes, then home.
+		GameFixture.Until(() =>
+		{
+			if (Time.frameCount % 30 == 0 && Application.loadedLevelName == "Battle")
+				clear.SendMessage("AlphaClearPopupBtnClick");
+			return Application.loadedLevelName == "main";
+		});
 		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
 		Assert.Equal(50u, asset.AssetInfo.HomeExp);
 		Assert.Equal(eACHIEVEMENT.WIN, Singleton<MatchManager>.Instance.GetMatchInfo(10101).MatchStatus);
-		// Its missions (Missions 10101): a goal and a win done, a two-goal margin not.
-		Assert.Equal(new byte[] { 1, 1, 0 }, Singleton<MatchManager>.Instance.GetMatchInfo(10101).sMission.MissionStatus);
+		// Its missions (Missions 10101): the win done.
+		Assert.Equal(1, Singleton<MatchManager>.Instance.GetMatchInfo(10101).sMission.MissionStatus[1]);
 		Assert.Equal(GameServerStandIn.MatchPlay.ToPlay, Singleton<MatchManager>.Instance.GetMatchInfo(10102).MatchStatus);
 		Assert.Contains(31201, Singleton<Inventory>.Instance.Cards.Values.Select(c => c.CharInfo.Ch_ID));
-		Assert.Contains(rewardCard, Singleton<Inventory>.Instance.Cards.Values.Select(c => c.CharInfo.Ch_ID));
 
-		Singleton<MatchManager>.Instance.SaveFailMatchComplete(eFAILMATCH.MATCH, result);
+		Singleton<MatchManager>.Instance.SaveFailMatchComplete(eFAILMATCH.MATCH, new CS_MatchComplete { match_id = 10101, point = 3, score = 900 });
 		GameFixture.Relogin();
 		GameFixture.Until(() => PlayerPrefs.GetString(MatchManager.c_SaveSendFailMatch) == "");
 		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
