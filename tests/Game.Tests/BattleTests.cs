@@ -117,6 +117,8 @@ public class BattleTests
 	// enabled), or leaves it to the auto AI. Gives the number of commands taken.
 	internal static int Play(bool byCommands, eSTATE_BATTLESCENE state = eSTATE_BATTLESCENE.STATE_STAGEEND)
 	{
+		// The match's draws start from a known point, whatever ran before.
+		UnityEngine.Random.seed = 1;
 		int taken = 0;
 		PlayUntil(() =>
 		{

@@ -42,6 +42,8 @@ public class TutorialTests
 	// the pointed command taken when the command menu has come in.
 	static void PlayEventMatch()
 	{
+		// The match's draws start from a known point, whatever ran before.
+		UnityEngine.Random.seed = 1;
 		for (int frame = 0; BattleSceneManager.Instance.m_CurrentBattleState != eSTATE_BATTLESCENE.STATE_STAGEEND; frame++)
 		{
 			Assert.True(frame < 30 * 600, "the event match stayed at " + (eTutorialStep)Tutorial.m_CurrentStep);
