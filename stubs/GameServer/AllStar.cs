@@ -247,7 +247,7 @@ namespace GameServerStandIn
 				return;
 			}
 			user.Stamina.Value -= match.match_req_st;
-			Colosseum.SendSTSP(s);
+			Rewards.SendSTSP(s);
 			SC_AllStarMatchStart reply = Wire.New<SC_AllStarMatchStart>();
 			reply.room_sid = room.Sid;
 			reply.match_id = room.MatchId;

@@ -101,7 +101,7 @@ namespace GameServerStandIn
 			}
 			user.Gold += price;
 			user.GP += gp;
-			SendMoney(s);
+			Rewards.SendMoney(s);
 			SC_UpdateGP gpMsg = Wire.New<SC_UpdateGP>();
 			gpMsg.GP = user.GP;
 			s.Send(MSG_COMMAND.SC_UPDATE_GP, gpMsg);
@@ -148,7 +148,7 @@ namespace GameServerStandIn
 			foreach (BasicCard mat in mats)
 				Remove(s, mat);
 			user.Gold -= gold;
-			SendMoney(s);
+			Rewards.SendMoney(s);
 
 			int before = card.iExp;
 			card.iExp = Math.Min(card.iExp + exp, NumValCalculator.CalcReqExp(ch.Ch_MaxLv - 1, ch));
@@ -205,7 +205,7 @@ namespace GameServerStandIn
 			foreach (BasicCard mat in mats)
 				Remove(s, mat);
 			user.Gold -= recipe.Evol_Cost;
-			SendMoney(s);
+			Rewards.SendMoney(s);
 			SC_Evolution reply = Wire.New<SC_Evolution>();
 			reply.original_card = card;
 			reply.isnewcard = (byte)(user.Cards.Any(kept => kept.iId == recipe.Evol_Result) ? 0 : 1);
@@ -309,7 +309,7 @@ namespace GameServerStandIn
 			if (reply.result == 0) {
 				RemoveItem(s, mat);
 				user.Gold -= price;
-				SendMoney(s);
+				Rewards.SendMoney(s);
 				card.iItemExp[msg.slot] = Math.Min(maxExp, card.iItemExp[msg.slot] + s.Server.Data.Stones[mat.id].It_Base_Exp);
 				Update(s, card);
 			}
@@ -339,7 +339,7 @@ namespace GameServerStandIn
 				RemoveItem(s, item);
 			}
 			user.Gold += reply.get_gold;
-			SendMoney(s);
+			Rewards.SendMoney(s);
 			s.Send(MSG_COMMAND.SC_ITEM_SELL, reply);
 		}
 
@@ -389,13 +389,6 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_CARD, cardMsg);
 		}
 
-		static void SendMoney(Session s)
-		{
-			SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
-			money.gold = s.User.Gold;
-			money.stone = s.User.Stone;
-			s.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
-		}
 	}
 
 	public partial class MasterData

@@ -204,7 +204,7 @@ namespace GameServerStandIn
 			if (reply.match_id > 0) {
 				user.Spirit.Value -= Math.Min(round.match_req_bp, user.Spirit.Current);
 				user.ColoStarted = round.match_id;
-				SendSTSP(s);
+				Rewards.SendSTSP(s);
 			}
 			s.Send(MSG_COMMAND.SC_COLOSSEUM_START, reply);
 		}
@@ -243,17 +243,5 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_COLOSSEUM_COMPLETE, reply);
 		}
 
-		public static void SendSTSP(Session s)
-		{
-			User user = s.User;
-			SC_UpdateSTSP stsp = Wire.New<SC_UpdateSTSP>();
-			stsp.max_stamina = user.Stamina.Max;
-			stsp.stamina = user.Stamina.Current;
-			stsp.stamimna_remain_next_refill_time = user.Stamina.RemainMs;
-			stsp.max_spirit = user.Spirit.Max;
-			stsp.spirit = user.Spirit.Current;
-			stsp.spirit_remain_next_refill_time = user.Spirit.RemainMs;
-			s.Send(MSG_COMMAND.SC_UPDATE_STSP, stsp);
-		}
 	}
 }

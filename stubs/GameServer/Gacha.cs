@@ -88,7 +88,7 @@ namespace GameServerStandIn
 			switch ((CS_GachaType)msg.type) {
 			case CS_GachaType.REAL:
 				user.Stone -= GachaSceneTab.GachaCashCost * msg.count;
-				SendMoney(s);
+				Rewards.SendMoney(s);
 				user.GachaSavedPoint += SavedPointPerCard * msg.count;
 				SendSavedPoint(s);
 				break;
@@ -153,13 +153,6 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_GACHA, reply);
 		}
 
-		static void SendMoney(Session s)
-		{
-			SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
-			money.gold = s.User.Gold;
-			money.stone = s.User.Stone;
-			s.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
-		}
 
 		static void SendSavedPoint(Session s)
 		{
@@ -217,21 +210,14 @@ namespace GameServerStandIn
 				Draw(s, Pool(s.Server.Data, 0), Math.Clamp(value, 1, 10), 1);
 			else if (skill.Sk_Effect1 == (int)eSkEffect.GET_GOLD) {
 				user.Gold += value;
-				SendMoney(s);
+				Rewards.SendMoney(s);
 			}
 			else {
 				if (skill.Sk_Effect1 == (int)eSkEffect.GET_SP)
 					user.Spirit.Value = Math.Min(user.Spirit.Max, user.Spirit.Current + value);
 				else if (skill.Sk_Effect1 == (int)eSkEffect.GET_ST)
 					user.Stamina.Value = Math.Min(user.Stamina.Max, user.Stamina.Current + value);
-				SC_UpdateSTSP stsp = Wire.New<SC_UpdateSTSP>();
-				stsp.stamina = user.Stamina.Current;
-				stsp.max_stamina = user.Stamina.Max;
-				stsp.stamimna_remain_next_refill_time = user.Stamina.RemainMs;
-				stsp.spirit = user.Spirit.Current;
-				stsp.max_spirit = user.Spirit.Max;
-				stsp.spirit_remain_next_refill_time = user.Spirit.RemainMs;
-				s.Send(MSG_COMMAND.SC_UPDATE_STSP, stsp);
+				Rewards.SendSTSP(s);
 			}
 			user.ManagerReady[slot] = DateTime.UtcNow.AddSeconds(Math.Max(0, NumValCalculator.CalcSkillCoolTime(skill, level)));
 			SC_UseSkill reply = Wire.New<SC_UseSkill>();

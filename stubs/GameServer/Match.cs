@@ -156,7 +156,7 @@ namespace GameServerStandIn
 			user.Stamina.Value -= match.match_req_st;
 			if (match is SMatch)
 				user.SpecialPlays[match.match_id] = user.SpecialPlays.GetValueOrDefault(match.match_id) + 1;
-			SendSTSP(s, user);
+			Rewards.SendSTSP(s);
 
 			var started = new StartedMatch { MatchId = match.match_id, RewardCardLv = Math.Max(1, match.match_goal_reward_lv) };
 			Box box;
@@ -209,10 +209,7 @@ namespace GameServerStandIn
 
 			GrantUserExp(s, user, data, exp);
 			user.Gold += gold;
-			SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
-			money.gold = user.Gold;
-			money.stone = user.Stone;
-			s.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
+			Rewards.SendMoney(s);
 
 			Team team;
 			if (user.Teams.TryGetValue(msg.team_id, out team))
@@ -371,7 +368,7 @@ namespace GameServerStandIn
 				levelUp.prev_level = prevLevel;
 				levelUp.new_level = user.HomeLv;
 				s.Send(MSG_COMMAND.SC_USER_LEVEL_UP, levelUp);
-				SendSTSP(s, user);
+				Rewards.SendSTSP(s);
 			}
 		}
 
@@ -393,18 +390,6 @@ namespace GameServerStandIn
 			msg.max_exp = card.iMaxExp;
 			msg.current_level = card.iLv;
 			s.Send(MSG_COMMAND.SC_UPDATE_CARD_EXP, msg);
-		}
-
-		static void SendSTSP(Session s, User user)
-		{
-			SC_UpdateSTSP stsp = Wire.New<SC_UpdateSTSP>();
-			stsp.max_stamina = user.Stamina.Max;
-			stsp.stamina = user.Stamina.Current;
-			stsp.stamimna_remain_next_refill_time = user.Stamina.RemainMs;
-			stsp.max_spirit = user.Spirit.Max;
-			stsp.spirit = user.Spirit.Current;
-			stsp.spirit_remain_next_refill_time = user.Spirit.RemainMs;
-			s.Send(MSG_COMMAND.SC_UPDATE_STSP, stsp);
 		}
 
 		/// <summary>

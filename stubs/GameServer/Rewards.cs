@@ -47,10 +47,7 @@ namespace GameServerStandIn
 					user.Gold += value;
 				else
 					user.Stone += value;
-				SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
-				money.gold = user.Gold;
-				money.stone = user.Stone;
-				s.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
+				SendMoney(s);
 				break;
 			case eMissionRewardType.GP:
 				user.GP += value;
@@ -86,6 +83,29 @@ namespace GameServerStandIn
 				}
 				break;
 			}
+		}
+
+		/// <summary>The account's gold and crystals as they are now.</summary>
+		public static void SendMoney(Session s)
+		{
+			SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
+			money.gold = s.User.Gold;
+			money.stone = s.User.Stone;
+			s.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
+		}
+
+		/// <summary>The account's stamina and spirit as they are now.</summary>
+		public static void SendSTSP(Session s)
+		{
+			User user = s.User;
+			SC_UpdateSTSP stsp = Wire.New<SC_UpdateSTSP>();
+			stsp.max_stamina = user.Stamina.Max;
+			stsp.stamina = user.Stamina.Current;
+			stsp.stamimna_remain_next_refill_time = user.Stamina.RemainMs;
+			stsp.max_spirit = user.Spirit.Max;
+			stsp.spirit = user.Spirit.Current;
+			stsp.spirit_remain_next_refill_time = user.Spirit.RemainMs;
+			s.Send(MSG_COMMAND.SC_UPDATE_STSP, stsp);
 		}
 
 		public static BasicCard GiveCard(Session s, int characterId)

@@ -98,25 +98,6 @@ namespace GameServerStandIn
 			return true;
 		}
 
-		static void SendMoney(Session s, User user)
-		{
-			SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
-			money.gold = user.Gold;
-			money.stone = user.Stone;
-			s.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
-		}
-
-		static void SendSTSP(Session s, User user)
-		{
-			SC_UpdateSTSP st = Wire.New<SC_UpdateSTSP>();
-			st.max_stamina = user.Stamina.Max;
-			st.stamina = user.Stamina.Current;
-			st.stamimna_remain_next_refill_time = user.Stamina.RemainMs;
-			st.max_spirit = user.Spirit.Max;
-			st.spirit = user.Spirit.Current;
-			st.spirit_remain_next_refill_time = user.Spirit.RemainMs;
-			s.Send(MSG_COMMAND.SC_UPDATE_STSP, st);
-		}
 
 		/// <summary>Result 0 refilled, 1 already full, 2 crystals short (the client offers the crystal shop).</summary>
 		static int Refill(Session s, Meter meter)
@@ -127,8 +108,8 @@ namespace GameServerStandIn
 				return 2;
 			meter.Value = meter.Max;
 			meter.Since = DateTime.UtcNow;
-			SendMoney(s, s.User);
-			SendSTSP(s, s.User);
+			Rewards.SendMoney(s);
+			Rewards.SendSTSP(s);
 			return 0;
 		}
 
@@ -154,7 +135,7 @@ namespace GameServerStandIn
 			reply.result = user.MaxInven + InvenStep > MaxInven ? 1 : Pay(user, InvenPrice) ? 0 : 2;
 			if (reply.result == 0) {
 				user.MaxInven += InvenStep;
-				SendMoney(s, user);
+				Rewards.SendMoney(s);
 			}
 			reply.limit = user.MaxInven;
 			s.Send(MSG_COMMAND.SC_EXTEND_INVEN, reply);
@@ -170,7 +151,7 @@ namespace GameServerStandIn
 			reply.result = !s.Server.Data.Golds.TryGetValue(msg.id, out gold) ? 1 : Pay(user, gold.Gold_price) ? 0 : 2;
 			if (reply.result == 0) {
 				user.Gold += gold.Gold_number;
-				SendMoney(s, user);
+				Rewards.SendMoney(s);
 			}
 			s.Send(MSG_COMMAND.SC_BUY_GOLD, reply);
 		}
@@ -233,7 +214,7 @@ namespace GameServerStandIn
 				var package = s.Server.Data.Crystals.Values.FirstOrDefault(c => c.IsPackageItem);
 				if (item.IsNormalCashItem && package != null && !user.PackageBought)
 					reply.package = user.CashPackage = package.crystal_id;
-				SendMoney(s, user);
+				Rewards.SendMoney(s);
 				reply.result = 0;
 			}
 			s.Send(MSG_COMMAND.SC_BUY_STONE, reply);
