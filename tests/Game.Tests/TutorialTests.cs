@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class TutorialTests
+public partial class TutorialTests
 {
 	static TutorialManager Tutorial { get { return SingletonBehaviour<TutorialManager>.Instance; } }
 
