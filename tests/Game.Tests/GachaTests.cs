@@ -30,7 +30,7 @@ public class GachaTests
 
 	// A draw's performance tapped through to its finish popup, each new card's info popup closed, then the
 	// popup closed back to the panel; the drawn cards.
-	static List<InvenCard> PlayDraw(GachaScenePanel panel, int count, bool backToPanel = true)
+	internal static List<InvenCard> PlayDraw(GachaScenePanel panel, int count, bool backToPanel = true)
 	{
 		GachaPerformPage page = panel.m_PerformPage;
 		GachaFinishPopupBehaviour finish = page.m_GachaFinishPopup;

@@ -1,0 +1,37 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public partial class TutorialTests
+{
+	// J37, the scout: a new player resumed at its save point taps the pointed scout button, taps through the talk
+	// in the gacha, makes the pointed draw (the tutorial's own, paid by nothing), taps through its performance,
+	// closes its result and goes back as pointed; the tutorial saves at its last talk.
+	[Fact]
+	public void TutorialScoutDrawsOneCardThenSavesAtTheLastTalk()
+	{
+		GameFixture.NewAccount();
+		GameFixture.EnterMain();
+		LogInAtSavedStep((int)eTutorialStep.STEP_GACHA1, "OnClick1stBtn");
+		GameFixture.Wait(0.5f);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA1));
+		Assert.NotNull(Tutorial.GetObject("TT_Arrow"));
+		MenuMain.instance.SendMessage("OnClickGacha");
+		GameFixture.Until(() => GachaScenePanel.Instance != null && GachaScenePanel.Instance.gameObject.activeInHierarchy);
+		GameFixture.Wait(0.5f);
+		while (Tutorial.GetObject("TT_TouchScreen") != null)
+			Tap("TT_TouchScreen");
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA7));
+
+		GachaScenePanel panel = GachaScenePanel.Instance;
+		int cards = Singleton<Inventory>.Instance.Cards.Count;
+		panel.m_RareGachaTab.SendMessage("OnClickGo1Btn");
+		GachaTests.PlayDraw(panel, 1);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA10));
+		Assert.Equal(cards + 1, Singleton<Inventory>.Instance.Cards.Count);
+		Assert.Equal(0, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+		panel.OnClickPrevSceneBtn();
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_END_TUTORIAL1);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_END_TUTORIAL1));
+	}
+}
