@@ -74,9 +74,8 @@ public class GameFixture
 				Login.GiveStarter(Server.Accounts, user, user.DefaultCard = 1);
 			user.Tutorial = TutorialManager.c_nCompleteStep;
 		}
-		// The client's side of the tutorial's end.
-		if (TutorialManager.CreateInstance)
-			SingletonBehaviour<TutorialManager>.Instance.AllClearTutorialSystem();
+		// The client's side of the tutorial's end: the title clears a tutorial under way (LoginManager.Start), once the
+		// scene change has put its step away.
 		Relogin();
 	}
 

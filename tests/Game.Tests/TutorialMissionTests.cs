@@ -4,6 +4,24 @@ using Xunit;
 
 public partial class TutorialTests
 {
+	// J37, the missions: they follow the league's last match in the same session (its ranking and reward, then a
+	// won match's missions); a player who comes back at their save point has started no match since the app
+	// started, so the tutorial goes on at the scout, which it saves, with the main page as it is.
+	[Fact]
+	public void MissionPartResumedWithNoMatchStartedGoesOnAtTheScout()
+	{
+		GameFixture.EnterMain();
+		// What a new start of the app holds: no match started.
+		Singleton<MatchManager>.Instance.InitializePlayStart();
+		LogInAtSavedStep((int)eTutorialStep.STEP_MISSION1, "OnClick1stBtn");
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_GACHA1);
+		GameFixture.Wait(0.5f);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA1));
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("tutorial_264_desc"), Tutorial.GetObject("TT_DescLeft").GetComponent<TP_DescLeft>().LabelDesc.text);
+		Assert.Equal(eMAINPAGE.MAIN, MenuMain.instance.CurPage);
+		Assert.False(MenuMain.instance.m_MatchRankingPopup.gameObject.activeSelf);
+	}
+
 	// J37, the scout: a new player resumed at its save point taps the pointed scout button, taps through the talk
 	// in the gacha, makes the pointed draw (the tutorial's own, paid by nothing), taps through its performance,
 	// closes its result and goes back as pointed; the tutorial saves at its last talk.
