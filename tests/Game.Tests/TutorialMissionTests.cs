@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,8 +22,9 @@ public partial class TutorialTests
 	}
 
 	// J37, the scout: a new player resumed at its save point taps the pointed scout button, taps through the talk
-	// in the gacha, makes the pointed draw (the tutorial's own, paid by nothing), taps through its performance,
-	// closes its result and goes back as pointed; the tutorial saves at its last talk.
+	// in the gacha, makes the pointed draw (the tutorial's own: the new account's free draw lets it through, and
+	// nothing is paid), taps through its performance, closes its result and goes back as pointed; the tutorial
+	// saves at its last talk.
 	[Fact]
 	public void TutorialScoutDrawsOneCardThenSavesAtTheLastTalk()
 	{
@@ -37,7 +37,7 @@ public partial class TutorialTests
 		MenuMain.instance.SendMessage("OnClickGacha");
 		GameFixture.Until(() => GachaScenePanel.Instance != null && GachaScenePanel.Instance.gameObject.activeInHierarchy);
 		GameFixture.Wait(0.5f);
-		while (Tutorial.GetObject("TT_TouchScreen") != null)
+		for (int i = 0; i < 5; i++)
 			Tap("TT_TouchScreen");
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA7));
 
