@@ -13,6 +13,8 @@ public static partial class Program
 			("CardListUI.m_CardContentList", 15),
 			("FormationTap.m_TeamIdxSpots", 5),            // the five teams
 			("EnchantTap.m_MatContentList", 8),            // CS_Enchant.resource_card
+			("EnchantBasePerfomBehaviour.m_1stTweeners", 1), // the base's effect after the enchant: a tween, then a sprite clip
+			("EnchantBasePerfomBehaviour.m_2ndEffects", 1),
 			("EvolutionTap.m_MatContentList", 4),          // CS_Evolution.material_card_handle
 			("SellTap.m_ContentList", 12),                 // CS_SellCard.sell_card_handle
 			("BasicStatDisplayBehaviour.m_GuideGauges", 1), // the gauge of the stat at the card's highest level
@@ -34,6 +36,7 @@ public static partial class Program
 	{
 		SubScene_CardManage scene = Root<SubScene_CardManage>("SubScene_CardManage");
 		CardManageMain main = scene.m_CardManageMain;
+		main.name = "CardManagePanel";
 		CardListUI list = main.m_CardListUI;
 		foreach (CardListUIContent content in list.m_CardContentList)
 			content.GetComponent<UIButtonMessage>().functionName = "OnClickContent";
@@ -87,6 +90,8 @@ public static partial class Program
 		EnchantTap enchant = main.m_EnchantTap.gameObject.AddComponent<EnchantTap>();
 		enchant.m_CardListUI = Shared(enchant.m_CardListUI, list);
 		enchant.m_CardManagePopupUI = Shared(enchant.m_CardManagePopupUI, popup);
+		// The base's effect waits for the enchant's answer.
+		enchant.m_BaseEnchantEffects.m_1stTweeners[0].enabled = false;
 
 		// The evolution clip's behaviour starts before the tab that reads its root (the project's script order).
 		main.m_EvolutionTap.transform.Find("m_EvolutionSwf").gameObject.AddComponent<BasePumpkinBehaviour>();

@@ -247,6 +247,11 @@ public static partial class Program
 			Root<SubSceneManager>("SubSceneManager");
 			MainSWFManager swf = Root<MainSWFManager>("MainSWFManager");
 			MenuMain menu = Root<MenuMain>("MenuMain");
+			// The anchor that the sub-scenes load into, holding the main pages' root (the tutorial attaches to it and
+			// looks there for the sub-scene that its step is on): plain objects, where a sub-scene not loaded is not found.
+			menu.AnchorTrans = new GameObject("Anchor").AddComponent<UIAnchor>().transform;
+			menu.MainSceneRootTrans = new GameObject("MainSceneRoot").transform;
+			menu.MainSceneRootTrans.parent = menu.AnchorTrans;
 			OptionPopupContent(menu.OptionPopup);
 			// The BATTLE page's lists: a child of gameList per content, named after it, with its GameList.
 			for (eCONTENT content = 0; content < eCONTENT.MAX; content++)

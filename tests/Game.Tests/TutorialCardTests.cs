@@ -1,0 +1,55 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public partial class TutorialTests
+{
+	// J37, the enchant part: resumed at its save point, the player opens the card menu and its enchant tab as
+	// pointed, picks a base card and a card to feed it, enchants, and goes back; the tutorial saves at the next match.
+	[Fact]
+	public void EnchantPartEnchantsACardAsPointed()
+	{
+		GameFixture.EnterMain();
+		LogInAtSavedStep((int)eTutorialStep.STEP_ENCHANT1, "OnClick1stBtn");
+		GameFixture.Wait(0.5f);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT1));
+		Tap("TT_TouchScreen");
+		MenuMain.instance.SendMessage("OnClickCardManage");
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT3));
+		Tap("TT_TouchScreen");
+		MenuMain.instance.CardManageSubMenu.SendMessage("EnchantBtnClick");
+		GameFixture.Until(() => EnchantTap.Instance != null && EnchantTap.Instance.gameObject.activeInHierarchy);
+		GameFixture.Wait(1f);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT5));
+		Tap("TT_TouchScreen");
+		EnchantTap enchant = EnchantTap.Instance;
+		CardListUIContent baseCard = enchant.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null);
+		UICamera.Tap(baseCard.gameObject);
+		GameFixture.Wait(0.5f);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT7));
+		Tap("TT_TouchScreen");
+		enchant.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT9));
+		Tap("TT_TouchScreen");
+		// The card that the arrow points at: the first in the list that is not in the team (nor the base).
+		CardListUIContent mat = enchant.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && !c.IsDeployed && !c.IsUsed);
+		long fed = mat.CardInfo.Handle;
+		UICamera.Tap(mat.gameObject);
+		GameFixture.Wait(0.5f);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT11));
+		Tap("TT_TouchScreen");
+		enchant.SendMessage("OnClickEnchantBtn");
+		// The tutorial waits, hidden, for the enchant's show, which a tap on the screen cuts short.
+		GameFixture.Until(() => enchant.m_ScreenCoverBtnMsg.gameObject.activeSelf && enchant.m_ScreenCoverBtnMsg.functionName == "OnClickScreenCover");
+		Assert.False(Tutorial.m_ParentCurObject.activeSelf);
+		UICamera.Tap(enchant.m_ScreenCoverBtnMsg.gameObject);
+		GameFixture.Until(() => Tutorial.m_ParentCurObject.activeSelf);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT13));
+		Assert.Null(Singleton<Inventory>.Instance.GetCard(fed));
+		Tap("TT_TouchScreen");
+		CardManageMain.Instance.OnClickPrevSceneBtn();
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT15));
+		Tap("TT_TouchScreen");
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MATCH_3_1);
+	}
+}
