@@ -30,6 +30,7 @@ public static partial class Program
 		root.SetActive(false);
 		SubScene_Management scene = root.AddComponent<SubScene_Management>();
 		ManagementMain main = scene.m_ManagementMain;
+		main.name = "Management";
 		foreach (var (slot, pos) in new[] { (main.m_SponsorSlot, eChPosition.SP), (main.m_TrainerSlot, eChPosition.TR), (main.m_ScouterSlot, eChPosition.CT) })
 		{
 			slot.m_Position = pos;

@@ -52,4 +52,45 @@ public partial class TutorialTests
 		Tap("TT_TouchScreen");
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MATCH_3_1);
 	}
+
+	// J37, the manager part: the league's first two matches won (the second's reward is a trainer), resumed at its
+	// save point, the player taps through the talk, goes to the MANAGE page, sets the trainer from its slot as
+	// pointed, taps through the talk and goes back to the main page; the tutorial saves at the next match.
+	[Fact]
+	public void ManagerPartSetsTheTrainerAsPointed()
+	{
+		MatchTests.NewPlayer();
+		MatchTests.PlayWithLostResult(TutorialManager.c_nFirstMatchId, 1, 0);
+		MatchTests.PlayWithLostResult(TutorialManager.c_nSecondMatchId, 1, 0);
+		LogInAtSavedStep((int)eTutorialStep.STEP_MANAGER1, "OnClick1stBtn");
+		GameFixture.Wait(0.5f);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER1));
+		for (int i = 0; i < 6; i++)
+			Tap("TT_TouchScreen");
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER8));
+		MenuMain.instance.SendMessage("RightArrowClick");
+		GameFixture.Until(() => ManagementMain.Instance != null && ManagementMain.Instance.gameObject.activeInHierarchy);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER9));
+		Tap("TT_TouchScreen");
+		Tap("TT_TouchScreen");
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER11));
+		ManagementMain main = ManagementMain.Instance;
+		main.m_TrainerSlot.SendMessage("OnClickSlot");
+		GameFixture.Until(() => main.ManagementSelection != null && main.ManagementSelection.gameObject.activeInHierarchy);
+		GameFixture.Wait(1f);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER12));
+		ManagementSelection selection = main.ManagementSelection;
+		CardListUIContent trainer = selection.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null);
+		selection.m_CardListUI.SendMessage("OnClickContent", trainer.gameObject);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER13));
+		selection.SendMessage("OnClickSelectBtn");
+		GameFixture.Until(() => !selection.gameObject.activeSelf);
+		Assert.Equal(trainer.CardInfo.ID, Singleton<ManagementManager>.Instance.GetSlot(eChPosition.TR).SlotCard?.ID);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER14));
+		for (int i = 0; i < 7; i++)
+			Tap("TT_TouchScreen");
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER21));
+		MenuMain.instance.SendMessage("LeftArrowClick");
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MATCH_4_1);
+	}
 }
