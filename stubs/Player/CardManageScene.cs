@@ -38,8 +38,16 @@ public static partial class Program
 		CardManageMain main = scene.m_CardManageMain;
 		main.name = "CardManagePanel";
 		CardListUI list = main.m_CardListUI;
+		// The cards sit in the grid of the list's scroll panel (where the tutorial's steps look for them), a page in
+		// rows of five.
+		list.m_ScrollPanel.name = "ScrollPanel";
+		UIGrid grid = list.m_ScrollPanel.transform.Find("Grid").gameObject.AddComponent<UIGrid>();
+		grid.maxPerLine = 5;
 		foreach (CardListUIContent content in list.m_CardContentList)
+		{
+			content.transform.parent = grid.transform;
 			content.GetComponent<UIButtonMessage>().functionName = "OnClickContent";
+		}
 		// The element filters: a radio group on the list, All chosen; the sort options, named by their category.
 		foreach (var filter in new[] { (list.m_AllFilterBtn, "All"), (list.m_FireFilterBtn, "Fire"), (list.m_WindFilterBtn, "Wind"),
 			(list.m_ElectricFilterBtn, "Electric"), (list.m_LightFilterBtn, "Light"), (list.m_DarknessFilterBtn, "Darkness"), (list.m_MnFilterBtn, "Mn") })

@@ -13,6 +13,7 @@ public partial class TutorialTests
 		LogInAtSavedStep((int)eTutorialStep.STEP_ENCHANT1, "OnClick1stBtn");
 		GameFixture.Wait(0.5f);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT1));
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("tutorial_163_desc"), Tutorial.GetObject("TT_DescLeft").GetComponent<TP_DescLeft>().LabelDesc.text);
 		Tap("TT_TouchScreen");
 		MenuMain.instance.SendMessage("OnClickCardManage");
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT3));
@@ -27,6 +28,7 @@ public partial class TutorialTests
 		UICamera.Tap(baseCard.gameObject);
 		GameFixture.Wait(0.5f);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT7));
+		Assert.True(enchant.m_CardManagePopupUI.IsOpened);
 		Tap("TT_TouchScreen");
 		enchant.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT9));
@@ -34,6 +36,9 @@ public partial class TutorialTests
 		// The card that the arrow points at: the first in the list that is not in the team (nor the base).
 		CardListUIContent mat = enchant.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && !c.IsDeployed && !c.IsUsed);
 		long fed = mat.CardInfo.Handle;
+		Vector3 pointed = Tutorial.GetObject("TT_Arrow").transform.localPosition;
+		Vector3 at = enchant.m_CardListUI.transform.localPosition + mat.transform.parent.localPosition + mat.transform.localPosition;
+		Assert.Equal((at.x, at.y), (pointed.x, pointed.y));
 		UICamera.Tap(mat.gameObject);
 		GameFixture.Wait(0.5f);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT11));
