@@ -33,8 +33,8 @@ public partial class TutorialTests
 		enchant.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT9));
 		Tap("TT_TouchScreen");
-		// The card that the arrow points at: the first in the list that is not in the team (nor the base).
-		CardListUIContent mat = enchant.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && !c.IsDeployed && !c.IsUsed);
+		// The card that the arrow points at: the first in the list that is not in the team, nor a manager (nor the base).
+		CardListUIContent mat = enchant.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && !c.IsDeployed && !c.IsUsed && !c.CardInfo.CharInfo.Ch_Position.IsManager());
 		long fed = mat.CardInfo.Handle;
 		Vector3 pointed = Tutorial.GetObject("TT_Arrow").transform.localPosition;
 		Vector3 at = enchant.m_CardListUI.transform.localPosition + mat.transform.parent.localPosition + mat.transform.localPosition;
@@ -44,6 +44,9 @@ public partial class TutorialTests
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT11));
 		Tap("TT_TouchScreen");
 		enchant.SendMessage("OnClickEnchantBtn");
+		// A rare card fed is confirmed first.
+		if (MsgBoxManager.Instance.MsgBoxYN.gameObject.activeSelf)
+			MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
 		// The tutorial waits, hidden, for the enchant's show, which a tap on the screen cuts short.
 		GameFixture.Until(() => enchant.m_ScreenCoverBtnMsg.gameObject.activeSelf && enchant.m_ScreenCoverBtnMsg.functionName == "OnClickScreenCover");
 		Assert.False(Tutorial.m_ParentCurObject.activeSelf);
