@@ -2307,7 +2307,7 @@ public class BattleCard : MonoBehaviour
         // hide their effects.
         if (SkillData.Sk_effect_text != "0")
         {
-            BattleLogManager.Instance.CreateLog(m_Owner, eBATTLELOG.Log_SkillActive, SkillData.Sk_ID, CardLv, SkillLv);
+            BattleLogManager.Instance.CreateLog(m_Owner, eBATTLELOG.LOG_SkillActive, SkillData.Sk_ID, CardLv, SkillLv);
         }
 
         m_CardInfo.ActionStatus = ACTIONSTATUS.NONE;

@@ -591,7 +591,7 @@ public enum eBATTLELOG
     LOG_ShootChance,
     LOG_GKDown,
     LOG_SkillPassive,
-    Log_SkillActive
+    LOG_SkillActive
 }
 
 public enum eCARD_STATE
