@@ -15,6 +15,28 @@ public partial class TutorialTests
 		return root.GetComponents<T>().Concat(root.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).SelectMany(t => ShownRows<T>(t))).ToArray();
 	}
 
+	// The first league as a returning player at this match of it has it: the matches before it won, it to play,
+	// the rest locked.
+	static void LeagueAt(int matchId)
+	{
+		lock (GameFixture.Server.Sync)
+		{
+			GameServerStandIn.User user = GameFixture.Player;
+			Chapter league = GameFixture.Server.Data.LeagueOf(matchId);
+			int at = System.Array.IndexOf(league.matchs, matchId);
+			int[] points = user.Leagues[league.Key] = new int[4];
+			for (int i = 0; i < league.matchs.Length && league.matchs[i] != 0; i++)
+			{
+				user.GetMatch(league.matchs[i]).MatchStatus = i < at ? (byte)eACHIEVEMENT.WIN : i == at ? GameServerStandIn.MatchPlay.ToPlay : GameServerStandIn.MatchPlay.Locked;
+				if (i < at)
+				{
+					points[0] += 3100;
+					points[i + 1] += 1;
+				}
+			}
+		}
+	}
+
 	// From the league's match list: the match, the tutorial's partner (the first of the list), the team preview's
 	// start and the story told before the match, up to the battle's first talk.
 	static void StartLeagueMatch(int matchId)
@@ -46,6 +68,7 @@ public partial class TutorialTests
 	public void SecondMatchIsPlayedAsItsStepsPoint()
 	{
 		GameFixture.EnterMain();
+		LeagueAt(TutorialManager.c_nFirstMatchId);
 		LogInAtSavedStep((int)eTutorialStep.STEP_MATCH1, "OnClick1stBtn");
 		GameFixture.Wait(0.5f);
 		Tap("TT_TouchScreen");
@@ -78,5 +101,55 @@ public partial class TutorialTests
 		GameFixture.Wait(1f);
 		Tap("TT_TouchScreen");
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_ENCHANT1);
+	}
+
+	// The result's home button, tapped until the main scene loads, as a player taps it once the rewards have been
+	// shown; the partner's friend request that it opens is closed.
+	static void GoHome()
+	{
+		BattleClearPopup clear = PopupPanelManager.Instance.TransformClear.GetComponent<BattleClearPopup>();
+		GameFixture.Until(() => clear.gameObject.activeInHierarchy, 60f);
+		MenuMain menu = MenuMain.instance;
+		for (int i = 0; Application.loadedLevelName == "Battle"; i++)
+		{
+			Assert.True(i < 40);
+			if (PopupPanelManager.Instance.MsgBoxReqFriend.gameObject.activeSelf)
+				PopupPanelManager.Instance.MsgBoxReqFriend.SendMessage("OnClickCloseBtn");
+			else
+				clear.SendMessage("HomeBtnClick");
+			GameFixture.Wait(0.5f);
+		}
+		GameFixture.Until(() => Application.loadedLevelName == "main" && MenuMain.instance != null);
+		GameFixture.Wait(1f);
+	}
+
+	// J37, the third match (league match 10102): the same way to the match as the second, the scripted defence
+	// (steal, skill, breakthrough) as pointed, the rest played and won; home, the talk after it, saved at its
+	// start, leads to the next save point.
+	[Fact]
+	public void ThirdMatchIsPlayedAsItsStepsPoint()
+	{
+		GameFixture.EnterMain();
+		LeagueAt(TutorialManager.c_nSecondMatchId);
+		LogInAtSavedStep((int)eTutorialStep.STEP_MATCH_3_1, "OnClick1stBtn");
+		GameFixture.Wait(0.5f);
+		Tap("TT_TouchScreen");
+		MenuMain menu = MenuMain.instance;
+		menu.SendMessage("LeftArrowClick");
+		GameFixture.Wait(1f);
+		UICamera.Tap(menu.gameContents.transform.Find("ContentButton_0").gameObject);
+		GameFixture.Until(() => ShownRows<MenuChapterListItem>(menu.CurGameList).Length > 0);
+		ShownRows<MenuChapterListItem>(menu.CurGameList)[0].SendMessage("ItemClick");
+		Expect(eTutorialStep.STEP_MATCH_3_5);
+		StartLeagueMatch(TutorialManager.c_nSecondMatchId);
+
+		PlayEventMatch();
+		Assert.Equal(eSTAGERESULT.WIN, BattlePlayManager.Instance.StageResult);
+		GoHome();
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_ENDMATCH_3_1);
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("tutorial_199_desc"), Tutorial.GetObject("TT_DescRight").GetComponent<TP_DescRight>().LabelDesc.text);
+		for (int i = 0; i < 8; i++)
+			Tap("TT_TouchScreen");
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MANAGER1);
 	}
 }

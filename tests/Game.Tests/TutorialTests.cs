@@ -32,9 +32,9 @@ public partial class TutorialTests
 		switch ((eTutorialStep)Tutorial.m_CurrentStep)
 		{
 			case eTutorialStep.STEP_EVENTMATCH3_1: case eTutorialStep.STEP_MATCH10_1: case eTutorialStep.STEP_MATCH11_4: case eTutorialStep.STEP_MATCH11_7: return new[] { "CommandPass" };
-			case eTutorialStep.STEP_EVENTMATCH4_1: case eTutorialStep.STEP_EVENTMATCH6_7: case eTutorialStep.STEP_MATCH11_1: case eTutorialStep.STEP_MATCH11_8: return new[] { "CommandSkill" };
-			case eTutorialStep.STEP_MATCH11_12: return new[] { "CommandAttack" };
-			case eTutorialStep.STEP_EVENTMATCH7: case eTutorialStep.STEP_MATCH11_15: case eTutorialStep.STEP_MATCH12: return new[] { "CommandShoot", "CommandAttack", "CommandPass", "CommandWait" };
+			case eTutorialStep.STEP_EVENTMATCH4_1: case eTutorialStep.STEP_EVENTMATCH6_7: case eTutorialStep.STEP_MATCH11_1: case eTutorialStep.STEP_MATCH11_8: case eTutorialStep.STEP_MATCH_3_13: return new[] { "CommandSkill" };
+			case eTutorialStep.STEP_MATCH11_12: case eTutorialStep.STEP_MATCH_3_12: case eTutorialStep.STEP_MATCH_3_15: return new[] { "CommandAttack" };
+			case eTutorialStep.STEP_EVENTMATCH7: case eTutorialStep.STEP_MATCH11_15: case eTutorialStep.STEP_MATCH12: case eTutorialStep.STEP_MATCH_3_19: return new[] { "CommandShoot", "CommandAttack", "CommandPass", "CommandWait" };
 			default: return new[] { "CommandAttack", "CommandShoot", "CommandPass", "CommandWait" };
 		}
 	}
