@@ -16,7 +16,7 @@ public partial class TutorialTests
 	}
 
 	// The first league as a returning player at this match of it has it: the matches before it won, it to play,
-	// the rest locked.
+	// the rest locked, the next league not open.
 	static void LeagueAt(int matchId)
 	{
 		lock (GameFixture.Server.Sync)
@@ -24,6 +24,8 @@ public partial class TutorialTests
 			GameServerStandIn.User user = GameFixture.Player;
 			Chapter league = GameFixture.Server.Data.LeagueOf(matchId);
 			int at = System.Array.IndexOf(league.matchs, matchId);
+			// The leagues after it not opened yet.
+			user.Matches.RemoveAll(m => GameFixture.Server.Data.LeagueOf(m.MatchId) != null && GameFixture.Server.Data.LeagueOf(m.MatchId).chapter_num > league.chapter_num);
 			int[] points = user.Leagues[league.Key] = new int[4];
 			for (int i = 0; i < league.matchs.Length && league.matchs[i] != 0; i++)
 			{
@@ -85,42 +87,39 @@ public partial class TutorialTests
 
 		PlayEventMatch();
 		Assert.Equal(eSTAGERESULT.WIN, BattlePlayManager.Instance.StageResult);
-		BattleClearPopup clear = PopupPanelManager.Instance.TransformClear.GetComponent<BattleClearPopup>();
-		GameFixture.Until(() => clear.gameObject.activeInHierarchy, 60f);
-		// Home, tapped until the rewards have been shown.
-		for (int i = 0; !PopupPanelManager.Instance.MsgBoxReqFriend.gameObject.activeSelf; i++)
-		{
-			Assert.True(i < 40);
-			clear.SendMessage("HomeBtnClick");
-			GameFixture.Wait(0.5f);
-		}
+		TapHome(true);
 		Expect(eTutorialStep.STEP_MATCH13);
 		Tap("TT_TouchScreen");
 		PopupPanelManager.Instance.MsgBoxReqFriend.SendMessage("OnClickYesBtn");
-		GameFixture.Until(() => Application.loadedLevelName == "main" && MenuMain.instance != null && MenuMain.instance != menu);
-		GameFixture.Wait(1f);
+		TapHome(false);
 		Tap("TT_TouchScreen");
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_ENCHANT1);
 	}
 
-	// The result's home button, tapped until the main scene loads, as a player taps it once the rewards have been
-	// shown; the partner's friend request that it opens is closed.
-	static void GoHome()
+	// The result's home button, tapped as a player taps it once the rewards have been shown, until the partner's
+	// friend request opens (with the stop at the first one) or the main scene loads; a new card's popup on the way
+	// and a friend request are closed.
+	static void TapHome(bool toFriendRequest)
 	{
 		BattleClearPopup clear = PopupPanelManager.Instance.TransformClear.GetComponent<BattleClearPopup>();
-		GameFixture.Until(() => clear.gameObject.activeInHierarchy, 60f);
-		MenuMain menu = MenuMain.instance;
-		for (int i = 0; Application.loadedLevelName == "Battle"; i++)
+		GameFixture.Until(() => Application.loadedLevelName != "Battle" || clear.gameObject.activeInHierarchy, 60f);
+		MsgBoxYN_ReqFriendBehaviour friend = PopupPanelManager.Instance.MsgBoxReqFriend;
+		for (int i = 0; Application.loadedLevelName == "Battle" && !(toFriendRequest && friend.gameObject.activeSelf); i++)
 		{
 			Assert.True(i < 40);
-			if (PopupPanelManager.Instance.MsgBoxReqFriend.gameObject.activeSelf)
-				PopupPanelManager.Instance.MsgBoxReqFriend.SendMessage("OnClickCloseBtn");
+			if (friend.gameObject.activeSelf)
+				friend.SendMessage("OnClickCloseBtn");
+			else if (PopupPanelManager.Instance.CardInfoPopupObject.gameObject.activeInHierarchy)
+				PopupPanelManager.Instance.CardInfoPopupObject.SendMessage("OnClickCloseBtn");
 			else
 				clear.SendMessage("HomeBtnClick");
 			GameFixture.Wait(0.5f);
 		}
-		GameFixture.Until(() => Application.loadedLevelName == "main" && MenuMain.instance != null);
-		GameFixture.Wait(1f);
+		if (!toFriendRequest)
+		{
+			GameFixture.Until(() => Application.loadedLevelName == "main" && MenuMain.instance != null);
+			GameFixture.Wait(1f);
+		}
 	}
 
 	// J37, the third match (league match 10102): the same way to the match as the second, the scripted defence
@@ -145,11 +144,37 @@ public partial class TutorialTests
 
 		PlayEventMatch();
 		Assert.Equal(eSTAGERESULT.WIN, BattlePlayManager.Instance.StageResult);
-		GoHome();
+		TapHome(false);
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_ENDMATCH_3_1);
 		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("tutorial_199_desc"), Tutorial.GetObject("TT_DescRight").GetComponent<TP_DescRight>().LabelDesc.text);
 		for (int i = 0; i < 8; i++)
 			Tap("TT_TouchScreen");
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MANAGER1);
+	}
+
+	// J37, the fourth match (league match 10103, the league's last): the league shortcut, the match, the partner
+	// and the start; the rival kicks off and pushes into our half, the talk on it, then the pass once the ball is
+	// won back and the two skills as pointed, the rest played and won; home opens the friend request, whose yes
+	// leads home, to the next save point (the league won, the next one open).
+	[Fact]
+	public void FourthMatchIsPlayedAsItsStepsPoint()
+	{
+		GameFixture.EnterMain();
+		LeagueAt(TutorialManager.c_nThirdMatchId);
+		LogInAtSavedStep((int)eTutorialStep.STEP_MATCH_4_1, "OnClick1stBtn");
+		GameFixture.Wait(0.5f);
+		MenuMain.instance.SendMessage("LeaguePageDirectGoBtnClick");
+		GameFixture.Wait(1f);
+		Expect(eTutorialStep.STEP_MATCH_4_2);
+		StartLeagueMatch(TutorialManager.c_nThirdMatchId);
+
+		PlayEventMatch();
+		Assert.Equal(eSTAGERESULT.WIN, BattlePlayManager.Instance.StageResult);
+		TapHome(true);
+		Expect(eTutorialStep.STEP_MATCH_4_18_2);
+		PopupPanelManager.Instance.MsgBoxReqFriend.SendMessage("OnClickYesBtn");
+		TapHome(false);
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MISSION1);
+		Assert.NotNull(Singleton<MatchManager>.Instance.GetMatchInfo(TutorialManager.c_nNewMatchId));
 	}
 }

@@ -25,16 +25,20 @@ public partial class TutorialTests
 		prompt.SendMessage(button);
 	}
 
-	// The command that the event match's step points at (the kick-off pass, the skill, the attack), else the
-	// attack, and the shot once the explanations are over.
+	// The command that a tutorial match's step points at (the kick-off pass, the pass, the skill, the attack or
+	// steal), else the attack, and the shot once the explanations are over.
 	static string[] PointedCommands()
 	{
 		switch ((eTutorialStep)Tutorial.m_CurrentStep)
 		{
 			case eTutorialStep.STEP_EVENTMATCH3_1: case eTutorialStep.STEP_MATCH10_1: case eTutorialStep.STEP_MATCH11_4: case eTutorialStep.STEP_MATCH11_7: return new[] { "CommandPass" };
-			case eTutorialStep.STEP_EVENTMATCH4_1: case eTutorialStep.STEP_EVENTMATCH6_7: case eTutorialStep.STEP_MATCH11_1: case eTutorialStep.STEP_MATCH11_8: case eTutorialStep.STEP_MATCH_3_13: return new[] { "CommandSkill" };
+			// The pass, once a steal has won the ball back.
+			case eTutorialStep.STEP_MATCH_4_13: return new[] { BattlePlayManager.Instance.BallOwnCard.m_Owner == Singleton<BattleInfo>.Instance.UserPlayer ? "CommandPass" : "CommandAttack" };
+			case eTutorialStep.STEP_EVENTMATCH4_1: case eTutorialStep.STEP_EVENTMATCH6_7: case eTutorialStep.STEP_MATCH11_1: case eTutorialStep.STEP_MATCH11_8: case eTutorialStep.STEP_MATCH_3_13: case eTutorialStep.STEP_MATCH_4_14: case eTutorialStep.STEP_MATCH_4_17: return new[] { "CommandSkill" };
+			// No pointer: the block, while the rival pushes into our half as the step waits for.
+			case eTutorialStep.STEP_MATCH_4_7: return new[] { "CommandPass", "CommandWait" };
 			case eTutorialStep.STEP_MATCH11_12: case eTutorialStep.STEP_MATCH_3_12: case eTutorialStep.STEP_MATCH_3_15: return new[] { "CommandAttack" };
-			case eTutorialStep.STEP_EVENTMATCH7: case eTutorialStep.STEP_MATCH11_15: case eTutorialStep.STEP_MATCH12: case eTutorialStep.STEP_MATCH_3_19: return new[] { "CommandShoot", "CommandAttack", "CommandPass", "CommandWait" };
+			case eTutorialStep.STEP_EVENTMATCH7: case eTutorialStep.STEP_MATCH11_15: case eTutorialStep.STEP_MATCH12: case eTutorialStep.STEP_MATCH_3_19: case eTutorialStep.STEP_MATCH_4_18_1: return new[] { "CommandShoot", "CommandAttack", "CommandPass", "CommandWait" };
 			default: return new[] { "CommandAttack", "CommandShoot", "CommandPass", "CommandWait" };
 		}
 	}
