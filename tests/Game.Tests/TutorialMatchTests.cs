@@ -62,6 +62,32 @@ public partial class TutorialTests
 		Assert.Equal(matchId, Singleton<BattleInfo>.Instance.BattleMatch.match_id);
 	}
 
+	// The result's home button, tapped as a player taps it once the rewards have been shown, until the partner's
+	// friend request opens (where asked to stop there) or the main scene loads; a new card's popup on the way is
+	// closed, and so is a friend request.
+	static void TapHome(bool toFriendRequest)
+	{
+		BattleClearPopup clear = PopupPanelManager.Instance.TransformClear.GetComponent<BattleClearPopup>();
+		GameFixture.Until(() => Application.loadedLevelName != "Battle" || clear.gameObject.activeInHierarchy, 60f);
+		MsgBoxYN_ReqFriendBehaviour friend = PopupPanelManager.Instance.MsgBoxReqFriend;
+		for (int i = 0; Application.loadedLevelName == "Battle" && !(toFriendRequest && friend.gameObject.activeSelf); i++)
+		{
+			Assert.True(i < 40);
+			if (friend.gameObject.activeSelf)
+				friend.SendMessage("OnClickCloseBtn");
+			else if (PopupPanelManager.Instance.CardInfoPopupObject.gameObject.activeInHierarchy)
+				PopupPanelManager.Instance.CardInfoPopupObject.SendMessage("OnClickCloseBtn");
+			else
+				clear.SendMessage("HomeBtnClick");
+			GameFixture.Wait(0.5f);
+		}
+		if (!toFriendRequest)
+		{
+			GameFixture.Until(() => Application.loadedLevelName == "main" && MenuMain.instance != null);
+			GameFixture.Wait(1f);
+		}
+	}
+
 	// J37, the second match (league match 10101): from the save point, the battle page, the league, its first
 	// chapter and match, the partner and the start as the steps point; the scripted battle played as pointed
 	// and won; on the result, home opens the partner's friend request, whose yes takes the player home to
@@ -94,32 +120,6 @@ public partial class TutorialTests
 		TapHome(false);
 		Tap("TT_TouchScreen");
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_ENCHANT1);
-	}
-
-	// The result's home button, tapped as a player taps it once the rewards have been shown, until the partner's
-	// friend request opens (with the stop at the first one) or the main scene loads; a new card's popup on the way
-	// and a friend request are closed.
-	static void TapHome(bool toFriendRequest)
-	{
-		BattleClearPopup clear = PopupPanelManager.Instance.TransformClear.GetComponent<BattleClearPopup>();
-		GameFixture.Until(() => Application.loadedLevelName != "Battle" || clear.gameObject.activeInHierarchy, 60f);
-		MsgBoxYN_ReqFriendBehaviour friend = PopupPanelManager.Instance.MsgBoxReqFriend;
-		for (int i = 0; Application.loadedLevelName == "Battle" && !(toFriendRequest && friend.gameObject.activeSelf); i++)
-		{
-			Assert.True(i < 40);
-			if (friend.gameObject.activeSelf)
-				friend.SendMessage("OnClickCloseBtn");
-			else if (PopupPanelManager.Instance.CardInfoPopupObject.gameObject.activeInHierarchy)
-				PopupPanelManager.Instance.CardInfoPopupObject.SendMessage("OnClickCloseBtn");
-			else
-				clear.SendMessage("HomeBtnClick");
-			GameFixture.Wait(0.5f);
-		}
-		if (!toFriendRequest)
-		{
-			GameFixture.Until(() => Application.loadedLevelName == "main" && MenuMain.instance != null);
-			GameFixture.Wait(1f);
-		}
 	}
 
 	// J37, the third match (league match 10102): the same way to the match as the second, the scripted defence
