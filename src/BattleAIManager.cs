@@ -51,9 +51,6 @@ public class BattleAIManager : MonoBehaviour
     }
 
     public void CreateAI(BattleCard AIBattleCardInfo) {
-		// A line-push card that was never set (a goal fail before that side pushed a line) gets no AI.
-		if (AIBattleCardInfo.m_CardInfo == null)
-			return;
 		User pUser           = AIBattleCardInfo.m_Owner;
         User pRivalAIPlayer  = BattlePlayManager.Instance.GetEnemyUser(pUser);
 		

@@ -1,6 +1,7 @@
 // Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
 // elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
-// which objects start hidden, the class that a field of an abstract type holds, and the option popup's checkboxes.
+// which objects start hidden, the class that a field of an abstract type holds, the scripts that only the code adds
+// (states), and the option popup's checkboxes.
 using System.Linq;
 using UnityEngine;
 
@@ -9,6 +10,9 @@ public static partial class Program
 	static void RegisterSceneContent()
 	{
 		PlayerLoop.Concrete[typeof(UITweener)] = typeof(TweenPosition);
+		// The battle's and its clips' state machines add and remove their states on the managers' objects.
+		PlayerLoop.RunTimeOnly.Add(typeof(BattleState));
+		PlayerLoop.RunTimeOnly.Add(typeof(BattleSWFState));
 		foreach (var entry in new (string, int)[]
 		{
 			("MenuMain.arHeroinAtlas", 2),                  // eHeroinAtlas

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -157,7 +158,7 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) return c;
-			if (m_Placeholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)) return AddComponent(type);
+			if (m_Placeholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type) && !PlayerLoop.RunTimeOnly.Any(b => b.IsAssignableFrom(type))) return AddComponent(type);
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }

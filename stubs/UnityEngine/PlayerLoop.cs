@@ -41,6 +41,9 @@ namespace UnityEngine
 		public static readonly Dictionary<string, string[]> ListChildren = new Dictionary<string, string[]>();
 		// The class a placeholder gets for a field of an abstract component type (a scene holds some subclass).
 		public static readonly Dictionary<Type, Type> Concrete = new Dictionary<Type, Type>();
+		// The scripts whose subclasses a placeholder never gets when the code looks for one: what the code adds and
+		// removes at run time (the states of a state machine), not scene content.
+		public static readonly HashSet<Type> RunTimeOnly = new HashSet<Type>();
 		// The scene roots (objects without a parent, not prefabs), in creation order.
 		public static IReadOnlyList<GameObject> Roots { get { return s_Roots; } }
 		// Set once OnApplicationQuit has been sent (Application.Quit or Quit()).
