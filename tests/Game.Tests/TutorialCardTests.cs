@@ -6,12 +6,8 @@ public partial class TutorialTests
 {
 	// J37, the enchant part: resumed at its save point, the player opens the card menu and its enchant tab as
 	// pointed, picks a base card and a card to feed it, enchants, and goes back; the tutorial saves at the next match.
-	[Fact]
-	public void EnchantPartEnchantsACardAsPointed()
+	static void PlayEnchantPart()
 	{
-		GameFixture.EnterMain();
-		LogInAtSavedStep((int)eTutorialStep.STEP_ENCHANT1, "OnClick1stBtn");
-		GameFixture.Wait(0.5f);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_ENCHANT1));
 		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("tutorial_163_desc"), Tutorial.GetObject("TT_DescLeft").GetComponent<TP_DescLeft>().LabelDesc.text);
 		Tap("TT_TouchScreen");
@@ -64,14 +60,8 @@ public partial class TutorialTests
 	// J37, the manager part: the league's first two matches won (the second's reward is a trainer), resumed at its
 	// save point, the player taps through the talk, goes to the MANAGE page, sets the trainer from its slot as
 	// pointed, taps through the talk and goes back to the main page; the tutorial saves at the next match.
-	[Fact]
-	public void ManagerPartSetsTheTrainerAsPointed()
+	static void PlayManagerPart()
 	{
-		MatchTests.NewPlayer();
-		MatchTests.PlayWithLostResult(TutorialManager.c_nFirstMatchId, 1, 0);
-		MatchTests.PlayWithLostResult(TutorialManager.c_nSecondMatchId, 1, 0);
-		LogInAtSavedStep((int)eTutorialStep.STEP_MANAGER1, "OnClick1stBtn");
-		GameFixture.Wait(0.5f);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER1));
 		for (int i = 0; i < 6; i++)
 			Tap("TT_TouchScreen");

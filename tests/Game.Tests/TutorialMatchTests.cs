@@ -15,30 +15,6 @@ public partial class TutorialTests
 		return root.GetComponents<T>().Concat(root.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).SelectMany(t => ShownRows<T>(t))).ToArray();
 	}
 
-	// The first league as a returning player at this match of it has it: the matches before it won, it to play,
-	// the rest locked, the next league not open.
-	static void LeagueAt(int matchId)
-	{
-		lock (GameFixture.Server.Sync)
-		{
-			GameServerStandIn.User user = GameFixture.Player;
-			Chapter league = GameFixture.Server.Data.LeagueOf(matchId);
-			int at = System.Array.IndexOf(league.matchs, matchId);
-			// The leagues after it not opened yet.
-			user.Matches.RemoveAll(m => GameFixture.Server.Data.LeagueOf(m.MatchId) != null && GameFixture.Server.Data.LeagueOf(m.MatchId).chapter_num > league.chapter_num);
-			int[] points = user.Leagues[league.Key] = new int[4];
-			for (int i = 0; i < league.matchs.Length && league.matchs[i] != 0; i++)
-			{
-				user.GetMatch(league.matchs[i]).MatchStatus = i < at ? (byte)eACHIEVEMENT.WIN : i == at ? GameServerStandIn.MatchPlay.ToPlay : GameServerStandIn.MatchPlay.Locked;
-				if (i < at)
-				{
-					points[0] += 3100;
-					points[i + 1] += 1;
-				}
-			}
-		}
-	}
-
 	// From the league's match list: the match, the tutorial's partner (the first of the list), the team preview's
 	// start and the story told before the match, up to the battle's first talk.
 	static void StartLeagueMatch(int matchId)
@@ -92,13 +68,8 @@ public partial class TutorialTests
 	// chapter and match, the partner and the start as the steps point; the scripted battle played as pointed
 	// and won; on the result, home opens the partner's friend request, whose yes takes the player home to
 	// the next save point.
-	[Fact]
-	public void SecondMatchIsPlayedAsItsStepsPoint()
+	static void PlaySecondMatch()
 	{
-		GameFixture.EnterMain();
-		LeagueAt(TutorialManager.c_nFirstMatchId);
-		LogInAtSavedStep((int)eTutorialStep.STEP_MATCH1, "OnClick1stBtn");
-		GameFixture.Wait(0.5f);
 		Tap("TT_TouchScreen");
 		MenuMain menu = MenuMain.instance;
 		menu.SendMessage("LeftArrowClick");
@@ -125,13 +96,8 @@ public partial class TutorialTests
 	// J37, the third match (league match 10102): the same way to the match as the second, the scripted defence
 	// (steal, skill, breakthrough) as pointed, the rest played and won; home, the talk after it, saved at its
 	// start, leads to the next save point.
-	[Fact]
-	public void ThirdMatchIsPlayedAsItsStepsPoint()
+	static void PlayThirdMatch()
 	{
-		GameFixture.EnterMain();
-		LeagueAt(TutorialManager.c_nSecondMatchId);
-		LogInAtSavedStep((int)eTutorialStep.STEP_MATCH_3_1, "OnClick1stBtn");
-		GameFixture.Wait(0.5f);
 		Tap("TT_TouchScreen");
 		MenuMain menu = MenuMain.instance;
 		menu.SendMessage("LeftArrowClick");
@@ -156,13 +122,8 @@ public partial class TutorialTests
 	// and the start; the rival kicks off and pushes into our half, the talk on it, then the pass once the ball is
 	// won back and the two skills as pointed, the rest played and won; home opens the friend request, whose yes
 	// leads home, to the next save point (the league won, the next one open).
-	[Fact]
-	public void FourthMatchIsPlayedAsItsStepsPoint()
+	static void PlayFourthMatch()
 	{
-		GameFixture.EnterMain();
-		LeagueAt(TutorialManager.c_nThirdMatchId);
-		LogInAtSavedStep((int)eTutorialStep.STEP_MATCH_4_1, "OnClick1stBtn");
-		GameFixture.Wait(0.5f);
 		MenuMain.instance.SendMessage("LeaguePageDirectGoBtnClick");
 		GameFixture.Wait(1f);
 		Expect(eTutorialStep.STEP_MATCH_4_2);

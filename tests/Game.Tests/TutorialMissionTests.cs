@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,17 +22,46 @@ public partial class TutorialTests
 		Assert.False(MenuMain.instance.m_MatchRankingPopup.gameObject.activeSelf);
 	}
 
+	// J37, the missions, right after the league's last match: the talk, the league's ranking and reward, the won
+	// league and a match of it, whose mission list opens; a cleared mission's reward taken, the talk, the list closed and
+	// the home button as pointed; the tutorial saves at the scout.
+	static void PlayMissions()
+	{
+		for (int i = 0; i < 4; i++)
+			Tap("TT_TouchScreen");
+		Expect(eTutorialStep.STEP_MISSION5);
+		MenuMain menu = MenuMain.instance;
+		menu.m_MatchRankingPopup.SendMessage("OkBtnClick");
+		GameFixture.Wait(1f);
+		MsgBoxManager.Instance.MsgBoxReward.SendMessage("OnClickConfirmBtn");
+		GameFixture.Wait(1f);
+		Expect(eTutorialStep.STEP_MISSION7);
+		ShownRows<MenuChapterListItem>(menu.CurGameList).First(c => c.m_ChapterInfo.matchs.Contains(TutorialManager.c_nFirstMatchId)).SendMessage("ItemClick");
+		GameFixture.Until(() => ShownRows<MenuMatchListItem>(menu.CurGameList).Length > 0);
+		ShownRows<MenuMatchListItem>(menu.CurGameList).First(m => m.m_MatchInfo.match_id == TutorialManager.c_nFirstMatchId).SendMessage("ItemClick");
+		GameFixture.Wait(1f);
+		Expect(eTutorialStep.STEP_MISSION9);
+		Tap("TT_TouchScreen");
+		long gold = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Gold;
+		menu.MissionListPopup.GetComponent<CMissionListPopup>().arMission[0].ReceiveBtnClick(null);
+		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxReward.gameObject.activeSelf);
+		MsgBoxManager.Instance.MsgBoxReward.SendMessage("OnClickConfirmBtn");
+		Assert.True(SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Gold > gold);
+		while (Tutorial.GetObject("TT_TouchScreen") != null)
+			Tap("TT_TouchScreen");
+		Expect(eTutorialStep.STEP_MISSION15);
+		menu.MissionListPopup.SendMessage("CloseBtnClick");
+		GameFixture.Wait(1f);
+		Object.FindObjectOfType<MainTopUserInfo>().HomeBtnClick();
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_GACHA1);
+	}
+
 	// J37, the scout: a new player resumed at its save point taps the pointed scout button, taps through the talk
 	// in the gacha, makes the pointed draw (the tutorial's own: the new account's free draw lets it through, and
 	// nothing is paid), taps through its performance, closes its result and goes back as pointed; the tutorial
 	// saves at its last talk.
-	[Fact]
-	public void TutorialScoutDrawsOneCardThenSavesAtTheLastTalk()
+	static void PlayScout()
 	{
-		GameFixture.NewAccount();
-		GameFixture.EnterMain();
-		LogInAtSavedStep((int)eTutorialStep.STEP_GACHA1, "OnClick1stBtn");
-		GameFixture.Wait(0.5f);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA1));
 		Assert.NotNull(Tutorial.GetObject("TT_Arrow"));
 		MenuMain.instance.SendMessage("OnClickGacha");

@@ -73,9 +73,9 @@ public partial class TutorialTests
 	}
 
 	// J37: a new player picks the starter team, taps through the first talk, skips the rest of it, plays the
-	// event match as its steps point, skips the talk after it, then sets a card in the formation as pointed.
-	// The second match, enchant, the matches, managers, missions and gacha are jumped over: resumed at the last
-	// save point, the tutorial runs to its end, and the next login leaves it off.
+	// event match as its steps point, skips the talk after it, sets a card in the formation as pointed, then goes
+	// on as each part points: the league's three matches, enchant, the manager, the missions and the scout, up
+	// to the last talk; the tutorial ends, and the next login leaves it off.
 	[Fact]
 	public void NewPlayerTapsThroughTheTutorialToItsEnd()
 	{
@@ -131,9 +131,13 @@ public partial class TutorialTests
 		main.OnClickPrevSceneBtn();
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MATCH1);
 
-		// After the scout (STEP_GACHA8) the tutorial saves at its last talk.
-		LogInAtSavedStep((int)eTutorialStep.STEP_END_TUTORIAL1, "OnClick1stBtn");
-		GameFixture.Wait(0.5f);
+		PlaySecondMatch();
+		PlayEnchantPart();
+		PlayThirdMatch();
+		PlayManagerPart();
+		PlayFourthMatch();
+		PlayMissions();
+		PlayScout();
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_END_TUTORIAL1));
 		Tap("TT_TouchScreen");
 		Tap("TT_TouchScreen");
