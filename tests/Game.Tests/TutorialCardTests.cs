@@ -4,7 +4,7 @@ using Xunit;
 
 public partial class TutorialTests
 {
-	// J37, the enchant part: resumed at its save point, the player opens the card menu and its enchant tab as
+	// J37, the enchant part: from its save point, the player opens the card menu and its enchant tab as
 	// pointed, picks a base card and a card to feed it, enchants, and goes back; the tutorial saves at the next match.
 	static void PlayEnchantPart()
 	{
@@ -57,8 +57,8 @@ public partial class TutorialTests
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MATCH_3_1);
 	}
 
-	// J37, the manager part: the league's first two matches won (the second's reward is a trainer), resumed at its
-	// save point, the player taps through the talk, goes to the MANAGE page, sets the trainer from its slot as
+	// J37, the manager part: the league's first two matches won (the second's reward is a trainer), from its save
+	// point the player taps through the talk, goes to the MANAGE page, sets the trainer from its slot as
 	// pointed, taps through the talk and goes back to the main page; the tutorial saves at the next match.
 	static void PlayManagerPart()
 	{

@@ -56,7 +56,7 @@ public partial class TutorialTests
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_GACHA1);
 	}
 
-	// J37, the scout: a new player resumed at its save point taps the pointed scout button, taps through the talk
+	// J37, the scout: from its save point the player taps the pointed scout button, taps through the talk
 	// in the gacha, makes the pointed draw (the tutorial's own: the new account's free draw lets it through, and
 	// nothing is paid), taps through its performance, closes its result and goes back as pointed; the tutorial
 	// saves at its last talk.
