@@ -167,9 +167,14 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_COLOSSEUM_RESET, reply);
 		}
 
+		/// <summary>The first CRewards row that ColosseumRewardPopup shows as a percentage bracket (its c_nRateRewardDBIndex).</summary>
+		const int RateRewardIndex = 4;
+
 		/// <summary>
 		/// The reward of the season before (type -1 when there is none to take); its rank among that season's
-		/// accounts picks the CRewards row (creward_min -1: any rank up to creward_max). A rank of no row gets
+		/// accounts picks the CRewards row as ColosseumRewardPopup shows them: the rows before RateRewardIndex
+		/// by the rank (creward_min -1: any rank up to creward_max), the rows from it by the rank's percentage
+		/// past ColosseumManager.c_nRateRank, as GameListColosseumInfo shows it. A rank of no row gets
 		/// type 0, value 0 (the client's "not received"). The reply's type is the reward type plus one.
 		/// </summary>
 		static void OnReward(Session s, CS_ColosseumReward msg)
@@ -180,9 +185,12 @@ namespace GameServerStandIn
 			if (user.ColoPrevScore == 0 || user.ColoPrevRewarded)
 				reply.type = -1;
 			else {
-				int rank = Ranking(s.Server, user.ColoPrevSeason).IndexOf(user) + 1;
+				List<User> ranking = Ranking(s.Server, user.ColoPrevSeason);
+				int rank = ranking.IndexOf(user) + 1;
+				float rate = (float)(rank - ColosseumManager.c_nRateRank - 1) / (ranking.Count - ColosseumManager.c_nRateRank) * 100.0f;
 				CReward row = s.Server.Data.CRewards.Values.OrderBy(r => r.creward_index)
-					.FirstOrDefault(r => (r.creward_min == -1 || r.creward_min <= rank) && rank <= r.creward_max);
+					.FirstOrDefault(r => r.creward_index < RateRewardIndex ? (r.creward_min == -1 || r.creward_min <= rank) && rank <= r.creward_max
+						: rank > ColosseumManager.c_nRateRank && r.creward_min <= rate && rate <= r.creward_max);
 				user.ColoPrevRewarded = true;
 				if (row != null) {
 					Rewards.Grant(s, row.creward_content, row.creward_value);

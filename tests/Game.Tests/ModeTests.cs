@@ -132,6 +132,34 @@ public class ModeTests
 		Assert.Equal(new[] { 900, 500 }, colosseum.arRankList.Take(2).Select(r => r.score));
 	}
 
+	// J27: the season before's reward of a rank past ColosseumManager.c_nRateRank is the popup's percentage row
+	// that holds the rank's rate as GameListColosseumInfo shows it: rank 53 of 60 is 20%, the row "0%~ 50%".
+	[Fact]
+	public void ColosseumSeasonRewardOfARankPastTheRateRankIsItsPercentageRow()
+	{
+		NewPlayer();
+		int season = GameServerStandIn.Colosseum.Season(DateTime.UtcNow);
+		lock (GameFixture.Server.Sync)
+		{
+			for (int i = 1; i < 60; i++)
+			{
+				GameServerStandIn.User rival = GameFixture.Server.Accounts.Create("rival" + Guid.NewGuid().ToString("N"));
+				rival.ColoSeason = season;
+				rival.ColoPrevSeason = season - 1;
+				rival.ColoPrevScore = i * 10;
+			}
+			GameFixture.Player.ColoSeason = season;
+			GameFixture.Player.ColoPrevSeason = season - 1;
+			GameFixture.Player.ColoPrevScore = 75;
+		}
+		OpenContent(MenuMain.instance, 2);
+		GameFixture.Until(() => Singleton<ColosseumManager>.Instance.RewardType == 1);
+		long gp = GameFixture.Player.GP;
+		((GameListCOLOSSEUM)MenuMain.instance.CurGameList).GameListObject.SendMessage("PrevSeasonRewardBtnClick");
+		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxReward.gameObject.activeSelf);
+		Assert.Equal(gp + DBManager.Instance.GetCReward(4).creward_value, GameFixture.Player.GP);
+	}
+
 	// J29: the galaxy league puts the other account with a PVP team in the player's bracket; the match against
 	// its team wins the league (no one else is left), adds to the PVP score and ranks the player first.
 	[Fact]
