@@ -48,7 +48,7 @@ public class SK_Eff_IncRateHP : SK_Eff_Base{
 
         User _currPlayer = _tPlayer;
 
-        if(BattleSkillManager.Instance.IsActiveIncHPSkill(_Skill))
+        if(BattleSkillManager.Instance != null && BattleSkillManager.Instance.IsActiveIncHPSkill(_Skill))
         {
             // For active HP skills the rate is cut by the caster's active-use reduction and
             // rounded to 3 places, e.g. 0.3 with a reduction of 0.2 gives 0.24.

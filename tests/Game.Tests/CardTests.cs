@@ -223,13 +223,14 @@ public class CardTests
 		Close(main);
 	}
 
-	// J14: two points of a level-10 card (1 + 10 / 5) put into its first special skill from its detail, confirmed
-	// (CS_UpdatePassive), kept on both sides; a reset brings the levels back.
+	// J14: two points of a level-10 card (1 + 10 / 5) put into its first special skill (40181's HP-boost passive, which
+	// the detail applies outside a battle) from its detail, confirmed (CS_UpdatePassive), kept on both sides; a reset
+	// brings the levels back.
 	[Fact]
 	public void SpecializationIsConfirmedAndReset()
 	{
 		GameFixture.EnterMain();
-		long handle = Give(10501, 10);
+		long handle = Give(40181, 10);
 		CardManageMain main = Open("FormationBtnClick");
 		TapInList(main, handle);
 		main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI.SendMessage("OnClickInformBtn");
