@@ -83,11 +83,18 @@ public class MatchTests
 	}
 
 	// J22: the league lists the account's chapter and its matches, the first to play and the others locked; a
-	// locked match stays shut, the open one leads to the partner pick (the friends first), the partner to the team preview.
+	// locked match stays shut, the open one leads to the partner pick (the friends first, then players with a team:
+	// not the one nearest in level who is left at the starter pick), the partner to the team preview.
 	[Fact]
 	public void LeagueListsTheMatchesAndLeadsToThePartnerPick()
 	{
 		MenuMain menu = NewPlayer();
+		lock (GameFixture.Server.Sync)
+		{
+			GameServerStandIn.User starter = GameFixture.Server.Accounts.Create("starter" + Guid.NewGuid().ToString("N"));
+			starter.NickName = "Starter";
+			starter.HomeLv = GameFixture.Player.HomeLv = 99;
+		}
 		GameList list = OpenContent(menu, 0);
 		MenuChapterListItem chapter = Assert.Single(Shown<MenuChapterListItem>(list));
 		Assert.Equal(101, chapter.m_ChapterInfo.chapter_id);
@@ -105,6 +112,7 @@ public class MatchTests
 		MenuFriendListItem partner = Shown<MenuFriendListItem>(menu.FriendListPanel)[0];
 		Assert.Equal("Partner", partner.FriendInfo.NickName);
 		Assert.Equal(FriendInfo.FriendState.ALREADY_FRIEND, partner.FriendInfo.State);
+		Assert.All(Shown<MenuFriendListItem>(menu.FriendListPanel), row => Assert.NotNull(row.FriendInfo.CardInfo.CharInfo));
 		partner.SendMessage("FriendClick");
 		GameFixture.Until(() => menu.teamformationView != null && menu.teamformationView.IsOpen);
 	}
