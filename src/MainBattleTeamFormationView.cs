@@ -1077,7 +1077,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 	void OnUserTeamCheckBtn(bool bState)
 	{
 		UnityEngine.Debug.Log(bState);
-		if(bState)
+		if(bState && m_TeamFormation != null)
 		{
 			m_ParentUserCards.gameObject.SetActive(true);
 			m_ParentRivalCards.gameObject.SetActive(false);
@@ -1105,7 +1105,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 	void OnRivalTeamCheckBtn(bool bState)
 	{
 		UnityEngine.Debug.Log(bState);
-		if(bState)
+		if(bState && m_TeamFormation != null)
 		{
 			m_ParentUserCards.gameObject.SetActive(false);
 			m_ParentRivalCards.gameObject.SetActive(true);
