@@ -23,7 +23,7 @@ public class BeginnerManager : Singleton<BeginnerManager>
 	/// </summary>
 	public void CreateBattleInfoArrow()
 	{
-		if (TutorialManager.CreateInstance) return;
+		if (TutorialManager.CreateInstance || MenuMain.instance == null) return;
 
 		if (Beginner == false) return;
 
