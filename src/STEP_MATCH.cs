@@ -39,6 +39,8 @@ public class STEP_MATCH10_1 : TutorialState
 {	
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		CardPanelManager.Instance.SetStopAllCardATB ( );
 		BattlePlayManager.Instance.SetRoundTick( false );
 
