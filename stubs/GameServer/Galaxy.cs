@@ -45,7 +45,8 @@ namespace GameServerStandIn
 	/// the account's own games are played, the others' are won by the higher PVP score (the earlier slot on a tie),
 	/// and a slot without a rival goes on alone. A match costs a globe; a won round gives the tier's round item
 	/// and GP (PvpRewardLinks by the account's score), the league's end adds Pr_Base_Score for each round won to
-	/// the score. A rival who loses against this account's team gives it an away win of AwayWinGold gold.
+	/// the score and rewards the item of the round it ended in. A rival who loses against this account's team
+	/// gives it an away win of AwayWinGold gold.
 	/// </summary>
 	public static class Galaxy
 	{
@@ -277,7 +278,7 @@ namespace GameServerStandIn
 				done.final_league = league.Final[0];
 				done.earn_score = league.RoundsWon * tier.Pr_Base_Score;
 				done.earn_match_score = league.MatchScore;
-				done.league_reward_item_id = league.Final[0] == 1 ? tier.Pr_5thRound : 0;
+				done.league_reward_item_id = RoundItem(tier, Round(league.Final[0]));
 				done.earn_gold = league.Final[0] == 1 ? tier.Pr_5thRound_Gp : 0;
 				user.PvpScore += done.earn_score;
 				done.pvp_score = (int)user.PvpScore;
