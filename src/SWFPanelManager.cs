@@ -53,6 +53,8 @@ public class SWFPanelManager : MonoBehaviour
 	public MovieClipBehaviour			m_MC_LongPassUser;
 	public MovieClipBehaviour			m_MC_LongPassRival;
 
+	public CBattleMCAllStarWarning		m_MC_AllStarWarning;			// 강적 출현 경고 연출
+
 	public float						m_PanelDepthZ;
 
 	public bool m_bGreat;
@@ -144,7 +146,7 @@ public class SWFPanelManager : MonoBehaviour
 
 	public void PlayMCAllStarWarning( RMatch matchInfo, bool isHero, System.Action onEndFunc = null )
 	{
-
+		m_MC_AllStarWarning.Play( matchInfo, isHero, onEndFunc );
 	}
 
 	/// <summary>
