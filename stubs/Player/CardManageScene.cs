@@ -30,6 +30,12 @@ public static partial class Program
 			("MsgBoxSpiritStoneLimitOver.m_BtnLabelList", 1),
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
+		// The shared card list's rows send their click, with the row, to the list wherever it stands.
+		PlayerLoop.Content[typeof(CardListUI)] = list =>
+		{
+			foreach (CardListUIContent content in ((CardListUI)list).m_CardContentList)
+				content.GetComponent<UIButtonMessage>().functionName = "OnClickContent";
+		};
 	}
 
 	static void BuildCardManageScene()
@@ -44,10 +50,7 @@ public static partial class Program
 		UIGrid grid = list.m_ScrollPanel.transform.Find("Grid").gameObject.AddComponent<UIGrid>();
 		grid.maxPerLine = 5;
 		foreach (CardListUIContent content in list.m_CardContentList)
-		{
 			content.transform.parent = grid.transform;
-			content.GetComponent<UIButtonMessage>().functionName = "OnClickContent";
-		}
 		// The element filters: a radio group on the list, All chosen; the sort options, named by their category.
 		foreach (var filter in new[] { (list.m_AllFilterBtn, "All"), (list.m_FireFilterBtn, "Fire"), (list.m_WindFilterBtn, "Wind"),
 			(list.m_ElectricFilterBtn, "Electric"), (list.m_LightFilterBtn, "Light"), (list.m_DarknessFilterBtn, "Darkness"), (list.m_MnFilterBtn, "Mn") })

@@ -65,7 +65,7 @@ namespace UnityEngine
 			if (m_Placeholder && s_WireDepth < 6)
 			{
 				s_WireDepth++;
-				try { Wire(c); } finally { s_WireDepth--; }
+				try { Wire(c); if (PlayerLoop.Content.TryGetValue(componentType, out Action<Component> build)) build(c); } finally { s_WireDepth--; }
 			}
 			(c as MonoBehaviour)?.Refresh();
 			return c;

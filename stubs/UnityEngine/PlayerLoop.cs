@@ -39,6 +39,9 @@ namespace UnityEngine
 		// The children (paths) that each element of a serialized list ("Class.field") holds, where the code switches
 		// between them by name.
 		public static readonly Dictionary<string, string[]> ListChildren = new Dictionary<string, string[]>();
+		// Scene content that goes with a script wherever a scene holds it, by the script's class: built when the script
+		// is added to a placeholder, after its fields are wired (see GameObject.Wire).
+		public static readonly Dictionary<Type, Action<Component>> Content = new Dictionary<Type, Action<Component>>();
 		// The class a placeholder gets for a field of an abstract component type (a scene holds some subclass).
 		public static readonly Dictionary<Type, Type> Concrete = new Dictionary<Type, Type>();
 		// The scripts whose subclasses a placeholder never gets when the code looks for one: what the code adds and

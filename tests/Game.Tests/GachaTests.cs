@@ -160,7 +160,7 @@ public class GachaTests
 		ManagementSelection selection = main.ManagementSelection;
 		GameFixture.Wait(1f);
 		CardListUIContent content = selection.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && c.CardInfo.ID == characterId);
-		selection.m_CardListUI.SendMessage("OnClickContent", content.gameObject);
+		UICamera.Tap(content.gameObject);
 		Skill skill = SingletonBehaviour<DBManager>.Instance.GetSkill(content.CardInfo.CharInfo.Skill_Main_ID);
 		Assert.Equal("@" + UIUtil.ConvertToCoolTimeStr(NumValCalculator.CalcSkillCoolTime(skill, 1)), selection.m_ActiveSkillCoolTimeLabel.text);
 		selection.SendMessage("OnClickSelectBtn");

@@ -210,13 +210,12 @@ public class ModeTests
 		GameFixture.Until(() => (formation = UnityEngine.Object.FindObjectOfType<AllStarFormation>()) != null && formation.EnterRoomInfo != null);
 		Assert.Equal(1, formation.EnterRoomInfo.my_reservation_index);
 		Assert.Equal(20, formation.EnterRoomInfo.raid_level);
-		InvenCard card = Inventory.Instance.GetCard(GameFixture.Player.Cards[0].iHandle);
-		var row = formation.m_CardListUI.gameObject.AddComponent<CardListUIContent>();
-		row.CardInfo = card;
-		formation.SendMessage("OnClickListContent", row);
-		formation.SendMessage("OnSelectCardConfirm");
+		CardListUIContent row = formation.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null);
+		UICamera.Tap(row.gameObject);
+		formation.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
+		MsgBoxManager.Instance.MsgBoxYN_AllStar.SendMessage("OnClickYesBtn");
 		GameFixture.Until(() => room.Slots.Count == 2);
-		Assert.Equal(card.Handle, room.Slots[1].Card.iHandle);
+		Assert.Equal(row.CardInfo.Handle, room.Slots[1].Card.iHandle);
 	}
 
 	// J28: a won league match finds a powerful enemy (the server's flags); the player places an ace against it
@@ -241,16 +240,16 @@ public class ModeTests
 		MenuMain.instance.SendMessage("StartAllStarMatchCreate");
 		GameFixture.Until(() => MenuMain.instance.AllStarRoomPanel != null && MenuMain.instance.AllStarRoomPanel.gameObject.activeSelf);
 		AllStarFormation formation = MenuMain.instance.AllStarRoomPanel.m_Formation;
-		var row = formation.m_CardListUI.gameObject.AddComponent<CardListUIContent>();
-		row.CardInfo = Singleton<TeamFormationManager>.Instance.GetFormation(1).Ace;
-		formation.SendMessage("OnClickListContent", row);
+		GameFixture.Wait(1f);
+		InvenCard ace = Singleton<TeamFormationManager>.Instance.GetFormation(1).Ace;
+		UICamera.Tap(formation.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && c.CardInfo.Handle == ace.Handle).gameObject);
 		formation.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
 		GameFixture.Until(() => MenuMain.instance.teamformationView != null && MenuMain.instance.teamformationView.IsOpen);
 		MenuMain.instance.teamformationView.SendMessage("StartBtnClick");
 		GameFixture.Until(() => Singleton<MatchManager>.Instance.MyAllStarRoomInfo.IsExist);
 		Assert.False(flags.IsAppearPowerfulEnemy);
 		lock (GameFixture.Server.Sync)
-			Assert.Equal(row.CardInfo.Handle, GameServerStandIn.AllStar.MyRoom(GameFixture.Player).Slots.Single().Value.Card.iHandle);
+			Assert.Equal(ace.Handle, GameServerStandIn.AllStar.MyRoom(GameFixture.Player).Slots.Single().Value.Card.iHandle);
 	}
 
 	// J28: the creator of a raid plays it from the raid list's match button with the cards that joined; its

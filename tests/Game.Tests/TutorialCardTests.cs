@@ -79,7 +79,7 @@ public partial class TutorialTests
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER12));
 		ManagementSelection selection = main.ManagementSelection;
 		CardListUIContent trainer = selection.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null);
-		selection.m_CardListUI.SendMessage("OnClickContent", trainer.gameObject);
+		UICamera.Tap(trainer.gameObject);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_MANAGER13));
 		selection.SendMessage("OnClickSelectBtn");
 		GameFixture.Until(() => !selection.gameObject.activeSelf);

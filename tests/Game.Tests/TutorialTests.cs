@@ -126,7 +126,7 @@ public partial class TutorialTests
 			Tap("TT_TouchScreen");
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_FORMAION14));
 		FormationUIContent slot = main.m_FormationTap.GetComponentsInChildren<FormationUIContent>().First(c => c.IsFocused);
-		main.m_FormationTap.SendMessage("OnClickContent", slot.gameObject);
+		UICamera.Tap(slot.gameObject);
 		Assert.True(team.HasCard(card.CardInfo));
 		main.OnClickPrevSceneBtn();
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_MATCH1);
