@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: builds the scenes' root objects, runs the frame loop on the engine stand-in
-// and reads the player's commands (wait, tap, press, release, type, gui, screen, quit) from standard input.
+// and reads the player's commands (wait, tap, press, release, type, gui, screen, pause, resume, quit) from
+// standard input.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -73,10 +74,21 @@ public static partial class Program
 		case "screen":
 			foreach (Transform t in Roots())
 				Print(t, t.name);
+			foreach (string shown in GUI.Drawn)
+				Console.WriteLine("OnGUI  " + shown);
 			return;
 		case "gui":
-			GUI.Press(string.Join(" ", words.Skip(1)));
+			string text = string.Join(" ", words.Skip(1));
+			if (!GUI.Drawn.Contains("[gui " + text + "]"))
+				throw new Exception("no drawn button " + text);
+			GUI.Press(text);
 			Frames(FrameTime * 2);
+			return;
+		case "pause":
+		case "resume":
+			// The app goes to the background and comes back (OnApplicationPause).
+			PlayerLoop.Pause(words[0] == "pause");
+			Frames(FrameTime);
 			return;
 		}
 		GameObject target = FindPath(words[1]);
@@ -150,9 +162,9 @@ public static partial class Program
 	static Transform FindActive(Transform parent, string path)
 	{
 		string[] parts = path.Split(new[] { '/' }, 2);
-		foreach (Transform child in parent)
+		foreach (var (child, name) in Children(parent))
 		{
-			if (child.name != parts[0] || !child.gameObject.activeSelf)
+			if (name != parts[0] && child.name != parts[0])
 				continue;
 			Transform found = parts.Length == 1 ? child : FindActive(child, parts[1]);
 			if (found != null)
@@ -180,10 +192,22 @@ public static partial class Program
 			shown.Add("[tap /" + method + "]");
 		if (shown.Count > 0)
 			Console.WriteLine(path + "  " + string.Join(" ", shown.Distinct()));
-		foreach (Transform child in t)
+		foreach (var (child, name) in Children(t))
+			Print(child, path + "/" + name);
+	}
+
+	// The active children, each with the name that a path gives it: one that shares its name with active children
+	// before it is named with its index among them (the second of two Item(Clone) is Item(Clone)[1]).
+	static IEnumerable<(Transform, string)> Children(Transform parent)
+	{
+		var count = new Dictionary<string, int>();
+		foreach (Transform child in parent)
 		{
-			if (child.gameObject.activeSelf)
-				Print(child, path + "/" + child.name);
+			if (!child.gameObject.activeSelf)
+				continue;
+			count.TryGetValue(child.name, out int n);
+			count[child.name] = n + 1;
+			yield return (child, n > 0 ? child.name + "[" + n + "]" : child.name);
 		}
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine API (UnityEngine.GUI, GUIStyle, GUIContent, GUISkin, GUIStyleState: immediate-mode
-// GUI with no screen); not Unity. Each OnGUI pass collects the buttons drawn; the button whose text the player
-// pressed returns true in the next pass. Other controls return their input unchanged.
+// GUI with no screen); not Unity. Each OnGUI pass collects the buttons and texts drawn; the button whose text the
+// player pressed returns true in the next pass. Other controls return their input unchanged.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,8 +12,9 @@ namespace UnityEngine
 
 		// Stand-in only: the player's command; the button (or toggle) with this text is clicked in the next pass.
 		public static void Press(string text) { s_pressed = text; }
-		// Stand-in only: the texts of the buttons and toggles drawn in the last pass.
-		public static IList<string> Buttons { get { return s_drawn.AsReadOnly(); } }
+		// Stand-in only: what the last pass drew, one a control: a button or toggle as [gui TEXT], a label or box as
+		// label="TEXT", a text field or area as input="TEXT".
+		public static IList<string> Drawn { get { return s_drawn.AsReadOnly(); } }
 		// Stand-in only: PlayerLoop.Frame calls it before a frame's OnGUI calls.
 		public static void BeginPass()
 		{
@@ -27,7 +28,7 @@ namespace UnityEngine
 
 		static bool Click(string text)
 		{
-			s_drawn.Add(text);
+			s_drawn.Add("[gui " + text + "]");
 			if (!enabled || text != s_pressing) return false;
 			s_pressing = null;
 			return true;
@@ -36,12 +37,12 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return Click(text); }
 		public static bool Button(Rect position, Texture2D image) { return Click(image != null ? image.name : ""); }
 		public static bool Toggle(Rect position, bool value, string text) { return Click(text) ? !value : value; }
-		public static void Label(Rect position, string text) { }
+		public static void Label(Rect position, string text) { s_drawn.Add("label=\"" + text + "\""); }
 		public static void Label(Rect position, Texture2D image) { }
-		public static void Box(Rect position, string text, GUIStyle style) { }
+		public static void Box(Rect position, string text, GUIStyle style) { Label(position, text); }
 		public static void DrawTexture(Rect position, Texture2D image) { }
-		public static string TextField(Rect position, string text) { return text; }
-		public static string TextArea(Rect position, string text) { return text; }
+		public static string TextField(Rect position, string text) { s_drawn.Add("input=\"" + text + "\""); return text; }
+		public static string TextArea(Rect position, string text) { return TextField(position, text); }
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }
 		public static void EndScrollView() { }
 	}

@@ -84,7 +84,7 @@ public class MissionTests
 		Transform chain = popup.CMissionList.transform.Find("Grid");
 		Assert.Equal(1, chain.childCount);
 		long gold = asset.Gold;
-		chain.GetChild(0).SendMessage("ReceiveBtnClick", chain.GetChild(0).gameObject);
+		chain.GetChild(0).SendMessage("ReceiveBtnClick");
 		CMission first = SingletonBehaviour<DBManager>.Instance.GetCMission(1);
 		GameFixture.Until(() => asset.Gold == gold + first.cmission_rewordrate1 && Singleton<SponsorManager>.Instance.CMissionList.Count == 2);
 		Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Singleton<SponsorManager>.Instance.GetCMission(1).status);
@@ -93,11 +93,11 @@ public class MissionTests
 		Transform missions = popup.SMissionList.transform.Find("Grid");
 		Assert.Equal(3, missions.childCount);
 		gold = asset.Gold;
-		missions.GetChild(0).SendMessage("ReceiveBtnClick", missions.GetChild(0).gameObject);
+		missions.GetChild(0).SendMessage("ReceiveBtnClick");
 		GameFixture.Until(() => asset.Gold == gold + sponsor.arMissionRewardRate[0]);
 		Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Singleton<SponsorManager>.Instance.GetSMission(sponsor.mission_id).status[0]);
 		missions = popup.SMissionList.transform.Find("Grid");
-		missions.GetChild(0).SendMessage("ReceiveBtnClick", missions.GetChild(0).gameObject);
+		missions.GetChild(0).SendMessage("ReceiveBtnClick");
 		MsgBoxYNBehaviour notice = MsgBoxManager.Instance.MsgBoxNotice;
 		GameFixture.Until(() => notice.gameObject.activeSelf && notice.m_DescLabel.text == SingletonBehaviour<DBManager>.Instance.GetText("error_0003"));
 		Assert.Equal(gold + sponsor.arMissionRewardRate[0], asset.Gold);
@@ -132,12 +132,12 @@ public class MissionTests
 		CMissionListPopup popup = MenuMain.instance.MissionListPopup.GetComponent<CMissionListPopup>();
 		popup.SetMissionListPopup(mission.mission_id, null);
 		long gold = asset.Gold;
-		popup.arMission[0].SendMessage("ReceiveBtnClick", popup.arMission[0].gameObject);
+		popup.arMission[0].SendMessage("ReceiveBtnClick");
 		GameFixture.Until(() => info.sMission.MissionStatus[0] == (byte)eMissionStatus.COMPLTE_RECEIVE);
 		Assert.Equal(gold + mission.mission_rewordrate1, asset.Gold);
 		Assert.True(MsgBoxManager.Instance.MsgBoxReward.gameObject.activeSelf);
 
-		popup.arMission[0].SendMessage("ReceiveBtnClick", popup.arMission[0].gameObject);
+		popup.arMission[0].SendMessage("ReceiveBtnClick");
 		MsgBoxYNBehaviour notice = MsgBoxManager.Instance.MsgBoxNotice;
 		GameFixture.Until(() => notice.gameObject.activeSelf && notice.m_DescLabel.text == SingletonBehaviour<DBManager>.Instance.GetText("error_0003"));
 		Assert.Equal(gold + mission.mission_rewordrate1, asset.Gold);

@@ -43,7 +43,7 @@ public partial class TutorialTests
 		Expect(eTutorialStep.STEP_MISSION9);
 		Tap("TT_TouchScreen");
 		long gold = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Gold;
-		menu.MissionListPopup.GetComponent<CMissionListPopup>().arMission[0].ReceiveBtnClick(null);
+		menu.MissionListPopup.GetComponent<CMissionListPopup>().arMission[0].SendMessage("ReceiveBtnClick");
 		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxReward.gameObject.activeSelf);
 		MsgBoxManager.Instance.MsgBoxReward.SendMessage("OnClickConfirmBtn");
 		Assert.True(SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Gold > gold);
