@@ -1,5 +1,6 @@
 // Stand-in for the content of the other modes' screens (what their Unity scenes and prefabs hold): the all-star
-// room rows and the all-star sub-scene's formation slots.
+// room rows and the all-star sub-scene's formation slots, the colosseum's ranking rows and season reward popup, the
+// transfer market's slot cost.
 using UnityEngine;
 
 public static partial class Program
@@ -12,6 +13,8 @@ public static partial class Program
 			("AllStarRoomPanel.m_TwAlphaObjList", 1),
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
+		// The crystals that opening a slot costs, as the server charges them.
+		SubSceneContent["transfer_market"] = root => root.Find("m_TransferMarketPanel").gameObject.AddComponent<TransferMarketPanel>().m_OpenSlotCost = 10;
 		PlayerLoop.RegisterScene("allstar", () =>
 		{
 			SubScene_AllStar scene = PlayerLoop.CreatePlaceholder("SubScene_AllStar").AddComponent<SubScene_AllStar>();
@@ -25,5 +28,17 @@ public static partial class Program
 					slot.m_Index = i;
 				}
 		});
+	}
+
+	// The colosseum's page: the five rows of a ranking page; the season reward popup, a row for each of the six CRewards rows.
+	static void ColosseumContent(GameListCOLOSSEUM list)
+	{
+		Transform ranking = list.GameListObject.GetComponent<GameListColosseumInfo>().ParentRanking;
+		for (int i = 0; i < 5; i++)
+			ranking.Find("RankingItems/Item" + i + "/ColosseumRankItem");
+		Transform rewards = list.SeasonRewardPopup.transform;
+		for (int i = 0; i < 6; i++)
+			rewards.Find("InfoItem/Item" + i + "/ColosseumRewardInfoItem");
+		rewards.gameObject.AddComponent<ColosseumRewardPopup>();
 	}
 }

@@ -18,6 +18,8 @@ public static partial class Program
 		PlayerLoop.RegisterPrefab("Prefab/Main/CardThumbFriend", go => go.AddComponent<MenuCardThumbFriend>());
 		PlayerLoop.RegisterPrefab("Prefab/Battle_New/BattleClearPopup", BuildClearPopup);
 		PlayerLoop.RegisterPrefab("Prefab/Battle_New/BattleLosePopup", go => go.AddComponent<BattleLosePopup>());
+		// The duplicate-login popup: its OK button goes back to the title.
+		PlayerLoop.RegisterPrefab("Prefab/DupLoginPopup", go => Button(go.AddComponent<DupLoginPopup>(), "DupLoginOkButtonClick"));
 	}
 
 	// The clear popup: its five reward boxes' flashes fade in and out on their own object (EndFadeIn).

@@ -257,6 +257,9 @@ public static partial class Program
 		manager.m_PreLoadXMLHeroin = Resources.Load("DB/Updateheroins") as TextAsset;
 		manager.m_PreLoadXMLProhibit = Resources.Load("DB/Prohibits") as TextAsset;
 		manager.m_MsgBoxOption.gameObject.SetActive(false);
+		// A tap on the screen changes the heroine.
+		manager.m_BtnScreen.target = manager.gameObject;
+		manager.m_BtnScreen.functionName = "ExecuteTouchScreen";
 	}
 
 	static void RegisterScenes()
@@ -277,9 +280,24 @@ public static partial class Program
 			menu.MainSceneRootTrans = new GameObject("MainSceneRoot").transform;
 			menu.MainSceneRootTrans.parent = menu.AnchorTrans;
 			OptionPopupContent(menu.OptionPopup);
-			// The BATTLE page's lists: a child of gameList per content, named after it, with its GameList.
+			// The HUD's labels follow the account: the updater that PlayerAssetMgr refreshes.
+			Transform top = menu.MainTopUserInfo.transform;
+			PlayerAssetUpdater hud = new GameObject("PlayerAssetUpdater").AddComponent<PlayerAssetUpdater>();
+			hud.transform.parent = top;
+			hud.m_GoldLabel = top.Find("LabelCoin").GetComponent<UILabel>();
+			hud.m_CashLabel = top.Find("LabelItem").GetComponent<UILabel>();
+			hud.m_STLabel = top.Find("LabelST").GetComponent<UILabel>();
+			hud.m_LPLabel = top.Find("LabelLP").GetComponent<UILabel>();
+			hud.m_LevelLabel = top.Find("LabelRank").GetComponent<UILabel>();
+			// The BATTLE page's lists: a child of gameList per content, named after it, with its GameList, hidden until
+			// the page opens it.
 			for (eCONTENT content = 0; content < eCONTENT.MAX; content++)
-				menu.gameList.transform.Find(content.ToString()).gameObject.AddComponent("GameList" + content);
+			{
+				GameObject list = menu.gameList.transform.Find(content.ToString()).gameObject;
+				list.AddComponent("GameList" + content);
+				list.SetActive(false);
+			}
+			ColosseumContent(menu.gameList.transform.Find("COLOSSEUM").GetComponent<GameListCOLOSSEUM>());
 			// The new-league clip moves the normal list.
 			swf.m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
 		});

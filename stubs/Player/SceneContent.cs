@@ -50,16 +50,17 @@ public static partial class Program
 		// A beginner package slot shows its reward by type.
 		PlayerLoop.ListChildren["MsgBoxYN_BuyBeginnerPackage.m_RewardObjList"] = new[] { "GOLD", "GP", "CASH", "ITEM", "CARD", "FP", "STAMINA", "BP", "TICKET", "CARDBOX", "ITEMBOX" }
 			.Select(type => "Reward/" + type).ToArray();
-		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj", "OptionInfoPopup.m_Parent" })
+		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj" })
 			PlayerLoop.ActiveFields[field] = false;
-		// Shown through a child that it hides and shows itself.
-		PlayerLoop.ActiveFields["MenuMain.OptionPopup"] = true;
 	}
 
-	// The option popup's language and server items: each holds its checkbox, a radio group on each tab, unchecked
-	// until the popup checks the current one, each change told to the popup (OnActivateLang, OnActivateServer).
+	// The option popup, which shows and hides itself (m_Parent); its language and server items: each holds its checkbox,
+	// a radio group on each tab, unchecked until the popup checks the current one, each change told to the popup
+	// (OnActivateLang, OnActivateServer).
 	static void OptionPopupContent(OptionInfoPopup popup)
 	{
+		Object.DestroyImmediate(popup.m_Parent);
+		popup.m_Parent = popup.gameObject;
 		foreach (var (items, tab, function) in new[] { (popup.LangItemList, popup.m_TabLanguage, "OnActivateLang"), (popup.ServerList, popup.m_TabServer, "OnActivateServer") })
 			foreach (GameObject item in items)
 			{

@@ -25,6 +25,7 @@ public class MissionTests
 		Transform grid = MenuMain.instance.TransferMarketPanel.m_Grid.transform;
 		Transfer row = SingletonBehaviour<DBManager>.Instance.GetTransfer(user.TransferIds[0]);
 		Assert.Equal(row.Trans_Price.ToString(), grid.GetChild(0).GetComponent<MenuFriendListItem>().m_BuyCostLabel.text);
+		Assert.Equal(TransferMarket.SlotPlusCost.ToString(), grid.GetChild(TransferMarket.StartSlots).GetComponent<MenuFriendListItem>().m_OpenCostLabel.text);
 
 		int cards = Singleton<Inventory>.Instance.CurCardCnt;
 		grid.GetChild(0).SendMessage("OnClickBuyBtn");

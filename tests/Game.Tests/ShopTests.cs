@@ -45,6 +45,8 @@ public class ShopTests
 		GameFixture.Until(() => Boxes.MsgBoxNotice.gameObject.activeSelf);
 		Assert.Equal(Asset.AssetInfo.MaxStamina, Asset.ST);
 		Assert.Equal(5, Asset.Cash);
+		// The HUD follows.
+		Assert.Equal(Asset.ST + "/" + Asset.AssetInfo.MaxStamina, Menu.MainTopUserInfo.transform.Find("LabelST").GetComponent<UILabel>().text);
 		Boxes.MsgBoxNotice.SendMessage("OnClickCloseBtn");
 		Menu.SendMessage("ShopBtnClick");
 		Menu.ShopSubMenu.SendMessage("OnClickInvenBtn");
@@ -208,6 +210,7 @@ public class ShopTests
 		try
 		{
 			Menu.SendMessage("OptionBtnClick");
+			GameFixture.Wait(0.5f);
 			OptionInfoPopup popup = Menu.OptionPopup;
 			foreach (int item in new[] { 0, 3, 4, 5 })   // music, push, vibration, speech bubbles
 				popup.ItemList[item].SendMessage("OffClickItem");
