@@ -7,8 +7,8 @@ namespace GameServerStandIn
 	/// <summary>Login and session: CS_Login, CS_DummyLogin, CS_SponsorList, CS_SetNickName, CS_RequestSTSP, CS_DefaultCard.</summary>
 	public static class Login
 	{
-		/// <summary>Longest nickname in characters: 12 three-byte UTF-8 characters still fit the 40-byte field with its NUL.</summary>
-		public const int MaxNickNameLength = 12;
+		/// <summary>Shortest and longest nickname in characters, as the prompt says (ui_nickname_nickname_input: 2~8자).</summary>
+		public const int MinNickNameLength = 2, MaxNickNameLength = 8;
 
 		public static void Register(Server server)
 		{
@@ -124,7 +124,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Result codes as LoginManager.OpenErrorBox shows them: 1 empty, 2 too long, 4 taken, 6 referrer not found;
+		/// Result codes as LoginManager.OpenErrorBox shows them: 1 empty, 2 shorter or longer than the prompt says, 4 taken, 6 referrer not found;
 		/// 0 stores the nickname.
 		/// </summary>
 		static void OnSetNickName(Session s, CS_SetNickName msg)
@@ -133,7 +133,7 @@ namespace GameServerStandIn
 			string recommend = Wire.Text(msg.recommend);
 			User holder = s.Server.Accounts.FindByNickName(nickName);
 			int result = nickName.Trim().Length == 0 ? 1
-				: nickName.Length > MaxNickNameLength ? 2
+				: nickName.Length < MinNickNameLength || nickName.Length > MaxNickNameLength ? 2
 				: holder != null && holder != s.User ? 4
 				: recommend.Length > 0 && s.Server.Accounts.FindByNickName(recommend) == null ? 6
 				: 0;

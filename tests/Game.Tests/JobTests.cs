@@ -17,8 +17,9 @@ public class JobTests
 		Assert.Equal("함께할 팀을 고르세요", SingletonBehaviour<DBManager>.Instance.GetText("ui_tutorial_select_title"));
 	}
 
-	// J03, J04, J06: a new guest logs in, gets the nickname prompt, refuses an empty name, sets one and reaches
-	// the main scene; a resume refreshes the stamina from the server; logging in again keeps the nickname.
+	// J03, J04, J06: a new guest logs in, gets the nickname prompt, refuses an empty name and one of 1 or 9
+	// characters (the prompt says 2-8), sets one and reaches the main scene; a resume refreshes the stamina from
+	// the server; logging in again keeps the nickname.
 	[Fact]
 	public void NewGuestLogsInAndSetsANickname()
 	{
@@ -40,6 +41,17 @@ public class JobTests
 		Assert.True(login.m_ErrorBox.gameObject.activeSelf);
 		login.m_ErrorBox.SendMessage("OnClickYesBtn");
 		GameFixture.Until(() => login.m_InputBox.gameObject.activeSelf);
+		foreach (string wrong in new[] { "a", "abcdefghi" })
+		{
+			login.m_NickNameInput.Type(wrong);
+			login.m_InputBox.SendMessage("OnClickYesBtn");
+			GameFixture.Until(() => login.m_2BtnBox.gameObject.activeSelf && login.m_2BtnBox.m_TitleLabel.text != "");
+			login.m_2BtnBox.SendMessage("OnClick1stBtn");
+			GameFixture.Until(() => login.m_ErrorBox.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_nickname_error2"), login.m_ErrorBox.m_DescLabel.text);
+			login.m_ErrorBox.SendMessage("OnClickYesBtn");
+			GameFixture.Until(() => login.m_InputBox.gameObject.activeSelf);
+		}
 
 		string name = "t" + new System.Random().Next(1000000);
 		login.m_NickNameInput.Type(name);
