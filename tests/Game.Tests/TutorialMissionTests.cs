@@ -58,8 +58,8 @@ public partial class TutorialTests
 
 	// J37, the scout: from its save point the player taps the pointed scout button, taps through the talk
 	// in the gacha, makes the pointed draw (the tutorial's own: the new account's free draw lets it through, and
-	// nothing is paid), taps through its performance, closes its result and goes back as pointed; the tutorial
-	// saves at its last talk.
+	// nothing is paid), taps through its performance and closes its result; a second draw is refused; back as
+	// pointed, the tutorial saves at its last talk.
 	static void PlayScout()
 	{
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA1));
@@ -78,6 +78,10 @@ public partial class TutorialTests
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA10));
 		Assert.Equal(cards + 1, Singleton<Inventory>.Instance.Cards.Count);
 		Assert.Equal(0, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+		// The tutorial's draw is free once: another, while the tutorial still runs, is refused.
+		panel.m_RareGachaTab.SendMessage("OnClickGo1Btn");
+		GameFixture.Until(() => SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
+		Assert.Equal(cards + 1, Singleton<Inventory>.Instance.Cards.Count);
 		panel.OnClickPrevSceneBtn();
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_END_TUTORIAL1);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_END_TUTORIAL1));
