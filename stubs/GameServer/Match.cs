@@ -59,6 +59,8 @@ namespace GameServerStandIn
 	public partial class User
 	{
 		public StartedMatch Started;
+		/// <summary>The answer to the last result granted.</summary>
+		public SC_MatchComplete Completed;
 		/// <summary>League results by chapter id (points and record, see MatchPlay.Record): the player's, then the three other teams' (the chapter's matches in order).</summary>
 		public Dictionary<int, int[]> Leagues = new Dictionary<int, int[]>();
 		/// <summary>The normal league chapter last played; its points come with the login (Account.iLeague_Result_*).</summary>
@@ -182,8 +184,8 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// The result of the started match (another or none, e.g. a resent result already taken, gets the empty
-		/// reply, match_id 0). Grants the match's exp and gold (doubled by the match's events) to the account
+		/// The result of the started match (a resent result already granted gets its answer again and nothing more;
+		/// another or none gets the empty reply, match_id 0). Grants the match's exp and gold (doubled by the match's events) to the account
 		/// (SC_UPDATE_USER_EXP, SC_USER_LEVEL_UP by the Ranks table, SC_UPDATE_MONEY), the exp to each card of the
 		/// team played (SC_UPDATE_CARD_EXP, levels by NumValCalculator), the reward cards of the goals scored
 		/// (SC_CARD), the match's missions and the league (SC_UPDATE_MATCH for each match changed), then
@@ -198,7 +200,7 @@ namespace GameServerStandIn
 			if (AllStar.Complete(s, msg))
 				return;
 			if (started == null || started.MatchId != msg.match_id) {
-				s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, reply);
+				s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, user.Completed != null && user.Completed.match_id == msg.match_id ? user.Completed : reply);
 				return;
 			}
 			user.Started = null;
@@ -267,7 +269,7 @@ namespace GameServerStandIn
 			}
 			reply.card_exp = exp;
 			reply.maxscore = user.MaxScore;
-			s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, reply);
+			s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, user.Completed = reply);
 		}
 
 		/// <summary>

@@ -166,7 +166,7 @@ public class MatchTests
 	// J26: a league match picked from the list with a partner and won by the player's commands: its result goes
 	// to the server, which grants the match (exp, gold, the reward cards of the goals, its missions, the next match
 	// opens); the result and clear popups show it and home returns to the main scene. The same result, kept as
-	// unsent and sent again at the next start, gets the empty answer and grants nothing more.
+	// unsent and sent again at the next start, gets the same answer and grants nothing more.
 	[Fact]
 	public void APlayedMatchIsGrantedAndHomeReturnsToMain()
 	{
@@ -215,8 +215,10 @@ public class MatchTests
 		Assert.Contains(31201, Singleton<Inventory>.Instance.Cards.Values.Select(c => c.CharInfo.Ch_ID));
 
 		Singleton<MatchManager>.Instance.SaveFailMatchComplete(eFAILMATCH.MATCH, new CS_MatchComplete { match_id = 10101, point = 3, score = 900 });
+		Singleton<BattleInfo>.Instance.GoldGained = 0;
 		GameFixture.Relogin();
 		GameFixture.Until(() => PlayerPrefs.GetString(MatchManager.c_SaveSendFailMatch) == "");
+		Assert.Equal(200, Singleton<BattleInfo>.Instance.GoldGained);
 		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
 	}
 
