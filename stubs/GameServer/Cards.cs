@@ -16,6 +16,8 @@ namespace GameServerStandIn
 		public const int Impossible = 7;
 		/// <summary>The cards that raise a limit break (10901 for bases under Ch_Value 5, 20901 for any).</summary>
 		public const int LimitBreakCard = 10901, VeteranLimitBreakCard = 20901;
+		/// <summary>The gold of a specialisation reset for each of the card's Ch_Value, as its confirm text (ui_ch_specialization_reset&lt;Ch_Value&gt;) quotes it.</summary>
+		public const int ResetGoldPerValue = 1000;
 
 		/// <summary>SpiritStone.MaxLv.</summary>
 		public const int MaxStoneLv = 6;
@@ -224,8 +226,9 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The card's specialisation levels (InvenCard's rules): type 0 sets them, none lower than now nor above
-		/// 5, the first at least 1, their sum within 1 + Lv / 5 + limit breaks; type 1 resets them to 1, 0, 0, 0.
-		/// error_code 2 where there is nothing to reset or the levels break the rules.
+		/// 5, the first at least 1, their sum within 1 + Lv / 5 + limit breaks; type 1 resets them to 1, 0, 0, 0 for
+		/// its gold (SC_UPDATE_MONEY). error_code 2 where there is nothing to reset or the levels break the rules, 3
+		/// where the gold is short.
 		/// </summary>
 		static void OnUpdatePassive(Session s, CS_UpdatePassive msg)
 		{
@@ -235,13 +238,17 @@ namespace GameServerStandIn
 			int points = 1 + card.iLv / 5 + card.iSkillLv - 1;
 			bool valid = msg.type == 1 ? card.iPassiveLv.Sum(lv => lv) > 1
 				: levels[0] >= 1 && levels.Sum(lv => lv) <= points && levels.Select((lv, i) => lv <= 5 && lv >= card.iPassiveLv[i]).All(ok => ok);
+			int price = msg.type == 1 && Owns(user, card.iHandle) ? ResetGoldPerValue * s.Server.Data.Characters[card.iId].Ch_Value : 0;
 			SC_UpdatePassive reply = Wire.New<SC_UpdatePassive>();
-			if (Owns(user, card.iHandle) && valid) {
+			if (Owns(user, card.iHandle) && valid && user.Gold >= price) {
+				user.Gold -= price;
+				if (price > 0)
+					Rewards.SendMoney(s);
 				card.iPassiveLv = (byte[])levels.Clone();
 				Update(s, card);
 			}
 			else
-				reply.error_code = 2;
+				reply.error_code = (byte)(Owns(user, card.iHandle) && valid ? 3 : 2);
 			s.Send(MSG_COMMAND.SC_UPDATE_PASSIVE, reply);
 		}
 

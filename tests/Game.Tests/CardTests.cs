@@ -52,6 +52,19 @@ public class CardTests
 		return handle;
 	}
 
+	// The account's gold, as the server sends it (SC_UPDATE_MONEY).
+	static void SetGold(long gold)
+	{
+		lock (GameFixture.Server.Sync)
+		{
+			SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
+			money.gold = GameFixture.Player.Gold = gold;
+			money.stone = GameFixture.Player.Stone;
+			GameFixture.Player.Session.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
+		}
+		GameFixture.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.Gold == gold);
+	}
+
 	// J09: a starter member is auto-deployed in team 1 from the list's popup; leaving the tab saves the teams
 	// (CS_UpdateTeam) and the server sends them back at the next login.
 	[Fact]
@@ -224,7 +237,9 @@ public class CardTests
 	}
 
 	// J14: two points of a level-10 card (1 + 10 / 5) put into its first special skill from its detail, confirmed
-	// (CS_UpdatePassive), kept on both sides; a reset brings the levels back.
+	// (CS_UpdatePassive), kept on both sides; the reset's confirm quotes its price (1000 gold for the card's one
+	// star) and the player's gold: short of it, the shortage notice shows and the levels stay; with it, the gold
+	// goes and the levels come back.
 	[Fact]
 	public void SpecializationIsConfirmedAndReset()
 	{
@@ -248,11 +263,26 @@ public class CardTests
 		lock (GameFixture.Server.Sync)
 			Assert.Equal(2, GameFixture.Player.GetCard(handle).iPassiveLv[1]);
 
+		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
+		long gold = asset.Gold;
+		SetGold(Cards.ResetGoldPerValue - 1);
 		info.SendMessage("OnClickOpenSpecializePopupBtn");
-		specialize.SendMessage("OnConfirmReset");
+		specialize.SendMessage("OnClickResetBtn");
+		Assert.Equal(string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_ch_specialization_reset1"), asset.Gold), specialize.m_MsgBoxYN.m_DescLabel.text);
+		specialize.m_MsgBoxYN.SendMessage("OnClickYesBtn");
+		GameFixture.Until(() => specialize.m_MsgBoxNotice.gameObject.activeSelf);
+		specialize.m_MsgBoxNotice.SendMessage("OnClickCloseBtn");
+		Assert.Equal(2, card.GetSpecializeLv(1));
+
+		SetGold(Cards.ResetGoldPerValue);
+		info.SendMessage("OnClickOpenSpecializePopupBtn");
+		specialize.SendMessage("OnClickResetBtn");
+		specialize.m_MsgBoxYN.SendMessage("OnClickYesBtn");
 		GameFixture.Until(() => card.GetSpecializeLv(1) == 0);
+		Assert.Equal(0, asset.Gold);
 		info.Close();
 		Close(main);
+		SetGold(gold);
 	}
 
 	// J15: from the detail of a starter card with a fire slot (10121), a fire stone of the account's list is
