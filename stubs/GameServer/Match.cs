@@ -185,11 +185,11 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The result of the started match (a resent result already granted gets its answer again and nothing more;
-		/// another or none gets the empty reply, match_id 0). Grants the match's exp and gold (doubled by the match's events) to the account
-		/// (SC_UPDATE_USER_EXP, SC_USER_LEVEL_UP by the Ranks table, SC_UPDATE_MONEY), the exp to each card of the
-		/// team played (SC_UPDATE_CARD_EXP, levels by NumValCalculator), the reward cards of the goals scored
-		/// (SC_CARD), the match's missions and the league (SC_UPDATE_MATCH for each match changed), then
-		/// SC_MATCH_COMPLETE.
+		/// another or none gets the empty reply, match_id 0). Grants the match's exp and gold (doubled by the match's
+		/// events, multiplied by the account's buffs) to the account (SC_UPDATE_USER_EXP, SC_USER_LEVEL_UP by the Ranks
+		/// table, SC_UPDATE_MONEY), the exp to each card of the team played (SC_UPDATE_CARD_EXP, levels by
+		/// NumValCalculator), the reward cards of the goals scored (SC_CARD), the match's missions and the league
+		/// (SC_UPDATE_MATCH for each match changed), then SC_MATCH_COMPLETE.
 		/// </summary>
 		static void OnMatchComplete(Session s, CS_MatchComplete msg)
 		{
@@ -206,8 +206,8 @@ namespace GameServerStandIn
 			user.Started = null;
 			Match match = data.GetMatch(msg.match_id);
 			BasicMatch state = match is SMatch ? SpecialMatch(data, user, (SMatch)match, DateTime.Now).match : user.GetMatch(match.match_id);
-			int exp = match.match_exp * (state.isExpDoubleEvent ? 2 : 1);
-			int gold = match.match_gold * (state.isGoldDoubleEvent ? 2 : 1);
+			int exp = match.match_exp * (state.isExpDoubleEvent ? 2 : 1) * user.BuffMultiple(data, 1);
+			int gold = match.match_gold * (state.isGoldDoubleEvent ? 2 : 1) * user.BuffMultiple(data, 2);
 
 			GrantUserExp(s, user, data, exp);
 			user.Gold += gold;

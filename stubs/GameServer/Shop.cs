@@ -324,6 +324,12 @@ namespace GameServerStandIn
 		public List<int> GiftBoxRewards = new List<int>();
 		/// <summary>Buffs by BuffItems.xml id, with their end (UTC).</summary>
 		public List<(int Id, DateTime End)> Buffs = new List<(int Id, DateTime End)>();
+
+		/// <summary>The highest buff_multiple of the running buffs that raise a buff_type (1 exp, 2 gold, as MsgBoxBuff names them); 1 without.</summary>
+		public int BuffMultiple(MasterData data, int type)
+		{
+			return Buffs.Where(b => b.End > DateTime.UtcNow && data.BuffItems[b.Id].buff_type == type).Select(b => data.BuffItems[b.Id].buff_multiple).DefaultIfEmpty(1).Max();
+		}
 	}
 
 	public partial class MasterData
