@@ -82,11 +82,14 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_FLAG, msg, new[] { bytes });
 		}
 
-		/// <summary>After a won league match (see the class): the powerful enemy's flags, unless one is waiting or a room is open.</summary>
+		/// <summary>
+		/// After a won league match (see the class): the powerful enemy's flags, unless one is waiting or a room is
+		/// open. The raids are the RMatchs whose reward is a card (the colosseum champion's is GP).
+		/// </summary>
 		public static void AfterWin(Session s, Match match)
 		{
 			User user = s.User;
-			List<RMatch> raids = s.Server.Data.RMatchs.Values.OrderBy(r => r.match_id).ToList();
+			List<RMatch> raids = s.Server.Data.RMatchs.Values.Where(r => s.Server.Data.Characters.ContainsKey(r.match_reward)).OrderBy(r => r.match_id).ToList();
 			if (raids.Count == 0 || user.Flags.ContainsKey("_AS_OPEN") || MyRoom(user) != null)
 				return;
 			SendFlag(s, "_AS_OPEN", raids[user.RaidTurn++ % raids.Count].match_id.ToString());

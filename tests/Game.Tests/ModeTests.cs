@@ -193,7 +193,7 @@ public class ModeTests
 		GameServerStandIn.AllStarRoom room;
 		lock (GameFixture.Server.Sync)
 		{
-			rival.Flags["_AS_OPEN"] = GameFixture.Server.Data.RMatchs.Keys.Min().ToString();
+			rival.Flags["_AS_OPEN"] = GameFixture.Server.Data.RMatchs.Keys.Max().ToString();
 			rival.Flags["_RaidLevel"] = "20";
 			room = GameServerStandIn.AllStar.Create(rival, rival.Cards[0], 0);
 		}
@@ -264,7 +264,7 @@ public class ModeTests
 		lock (GameFixture.Server.Sync)
 		{
 			GameServerStandIn.User player = GameFixture.Player;
-			player.Flags["_AS_OPEN"] = GameFixture.Server.Data.RMatchs.Keys.Min().ToString();
+			player.Flags["_AS_OPEN"] = GameFixture.Server.Data.RMatchs.Keys.Max().ToString();
 			room = GameServerStandIn.AllStar.Create(player, player.Cards[0], 0);
 			player.Flags.Clear();
 			room.Slots[3] = (ally, ally.Cards[0]);
