@@ -1,5 +1,7 @@
 // Stand-in for the game server; not the real server.
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace GameServerStandIn
@@ -7,8 +9,10 @@ namespace GameServerStandIn
 	/// <summary>The main lobby: CS_Display (the notice bubble's notices and news), CS_Review.</summary>
 	public static class Lobby
 	{
-		/// <summary>The operator's notices and news lines, none until someone posts them.</summary>
-		public static readonly List<string> Notices = new List<string>(), News = new List<string>();
+		/// <summary>The operator's notices: the lines of notices.txt beside the server (stubs/GameServer/), read at each request; none without it.</summary>
+		public static string NoticeFile = Path.Combine(MasterData.FindDefaultDir(), "..", "..", "..", "stubs", "GameServer", "notices.txt");
+		/// <summary>The operator's news lines, none until someone posts them.</summary>
+		public static readonly List<string> News = new List<string>();
 
 		public static void Register(Server server)
 		{
@@ -19,7 +23,8 @@ namespace GameServerStandIn
 		/// <summary>The lines as NoticeBubble.OnRecvDisplay splits them: each ends with the two characters "\.".</summary>
 		static void OnDisplay(Session s, CS_Display msg)
 		{
-			byte[] notices = Encoding.UTF8.GetBytes(string.Concat(Notices.ConvertAll(line => line + @"\.")));
+			IEnumerable<string> lines = File.Exists(NoticeFile) ? File.ReadAllLines(NoticeFile).Where(line => line.Trim().Length > 0) : new string[0];
+			byte[] notices = Encoding.UTF8.GetBytes(string.Concat(lines.Select(line => line + @"\.")));
 			byte[] news = Encoding.UTF8.GetBytes(string.Concat(News.ConvertAll(line => line + @"\.")));
 			SC_Display reply = Wire.New<SC_Display>();
 			reply.size_notice = notices.Length;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -8,13 +9,15 @@ using Xunit;
 public class LobbyTests
 {
 	// J07: each main-page button opens what it opens without an error, the pages move by the arrows, the top bar
-	// shows the account, and the notice bubble shows what the server's CS_Display answer holds.
+	// shows the account, and the notice bubble shows the operator's notice file's line, as the server's CS_Display
+	// answer holds it.
 	[Fact]
 	public void LobbyButtonsOpenAndTheHudShowsTheAccount()
 	{
 		GameFixture.EnterMain();
 		var errors = new List<string>();
 		Application.RegisterLogCallback((text, stack, type) => errors.Add(text));
+		string noticeFile = Lobby.NoticeFile;
 		try
 		{
 			MenuMain menu = MenuMain.instance;
@@ -23,7 +26,7 @@ public class LobbyTests
 			Assert.Equal(UIUtil.ConvertToNumStrWithComma(GameFixture.Player.Gold), top.transform.Find("LabelCoin").GetComponent<UILabel>().text);
 
 			lock (GameFixture.Server.Sync)
-				Lobby.Notices.Add("서버 점검 안내");
+				File.WriteAllText(Lobby.NoticeFile = Path.GetTempFileName(), "서버 점검 안내\n");
 			menu.SendMessage("RightArrowClick");
 			GameFixture.Wait(1f);
 			Assert.Equal(eMAINPAGE.MANAGE, menu.CurPage);
@@ -44,7 +47,7 @@ public class LobbyTests
 		{
 			Application.RegisterLogCallback(null);
 			lock (GameFixture.Server.Sync)
-				Lobby.Notices.Clear();
+				Lobby.NoticeFile = noticeFile;
 			GameFixture.Relogin();
 		}
 	}
