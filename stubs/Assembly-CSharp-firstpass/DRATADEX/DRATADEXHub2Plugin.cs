@@ -44,7 +44,7 @@ namespace DRATADEXHub2Plugin
 
 		private int m_LastId = new System.Random().Next(100000000, 900000000);   // each device its own ids, kept in hub.json
 		private readonly HashSet<string> m_Guests = new HashSet<string>();        // made by guest/create, not bound yet
-		private readonly HashSet<string> m_Candidates = new HashSet<string>();    // handed out by GuestAcquireUid
+		private readonly HashSet<string> m_Candidates = new HashSet<string>();    // handed out by GuestAcquireUid, not bound yet
 		private string m_DeviceAccount;   // the account bound to this device: device/registered says is_registered
 		private string m_SignedIn;        // the account signed in (Auth, GuestBind), read by user/me
 
@@ -59,6 +59,8 @@ namespace DRATADEXHub2Plugin
 			m_DeviceAccount = (string)state["device"];
 			foreach (JsonNode guest in state["guests"].AsArray())
 				m_Guests.Add((string)guest);
+			foreach (JsonNode uid in state["candidates"]?.AsArray() ?? new JsonArray())
+				m_Candidates.Add((string)uid);
 			return 0;
 		}
 
@@ -67,7 +69,10 @@ namespace DRATADEXHub2Plugin
 			var guests = new JsonArray();
 			foreach (string guest in m_Guests)
 				guests.Add(guest);
-			var state = new JsonObject { ["last"] = m_LastId, ["device"] = m_DeviceAccount, ["guests"] = guests };
+			var candidates = new JsonArray();
+			foreach (string uid in m_Candidates)
+				candidates.Add(uid);
+			var state = new JsonObject { ["last"] = m_LastId, ["device"] = m_DeviceAccount, ["guests"] = guests, ["candidates"] = candidates };
 			System.IO.Directory.CreateDirectory(Application.persistentDataPath);
 			System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "hub.json"), state.ToJsonString());
 		}
@@ -90,7 +95,7 @@ namespace DRATADEXHub2Plugin
 					reply["did"] = DeviceId;
 					break;
 				case "guest/auth":
-					string uid = GuestUidOf(json);
+					string uid = Field(json, "guest_uid")?.ToString();
 					if (uid == null || !m_Guests.Contains(uid))
 						reply = Error(ERROR_GUEST, "guest " + uid + " not found");
 					else
@@ -101,16 +106,22 @@ namespace DRATADEXHub2Plugin
 					}
 					break;
 				case "user/me":
-					if (m_SignedIn == null)
-						reply = Error(ERROR_NOT_SIGNED_IN, "not signed in");
-					else
-					{
-						reply = Ok();
-						reply["uid"] = m_SignedIn;
-						reply["id"] = "user" + m_SignedIn;
-						reply["email"] = "user" + m_SignedIn + "@hub.example";
-						reply["country"] = "KR";
-					}
+					reply = m_SignedIn == null ? Error(ERROR_NOT_SIGNED_IN, "not signed in") : UserOf(Ok(), m_SignedIn);
+					break;
+				case "users":
+					// The accounts of the uid_list that the hub holds (this device's).
+					var users = new JsonArray();
+					foreach (JsonNode listed in Field(json, "uid_list") as JsonArray ?? new JsonArray())
+						if (listed?.ToString() == m_DeviceAccount)
+							users.Add(UserOf(new JsonObject(), m_DeviceAccount));
+					reply = Ok();
+					reply["users"] = users;
+					break;
+				case "user/me/notifications":
+					// The hub keeps no notifications for its accounts.
+					reply = m_SignedIn == null ? Error(ERROR_NOT_SIGNED_IN, "not signed in") : Ok();
+					if (m_SignedIn != null)
+						reply["notifications"] = new JsonArray();
 					break;
 				default:
 					reply = Error(ERROR_PATH, "unknown request " + path);
@@ -142,6 +153,7 @@ namespace DRATADEXHub2Plugin
 		{
 			string uid = NewId();
 			m_Candidates.Add(uid);
+			Save();
 			JsonObject reply = Ok();
 			reply["uid"] = uid;
 			return Answer(target, callback, reply);
@@ -191,12 +203,22 @@ namespace DRATADEXHub2Plugin
 			return reply;
 		}
 
-		/// <summary>The guest_uid of a request body such as {"guest_uid":100000001}; null when there is none.</summary>
-		private static string GuestUidOf(string json)
+		/// <summary>An account as user/me and users answer it.</summary>
+		private static JsonObject UserOf(JsonObject into, string uid)
+		{
+			into["uid"] = uid;
+			into["id"] = "user" + uid;
+			into["email"] = "user" + uid + "@hub.example";
+			into["country"] = "KR";
+			return into;
+		}
+
+		/// <summary>A field of a request body such as {"guest_uid":100000001}; null when there is none.</summary>
+		private static JsonNode Field(string json, string name)
 		{
 			try
 			{
-				return JsonNode.Parse(json)?["guest_uid"]?.ToString();
+				return JsonNode.Parse(json)?[name];
 			}
 			catch (JsonException)
 			{
