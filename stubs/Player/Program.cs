@@ -233,6 +233,7 @@ public static partial class Program
 		manager.m_PreLoadXMLHeroin = Resources.Load("DB/Updateheroins") as TextAsset;
 		manager.m_PreLoadXMLProhibit = Resources.Load("DB/Prohibits") as TextAsset;
 		manager.m_MsgBoxOption.gameObject.SetActive(false);
+		OptionSelectContent(manager.m_MsgBoxOption);
 	}
 
 	static void RegisterScenes()

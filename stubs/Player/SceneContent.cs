@@ -1,7 +1,7 @@
 // Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
 // elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
 // which objects start hidden, the class that a field of an abstract type holds, the scripts that only the code adds
-// (states), and the option popup's checkboxes.
+// (states), and the checkboxes of the option popup and of the first start's server pick.
 using System.Linq;
 using UnityEngine;
 
@@ -70,5 +70,20 @@ public static partial class Program
 				box.eventReceiver = popup.gameObject;
 				box.functionName = function;
 			}
+	}
+
+	// The first start's server pick (MsgBoxOptionSelect): each item its name and checkbox, a radio group, each change
+	// told to the box (OnActivateOption).
+	static void OptionSelectContent(MsgBoxOptionSelect select)
+	{
+		foreach (GameObject item in select.OptionItemList)
+		{
+			item.transform.Find("Label").gameObject.AddComponent<UILabel>();
+			UICheckbox box = item.transform.Find("Checkbox").gameObject.AddComponent<UICheckbox>();
+			box.isChecked = false;
+			box.radioButtonRoot = select.transform;
+			box.eventReceiver = select.gameObject;
+			box.functionName = "OnActivateOption";
+		}
 	}
 }

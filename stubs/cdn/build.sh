@@ -17,11 +17,12 @@ tables=$(sed -n '/void LoadAllXml/,/CheckCompleteAllLoad()/s/.*LoadXml<[^>]*>("\
 rm -rf "$www"
 mkdir -p "$live/ver1/DB"
 
-# the app version the client carries, no OBB version above the client's, no server stop, the live_ko server
+# the app version the client carries, no OBB version above the client's, no server stop, no server forced (the
+# player's choice holds)
 cat > "$live/AppInfo.xml" <<XML
 <?xml version="1.0" encoding="utf-8"?>
 <AppInfoFiles>
-  <AppInfoFile AppVersion="$bundle" ObbVersion="0" ServerStop="0" SpecServer="0" SpecServerOnly="1" />
+  <AppInfoFile AppVersion="$bundle" ObbVersion="0" ServerStop="0" SpecServer="0" SpecServerOnly="0" />
 </AppInfoFiles>
 XML
 

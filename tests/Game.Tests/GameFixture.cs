@@ -26,6 +26,9 @@ public class GameFixture
 		Until(() => !patch.m_MsgBoxNotice.gameObject.activeSelf);
 		Until(() => patch.m_MsgBoxNotice.gameObject.activeSelf);
 		patch.m_MsgBoxNotice.SendMessage("OnClickYesBtn");
+		// Then it picks its server (the Korean one, checked).
+		Until(() => patch.m_MsgBoxOption.gameObject.activeSelf);
+		patch.m_MsgBoxOption.SendMessage("OnClickYesBtn");
 		Until(() => Application.loadedLevelName == "Login");
 		float shown = Time.time;
 		Until(() => Time.time > shown + 3f);
