@@ -271,6 +271,10 @@ namespace GameServerStandIn
 			if (room == null || room.MatchId != msg.match_id)
 				return false;
 			room.Status = (byte)(msg.point > msg.lose_point ? 2 : 3);
+			// A won raid of level 50 and up goes into its members' histories (ProfileHistoryItem's levels).
+			if (room.Status == 2 && room.RaidLevel >= 50)
+				foreach (User member in room.Slots.Values.Select(v => v.User).Distinct())
+					Social.AddHistory(member, room.RaidLevel >= 150 ? eHISTORY.RAID_LV150 : room.RaidLevel >= 100 ? eHISTORY.RAID_LV100 : eHISTORY.RAID_LV50, room.MatchId);
 			SC_AllStarMatchComplete done = Wire.New<SC_AllStarMatchComplete>();
 			done.room_sid = room.Sid;
 			done.match_id = room.MatchId;
@@ -282,6 +286,12 @@ namespace GameServerStandIn
 			reply.score = msg.score;
 			s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, reply);
 			return true;
+		}
+
+		/// <summary>The won raids that the account was in.</summary>
+		public static int Won(User user)
+		{
+			return s_Rooms.Count(r => r.Status == 2 && r.Joined(user));
 		}
 
 		static List<User> Contributors(AllStarRoom room)
@@ -335,6 +345,7 @@ namespace GameServerStandIn
 				card.iLv = (ushort)room.RaidLevel;
 				card.iMaxExp = NumValCalculator.CalcReqExp(card.iLv, s.Server.Data.Characters[id]);
 				user.Cards.Add(card);
+				Social.CardGot(s.Server.Data, user, id);
 				SC_Card cardMsg = Wire.New<SC_Card>();
 				cardMsg.card = card;
 				s.Send(MSG_COMMAND.SC_CARD, cardMsg);

@@ -149,6 +149,7 @@ namespace GameServerStandIn
 				reply.info[i].isnewcard = (byte)(user.Cards.Any(c => c.iId == id) ? 0 : 1);
 				BasicCard card = s.Server.Accounts.NewCard(id);
 				user.Cards.Add(card);
+				Social.CardGot(s.Server.Data, user, id);
 				SC_Card cardMsg = Wire.New<SC_Card>();
 				cardMsg.card = card;
 				s.Send(MSG_COMMAND.SC_CARD, cardMsg);

@@ -66,6 +66,8 @@ namespace GameServerStandIn
 		/// <summary>The normal league chapter last played; its points come with the login (Account.iLeague_Result_*).</summary>
 		public int LeagueChapter;
 		public uint MaxScore;
+		/// <summary>League and special matches won.</summary>
+		public int Wins;
 		/// <summary>Special match plays of the day (local date), by match id.</summary>
 		public Dictionary<int, int> SpecialPlays = new Dictionary<int, int>();
 		public DateTime SpecialPlayDay;
@@ -227,6 +229,7 @@ namespace GameServerStandIn
 				card.iLv = (ushort)started.RewardCardLv;
 				card.iMaxExp = NumValCalculator.CalcReqExp(card.iLv, data.Characters[card.iId]);
 				user.Cards.Add(card);
+				Social.CardGot(data, user, card.iId);
 				SC_Card cardMsg = Wire.New<SC_Card>();
 				cardMsg.card = card;
 				s.Send(MSG_COMMAND.SC_CARD, cardMsg);
@@ -241,6 +244,11 @@ namespace GameServerStandIn
 			int[] points = null;
 			if (league != null && state.MatchStatus != LeagueWon)
 				changed.AddRange(PlayLeague(data, user, league, state, msg, out points));
+			if (msg.point > msg.lose_point) {
+				user.Wins++;
+				if (match is SMatch)
+					Social.AddHistory(user, eHISTORY.SMATCH, match.match_id);
+			}
 			if (league != null && msg.point > msg.lose_point)
 				AllStar.AfterWin(s, match);
 			if (league != null && !data.HChapters.ContainsKey(league.Key))

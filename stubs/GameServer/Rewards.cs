@@ -112,6 +112,7 @@ namespace GameServerStandIn
 		{
 			BasicCard card = s.Server.Accounts.NewCard(characterId);
 			s.User.Cards.Add(card);
+			Social.CardGot(s.Server.Data, s.User, characterId);
 			SC_Card msg = Wire.New<SC_Card>();
 			msg.card = card;
 			s.Send(MSG_COMMAND.SC_CARD, msg);

@@ -225,6 +225,30 @@ public class SocialTests
 		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf && MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text == unknown);
 	}
 
+	// J35: the profile counts what the account did: after the won last match of its league (the two before set as
+	// won), one match won, its two missions cleared (a goal, the win) and that league, not the chapter it opened.
+	[Fact]
+	public void ProfileCountsWhatTheAccountDid()
+	{
+		MatchTests.NewPlayer();
+		lock (GameFixture.Server.Sync)
+		{
+			ServerUser me = GameFixture.Player;
+			foreach (int id in new[] { 10101, 10102 })
+				me.GetMatch(id).MatchStatus = (byte)eACHIEVEMENT.WIN;
+			me.GetMatch(10103).MatchStatus = MatchPlay.ToPlay;
+			me.Leagues[101] = new[] { 6200, 1, 1, 0 };
+		}
+		MatchTests.PlayWithLostResult(10103, 1, 0);
+		MenuMain.instance.SendMessage("ProfileBtnClick");
+		GameFixture.Until(() => MenuMain.instance.ProfileInfoPopup != null && MenuMain.instance.ProfileInfoPopup.gameObject.activeSelf);
+		Transform general = MenuMain.instance.ProfileInfoPopup.m_CPlay.arProfilePlay[1].transform;
+		Assert.Equal("1경기", general.Find("PlayCount/LabelValue").GetComponent<UILabel>().text);
+		Assert.Equal("2회", general.Find("MissionCount/LabelValue").GetComponent<UILabel>().text);
+		DBManager db = SingletonBehaviour<DBManager>.Instance;
+		Assert.Equal(db.GetText(db.GetGameChapter(101).chapter_na_id_Symbol), general.Find("Normal/LabelValue").GetComponent<UILabel>().text);
+	}
+
 	// J40: the invite page counts the players who named this one as referrer at their nickname and ticks the
 	// rewards reached; KakaoTalk is not on the device (its error is shown); the Facebook list comes back empty.
 	[Fact]
