@@ -59,11 +59,15 @@ namespace GameServerStandIn
 	public partial class User
 	{
 		public StartedMatch Started;
+		/// <summary>The answer to the last result granted.</summary>
+		public SC_MatchComplete Completed;
 		/// <summary>League results by chapter id (points and record, see MatchPlay.Record): the player's, then the three other teams' (the chapter's matches in order).</summary>
 		public Dictionary<int, int[]> Leagues = new Dictionary<int, int[]>();
 		/// <summary>The normal league chapter last played; its points come with the login (Account.iLeague_Result_*).</summary>
 		public int LeagueChapter;
 		public uint MaxScore;
+		/// <summary>League and special matches won.</summary>
+		public int Wins;
 		/// <summary>Special match plays of the day (local date), by match id.</summary>
 		public Dictionary<int, int> SpecialPlays = new Dictionary<int, int>();
 		public DateTime SpecialPlayDay;
@@ -182,12 +186,12 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// The result of the started match (another or none, e.g. a resent result already taken, gets the empty
-		/// reply, match_id 0). Grants the match's exp and gold (doubled by the match's events) to the account
-		/// (SC_UPDATE_USER_EXP, SC_USER_LEVEL_UP by the Ranks table, SC_UPDATE_MONEY), the exp to each card of the
-		/// team played (SC_UPDATE_CARD_EXP, levels by NumValCalculator), the reward cards of the goals scored
-		/// (SC_CARD), the match's missions and the league (SC_UPDATE_MATCH for each match changed), then
-		/// SC_MATCH_COMPLETE.
+		/// The result of the started match (a resent result already granted gets its answer again and nothing more;
+		/// another or none gets the empty reply, match_id 0). Grants the match's exp and gold (doubled by the match's
+		/// events, multiplied by the account's buffs) to the account (SC_UPDATE_USER_EXP, SC_USER_LEVEL_UP by the Ranks
+		/// table, SC_UPDATE_MONEY), the exp to each card of the team played (SC_UPDATE_CARD_EXP, levels by
+		/// NumValCalculator), the reward cards of the goals scored (SC_CARD), the match's missions and the league
+		/// (SC_UPDATE_MATCH for each match changed), then SC_MATCH_COMPLETE.
 		/// </summary>
 		static void OnMatchComplete(Session s, CS_MatchComplete msg)
 		{
@@ -198,14 +202,14 @@ namespace GameServerStandIn
 			if (AllStar.Complete(s, msg))
 				return;
 			if (started == null || started.MatchId != msg.match_id) {
-				s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, reply);
+				s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, user.Completed != null && user.Completed.match_id == msg.match_id ? user.Completed : reply);
 				return;
 			}
 			user.Started = null;
 			Match match = data.GetMatch(msg.match_id);
 			BasicMatch state = match is SMatch ? SpecialMatch(data, user, (SMatch)match, DateTime.Now).match : user.GetMatch(match.match_id);
-			int exp = match.match_exp * (state.isExpDoubleEvent ? 2 : 1);
-			int gold = match.match_gold * (state.isGoldDoubleEvent ? 2 : 1);
+			int exp = match.match_exp * (state.isExpDoubleEvent ? 2 : 1) * user.BuffMultiple(data, 1);
+			int gold = match.match_gold * (state.isGoldDoubleEvent ? 2 : 1) * user.BuffMultiple(data, 2);
 
 			GrantUserExp(s, user, data, exp);
 			user.Gold += gold;
@@ -225,6 +229,7 @@ namespace GameServerStandIn
 				card.iLv = (ushort)started.RewardCardLv;
 				card.iMaxExp = NumValCalculator.CalcReqExp(card.iLv, data.Characters[card.iId]);
 				user.Cards.Add(card);
+				Social.CardGot(data, user, card.iId);
 				SC_Card cardMsg = Wire.New<SC_Card>();
 				cardMsg.card = card;
 				s.Send(MSG_COMMAND.SC_CARD, cardMsg);
@@ -239,6 +244,11 @@ namespace GameServerStandIn
 			int[] points = null;
 			if (league != null && state.MatchStatus != LeagueWon)
 				changed.AddRange(PlayLeague(data, user, league, state, msg, out points));
+			if (msg.point > msg.lose_point) {
+				user.Wins++;
+				if (match is SMatch)
+					Social.AddHistory(user, eHISTORY.SMATCH, match.match_id);
+			}
 			if (league != null && msg.point > msg.lose_point)
 				AllStar.AfterWin(s, match);
 			if (league != null && !data.HChapters.ContainsKey(league.Key))
@@ -267,7 +277,7 @@ namespace GameServerStandIn
 			}
 			reply.card_exp = exp;
 			reply.maxscore = user.MaxScore;
-			s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, reply);
+			s.Send(MSG_COMMAND.SC_MATCH_COMPLETE, user.Completed = reply);
 		}
 
 		/// <summary>

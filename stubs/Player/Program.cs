@@ -260,6 +260,7 @@ public static partial class Program
 		// A tap on the screen changes the heroine.
 		manager.m_BtnScreen.target = manager.gameObject;
 		manager.m_BtnScreen.functionName = "ExecuteTouchScreen";
+		OptionSelectContent(manager.m_MsgBoxOption);
 	}
 
 	static void RegisterScenes()
