@@ -299,6 +299,8 @@ public class STEP_EVENTMATCH1_1 : TutorialState
 	/// </summary>
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		CardPanelManager.Instance.SetStopAllCardATB ( );
 		BattlePlayManager.Instance.SetRoundTick( false );
 	}
@@ -308,6 +310,8 @@ public class STEP_EVENTMATCH2 : TutorialState
 {	
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		CardPanelManager.Instance.SetStopAllCardATB ( );
 		BattlePlayManager.Instance.SetRoundTick( false );
 	}
@@ -317,6 +321,8 @@ public class STEP_EVENTMATCH2_1 : TutorialState
 {	
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		CardPanelManager.Instance.SetStopAllCardATB ( );
 		BattlePlayManager.Instance.SetRoundTick( false );
 	}
@@ -326,6 +332,8 @@ public class STEP_EVENTMATCH2_2 : TutorialState
 {	
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		CardPanelManager.Instance.SetStopAllCardATB ( );
 		BattlePlayManager.Instance.SetRoundTick( false );
 	}
@@ -335,6 +343,8 @@ public class STEP_EVENTMATCH3 : TutorialState
 {	
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		CardPanelManager.Instance.SetStopAllCardATB ( );
 		BattlePlayManager.Instance.SetRoundTick( false );
 	}
@@ -345,6 +355,8 @@ public class STEP_EVENTMATCH3_1 : TutorialState
 {	
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		CardPanelManager.Instance.SetStopAllCardATB ( );
 		BattlePlayManager.Instance.SetRoundTick( false );
 	}

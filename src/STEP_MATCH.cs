@@ -23,6 +23,8 @@ public class STEP_MATCH10 : TutorialState
 {
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		// Stops the timers every tick and disables the pass command button. STEP_MATCH10_1
 		// re-enables that button.
 		CardPanelManager.Instance.SetStopAllCardATB ( );
@@ -94,6 +96,8 @@ public class STEP_MATCH11_14 : TutorialState
 {
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		CardPanelManager.Instance.SetStopAllCardATB ( );
 		BattlePlayManager.Instance.SetRoundTick( false );
 	}
@@ -123,6 +127,8 @@ public class STEP_MATCH11_3 : TutorialState
 {	
 	void FixedUpdate()
 	{
+		if ( (int)LoadSceneManager.Instance.eLoadScene != (int)eSCENE.BATTLE )
+			return;
 		CardPanelManager.Instance.SetStopAllCardATB ( );
 		BattlePlayManager.Instance.SetRoundTick( false );
 	}

@@ -6,6 +6,8 @@ public class STEP_MATCH9 : TutorialState
 {
 	private void FixedUpdate()
 	{
+		if( SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene != eSCENE.BATTLE )
+			return;
 		// Run every fixed step, so any resume from elsewhere is undone at once.
 		CardPanelManager.Instance.SetStopAllCardATB();
 		BattlePlayManager.Instance.SetRoundTick( false );

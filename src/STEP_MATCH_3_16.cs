@@ -25,6 +25,8 @@ public class STEP_MATCH_3_16 : TutorialState
 	//---------------------------------------------------------
 	private void Update()
 	{
+		if( SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene != eSCENE.BATTLE )
+			return;
 		// Pauses again every frame and blocks the search for the action order, so the turn cannot
 		// go on.
 		CardPanelManager.Instance.SetStopAllCardATB();

@@ -26,6 +26,8 @@ public class STEP_MATCH_3_18 : TutorialState
 	//---------------------------------------------------------
 	private void Update()
 	{
+		if( SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene != eSCENE.BATTLE )
+			return;
 		// Pauses again every frame and keeps the action order search off, so the turn stays
 		// frozen.
 		CardPanelManager.Instance.SetStopAllCardATB();

@@ -39,6 +39,8 @@ public class STEP_MATCH_3_19 : TutorialState
 	
 	private void Update()
 	{
+		if( SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene != eSCENE.BATTLE )
+			return;
 		// Keeps checking every frame until the user reaches the defending position, then resumes
 		// once.
 		if( StartATBCheck == false &&
