@@ -316,11 +316,32 @@ namespace GameServerStandIn
 			s.Send(MSG_COMMAND.SC_ITEM_ENCHANT, reply);
 		}
 
-		/// <summary>The Items table names no stone that another evolves into, so an evolution is refused (result 1).</summary>
+		/// <summary>
+		/// Evolves the stone in a card's slot at its last level into the stone of its element and the next It_Value, for
+		/// NumValCalculator.CalcSpiritStoneEvolutionPrice: the slot is emptied and the new stone goes to the list at exp 0
+		/// (SC_ITEM_ADD), the reply's item_sid. result 4 without the gold, 1 where there is no such stone or the slot's
+		/// stone is below its last level.
+		/// </summary>
 		static void OnItemEvol(Session s, CS_Item_Evol msg)
 		{
+			User user = s.User;
+			BasicCard card = user.GetCard(msg.card_sid);
 			SC_Item_Evol reply = Wire.New<SC_Item_Evol>();
-			reply.result = 1;
+			Item stone = Owns(user, card.iHandle) && msg.slot < card.iItemID.Length && s.Server.Data.Stones.TryGetValue(card.iItemID[msg.slot], out Item found) ? found : null;
+			Item next = stone == null ? null : s.Server.Data.Stones.Values.FirstOrDefault(item => item.It_Element == stone.It_Element && item.It_Value == stone.It_Value + 1);
+			reply.result = next == null || card.iItemExp[msg.slot] < (MaxStoneLv - 1) * stone.It_Need_Exp ? 1 : user.Gold < NumValCalculator.CalcSpiritStoneEvolutionPrice(stone) ? 4 : 0;
+			if (reply.result == 0) {
+				user.Gold -= NumValCalculator.CalcSpiritStoneEvolutionPrice(stone);
+				Rewards.SendMoney(s);
+				card.iItemID[msg.slot] = card.iItemExp[msg.slot] = 0;
+				Update(s, card);
+				BasicItem item = new BasicItem { sid = Rewards.NextItemSid++, id = next.It_ID };
+				user.Items.Add(item);
+				SC_Item_Add add = Wire.New<SC_Item_Add>();
+				add.item = item;
+				s.Send(MSG_COMMAND.SC_ITEM_ADD, add);
+				reply.item_sid = item.sid;
+			}
 			s.Send(MSG_COMMAND.SC_ITEM_EVOL, reply);
 		}
 

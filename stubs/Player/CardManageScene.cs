@@ -117,7 +117,8 @@ public static partial class Program
 
 	// The main scene's card popup: the objects that its scripts tell apart by their names (the specialisation's
 	// plus buttons, the card's rarity stars and the spirit stone list's cells, named by their index), and the
-	// spirit stone slots' popup.
+	// spirit stone slots' popup with its evolve button; and the reward popup's slots, each with the child of the card
+	// and of the stone reward types that RewardListItem shows.
 	static MsgBoxManager CardPopupContent(MsgBoxManager boxes)
 	{
 		CardInfoPopup info = boxes.CardInfoPopup;
@@ -128,6 +129,9 @@ public static partial class Program
 		}
 		SpiritStonePopup stones = info.m_SpiritStonePopup;
 		GoldGpDisplay(stones.m_GetGoldGpDisplay);
+		UIButtonMessage evolve = stones.m_EvolutionBtnObj.GetComponent<UIButtonMessage>();
+		evolve.target = stones.gameObject;
+		evolve.functionName = "OnClickEvolutionBtn";
 		for (int i = 0; i < stones.m_StoneContentList.Count; i++)
 		{
 			stones.m_StoneContentList[i].name = i.ToString();
@@ -145,6 +149,11 @@ public static partial class Program
 			UIButtonMessage click = specialize.m_PlusBtns[i].GetComponent<UIButtonMessage>();
 			click.target = specialize.gameObject;
 			click.functionName = "OnClickPlusBtn";
+		}
+		foreach (RewardListItem item in boxes.MsgBoxReward.m_RewardListItems)
+		{
+			item.m_ContentObj.transform.Find(eRewardType.CARD.ToString()).gameObject.AddComponent<CardRewardBehaviour>();
+			item.m_ContentObj.transform.Find(eRewardType.ITEM.ToString()).gameObject.AddComponent<ITEMRewardBehaviour>();
 		}
 		return boxes;
 	}

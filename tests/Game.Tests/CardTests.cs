@@ -52,6 +52,19 @@ public class CardTests
 		return handle;
 	}
 
+	// The account's gold, as the server sends it (SC_UPDATE_MONEY).
+	static void SetGold(long gold)
+	{
+		lock (GameFixture.Server.Sync)
+		{
+			SC_UpdateMoney money = Wire.New<SC_UpdateMoney>();
+			money.gold = GameFixture.Player.Gold = gold;
+			money.stone = GameFixture.Player.Stone;
+			GameFixture.Player.Session.Send(MSG_COMMAND.SC_UPDATE_MONEY, money);
+		}
+		GameFixture.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.Gold == gold);
+	}
+
 	// J09: a starter member is auto-deployed in team 1 from the list's popup; leaving the tab saves the teams
 	// (CS_UpdateTeam) and the server sends them back at the next login.
 	[Fact]
@@ -304,6 +317,48 @@ public class CardTests
 			Assert.DoesNotContain(GameFixture.Player.Items, item => sids.Contains(item.sid));
 			Assert.Equal(50, GameFixture.Player.GetCard(card.Handle).iItemExp[0]);
 		}
+		info.Close();
+		Close(main);
+	}
+
+	// J15: the fire stone at its last level in the first slot of a starter card (10121) evolves from the slot's detail
+	// for CalcSpiritStoneEvolutionPrice (CS_Item_Evol): the slot is emptied and the fire stone of the next It_Value
+	// (1005) is in the list at exp 0, shown in the reward popup.
+	[Fact]
+	public void SpiritStoneAtItsLastLevelEvolvesIntoTheNextStone()
+	{
+		GameFixture.EnterMain();
+		InvenCard card = Singleton<Inventory>.Instance.Cards.Values.First(c => c.ID == 10121);
+		lock (GameFixture.Server.Sync)
+		{
+			BasicCard kept = GameFixture.Player.GetCard(card.Handle);
+			kept.iItemID[0] = 1001;
+			kept.iItemExp[0] = 5 * 200;
+			SC_Card msg = Wire.New<SC_Card>();
+			msg.type = 1;
+			msg.card = kept;
+			GameFixture.Player.Session.Send(MSG_COMMAND.SC_CARD, msg);
+		}
+		GameFixture.Until(() => card.GetSpiritStone(0) != null && card.GetSpiritStone(0).IsMaxLv);
+		SetGold(10000);
+		CardManageMain main = Open("FormationBtnClick");
+		TapInList(main, card.Handle);
+		main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI.SendMessage("OnClickInformBtn");
+		CardInfoPopup info = MsgBoxManager.Instance.CardInfoPopup;
+		GameFixture.Until(() => info.gameObject.activeInHierarchy);
+		UICamera.Tap(info.m_SpiritStoneSlotList[0].gameObject);
+		SpiritStonePopup popup = info.m_SpiritStonePopup;
+		GameFixture.Until(() => popup.m_SpiritStoneListObj.activeSelf && Singleton<SpiritStoneInventory>.Instance.IsInit);
+		Assert.True(popup.m_EvolutionBtnObj.activeSelf);
+
+		popup.SendMessage("OnClickEvolutionBtn");
+		info.m_MsgBoxYN.SendMessage("OnClickYesBtn");
+		MsgBoxRewardBehaviour reward = MsgBoxManager.Instance.MsgBoxReward;
+		GameFixture.Until(() => reward.gameObject.activeSelf);
+		Assert.Null(card.GetSpiritStone(0));
+		Assert.Contains(Singleton<SpiritStoneInventory>.Instance.SpiritStones.Values, stone => stone.ID == 1005 && stone.Exp == 0);
+		Assert.Equal(10000 - 1000, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+		reward.SendMessage("OnClickConfirmBtn");
 		info.Close();
 		Close(main);
 	}
