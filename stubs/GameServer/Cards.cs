@@ -14,8 +14,12 @@ namespace GameServerStandIn
 	{
 		/// <summary>SC_EnchantFail.what_the_fuck / SC_EvolutionFail.fail_reason that the client shows as "impossible".</summary>
 		public const int Impossible = 7;
+		/// <summary>SC_EnchantFail.what_the_fuck that the client shows as a failed trade.</summary>
+		public const int TradeFailed = 4;
 		/// <summary>The cards that raise a limit break (10901 for bases under Ch_Value 5, 20901 for any).</summary>
 		public const int LimitBreakCard = 10901, VeteranLimitBreakCard = 20901;
+		/// <summary>The trade card for bases under Ch_Value 5 (23901 is the one for the others).</summary>
+		public const int TradeCard = 13901;
 
 		/// <summary>SpiritStone.MaxLv.</summary>
 		public const int MaxStoneLv = 6;
@@ -118,6 +122,9 @@ namespace GameServerStandIn
 		/// NumValCalculator.MaxLimitBreakCnt), and one plus point to a random stat with the chance of the
 		/// materials' Ch_Bonus_Rate sum. Refused (SC_ENCHANT_FAIL 7) for a base or material that isn't the
 		/// account's, a material that is in a team, locked or the main character, no materials, or too little gold.
+		/// With a trade card (Character.IsTradeMedium) the materials and gold go as well, but the base is traded for
+		/// another character of its Ch_Value and evolved state (see Trade): 7 for a base that
+		/// EnchantTap.IsTradableCondition refuses or that may not be fed, 4 for Ch_Value 6 and up or no other character.
 		/// </summary>
 		static void OnEnchant(Session s, CS_Enchant msg)
 		{
@@ -130,6 +137,17 @@ namespace GameServerStandIn
 				return;
 			}
 			Character ch = s.Server.Data.Characters[card.iId];
+			int trade = mats.Select(mat => mat.iId).FirstOrDefault(id => s.Server.Data.Characters[id].IsTradeMedium);
+			var others = s.Server.Data.Characters.Values.Where(other => other.Ch_Value == ch.Ch_Value && other.IsEvolutioned == ch.IsEvolutioned && other.Ch_Number != ch.Ch_Number).ToList();
+			if (trade != 0 && (ch.Ch_Base_Gp == 0 || ch.Ch_Position.IsManager() || !Removable(s, card) || !ch.IsEvolutioned
+				|| card.iSkillLv - 1 < NumValCalculator.MaxLimitBreakCnt || (trade == TradeCard) != (ch.Ch_Value < 5))) {
+				Fail(s);
+				return;
+			}
+			if (trade != 0 && (ch.Ch_Value >= 6 || others.Count == 0)) {
+				Fail(s, TradeFailed);
+				return;
+			}
 			int gold = 0, exp = 0, bonusRate = 0;
 			foreach (BasicCard mat in mats) {
 				Character matCh = s.Server.Data.Characters[mat.iId];
@@ -149,6 +167,10 @@ namespace GameServerStandIn
 				Remove(s, mat);
 			user.Gold -= gold;
 			Rewards.SendMoney(s);
+			if (trade != 0) {
+				Trade(s, card, others[s_Random.Next(others.Count)], mats.Count);
+				return;
+			}
 
 			int before = card.iExp;
 			card.iExp = Math.Min(card.iExp + exp, NumValCalculator.CalcReqExp(ch.Ch_MaxLv - 1, ch));
@@ -179,6 +201,29 @@ namespace GameServerStandIn
 			reply.deleted_card_count = mats.Count;
 			s.Send(MSG_COMMAND.SC_ENCHANT, reply);
 			MissionPlay.Advance(s, "ENCCO", 1);
+		}
+
+		/// <summary>
+		/// The trade: the base is taken and a Lv1 card of the other character given (SC_CARD) with the base's plus points,
+		/// which SC_ENCHANT's new_card and plus counts show.
+		/// </summary>
+		static void Trade(Session s, BasicCard card, Character other, int deleted)
+		{
+			Remove(s, card);
+			SC_Enchant reply = Wire.New<SC_Enchant>();
+			reply.new_card = other.Ch_ID;
+			reply.isnewcard = (byte)(s.User.Cards.Any(kept => kept.iId == other.Ch_ID) ? 0 : 1);
+			BasicCard traded = s.Server.Accounts.NewCard(other.Ch_ID);
+			reply.iPOWplusCnt = traded.iPOWplusCnt = card.iPOWplusCnt;
+			reply.iTECplusCnt = traded.iTECplusCnt = card.iTECplusCnt;
+			reply.iPHYplusCnt = traded.iPHYplusCnt = card.iPHYplusCnt;
+			reply.iSPDplusCnt = traded.iSPDplusCnt = card.iSPDplusCnt;
+			reply.deleted_card_count = deleted;
+			s.User.Cards.Add(traded);
+			SC_Card cardMsg = Wire.New<SC_Card>();
+			cardMsg.card = traded;
+			s.Send(MSG_COMMAND.SC_CARD, cardMsg);
+			s.Send(MSG_COMMAND.SC_ENCHANT, reply);
 		}
 
 		/// <summary>
@@ -377,10 +422,10 @@ namespace GameServerStandIn
 			return user.Cards.Any(card => card.iHandle == handle);
 		}
 
-		static void Fail(Session s)
+		static void Fail(Session s, int reason = Impossible)
 		{
 			SC_EnchantFail fail = Wire.New<SC_EnchantFail>();
-			fail.what_the_fuck = Impossible;
+			fail.what_the_fuck = reason;
 			s.Send(MSG_COMMAND.SC_ENCHANT_FAIL, fail);
 		}
 

@@ -25,16 +25,21 @@ public class CardTests
 		GameFixture.Wait(1f);
 	}
 
-	// Taps the card's cell in the shared card list (on its page).
+	// Taps the card's cell in the shared card list, on its page (turned to with the list's page buttons).
 	static void TapInList(CardManageMain main, long handle)
 	{
-		CardListUIContent content = main.m_CardListUI.m_CardContentList.First(c => c.CardInfo != null && c.CardInfo.Handle == handle);
+		CardListUI list = main.m_CardListUI;
+		while (list.CurPage > 1)
+			list.SendMessage("OnClickPrevBtn");
+		while (list.CurPage < list.MaxPage && !list.m_CardContentList.Any(c => c.CardInfo != null && c.CardInfo.Handle == handle))
+			list.SendMessage("OnClickNextBtn");
+		CardListUIContent content = list.m_CardContentList.First(c => c.CardInfo != null && c.CardInfo.Handle == handle);
 		UICamera.Tap(content.gameObject);
 		GameFixture.Wait(0.5f);
 	}
 
-	// A new card of the account, as the server gives one (SC_CARD add).
-	static long Give(int characterId, ushort level = 1)
+	// A new card of the account, as the server gives one (SC_CARD add), at a level and limit break (iSkillLv - 1).
+	static long Give(int characterId, ushort level = 1, ushort skillLv = 1)
 	{
 		long handle;
 		lock (GameFixture.Server.Sync)
@@ -42,6 +47,7 @@ public class CardTests
 			GameServerStandIn.User user = GameFixture.Player;
 			BasicCard card = GameFixture.Server.Accounts.NewCard(characterId);
 			card.iLv = level;
+			card.iSkillLv = skillLv;
 			user.Cards.Add(card);
 			handle = card.iHandle;
 			SC_Card msg = Wire.New<SC_Card>();
@@ -151,6 +157,40 @@ public class CardTests
 			Assert.Equal(fed.Lv, GameFixture.Player.GetCard(baseHandle).iLv);
 			Assert.Equal(2, GameFixture.Player.GetCard(baseHandle).iSkillLv);
 		}
+		Close(main);
+	}
+
+	// J11: a trade card (23901) fed from the enchant tab to an evolved base of Ch_Value 5 at its last limit break: the
+	// base and the trade card go for the enchant's gold, and in their place the account has a Lv1 card of another
+	// evolved character of Ch_Value 5, which the trade result shows.
+	[Fact]
+	public void TradeCardTradesTheBaseForAnotherCharacter()
+	{
+		GameFixture.EnterMain();
+		long baseHandle = Give(31112, 50, 6), mat = Give(23901);
+		SetGold(10000);
+		CardManageMain main = Open("EnchantBtnClick");
+		EnchantTap enchant = main.m_EnchantTap.GetComponent<EnchantTap>();
+		TapInList(main, baseHandle);
+		enchant.m_CardManagePopupUI.SendMessage("OnClickMainBtn");
+		TapInList(main, mat);
+		Assert.Equal(1, enchant.TradeMediumCnt);
+		var before = Singleton<Inventory>.Instance.Cards.Keys.ToList();
+
+		enchant.SendMessage("OnClickEnchantBtn");
+		MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
+		MsgBoxRewardBehaviour reward = MsgBoxManager.Instance.MsgBoxReward;
+		GameFixture.Until(() => reward.gameObject.activeSelf);
+		Assert.Null(Singleton<Inventory>.Instance.GetCard(baseHandle));
+		Assert.Null(Singleton<Inventory>.Instance.GetCard(mat));
+		InvenCard traded = Singleton<Inventory>.Instance.Cards.Values.Single(c => !before.Contains(c.Handle));
+		Assert.Equal(traded.ID, reward.m_RewardListItems[0].CardInfo.ID);
+		Assert.Equal(1, traded.Lv);
+		Assert.True(traded.CharInfo.IsEvolutioned && traded.CharInfo.Ch_Value == 5 && traded.CharInfo.Ch_Number != 31102);
+		Assert.Equal(10000 - NumValCalculator.CalcEnchantPrice(50, SingletonBehaviour<DBManager>.Instance.GetCharacter(23901)), SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+		reward.SendMessage("OnClickConfirmBtn");
+		if (MsgBoxManager.Instance.CardInfoPopup.gameObject.activeSelf)
+			MsgBoxManager.Instance.CardInfoPopup.Close();
 		Close(main);
 	}
 
