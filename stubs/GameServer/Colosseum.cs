@@ -38,10 +38,13 @@ namespace GameServerStandIn
 	/// run (the client shows the end). The ranking is by each account's best run score of the season, among the
 	/// accounts that played it; a reset starts the run again at round 1, free once a season, then for crystals.
 	/// The season's rank gives the reward of the CRewards row that holds it, taken in the next season.
+	/// The last round that can be played is the champion match (see Champion).
 	/// </summary>
 	public static class Colosseum
 	{
 		public const int SeasonDays = 7, ResetCrystals = 10, PageSize = 5;
+		/// <summary>The RMatchs row of the champion match ("콜로세움 챔피언").</summary>
+		public const int ChampionMatch = 41001;
 		static readonly DateTime s_FirstSeason = DateTime.UtcNow.Date;
 
 		public static void Register(Server server)
@@ -73,6 +76,15 @@ namespace GameServerStandIn
 			user.ColoSeason = season;
 			user.ColoRound = 1;
 			user.ColoScore = user.ColoHighRound = user.ColoHighScore = user.ColoResets = 0;
+		}
+
+		/// <summary>
+		/// The champion match where the round is the last one that can be played (the one before the last CMatch,
+		/// which ends the run), else null. The client plays it against the RMatch's team at the level of its lineup.
+		/// </summary>
+		static RMatch Champion(MasterData data, int round)
+		{
+			return round == data.CMatchs.Count - 1 ? data.RMatchs[ChampionMatch] : null;
 		}
 
 		static int ScoreIn(User user, int season)
@@ -108,8 +120,9 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// SC_COLOSSEUM_REMAIN_COUNT (the season's time left), then SC_COLOSSEUM_INFO: the run, the first page of
-		/// the ranking, the count ranked (max_list) and the friend ranking (the account and its friends who scored).
+		/// SC_COLOSSEUM_REMAIN_COUNT (the season's time left), then SC_COLOSSEUM_INFO: the run (with the champion
+		/// match and its level on its round), the first page of the ranking, the count ranked (max_list) and the
+		/// friend ranking (the account and its friends who scored).
 		/// </summary>
 		static void OnInfo(Session s, CS_ColosseumInfo msg)
 		{
@@ -126,6 +139,9 @@ namespace GameServerStandIn
 			reply.now_rank = ranking.IndexOf(user) + 1;
 			reply.now_match = s.Server.Data.ColosseumRound(user.ColoRound).match_id;
 			reply.now_score = user.ColoScore;
+			RMatch champ = Champion(s.Server.Data, user.ColoRound);
+			reply.isChamp = champ?.match_id ?? 0;
+			reply.champ_lv = champ?.match_player_f1_lv ?? 0;
 			reply.high_match = user.ColoHighRound;
 			reply.high_score = user.ColoHighScore;
 			reply.season = user.ColoSeason;
@@ -212,7 +228,9 @@ namespace GameServerStandIn
 		/// <summary>
 		/// The started round's result (match_id -1 for another or none): the round's exp to the account
 		/// (match_player_exp) and to the cards of the team played (match_exp); a win adds the score to the run,
-		/// gives the round's GP (match_reward) and opens the next round; the run's best goes to the ranking.
+		/// gives the round's GP (match_reward) and opens the next round; the run's best goes to the ranking. A won
+		/// champion round gives the champion match's GP and its hero card at the match's level (SC_CARD), which the
+		/// reply's get_ fields name.
 		/// </summary>
 		static void OnComplete(Session s, CS_ColosseumComplete msg)
 		{
@@ -232,12 +250,26 @@ namespace GameServerStandIn
 					MatchPlay.GrantCardExp(s, user, s.Server.Data, handle, round.match_exp);
 			reply.get_exp = (ushort)round.match_exp;
 			reply.get_player_exp = (ushort)round.match_player_exp;
+			RMatch champ = Champion(s.Server.Data, round.match_number);
+			reply.isChamp = champ?.match_id ?? 0;
 			if (msg.point > msg.lose_point) {
 				user.ColoScore += msg.score;
 				user.ColoHighScore = Math.Max(user.ColoHighScore, user.ColoScore);
 				user.ColoHighRound = Math.Max(user.ColoHighRound, round.match_number);
 				user.ColoRound = round.match_number + 1;
-				Rewards.Grant(s, eMissionRewardType.GP, round.match_reward);
+				Rewards.Grant(s, eMissionRewardType.GP, champ?.match_reward ?? round.match_reward);
+				if (champ != null) {
+					reply.isnewcard = (byte)(user.Cards.Any(c => c.iId == champ.match_hero) ? 0 : 1);
+					BasicCard hero = s.Server.Accounts.NewCard(champ.match_hero);
+					hero.iLv = (ushort)champ.match_player_f1_lv;
+					hero.iMaxExp = NumValCalculator.CalcReqExp(hero.iLv, s.Server.Data.Characters[hero.iId]);
+					user.Cards.Add(hero);
+					SC_Card cardMsg = Wire.New<SC_Card>();
+					cardMsg.card = hero;
+					s.Send(MSG_COMMAND.SC_CARD, cardMsg);
+					reply.get_card_id = hero.iId;
+					reply.get_card_lv = hero.iLv;
+				}
 			}
 			reply.match_id = msg.match_id;
 			s.Send(MSG_COMMAND.SC_COLOSSEUM_COMPLETE, reply);

@@ -258,6 +258,9 @@ public static partial class Program
 				menu.gameList.transform.Find(content.ToString()).gameObject.AddComponent("GameList" + content);
 			// The new-league clip moves the normal list.
 			swf.m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
+			// The colosseum's round flag of each kind (eCOLOSSEUM), a picture while it is up.
+			for (eCOLOSSEUM flag = 0; flag < eCOLOSSEUM.MAX; flag++)
+				menu.gameList.transform.Find("COLOSSEUM/GameListObject/ParentBattleInfo/GroupFlag/" + flag).gameObject.AddComponent<UISprite>();
 		});
 		PlayerLoop.RegisterScene("Battle", BuildBattleScene);
 		// Each sub-scene of SubSceneManager: a root holding its SubScene_* component.

@@ -132,6 +132,36 @@ public class ModeTests
 		Assert.Equal(new[] { 900, 500 }, colosseum.arRankList.Take(2).Select(r => r.score));
 	}
 
+	// J27: the season's last round that can be played is the champion match (RMatch 41001 at its lineup's level): its
+	// flag shows, it starts from the start button, and won, it gives the champion match's GP and its hero card at
+	// that level.
+	[Fact]
+	public void ColosseumChampionRoundGivesItsHeroCard()
+	{
+		NewPlayer();
+		lock (GameFixture.Server.Sync)
+		{
+			GameFixture.Player.ColoSeason = GameServerStandIn.Colosseum.Season(DateTime.UtcNow);
+			GameFixture.Player.ColoRound = 4;
+		}
+		OpenContent(MenuMain.instance, 2);
+		ColosseumManager colosseum = Singleton<ColosseumManager>.Instance;
+		GameFixture.Until(() => colosseum.Match == 40004);
+		Assert.Equal(41001, colosseum.ChampMatch);
+		Assert.Equal(40, colosseum.ChampMatchLv);
+		GameListColosseumInfo info = ((GameListCOLOSSEUM)MenuMain.instance.CurGameList).GameListObject.GetComponent<GameListColosseumInfo>();
+		Assert.True(info.ParentBattleInfo.Find("GroupFlag/CHAMPION").gameObject.activeSelf);
+
+		MenuMain.instance.CurGameList.SendMessage("StartBtnClick");
+		StartBattle();
+		Assert.Equal(41001, Singleton<BattleInfo>.Instance.BattleMatch.match_id);
+		long gp = GameFixture.Player.GP;
+		Complete(eFAILMATCH.COLOSSEUM, new CS_ColosseumComplete { match_id = 40004, point = 2, lose_point = 1, score = 900, first_score = 300 });
+		Assert.Equal(gp + 1000, GameFixture.Player.GP);
+		Assert.Equal(31112, colosseum.CompleteMsg.get_card_id);
+		Assert.Contains(Singleton<Inventory>.Instance.Cards.Values, c => c.ID == 31112 && c.Lv == 40);
+	}
+
 	// J29: the galaxy league puts the other account with a PVP team in the player's bracket; the match against
 	// its team wins the league (no one else is left), adds to the PVP score and ranks the player first.
 	[Fact]
