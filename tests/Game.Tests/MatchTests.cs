@@ -62,11 +62,11 @@ public class MatchTests
 		return root.GetComponents<T>().Concat(root.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).SelectMany(t => Shown<T>(t))).ToArray();
 	}
 
-	// Starts a league match of chapter 101 and ends it as BattleState_StageEnd does, except that the result is
+	// Starts a league match of chapter 1001 and ends it as BattleState_StageEnd does, except that the result is
 	// kept but the connection is lost before it goes out; then the next start of the main scene sends it.
 	internal static CS_MatchComplete PlayWithLostResult(int matchId, byte point, byte losePoint)
 	{
-		Start(Preview(MenuMain.instance, eCONTENT.NORMAL, 101, matchId));
+		Start(Preview(MenuMain.instance, eCONTENT.NORMAL, 1001, matchId));
 		GameFixture.Until(() => SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene == eSCENE.BATTLE);
 		var result = new CS_MatchComplete { match_id = matchId, point = point, lose_point = losePoint, score = 900, first_score = 300,
 			team_id = (byte)(Singleton<BattleInfo>.Instance.SelectedTeamIdx - 1) };
@@ -90,7 +90,7 @@ public class MatchTests
 		MenuMain menu = NewPlayer();
 		GameList list = OpenContent(menu, 0);
 		MenuChapterListItem chapter = Assert.Single(Shown<MenuChapterListItem>(list));
-		Assert.Equal(101, chapter.m_ChapterInfo.chapter_id);
+		Assert.Equal(1001, chapter.m_ChapterInfo.chapter_id);
 
 		chapter.SendMessage("ItemClick");
 		GameFixture.Until(() => Shown<MenuMatchListItem>(list).Length == 3);
@@ -115,7 +115,7 @@ public class MatchTests
 	public void StartTakesTheStaminaAndLoadsTheBattle()
 	{
 		MenuMain menu = NewPlayer();
-		MainBattleTeamFormationView view = Preview(menu, eCONTENT.NORMAL, 101, 10101);
+		MainBattleTeamFormationView view = Preview(menu, eCONTENT.NORMAL, 1001, 10101);
 
 		GameServerStandIn.User user = GameFixture.Player;
 		lock (GameFixture.Server.Sync)
@@ -235,12 +235,12 @@ public class MatchTests
 				user.GetMatch(id).MatchStatus = (byte)(won ? eACHIEVEMENT.WIN : eACHIEVEMENT.LOSE);
 			user.GetMatch(10103).MatchStatus = GameServerStandIn.MatchPlay.ToPlay;
 			// Points above the thousands, then wins, draws and losses (MatchRankListItem).
-			user.Leagues[101] = won ? new[] { 6200, 1, 1, 0 } : new[] { 2, 3100, 3100, 0 };
+			user.Leagues[1001] = won ? new[] { 6200, 1, 1, 0 } : new[] { 2, 3100, 3100, 0 };
 		}
 		PlayWithLostResult(10103, point, losePoint);
 
 		MatchManager matches = Singleton<MatchManager>.Instance;
-		Chapter chapter = SingletonBehaviour<DBManager>.Instance.GetGameChapter(101);
+		Chapter chapter = SingletonBehaviour<DBManager>.Instance.GetGameChapter(1001);
 		Assert.Equal(won, matches.IsCompleteLeague(chapter));
 		Assert.Equal(!won, matches.IsFailCompleteLeague(chapter));
 		Assert.Equal(won ? 0 : 3, matches.GetLeagueMyRank(chapter));
@@ -248,7 +248,7 @@ public class MatchTests
 
 		// A lost league's chapter opens with its ranking.
 		MenuMain menu = MenuMain.instance;
-		Shown<MenuChapterListItem>(OpenContent(menu, 0)).First(c => c.m_ChapterInfo.chapter_id == 101).SendMessage("ItemClick");
+		Shown<MenuChapterListItem>(OpenContent(menu, 0)).First(c => c.m_ChapterInfo.chapter_id == 1001).SendMessage("ItemClick");
 		GameFixture.Wait(3f);
 		Assert.Equal(!won, menu.m_MatchRankingPopup.gameObject.activeSelf);
 		if (!won)

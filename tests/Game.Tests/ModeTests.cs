@@ -230,7 +230,7 @@ public class ModeTests
 		GameFixture.Until(() => Singleton<FriendListManager>.Instance.FriendList.Count > 0);
 		DBManager db = SingletonBehaviour<DBManager>.Instance;
 		MainBattleTeamFormationViewExt.SetViewSafe(MenuMain.instance.teamformationView, eCONTENT.NORMAL, eCHAPTER.NORMAL,
-			db.GetGameChapter(101, eCONTENT.NORMAL), db.GetGameMatch(10101), Singleton<FriendListManager>.Instance.FriendList[0]);
+			db.GetGameChapter(1001, eCONTENT.NORMAL), db.GetGameMatch(10101), Singleton<FriendListManager>.Instance.FriendList[0]);
 		StartBattle();
 		Complete(eFAILMATCH.MATCH, new CS_MatchComplete { match_id = 10101, point = 2, lose_point = 0, score = 900, first_score = 300 });
 		FlagManager flags = Singleton<FlagManager>.Instance;
