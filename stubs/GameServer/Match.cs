@@ -318,6 +318,10 @@ namespace GameServerStandIn
 			Chapter nextLeague = won ? data.NextLeague(league) : null;
 			if (nextLeague != null && user.GetMatch(nextLeague.matchs[0]) == null)
 				changed.AddRange(OpenLeague(data, user, nextLeague));
+			// The league's chapter where challenge mode opens (MatchManager.IsOpenChallengeMode) opens the first H chapter.
+			Chapter firstH = data.HChapters.Values.OrderBy(c => c.chapter_num).First();
+			if (nextLeague != null && nextLeague.chapter_num == MatchManager.c_cOpenChallengeModeChapterIndex && !data.HChapters.ContainsKey(nextLeague.Key) && user.GetMatch(firstH.matchs[0]) == null)
+				changed.AddRange(OpenLeague(data, user, firstH));
 			return changed;
 		}
 

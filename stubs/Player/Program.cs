@@ -256,6 +256,7 @@ public static partial class Program
 			// The BATTLE page's lists: a child of gameList per content, named after it, with its GameList.
 			for (eCONTENT content = 0; content < eCONTENT.MAX; content++)
 				menu.gameList.transform.Find(content.ToString()).gameObject.AddComponent("GameList" + content);
+			LeagueListContent(menu.gameList.transform.Find("NORMAL").GetComponent<GameList>());
 			// The new-league clip moves the normal list.
 			swf.m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
 		});

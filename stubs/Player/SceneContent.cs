@@ -1,7 +1,7 @@
 // Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
 // elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
 // which objects start hidden, the class that a field of an abstract type holds, the scripts that only the code adds
-// (states), and the option popup's checkboxes.
+// (states), the option popup's checkboxes and the league list's mode radios.
 using System.Linq;
 using UnityEngine;
 
@@ -70,5 +70,18 @@ public static partial class Program
 				box.eventReceiver = popup.gameObject;
 				box.functionName = function;
 			}
+	}
+
+	// The league list's header (GameListInfo): its normal and challenge mode radios (MatchButtonInfoNORMAL listens to
+	// them), a radio group unchecked until it checks the current mode.
+	static void LeagueListContent(GameList list)
+	{
+		MatchButtonInfoNORMAL modes = list.GameListInfoObject.GetComponent<GameListInfo>().m_Content.transform.Find("UnLockGroup/GroupNORMAL").gameObject.AddComponent<MatchButtonInfoNORMAL>();
+		modes.m_IsGameListInfo = true;
+		foreach (UICheckbox radio in new[] { modes.m_NormalModeRadioBtn, modes.m_ChallengeModeRadioBtn })
+		{
+			radio.isChecked = false;
+			radio.radioButtonRoot = modes.transform;
+		}
 	}
 }

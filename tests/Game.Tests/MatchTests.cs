@@ -62,11 +62,11 @@ public class MatchTests
 		return root.GetComponents<T>().Concat(root.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).SelectMany(t => Shown<T>(t))).ToArray();
 	}
 
-	// Starts a league match of chapter 1001 and ends it as BattleState_StageEnd does, except that the result is
+	// Starts a league match of its chapter and ends it as BattleState_StageEnd does, except that the result is
 	// kept but the connection is lost before it goes out; then the next start of the main scene sends it.
 	internal static CS_MatchComplete PlayWithLostResult(int matchId, byte point, byte losePoint)
 	{
-		Start(Preview(MenuMain.instance, eCONTENT.NORMAL, 1001, matchId));
+		Start(Preview(MenuMain.instance, eCONTENT.NORMAL, SingletonBehaviour<DBManager>.Instance.GetGameChapterList(eCONTENT.NORMAL).First(c => c.matchs.Contains(matchId)).chapter_id, matchId));
 		GameFixture.Until(() => SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene == eSCENE.BATTLE);
 		var result = new CS_MatchComplete { match_id = matchId, point = point, lose_point = losePoint, score = 900, first_score = 300,
 			team_id = (byte)(Singleton<BattleInfo>.Instance.SelectedTeamIdx - 1) };
@@ -253,5 +253,40 @@ public class MatchTests
 		Assert.Equal(!won, menu.m_MatchRankingPopup.gameObject.activeSelf);
 		if (!won)
 			Assert.Equal("4", menu.m_MatchRankingPopup.transform.Find("LabelRank").GetComponent<UILabel>().text);
+	}
+
+	// J22: an account whose league is at the last match of the chapter before the one where challenge mode opens
+	// wins it: that chapter and the first H chapter open, and the league list's challenge mode shows the H chapter
+	// and its matches, the first to play.
+	[Fact]
+	public void TheLeagueOpensTheFirstHChapterWithChallengeMode()
+	{
+		NewPlayer();
+		Chapter last = SingletonBehaviour<DBManager>.Instance.GetGameChapterList(eCONTENT.NORMAL).First(c => c.chapter_num == MatchManager.c_cOpenChallengeModeChapterIndex - 1);
+		lock (GameFixture.Server.Sync)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				BasicMatch match = GameServerStandIn.Wire.New<BasicMatch>();
+				match.MatchId = last.matchs[i];
+				match.MatchStatus = (byte)(i < 2 ? eACHIEVEMENT.WIN : GameServerStandIn.MatchPlay.ToPlay);
+				GameFixture.Player.Matches.Add(match);
+			}
+			GameFixture.Player.Leagues[last.chapter_id] = new[] { 6200, 1, 1, 0 };
+		}
+		PlayWithLostResult(last.matchs[2], 1, 0);
+		Assert.True(Singleton<MatchManager>.Instance.IsOpenChallengeMode);
+
+		GameList list = OpenContent(MenuMain.instance, 0);
+		MatchButtonInfoNORMAL modes = list.GameListInfoObject.GetComponentInChildren<MatchButtonInfoNORMAL>();
+		UICamera.Tap(modes.m_ChallengeModeRadioBtn.gameObject);
+		GameFixture.Until(() => Shown<MenuChapterListItem>(list).Any(c => c.m_ChapterInfo is HChapter));
+		MenuChapterListItem chapter = Assert.Single(Shown<MenuChapterListItem>(list));
+		Assert.Equal(201, chapter.m_ChapterInfo.chapter_id);
+		chapter.SendMessage("ItemClick");
+		GameFixture.Until(() => Shown<MenuMatchListItem>(list).Length == 3);
+		Assert.Equal(new[] { eNORMALMATCH.PROGRESS, eNORMALMATCH.DISABLE, eNORMALMATCH.DISABLE }, Shown<MenuMatchListItem>(list).Select(m => m.m_MatchTypeInfo));
+		UICamera.Tap(modes.m_NormalModeRadioBtn.gameObject);
+		Assert.False(Singleton<MatchManager>.Instance.IsChallengeMode);
 	}
 }
