@@ -165,8 +165,9 @@ public class MatchTests
 
 	// J26: a league match picked from the list with a partner and won by the player's commands: its result goes
 	// to the server, which grants the match (exp, gold, the reward cards of the goals, its missions, the next match
-	// opens); the result and clear popups show it and home returns to the main scene. The same result, kept as
-	// unsent and sent again at the next start, gets the empty answer and grants nothing more.
+	// opens); the result and clear popups show it and home, after the story of the won match (J38), returns to the
+	// main scene. The same result, kept as unsent and sent again at the next start, gets the empty answer and
+	// grants nothing more.
 	[Fact]
 	public void APlayedMatchIsGrantedAndHomeReturnsToMain()
 	{
@@ -199,13 +200,18 @@ public class MatchTests
 		Assert.Equal(200, Singleton<BattleInfo>.Instance.GoldGained);
 		PopupPanelManager.Instance.TransformResult.SendMessage("CloseBtnClick");
 		BattleClearPopup clear = UnityEngine.Object.FindObjectOfType<BattleClearPopup>();
-		// A tap a second on the clear popup: its counts, then its reward boxes, then home.
+		// A tap a second on the clear popup: its counts, then its reward boxes, then home, which tells the story of
+		// the won match (J38); a tap on it goes home.
+		StoryEventManager story = SingletonBehaviour<StoryEventManager>.Instance;
 		GameFixture.Until(() =>
 		{
-			if (Time.frameCount % 30 == 0 && Application.loadedLevelName == "Battle")
+			if (Time.frameCount % 30 == 0)
 				clear.SendMessage("AlphaClearPopupBtnClick");
-			return Application.loadedLevelName == "main";
+			return story.GetObject("SE_TouchScreen") != null;
 		});
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("se_10101_win_d"), story.GetObject("SE_DescLeft").GetComponent<TP_DescLeft>().LabelDesc.text);
+		UICamera.Tap(story.GetObject("SE_TouchScreen"));
+		GameFixture.Until(() => Application.loadedLevelName == "main");
 		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
 		Assert.Equal(50u, asset.AssetInfo.HomeExp);
 		Assert.Equal(eACHIEVEMENT.WIN, Singleton<MatchManager>.Instance.GetMatchInfo(10101).MatchStatus);

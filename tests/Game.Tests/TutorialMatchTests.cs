@@ -40,7 +40,7 @@ public partial class TutorialTests
 
 	// The result's home button, tapped as a player taps it once the rewards have been shown, until the partner's
 	// friend request opens (where asked to stop there) or the main scene loads; a new card's popup on the way is
-	// closed, and so is a friend request.
+	// closed, and so is a friend request; the story after the match is tapped through.
 	static void TapHome(bool toFriendRequest)
 	{
 		BattleClearPopup clear = PopupPanelManager.Instance.TransformClear.GetComponent<BattleClearPopup>();
@@ -53,6 +53,8 @@ public partial class TutorialTests
 				friend.SendMessage("OnClickCloseBtn");
 			else if (PopupPanelManager.Instance.CardInfoPopupObject.gameObject.activeInHierarchy)
 				PopupPanelManager.Instance.CardInfoPopupObject.SendMessage("OnClickCloseBtn");
+			else if (GameObject.Find("SE_TouchScreen") != null)
+				UICamera.Tap(GameObject.Find("SE_TouchScreen"));
 			else
 				clear.SendMessage("HomeBtnClick");
 			GameFixture.Wait(0.5f);
