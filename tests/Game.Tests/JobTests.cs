@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +19,28 @@ public class JobTests
 		Assert.Equal(eChElement.fire, kai.Ch_Element);
 		Assert.Equal(192, kai.Ch_MaxPOW);
 		Assert.Equal("함께할 팀을 고르세요", SingletonBehaviour<DBManager>.Instance.GetText("ui_tutorial_select_title"));
+	}
+
+	// J01: each text id that the game's code names as a literal (one given to GetText, or one of the UI's "ui_" ids)
+	// is in the texts that the boot loads (Texts, and UpdateTexts of the patch scene), in each language column of
+	// its table.
+	[Fact]
+	public void EveryTextIdTheCodeNamesIsInTheTexts()
+	{
+		string db = GameServerStandIn.MasterData.FindDefaultDir();
+		var complete = new[] { "Texts", "UpdateTexts" }.SelectMany(table =>
+		{
+			XElement[] rows = XDocument.Load(Path.Combine(db, table + ".xml")).Root.Elements().ToArray();
+			string[] columns = rows.SelectMany(row => row.Attributes()).Select(a => a.Name.LocalName).Distinct().ToArray();
+			return rows.Where(row => columns.All(c => !string.IsNullOrEmpty((string)row.Attribute(c)))).Select(row => (string)row.Attribute("Text_ID"));
+		}).ToHashSet();
+		string code = string.Concat(Directory.GetFiles(Path.Combine(db, "..", ".."), "*.cs", SearchOption.AllDirectories).Select(File.ReadAllText));
+		// The code without its comments (a literal read as one token, so that "//" in it starts none).
+		code = Regex.Replace(code, @"//[^\n]*|/\*.*?\*/|@""(?:[^""]|"""")*""|""(?:\\.|[^""\\\n])*""|'(?:\\.|[^'\\])+'",
+			m => m.Value.StartsWith("/") ? " " : m.Value, RegexOptions.Singleline);
+		string[] ids = Regex.Matches(code, @"""(ui_\w*[^\W_])""|GetText\s*\(\s*""(\w+)""\s*\)").Select(m => m.Groups[1].Value + m.Groups[2].Value).Distinct().ToArray();
+		Assert.Contains("ui_trade_action", ids);
+		Assert.Empty(ids.Where(id => !complete.Contains(id)));
 	}
 
 	// J03, J04, J06: a new guest logs in, gets the nickname prompt, refuses an empty name, sets one and reaches
