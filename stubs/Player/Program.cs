@@ -299,6 +299,7 @@ public static partial class Program
 				list.SetActive(false);
 			}
 			ColosseumContent(menu.gameList.transform.Find("COLOSSEUM").GetComponent<GameListCOLOSSEUM>());
+			LeagueListContent(menu.gameList.transform.Find("NORMAL").GetComponent<GameList>());
 			// The new-league clip moves the normal list.
 			swf.m_MC_NewLeague.m_ParentNormal = menu.gameList.transform.Find("NORMAL").GetComponent<GameListNORMAL>();
 			// The colosseum's round flag of each kind (eCOLOSSEUM), a picture while it is up.

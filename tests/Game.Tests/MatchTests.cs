@@ -62,11 +62,11 @@ public class MatchTests
 		return root.GetComponents<T>().Concat(root.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).SelectMany(t => Shown<T>(t))).ToArray();
 	}
 
-	// Starts a league match of chapter 101 and ends it as BattleState_StageEnd does, except that the result is
+	// Starts a league match of its chapter and ends it as BattleState_StageEnd does, except that the result is
 	// kept but the connection is lost before it goes out; then the next start of the main scene sends it.
 	internal static CS_MatchComplete PlayWithLostResult(int matchId, byte point, byte losePoint)
 	{
-		Start(Preview(MenuMain.instance, eCONTENT.NORMAL, 101, matchId));
+		Start(Preview(MenuMain.instance, eCONTENT.NORMAL, SingletonBehaviour<DBManager>.Instance.GetGameChapterList(eCONTENT.NORMAL).First(c => c.matchs.Contains(matchId)).chapter_id, matchId));
 		GameFixture.Until(() => SingletonBehaviour<LoadSceneManager>.Instance.eLoadScene == eSCENE.BATTLE);
 		var result = new CS_MatchComplete { match_id = matchId, point = point, lose_point = losePoint, score = 900, first_score = 300,
 			team_id = (byte)(Singleton<BattleInfo>.Instance.SelectedTeamIdx - 1) };
@@ -97,7 +97,7 @@ public class MatchTests
 		}
 		GameList list = OpenContent(menu, 0);
 		MenuChapterListItem chapter = Assert.Single(Shown<MenuChapterListItem>(list));
-		Assert.Equal(101, chapter.m_ChapterInfo.chapter_id);
+		Assert.Equal(1001, chapter.m_ChapterInfo.chapter_id);
 
 		chapter.SendMessage("ItemClick");
 		GameFixture.Until(() => Shown<MenuMatchListItem>(list).Length == 3);
@@ -123,7 +123,7 @@ public class MatchTests
 	public void StartTakesTheStaminaAndLoadsTheBattle()
 	{
 		MenuMain menu = NewPlayer();
-		MainBattleTeamFormationView view = Preview(menu, eCONTENT.NORMAL, 101, 10101);
+		MainBattleTeamFormationView view = Preview(menu, eCONTENT.NORMAL, 1001, 10101);
 
 		GameServerStandIn.User user = GameFixture.Player;
 		lock (GameFixture.Server.Sync)
@@ -173,8 +173,9 @@ public class MatchTests
 
 	// J26: a league match picked from the list with a partner and won by the player's commands: its result goes
 	// to the server, which grants the match (exp, gold, the reward cards of the goals, its missions, the next match
-	// opens); the result and clear popups show it and home returns to the main scene. The same result, kept as
-	// unsent and sent again at the next start, gets the same answer and grants nothing more.
+	// opens); the result and clear popups show it and home, after the story of the won match (J38), returns to the
+	// main scene. The same result, kept as unsent and sent again at the next start, gets the same answer and grants
+	// nothing more.
 	[Fact]
 	public void APlayedMatchIsGrantedAndHomeReturnsToMain()
 	{
@@ -207,13 +208,18 @@ public class MatchTests
 		Assert.Equal(200, Singleton<BattleInfo>.Instance.GoldGained);
 		PopupPanelManager.Instance.TransformResult.SendMessage("CloseBtnClick");
 		BattleClearPopup clear = UnityEngine.Object.FindObjectOfType<BattleClearPopup>();
-		// A tap a second on the clear popup: its counts, then its reward boxes, then home.
+		// A tap a second on the clear popup: its counts, then its reward boxes, then home, which tells the story of
+		// the won match (J38); a tap on it goes home.
+		StoryEventManager story = SingletonBehaviour<StoryEventManager>.Instance;
 		GameFixture.Until(() =>
 		{
-			if (Time.frameCount % 30 == 0 && Application.loadedLevelName == "Battle")
+			if (Time.frameCount % 30 == 0)
 				clear.SendMessage("AlphaClearPopupBtnClick");
-			return Application.loadedLevelName == "main";
+			return story.GetObject("SE_TouchScreen") != null;
 		});
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("se_10101_win_d"), story.GetObject("SE_DescLeft").GetComponent<TP_DescLeft>().LabelDesc.text);
+		UICamera.Tap(story.GetObject("SE_TouchScreen"));
+		GameFixture.Until(() => Application.loadedLevelName == "main");
 		Assert.Equal(gold + 200, asset.AssetInfo.Gold);
 		Assert.Equal(50u, asset.AssetInfo.HomeExp);
 		Assert.Equal(eACHIEVEMENT.WIN, Singleton<MatchManager>.Instance.GetMatchInfo(10101).MatchStatus);
@@ -245,12 +251,12 @@ public class MatchTests
 				user.GetMatch(id).MatchStatus = (byte)(won ? eACHIEVEMENT.WIN : eACHIEVEMENT.LOSE);
 			user.GetMatch(10103).MatchStatus = GameServerStandIn.MatchPlay.ToPlay;
 			// Points above the thousands, then wins, draws and losses (MatchRankListItem).
-			user.Leagues[101] = won ? new[] { 6200, 1, 1, 0 } : new[] { 2, 3100, 3100, 0 };
+			user.Leagues[1001] = won ? new[] { 6200, 1, 1, 0 } : new[] { 2, 3100, 3100, 0 };
 		}
 		PlayWithLostResult(10103, point, losePoint);
 
 		MatchManager matches = Singleton<MatchManager>.Instance;
-		Chapter chapter = SingletonBehaviour<DBManager>.Instance.GetGameChapter(101);
+		Chapter chapter = SingletonBehaviour<DBManager>.Instance.GetGameChapter(1001);
 		Assert.Equal(won, matches.IsCompleteLeague(chapter));
 		Assert.Equal(!won, matches.IsFailCompleteLeague(chapter));
 		Assert.Equal(won ? 0 : 3, matches.GetLeagueMyRank(chapter));
@@ -258,10 +264,45 @@ public class MatchTests
 
 		// A lost league's chapter opens with its ranking.
 		MenuMain menu = MenuMain.instance;
-		Shown<MenuChapterListItem>(OpenContent(menu, 0)).First(c => c.m_ChapterInfo.chapter_id == 101).SendMessage("ItemClick");
+		Shown<MenuChapterListItem>(OpenContent(menu, 0)).First(c => c.m_ChapterInfo.chapter_id == 1001).SendMessage("ItemClick");
 		GameFixture.Wait(3f);
 		Assert.Equal(!won, menu.m_MatchRankingPopup.gameObject.activeSelf);
 		if (!won)
 			Assert.Equal("4", menu.m_MatchRankingPopup.transform.Find("LabelRank").GetComponent<UILabel>().text);
+	}
+
+	// J22: an account whose league is at the last match of the chapter before the one where challenge mode opens
+	// wins it: that chapter and the first H chapter open, and the league list's challenge mode shows the H chapter
+	// and its matches, the first to play.
+	[Fact]
+	public void TheLeagueOpensTheFirstHChapterWithChallengeMode()
+	{
+		NewPlayer();
+		Chapter last = SingletonBehaviour<DBManager>.Instance.GetGameChapterList(eCONTENT.NORMAL).First(c => c.chapter_num == MatchManager.c_cOpenChallengeModeChapterIndex - 1);
+		lock (GameFixture.Server.Sync)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				BasicMatch match = GameServerStandIn.Wire.New<BasicMatch>();
+				match.MatchId = last.matchs[i];
+				match.MatchStatus = (byte)(i < 2 ? eACHIEVEMENT.WIN : GameServerStandIn.MatchPlay.ToPlay);
+				GameFixture.Player.Matches.Add(match);
+			}
+			GameFixture.Player.Leagues[last.chapter_id] = new[] { 6200, 1, 1, 0 };
+		}
+		PlayWithLostResult(last.matchs[2], 1, 0);
+		Assert.True(Singleton<MatchManager>.Instance.IsOpenChallengeMode);
+
+		GameList list = OpenContent(MenuMain.instance, 0);
+		MatchButtonInfoNORMAL modes = list.GameListInfoObject.GetComponentInChildren<MatchButtonInfoNORMAL>();
+		UICamera.Tap(modes.m_ChallengeModeRadioBtn.gameObject);
+		GameFixture.Until(() => Shown<MenuChapterListItem>(list).Any(c => c.m_ChapterInfo is HChapter));
+		MenuChapterListItem chapter = Assert.Single(Shown<MenuChapterListItem>(list));
+		Assert.Equal(201, chapter.m_ChapterInfo.chapter_id);
+		chapter.SendMessage("ItemClick");
+		GameFixture.Until(() => Shown<MenuMatchListItem>(list).Length == 3);
+		Assert.Equal(new[] { eNORMALMATCH.PROGRESS, eNORMALMATCH.DISABLE, eNORMALMATCH.DISABLE }, Shown<MenuMatchListItem>(list).Select(m => m.m_MatchTypeInfo));
+		UICamera.Tap(modes.m_NormalModeRadioBtn.gameObject);
+		Assert.False(Singleton<MatchManager>.Instance.IsChallengeMode);
 	}
 }
