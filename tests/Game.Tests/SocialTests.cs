@@ -237,7 +237,7 @@ public class SocialTests
 			foreach (int id in new[] { 10101, 10102 })
 				me.GetMatch(id).MatchStatus = (byte)eACHIEVEMENT.WIN;
 			me.GetMatch(10103).MatchStatus = MatchPlay.ToPlay;
-			me.Leagues[101] = new[] { 6200, 1, 1, 0 };
+			me.Leagues[1001] = new[] { 6200, 1, 1, 0 };
 		}
 		MatchTests.PlayWithLostResult(10103, 1, 0);
 		MenuMain.instance.SendMessage("ProfileBtnClick");
@@ -246,7 +246,7 @@ public class SocialTests
 		Assert.Equal("1경기", general.Find("PlayCount/LabelValue").GetComponent<UILabel>().text);
 		Assert.Equal("2회", general.Find("MissionCount/LabelValue").GetComponent<UILabel>().text);
 		DBManager db = SingletonBehaviour<DBManager>.Instance;
-		Assert.Equal(db.GetText(db.GetGameChapter(101).chapter_na_id_Symbol), general.Find("Normal/LabelValue").GetComponent<UILabel>().text);
+		Assert.Equal(db.GetText(db.GetGameChapter(1001).chapter_na_id_Symbol), general.Find("Normal/LabelValue").GetComponent<UILabel>().text);
 	}
 
 	// J40: the invite page counts the players who named this one as referrer at their nickname and ticks the
