@@ -325,6 +325,8 @@ namespace GameServerStandIn
 				m.MatchStatus = won ? LeagueWon : LeagueLost;
 				changed.Add(m);
 			}
+			// The league is over: its result goes with this answer, and a later login has no league under way.
+			user.Leagues.Remove(league.Key);
 			Chapter nextLeague = won ? data.NextLeague(league) : null;
 			if (nextLeague != null && user.GetMatch(nextLeague.matchs[0]) == null)
 				changed.AddRange(OpenLeague(data, user, nextLeague));

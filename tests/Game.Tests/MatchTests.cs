@@ -237,7 +237,8 @@ public class MatchTests
 	}
 
 	// The league of a chapter ends with its last match: first place wins it (its matches free to replay, the next
-	// chapter opens, the ranking shows the player first), else it is lost and its matches are to play again.
+	// chapter opens, the ranking shows the player first), else it is lost and its matches are to play again; either
+	// way it is over, and the next login has no league result.
 	[Theory]
 	[InlineData(1, 0, true)]
 	[InlineData(0, 1, false)]
@@ -269,6 +270,10 @@ public class MatchTests
 		Assert.Equal(!won, menu.m_MatchRankingPopup.gameObject.activeSelf);
 		if (!won)
 			Assert.Equal("4", menu.m_MatchRankingPopup.transform.Find("LabelRank").GetComponent<UILabel>().text);
+
+		// A later login has no league under way, so no chapter opens with this ranking again.
+		GameFixture.Relogin();
+		Assert.Equal(0, Singleton<MatchManager>.Instance.PlayerLeagueResult);
 	}
 
 	// J22: an account whose league is at the last match of the chapter before the one where challenge mode opens
