@@ -331,7 +331,7 @@ namespace GameServerStandIn
 			}
 			RemoveItem(s, item);
 			if (card.iItemID[msg.slot] != 0) {
-				BasicItem old = new BasicItem { sid = user.Items.Concat(new[] { item }).Max(kept => kept.sid) + 1, id = card.iItemID[msg.slot], exp = card.iItemExp[msg.slot] };
+				BasicItem old = new BasicItem { sid = Rewards.NextItemSid++, id = card.iItemID[msg.slot], exp = card.iItemExp[msg.slot] };
 				user.Items.Add(old);
 				SC_Item_Add add = Wire.New<SC_Item_Add>();
 				add.item = old;
