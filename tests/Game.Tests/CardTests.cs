@@ -348,13 +348,8 @@ public class CardTests
 		}
 		InvenCard card = Singleton<Inventory>.Instance.Cards.Values.First(c => c.ID == 10121);
 		CardManageMain main = Open("FormationBtnClick");
-		TapInList(main, card.Handle);
-		main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI.SendMessage("OnClickInformBtn");
 		CardInfoPopup info = MsgBoxManager.Instance.CardInfoPopup;
-		GameFixture.Until(() => info.gameObject.activeInHierarchy);
-		UICamera.Tap(info.m_SpiritStoneSlotList[0].gameObject);
-		SpiritStonePopup popup = info.m_SpiritStonePopup;
-		GameFixture.Until(() => popup.m_SpiritStoneListObj.activeSelf && Singleton<SpiritStoneInventory>.Instance.IsInit);
+		SpiritStonePopup popup = OpenFirstStoneSlot(main, card);
 		PlayerAssetManager asset = SingletonBehaviour<PlayerAssetManager>.Instance;
 
 		Choose(popup, sids[0], "OnClickAddPopupChangeBtn", info);
@@ -378,6 +373,19 @@ public class CardTests
 		Close(main);
 	}
 
+	// The card's detail from the list, then its first stone slot, whose popup lists the stones.
+	static SpiritStonePopup OpenFirstStoneSlot(CardManageMain main, InvenCard card)
+	{
+		TapInList(main, card.Handle);
+		main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI.SendMessage("OnClickInformBtn");
+		CardInfoPopup info = MsgBoxManager.Instance.CardInfoPopup;
+		GameFixture.Until(() => info.gameObject.activeInHierarchy);
+		UICamera.Tap(info.m_SpiritStoneSlotList[0].gameObject);
+		SpiritStonePopup popup = info.m_SpiritStonePopup;
+		GameFixture.Until(() => popup.m_SpiritStoneListObj.activeSelf && Singleton<SpiritStoneInventory>.Instance.IsInit);
+		return popup;
+	}
+
 	// J15: the fire stone at its last level in the first slot of a starter card (10121) evolves from the slot's detail
 	// for CalcSpiritStoneEvolutionPrice (CS_Item_Evol): the slot is emptied and the fire stone of the next It_Value
 	// (1005) is in the list at exp 0, shown in the reward popup.
@@ -399,13 +407,8 @@ public class CardTests
 		GameFixture.Until(() => card.GetSpiritStone(0) != null && card.GetSpiritStone(0).IsMaxLv);
 		SetGold(10000);
 		CardManageMain main = Open("FormationBtnClick");
-		TapInList(main, card.Handle);
-		main.m_FormationTap.GetComponent<FormationTap>().m_CardManagePopupUI.SendMessage("OnClickInformBtn");
 		CardInfoPopup info = MsgBoxManager.Instance.CardInfoPopup;
-		GameFixture.Until(() => info.gameObject.activeInHierarchy);
-		UICamera.Tap(info.m_SpiritStoneSlotList[0].gameObject);
-		SpiritStonePopup popup = info.m_SpiritStonePopup;
-		GameFixture.Until(() => popup.m_SpiritStoneListObj.activeSelf && Singleton<SpiritStoneInventory>.Instance.IsInit);
+		SpiritStonePopup popup = OpenFirstStoneSlot(main, card);
 		Assert.True(popup.m_EvolutionBtnObj.activeSelf);
 
 		popup.SendMessage("OnClickEvolutionBtn");
