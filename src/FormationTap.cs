@@ -582,9 +582,10 @@ public class FormationTap : MonoBehaviour
 
             formInfo.SetCard(card, pos, idx);
 
-            // When the ace is gone, a newly placed card takes it in its own slot; on removal it
-            // goes to the first remaining card, or stays unset if the team is empty.
-            if (formInfo.Ace == null && bAutoResetAce)
+            // When the ace is gone, a newly placed card takes it in its own slot (the PVP slot is
+            // never an ace); on removal it goes to the first remaining card, or stays unset if the
+            // team is empty.
+            if (formInfo.Ace == null && bAutoResetAce && pos != eChPosition.PVP)
             {
                 //20150424 카드 추가때는 무조건 지운 자리 보내지도록 변경.
                 if (card == null)

@@ -94,6 +94,40 @@ public class CardTests
 		Assert.True(Singleton<TeamFormationManager>.Instance.GetFormation(1).HasCard(Singleton<Inventory>.Instance.GetCard(member.Handle)));
 	}
 
+	// J09: on a new account, a card put first into the empty team 5's support slot (the arrows, the card, the slot) is
+	// not made its ace, as the support slot never is; the team saves, the account signs in again, and another account's
+	// partner list (which shows each account's ace) answers.
+	[Fact]
+	public void SupportCardFirstInAnEmptyTeamIsNotItsAce()
+	{
+		GameFixture.NewAccount();
+		GameFixture.EnterMain();
+		long handle = Give(10121);
+		CardManageMain main = Open("FormationBtnClick");
+		FormationTap formation = main.m_FormationTap.GetComponent<FormationTap>();
+		for (int i = 0; i < 4; i++)
+			formation.SendMessage("OnRightArrowClick");
+		TapInList(main, handle);
+		FormationUIContent slot = formation.m_Grid.transform.Find("5/PVP0").GetComponent<FormationUIContent>();
+		UICamera.Tap(slot.gameObject);
+		Assert.Equal(handle, slot.CardInfo.Handle);
+		Assert.False(slot.IsAce);
+
+		Close(main);
+		GameFixture.Until(() => { lock (GameFixture.Server.Sync) return GameFixture.Player.SupportCard == handle && GameFixture.Player.Teams.ContainsKey(4); });
+		GameFixture.Relogin();
+		Assert.Null(Singleton<TeamFormationManager>.Instance.GetFormation(5).Ace);
+		// The server keeps this account under another id, so that the device's next login makes another one.
+		lock (GameFixture.Server.Sync)
+			GameFixture.Server.Accounts.Rename(GameFixture.Player, "kept" + Guid.NewGuid().ToString("N"));
+		SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle = 0;
+		GameFixture.ToTitle();
+		GameFixture.EnterMain();
+		bool answered = false;
+		Singleton<FriendListManager>.Instance.ReqFriendList(true, () => answered = true);
+		GameFixture.Until(() => answered);
+	}
+
 	// J13: two cards sold from the sell tab: removed on both sides, the gold and GP of CalcGoldPrice/CalcGpPrice
 	// added; a locked card is kept by the server.
 	[Fact]
