@@ -317,7 +317,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 
 			for ( int j = 0 ; j < PosCardCount[i] ; ++j)
 			{
-				if(TutorialManager.CreateInstance)
+				if(TutorialManager.CreateInstance || m_TeamFormation.Ace == null)
 				{
 					m_UserPosInvenCardList[i].Add(m_TeamFormation.GetCardExceptionExtra((eChPosition)(i + 1) , j, c_nUserExtraLevel, eChElement.nothing));
 				}

@@ -117,13 +117,22 @@ public class MatchTests
 		GameFixture.Until(() => menu.teamformationView != null && menu.teamformationView.IsOpen);
 	}
 
-	// J24: the preview shows the rival of the match's rows; the server refuses a start without stamina with the
-	// reason the client shows, then takes the stamina and the battle scene loads.
+	// J24: the preview's arrows reach team 2, which the account never filled: it has no ace to start with, and the
+	// arrows go back to team 1; the preview shows the rival of the match's rows; the server refuses a start without
+	// stamina with the reason the client shows, then takes the stamina and the battle scene loads with team 1.
 	[Fact]
 	public void StartTakesTheStaminaAndLoadsTheBattle()
 	{
 		MenuMain menu = NewPlayer();
 		MainBattleTeamFormationView view = Preview(menu, eCONTENT.NORMAL, 1001, 10101);
+		view.SendMessage("TeamChangeRightBtnClick");
+		GameFixture.Wait(1f);
+		Start(view);
+		GameFixture.Until(() => Notice() != null);
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_rmatch_ace_deploy"), Notice());
+		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+		view.SendMessage("TeamChangeLeftBtnClick");
+		GameFixture.Wait(1f);
 
 		GameServerStandIn.User user = GameFixture.Player;
 		lock (GameFixture.Server.Sync)
@@ -141,6 +150,7 @@ public class MatchTests
 		Assert.Equal(7, SingletonBehaviour<PlayerAssetManager>.Instance.ST);
 		Assert.Equal(10101, Singleton<BattleInfo>.Instance.BattleMatch.match_id);
 		Assert.Equal(31201, Singleton<BattleInfo>.Instance.GetRewardID(0));
+		Assert.Equal(1, Singleton<BattleInfo>.Instance.SelectedTeamIdx);
 	}
 
 	// J23: the special list shows the open chapters with their time left; a match whose entries are used up is
