@@ -202,8 +202,9 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// The reward of a cleared chain mission; the mission stays in the list as taken (SC_CLEAR_CHAIN_MISSION) and the
-		/// next CMissions row that the account has not had joins the chain (SC_ADD_CHAIN_MISSION).
+		/// The reward of a cleared chain mission; the next CMissions row that the account has not had joins the chain
+		/// (SC_ADD_CHAIN_MISSION, before the reward's answer, on which the client rebuilds the list) and the mission
+		/// stays in the list as taken (SC_CLEAR_CHAIN_MISSION).
 		/// </summary>
 		static void OnChainMissionReward(Session s, CS_ChainMissionReward msg)
 		{
@@ -222,6 +223,13 @@ namespace GameServerStandIn
 			}
 			mission.status = (byte)eMissionStatus.COMPLTE_RECEIVE;
 			Rewards.Grant(s, row.cmission_reword1, row.cmission_rewordrate1);
+			CMission next = s.Server.Data.CMissions.Values.FirstOrDefault(r => r.cmission_id > row.cmission_id && !user.ChainMissions.Any(m => m.mission_id == r.cmission_id));
+			if (next != null) {
+				SC_AddChainMission added = Wire.New<SC_AddChainMission>();
+				added.added_mission = NewChainMission(next.cmission_id);
+				user.ChainMissions.Add(added.added_mission);
+				s.Send(MSG_COMMAND.SC_ADD_CHAIN_MISSION, added);
+			}
 			SC_ChainMissionReward ok = Wire.New<SC_ChainMissionReward>();
 			ok.chain_mission_id = mission.mission_id;
 			ok.reward_type = (byte)(row.cmission_reword1 + 1);
@@ -230,13 +238,6 @@ namespace GameServerStandIn
 			SC_ClearChainMission cleared = Wire.New<SC_ClearChainMission>();
 			cleared.cleared_mission = mission;
 			s.Send(MSG_COMMAND.SC_CLEAR_CHAIN_MISSION, cleared);
-			CMission next = s.Server.Data.CMissions.Values.FirstOrDefault(r => r.cmission_id > row.cmission_id && !user.ChainMissions.Any(m => m.mission_id == r.cmission_id));
-			if (next == null)
-				return;
-			SC_AddChainMission added = Wire.New<SC_AddChainMission>();
-			added.added_mission = NewChainMission(next.cmission_id);
-			user.ChainMissions.Add(added.added_mission);
-			s.Send(MSG_COMMAND.SC_ADD_CHAIN_MISSION, added);
 		}
 
 		/// <summary>The reward of one cleared mission of a match (NOTFOUNDSID for a match the account hasn't), then SC_UPDATE_MATCH.</summary>

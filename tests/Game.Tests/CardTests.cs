@@ -160,14 +160,14 @@ public class CardTests
 		Close(main);
 	}
 
-	// J11: a trade card (23901) fed from the enchant tab to an evolved base of Ch_Value 5 at its last limit break: the
-	// base and the trade card go for the enchant's gold, and in their place the account has a Lv1 card of another
-	// evolved character of Ch_Value 5, which the trade result shows.
+	// J11: a trade card (13901) fed from the enchant tab to an evolved base of Ch_Value 4 (31211, evolved from 31201) at
+	// its last limit break: the base and the trade card go for the enchant's gold, and in their place the account has a
+	// Lv1 card of another evolved character of Ch_Value 4, which the trade result shows.
 	[Fact]
 	public void TradeCardTradesTheBaseForAnotherCharacter()
 	{
 		GameFixture.EnterMain();
-		long baseHandle = Give(31112, 50, 6), mat = Give(23901);
+		long baseHandle = Give(31211, 40, 6), mat = Give(13901);
 		SetGold(10000);
 		CardManageMain main = Open("EnchantBtnClick");
 		EnchantTap enchant = main.m_EnchantTap.GetComponent<EnchantTap>();
@@ -178,7 +178,6 @@ public class CardTests
 		var before = Singleton<Inventory>.Instance.Cards.Keys.ToList();
 
 		enchant.SendMessage("OnClickEnchantBtn");
-		MsgBoxManager.Instance.MsgBoxYN.SendMessage("OnClickYesBtn");
 		MsgBoxRewardBehaviour reward = MsgBoxManager.Instance.MsgBoxReward;
 		GameFixture.Until(() => reward.gameObject.activeSelf);
 		Assert.Null(Singleton<Inventory>.Instance.GetCard(baseHandle));
@@ -186,8 +185,8 @@ public class CardTests
 		InvenCard traded = Singleton<Inventory>.Instance.Cards.Values.Single(c => !before.Contains(c.Handle));
 		Assert.Equal(traded.ID, reward.m_RewardListItems[0].CardInfo.ID);
 		Assert.Equal(1, traded.Lv);
-		Assert.True(traded.CharInfo.IsEvolutioned && traded.CharInfo.Ch_Value == 5 && traded.CharInfo.Ch_Number != 31102);
-		Assert.Equal(10000 - NumValCalculator.CalcEnchantPrice(50, SingletonBehaviour<DBManager>.Instance.GetCharacter(23901)), SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+		Assert.True(traded.CharInfo.IsEvolutioned && traded.CharInfo.Ch_Value == 4 && traded.CharInfo.Ch_Number != 31201);
+		Assert.Equal(10000 - NumValCalculator.CalcEnchantPrice(40, SingletonBehaviour<DBManager>.Instance.GetCharacter(13901)), SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
 		reward.SendMessage("OnClickConfirmBtn");
 		if (MsgBoxManager.Instance.CardInfoPopup.gameObject.activeSelf)
 			MsgBoxManager.Instance.CardInfoPopup.Close();
@@ -386,9 +385,9 @@ public class CardTests
 		return popup;
 	}
 
-	// J15: the fire stone at its last level in the first slot of a starter card (10121) evolves from the slot's detail
-	// for CalcSpiritStoneEvolutionPrice (CS_Item_Evol): the slot is emptied and the fire stone of the next It_Value
-	// (1005) is in the list at exp 0, shown in the reward popup.
+	// J15: the fire stone of It_Value 2 (1005) at its last level in the first slot of a starter card (10121) evolves from
+	// the slot's detail for CalcSpiritStoneEvolutionPrice (CS_Item_Evol): the slot is emptied and the fire stone of the
+	// next It_Value (1009) is in the list at exp 0, shown in the reward popup.
 	[Fact]
 	public void SpiritStoneAtItsLastLevelEvolvesIntoTheNextStone()
 	{
@@ -397,8 +396,8 @@ public class CardTests
 		lock (GameFixture.Server.Sync)
 		{
 			BasicCard kept = GameFixture.Player.GetCard(card.Handle);
-			kept.iItemID[0] = 1001;
-			kept.iItemExp[0] = 5 * 200;
+			kept.iItemID[0] = 1005;
+			kept.iItemExp[0] = 5 * 400;
 			SC_Card msg = Wire.New<SC_Card>();
 			msg.type = 1;
 			msg.card = kept;
@@ -416,8 +415,8 @@ public class CardTests
 		MsgBoxRewardBehaviour reward = MsgBoxManager.Instance.MsgBoxReward;
 		GameFixture.Until(() => reward.gameObject.activeSelf);
 		Assert.Null(card.GetSpiritStone(0));
-		Assert.Contains(Singleton<SpiritStoneInventory>.Instance.SpiritStones.Values, stone => stone.ID == 1005 && stone.Exp == 0);
-		Assert.Equal(10000 - 1000, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+		Assert.Contains(Singleton<SpiritStoneInventory>.Instance.SpiritStones.Values, stone => stone.ID == 1009 && stone.Exp == 0);
+		Assert.Equal(10000 - 2000, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
 		reward.SendMessage("OnClickConfirmBtn");
 		info.Close();
 		Close(main);

@@ -58,8 +58,8 @@ public class MissionTests
 	}
 
 	// J32: a won match advances the daily sponsor's and the chain's missions; the cleared chain mission shows its
-	// popup, its reward is taken in the sponsor screen and the next chain mission joins; the sponsor's cleared
-	// mission is claimed once, a second claim refused; a sponsor change starts its missions afresh.
+	// popup, its reward is taken in the sponsor screen and the next chain mission shows in the list at once; the
+	// sponsor's cleared mission is claimed once, a second claim refused; a sponsor change starts its missions afresh.
 	[Fact]
 	public void SponsorAndChainMissionsAdvanceAndAreClaimed()
 	{
@@ -89,6 +89,7 @@ public class MissionTests
 		CMission first = SingletonBehaviour<DBManager>.Instance.GetCMission(1);
 		GameFixture.Until(() => asset.Gold == gold + first.cmission_rewordrate1 && Singleton<SponsorManager>.Instance.CMissionList.Count == 2);
 		Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Singleton<SponsorManager>.Instance.GetCMission(1).status);
+		Assert.Equal(2, popup.CMissionList.transform.Find("Grid").childCount);
 
 		popup.ParentLogoList.Find("Logo1").Find("SponsorLogo").SendMessage("SponsorLogoBtnClick");
 		Transform missions = popup.SMissionList.transform.Find("Grid");

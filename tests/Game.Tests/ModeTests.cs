@@ -161,8 +161,8 @@ public class ModeTests
 	}
 
 	// J27: the season's last round that can be played is the champion match (RMatch 41001 at its lineup's level): its
-	// flag shows, it starts from the start button, and won, it gives the champion match's GP and its hero card at
-	// that level.
+	// flag shows, it starts from the start button, and won, it gives the champion match's GP (the 5 that the season
+	// reward popup quotes) and its hero card at that level.
 	[Fact]
 	public void ColosseumChampionRoundGivesItsHeroCard()
 	{
@@ -185,7 +185,7 @@ public class ModeTests
 		Assert.Equal(41001, Singleton<BattleInfo>.Instance.BattleMatch.match_id);
 		long gp = GameFixture.Player.GP;
 		Complete(eFAILMATCH.COLOSSEUM, new CS_ColosseumComplete { match_id = 40004, point = 2, lose_point = 1, score = 900, first_score = 300 });
-		Assert.Equal(gp + 1000, GameFixture.Player.GP);
+		Assert.Equal(gp + 5, GameFixture.Player.GP);
 		Assert.Equal(31112, colosseum.CompleteMsg.get_card_id);
 		Assert.Contains(Singleton<Inventory>.Instance.Cards.Values, c => c.ID == 31112 && c.Lv == 40);
 	}
