@@ -121,6 +121,9 @@ public class BattleMenuPopup : MonoBehaviour
 
 		// 전투 포기 결과 전송
 		SendBattleStopResult();
+		// A given-up tutorial match is handed to the tutorial as lost, as the result popup hands a played one.
+		if (TutorialManager.CreateInstance)
+			SingletonBehaviour<TutorialManager>.Instance.GetCurState().m_Value = (int)eSTAGERESULT.LOSE;
 
 		// 메인으로 돌아가
 		SingletonBehaviour<LoadSceneManager>.Instance.LoadScene(eSCENE.MAIN);
