@@ -66,6 +66,29 @@ public partial class TutorialTests
 		}
 	}
 
+	// J37, the event match given up from the battle's menu: back in the lobby the tutorial's notice offers it again;
+	// played and won, the tutorial goes on at the talk after it, which it saves.
+	[Fact]
+	public void GivenUpEventMatchIsOfferedAgainAndGoesOn()
+	{
+		GameFixture.EnterMain();
+		LogInAtSavedStep((int)eTutorialStep.STEP_EVENTMATCH1, "OnClick1stBtn");
+		GameFixture.Until(() => Application.loadedLevelName == "Battle" && Tutorial.IsState(eTutorialStep.STEP_EVENTMATCH1_1));
+		PopupPanelManager.Instance.SendMessage("MenuBtnClick");
+		PopupPanelManager.Instance.TransformMenu.SendMessage("StopBtnClick");
+		GameFixture.Until(() => Application.loadedLevelName == "main" && MenuMain.instance != null);
+		MsgBoxYNBehaviour notice = MsgBoxManager.Instance.MsgBoxNotice;
+		Assert.True(notice.gameObject.activeSelf);
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_tutorial_lose"), notice.m_DescLabel.text);
+		notice.SendMessage("OnClickYesBtn");
+		GameFixture.Until(() => Application.loadedLevelName == "Battle" && Tutorial.IsState(eTutorialStep.STEP_EVENTMATCH1_1));
+		PlayEventMatch();
+		Assert.Equal(eSTAGERESULT.WIN, BattlePlayManager.Instance.StageResult);
+		TapHome(false);
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_TALK_2_1);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_TALK_2_1));
+	}
+
 	// J37, the second match (league match 10101): from the save point, the battle page, the league, its first
 	// chapter and match, the partner and the start as the steps point; the scripted battle played as pointed
 	// and won; on the result, home opens the partner's friend request, whose yes takes the player home to

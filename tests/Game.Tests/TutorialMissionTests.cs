@@ -56,11 +56,32 @@ public partial class TutorialTests
 		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_GACHA1);
 	}
 
-	// J37, the scout: from its save point the player taps the pointed scout button, taps through the talk
-	// in the gacha, makes the pointed draw (the tutorial's own: the new account's free draw lets it through, and
-	// nothing is paid), taps through its performance and closes its result; a second draw is refused; back as
-	// pointed, the tutorial saves at its last talk.
+	// J37, the scout resumed: a player who made the scout's draw and quit before going back (the save after it)
+	// continues at the scout, which replays it; its draw is free again, and the tutorial goes on to its last talk.
+	[Fact]
+	public void ScoutResumedAfterItsDrawDrawsAgain()
+	{
+		GameFixture.EnterMain();
+		LogInAtSavedStep((int)eTutorialStep.STEP_GACHA1, "OnClick1stBtn");
+		GameFixture.Wait(0.5f);
+		DrawAtTheScout();
+		LogInAtSavedStep((int)eTutorialStep.STEP_GACHA1, "OnClick1stBtn");
+		GameFixture.Wait(0.5f);
+		PlayScout();
+	}
+
+	// J37, the scout: from its save point the player taps the pointed scout button, taps through the talk in the gacha,
+	// makes the pointed draw (the tutorial's own: free while the account's tutorial is at the scout, and nothing is
+	// paid), taps through its performance and closes its result; back as pointed, the tutorial saves at its last talk.
 	static void PlayScout()
+	{
+		DrawAtTheScout();
+		GachaScenePanel.Instance.OnClickPrevSceneBtn();
+		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_END_TUTORIAL1);
+		Assert.True(Tutorial.IsState(eTutorialStep.STEP_END_TUTORIAL1));
+	}
+
+	static void DrawAtTheScout()
 	{
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA1));
 		Assert.NotNull(Tutorial.GetObject("TT_Arrow"));
@@ -73,17 +94,11 @@ public partial class TutorialTests
 
 		GachaScenePanel panel = GachaScenePanel.Instance;
 		int cards = Singleton<Inventory>.Instance.Cards.Count;
+		long cash = SingletonBehaviour<PlayerAssetManager>.Instance.Cash;
 		panel.m_RareGachaTab.SendMessage("OnClickGo1Btn");
 		GachaTests.PlayDraw(panel, 1);
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA10));
 		Assert.Equal(cards + 1, Singleton<Inventory>.Instance.Cards.Count);
-		Assert.Equal(0, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
-		// The tutorial's draw is free once: another, while the tutorial still runs, is refused.
-		panel.m_RareGachaTab.SendMessage("OnClickGo1Btn");
-		GameFixture.Until(() => SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
-		Assert.Equal(cards + 1, Singleton<Inventory>.Instance.Cards.Count);
-		panel.OnClickPrevSceneBtn();
-		GameFixture.Until(() => GameFixture.Player.Tutorial == (int)eTutorialStep.STEP_END_TUTORIAL1);
-		Assert.True(Tutorial.IsState(eTutorialStep.STEP_END_TUTORIAL1));
+		Assert.Equal(cash, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
 	}
 }
