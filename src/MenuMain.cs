@@ -1048,13 +1048,10 @@ public class MenuMain : MonoBehaviour
          SingletonBehaviour<TutorialManager>.Instance.GetCurState().m_Value = TutoData;
       }
 
-      // A lost or given-up match (the result that the battle hands over) of the event match or the league's first match
-      // goes to the tutorial's own handler, which offers the match again.
-      bool lost = object.Equals((int)eSTAGERESULT.LOSE, TutoData);
-      if (lost && nStep < (int)eTutorialStep.STEP_TALK_2_1)
+      // A lost or given-up event match (the result that the battle hands over) goes to the tutorial's own handler,
+      // which offers the match again.
+      if (object.Equals((int)eSTAGERESULT.LOSE, TutoData) && nStep < (int)eTutorialStep.STEP_TALK_2_1)
          SingletonBehaviour<TutorialManager>.Instance.ExceptionEventMatchTutorial();
-      else if (lost && nStep < (int)eTutorialStep.STEP_ENCHANT1)
-         SingletonBehaviour<TutorialManager>.Instance.ExceptionNormalMatchTutorial();
       //튜토리얼이 엑셉션으로 진행할경우 다음 진행상태 처리 해줘야 하는 것들 구현
       else if (SingletonBehaviour<TutorialManager>.Instance.GetCurState() != null)
          SingletonBehaviour<TutorialManager>.Instance.GetCurState().ExecuteException();
