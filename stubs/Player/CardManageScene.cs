@@ -153,6 +153,9 @@ public static partial class Program
 			click.target = specialize.gameObject;
 			click.functionName = "OnClickPlusBtn";
 		}
+		// Its message boxes are the card popup's (it hides itself before the answer that opens them).
+		specialize.m_MsgBoxYN = Shared(specialize.m_MsgBoxYN, info.m_MsgBoxYN);
+		specialize.m_MsgBoxNotice = Shared(specialize.m_MsgBoxNotice, info.m_MsgBoxNotice);
 		foreach (RewardListItem item in boxes.MsgBoxReward.m_RewardListItems)
 		{
 			item.m_ContentObj.transform.Find(eRewardType.CARD.ToString()).gameObject.AddComponent<CardRewardBehaviour>();

@@ -1,7 +1,8 @@
 // Stand-in for the Unity scenes' and prefabs' content that the engine stand-in's placeholders can't guess: how many
 // elements a serialized array or list holds (as many as the enum, constant or data that the code indexes it by),
 // which objects start hidden, the class that a field of an abstract type holds, the scripts that only the code adds
-// (states), the checkboxes of the option popup and of the first start's server pick, and the league list's mode radios.
+// (states), the checkboxes of the option popup and of the first start's server pick, the league list's mode radios and
+// the team preview's team boxes.
 using System.Linq;
 using UnityEngine;
 
@@ -52,10 +53,17 @@ public static partial class Program
 			.Select(type => "Reward/" + type).ToArray();
 		foreach (string field in new[] { "MenuMain.CardManageSubMenu", "ShopSubMenu.m_CategoryListObj" })
 			PlayerLoop.ActiveFields[field] = false;
+		// The option popup's body (its version label under it) is in sight while the popup is; its tween closes the popup.
+		PlayerLoop.ActiveFields["OptionInfoPopup.m_TwPosPopup"] = true;
+		// The team preview's two team boxes: a radio group, the player's team checked as the view wakes.
+		PlayerLoop.Content[typeof(MainBattleTeamFormationView)] = view =>
+			Radios(view.transform, ((MainBattleTeamFormationView)view).m_BtnCheckUserTeam, ((MainBattleTeamFormationView)view).m_BtnCheckRivalTeam);
+		// A flashing label (the rank-up popup's new values) flashes itself.
+		PlayerLoop.Content[typeof(CLabelColorAlphaFlash)] = flash => ((CLabelColorAlphaFlash)flash).m_LabelAlpha = flash.GetComponent<UILabel>();
 	}
 
-	// The option popup, which shows and hides itself (m_Parent); its language and server items: each holds its checkbox,
-	// a radio group on each tab, unchecked until the popup checks the current one, each change told to the popup
+	// The option popup, which shows and hides itself (m_Parent); its language and server items: each holds its name and
+	// checkbox, a radio group on each tab, unchecked until the popup checks the current one, each change told to the popup
 	// (OnActivateLang, OnActivateServer).
 	static void OptionPopupContent(OptionInfoPopup popup)
 	{
@@ -65,6 +73,7 @@ public static partial class Program
 			foreach (GameObject item in items)
 			{
 				item.transform.parent = tab.transform;
+				item.transform.Find("Label").gameObject.AddComponent<UILabel>();
 				UICheckbox box = item.transform.Find("Checkbox").gameObject.AddComponent<UICheckbox>();
 				box.isChecked = false;
 				box.radioButtonRoot = tab.transform;

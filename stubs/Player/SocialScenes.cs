@@ -70,7 +70,7 @@ public static partial class Program
 			row.Find("m_RarityStarObj/" + i);
 	}
 
-	// The read tab (rows from the MailListItem prefab, a child per reward type) and the write tab, both hidden
+	// The read tab (rows from the MailListItem prefab, a child per reward type but NONE) and the write tab, both hidden
 	// until their radio button opens them.
 	static void MailPanel(Transform t)
 	{
@@ -80,7 +80,7 @@ public static partial class Program
 		Grid(read, "m_Grid");
 		read.gameObject.AddComponent<Mail_ReadTab>().m_MailListItemPrefab = Prefab<MailListItem>("MailListItem", item =>
 		{
-			foreach (string type in Enum.GetNames(typeof(eRewardType)))
+			foreach (string type in Enum.GetNames(typeof(eRewardType))[1..])
 				item.Find("m_RewardObj/" + type);
 		});
 		write.gameObject.AddComponent<Mail_WriteTab>();

@@ -310,7 +310,7 @@ public class CardTests
 		specialize.SendMessage("OnClickResetBtn");
 		Assert.Equal(string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_ch_specialization_reset3"), asset.Gold), specialize.m_MsgBoxYN.m_DescLabel.text);
 		specialize.m_MsgBoxYN.SendMessage("OnClickYesBtn");
-		GameFixture.Until(() => specialize.m_MsgBoxNotice.gameObject.activeSelf);
+		GameFixture.Until(() => specialize.m_MsgBoxNotice.gameObject.activeInHierarchy);
 		specialize.m_MsgBoxNotice.SendMessage("OnClickCloseBtn");
 		Assert.Equal(2, card.GetSpecializeLv(1));
 

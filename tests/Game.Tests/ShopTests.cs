@@ -199,9 +199,9 @@ public class ShopTests
 		}
 	}
 
-	// J36: the options switched off in the option popup are read back at the title (PlayerPrefs; push from the push
-	// plugin); a language change goes back to the title, in that language; the tutorial reset goes back to the
-	// title with the tutorial to do again.
+	// J36: the option popup shows its version and its rows' names, and its close button closes it; the options
+	// switched off in it are read back at the title (PlayerPrefs; push from the push plugin); a language change goes
+	// back to the title, in that language; the tutorial reset goes back to the title with the tutorial to do again.
 	[Fact]
 	public void OptionsAreKeptAndTheTutorialResets()
 	{
@@ -212,10 +212,14 @@ public class ShopTests
 			Menu.SendMessage("OptionBtnClick");
 			GameFixture.Wait(0.5f);
 			OptionInfoPopup popup = Menu.OptionPopup;
+			UILabel version = popup.m_TwPosPopup.transform.Find("LabelVersion").GetComponent<UILabel>();
+			Assert.True(version.gameObject.activeInHierarchy && version.text.StartsWith("버전 v"));
+			Assert.Equal("영어", popup.LangItemList[1].GetComponentInChildren<UILabel>().text);
 			foreach (int item in new[] { 0, 3, 4, 5 })   // music, push, vibration, speech bubbles
 				popup.ItemList[item].SendMessage("OffClickItem");
 			popup.LangItemList[1].GetComponentInChildren<UICheckbox>().SendMessage("OnClick");
 			popup.SendMessage("OnClickCloseBtn");
+			GameFixture.Until(() => !popup.gameObject.activeSelf);
 			MenuMain first = Menu;
 			Answer(Boxes.MsgBoxNotice);
 			GameFixture.Until(() => Application.loadedLevelName == "main" && Menu != first);
