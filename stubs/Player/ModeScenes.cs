@@ -1,6 +1,6 @@
 // Stand-in for the content of the other modes' screens (what their Unity scenes and prefabs hold): the all-star
 // room rows and the all-star sub-scene's formation slots, the colosseum's ranking rows and season reward popup, the
-// transfer market's slot cost, the team preview's tabs.
+// transfer market's slot cost.
 using UnityEngine;
 
 public static partial class Program
@@ -15,13 +15,6 @@ public static partial class Program
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
 		// The crystals that opening a slot costs, as the server charges them.
 		SubSceneContent["transfer_market"] = root => root.Find("m_TransferMarketPanel").gameObject.AddComponent<TransferMarketPanel>().m_OpenSlotCost = 10;
-		// The team preview's two tabs, the player's team (checked by the view) and the rival's: one radio group.
-		SubSceneContent["team_preview"] = root =>
-		{
-			MainBattleTeamFormationView view = root.Find("m_TeamFormationView").gameObject.AddComponent<MainBattleTeamFormationView>();
-			view.m_BtnCheckUserTeam.radioButtonRoot = view.m_BtnCheckRivalTeam.radioButtonRoot = view.transform;
-			view.m_BtnCheckRivalTeam.startsChecked = false;
-		};
 		PlayerLoop.RegisterScene("allstar", () =>
 		{
 			SubScene_AllStar scene = PlayerLoop.CreatePlaceholder("SubScene_AllStar").AddComponent<SubScene_AllStar>();
