@@ -56,8 +56,8 @@ namespace GameServerStandIn
 		/// One or ten cards from the tab's table (color 0: the week's event, else the element's GachaColors.xml row;
 		/// the friend tab: the managers), paid as the type names: cash (SC_GACHA_FAIL 2 when short), friend points (3),
 		/// a ticket, the saved points or the free draw of the page's timers (1 when not there). The tutorial's draw
-		/// (type 1) is free while the account's saved tutorial step is the scout's (STEP_GACHA1), which a resumed
-		/// tutorial replays.
+		/// (type 1) is free once each time the tutorial saves the scout's step (STEP_GACHA1), which a resumed tutorial
+		/// replays, and not after the tutorial has passed it.
 		/// </summary>
 		static void OnGacha(Session s, CS_Gacha msg)
 		{
@@ -74,7 +74,7 @@ namespace GameServerStandIn
 				case CS_GachaType.SAVERARE: fail = user.GachaSavedPoint < GachaSceneTab.GachaFullSavedPoint ? 1 : 0; break;
 				case CS_GachaType.FREERARE: fail = user.FreeGachaTime > DateTime.UtcNow ? 1 : 0; break;
 				case CS_GachaType.FREEFRIEND: fail = user.FreeFriendGachaTime > DateTime.UtcNow ? 1 : 0; break;
-				default: fail = msg.type == 1 && user.Tutorial == (int)eTutorialStep.STEP_GACHA1 ? 0 : 1; break;
+				default: fail = msg.type == 1 && user.Tutorial == (int)eTutorialStep.STEP_GACHA1 && !user.TutorialDrawn ? 0 : 1; break;
 				}
 			List<int> pool = friend ? s.Server.Data.Managers.Select(c => c.Ch_ID).ToList() : Pool(s.Server.Data, msg.color);
 			if (fail == 0 && pool.Count == 0)
@@ -119,6 +119,9 @@ namespace GameServerStandIn
 				cool.premium_free_remain_second = Remain(user.FreeGachaTime);
 				cool.buddypoint_free_remain_second = Remain(user.FreeFriendGachaTime);
 				s.Send(MSG_COMMAND.SC_GACHA_COOLTIME_UPDATE, cool);
+				break;
+			default:
+				user.TutorialDrawn = true;
 				break;
 			}
 			Draw(s, pool, msg.count, (byte)(friend ? 2 : 0));
@@ -234,6 +237,8 @@ namespace GameServerStandIn
 	public partial class User
 	{
 		public int GachaTicket, GachaSavedPoint;
+		/// <summary>The scout's free draw is taken since the tutorial last saved its step.</summary>
+		public bool TutorialDrawn;
 		/// <summary>When the free rare and free friend draws come back (UTC); the past = now.</summary>
 		public DateTime FreeGachaTime, FreeFriendGachaTime;
 		/// <summary>When each manager slot's skill is ready again (UTC).</summary>

@@ -11,10 +11,14 @@ namespace GameServerStandIn
 			server.On<CS_Tutorial_Reset>(MSG_COMMAND.CS_TUTORIAL_RESET, OnReset);
 		}
 
-		/// <summary>Stores the step reached (TutorialManager.c_nCompleteStep when done), which the next login starts from.</summary>
+		/// <summary>
+		/// Stores the step reached (TutorialManager.c_nCompleteStep when done), which the next login starts from; the
+		/// scout's save gives its draw again.
+		/// </summary>
 		static void OnTutorial(Session s, CS_Tutorial msg)
 		{
 			s.User.Tutorial = (ushort)msg.value;
+			s.User.TutorialDrawn = false;
 			SC_Tutorial reply = Wire.New<SC_Tutorial>();
 			reply.value = s.User.Tutorial;
 			s.Send(MSG_COMMAND.SC_TUTORIAL, reply);

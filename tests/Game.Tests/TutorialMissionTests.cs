@@ -71,8 +71,8 @@ public partial class TutorialTests
 	}
 
 	// J37, the scout: from its save point the player taps the pointed scout button, taps through the talk in the gacha,
-	// makes the pointed draw (the tutorial's own: free while the account's tutorial is at the scout, and nothing is
-	// paid), taps through its performance and closes its result; back as pointed, the tutorial saves at its last talk.
+	// makes the pointed draw (the tutorial's own: free once each time the tutorial saves the scout's step, and nothing
+	// is paid), taps through its performance and closes its result; back as pointed, the tutorial saves at its last talk.
 	static void PlayScout()
 	{
 		DrawAtTheScout();
@@ -100,5 +100,9 @@ public partial class TutorialTests
 		Assert.True(Tutorial.IsState(eTutorialStep.STEP_GACHA10));
 		Assert.Equal(cards + 1, Singleton<Inventory>.Instance.Cards.Count);
 		Assert.Equal(cash, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+		// The scout's draw is free once: another, at the same scout, is refused.
+		panel.m_RareGachaTab.SendMessage("OnClickGo1Btn");
+		GameFixture.Until(() => SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
+		Assert.Equal(cards + 1, Singleton<Inventory>.Instance.Cards.Count);
 	}
 }
