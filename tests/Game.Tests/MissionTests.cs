@@ -87,8 +87,9 @@ public class MissionTests
 		long gold = asset.Gold;
 		chain.GetChild(0).SendMessage("ReceiveBtnClick");
 		CMission first = SingletonBehaviour<DBManager>.Instance.GetCMission(1);
-		GameFixture.Until(() => asset.Gold == gold + first.cmission_rewordrate1 && Singleton<SponsorManager>.Instance.CMissionList.Count == 2);
-		Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Singleton<SponsorManager>.Instance.GetCMission(1).status);
+		GameFixture.Until(() => Singleton<SponsorManager>.Instance.GetCMission(1).status == (byte)eMissionStatus.COMPLTE_RECEIVE);
+		Assert.Equal(gold + first.cmission_rewordrate1, asset.Gold);
+		Assert.Equal(2, Singleton<SponsorManager>.Instance.CMissionList.Count);
 		Assert.Equal(2, popup.CMissionList.transform.Find("Grid").childCount);
 
 		popup.ParentLogoList.Find("Logo1").Find("SponsorLogo").SendMessage("SponsorLogoBtnClick");
