@@ -97,8 +97,8 @@ public class MissionTests
 		Assert.Equal(3, missions.childCount);
 		gold = asset.Gold;
 		missions.GetChild(0).SendMessage("ReceiveBtnClick");
-		GameFixture.Until(() => asset.Gold == gold + sponsor.arMissionRewardRate[0]);
-		Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Singleton<SponsorManager>.Instance.GetSMission(sponsor.mission_id).status[0]);
+		GameFixture.Until(() => Singleton<SponsorManager>.Instance.GetSMission(sponsor.mission_id).status[0] == (byte)eMissionStatus.COMPLTE_RECEIVE);
+		Assert.Equal(gold + sponsor.arMissionRewardRate[0], asset.Gold);
 		missions = popup.SMissionList.transform.Find("Grid");
 		missions.GetChild(0).SendMessage("ReceiveBtnClick");
 		MsgBoxYNBehaviour notice = MsgBoxManager.Instance.MsgBoxNotice;
