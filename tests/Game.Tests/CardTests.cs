@@ -213,7 +213,8 @@ public class CardTests
 
 		enchant.SendMessage("OnClickEnchantBtn");
 		MsgBoxRewardBehaviour reward = MsgBoxManager.Instance.MsgBoxReward;
-		GameFixture.Until(() => reward.gameObject.activeSelf);
+		// The trade's own answer: the box titled for it (an earlier test may leave the box open with another).
+		GameFixture.Until(() => reward.gameObject.activeSelf && reward.m_TitleLabel.text == SingletonBehaviour<DBManager>.Instance.GetText("ui_trade_title"));
 		Assert.Null(Singleton<Inventory>.Instance.GetCard(baseHandle));
 		Assert.Null(Singleton<Inventory>.Instance.GetCard(mat));
 		InvenCard traded = Singleton<Inventory>.Instance.Cards.Values.Single(c => !before.Contains(c.Handle));
@@ -447,7 +448,7 @@ public class CardTests
 		popup.SendMessage("OnClickEvolutionBtn");
 		info.m_MsgBoxYN.SendMessage("OnClickYesBtn");
 		MsgBoxRewardBehaviour reward = MsgBoxManager.Instance.MsgBoxReward;
-		GameFixture.Until(() => reward.gameObject.activeSelf);
+		GameFixture.Until(() => reward.gameObject.activeSelf && reward.m_TitleLabel.text == SingletonBehaviour<DBManager>.Instance.GetText("ui_item_evol_title"));
 		Assert.Null(card.GetSpiritStone(0));
 		Assert.Contains(Singleton<SpiritStoneInventory>.Instance.SpiritStones.Values, stone => stone.ID == 1009 && stone.Exp == 0);
 		Assert.Equal(10000 - 2000, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);

@@ -172,9 +172,9 @@ public class SocialTests
 
 		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_CollectionReward { id = 2 });
 		complete.SendMessage("OnClickGetBtn");
-		GameFixture.Until(() => MsgBoxManager.Instance.MsgBoxReward.gameObject.activeSelf);
+		GameFixture.Until(() => Singleton<CollectionManager>.Instance.GetInfo(1).reward == 1);
+		Assert.True(MsgBoxManager.Instance.MsgBoxReward.gameObject.activeSelf);
 		Assert.Equal(cash + complete.CollectionInfo.Col_Rewordrate, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
-		Assert.Equal(1, Singleton<CollectionManager>.Instance.GetInfo(1).reward);
 		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_CollectionReward { id = 1 });
 		GameFixture.Wait(1f);
 		Assert.Equal(cash + complete.CollectionInfo.Col_Rewordrate, me.Stone);
