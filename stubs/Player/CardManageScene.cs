@@ -120,8 +120,8 @@ public static partial class Program
 
 	// The main scene's card popup: the objects that its scripts tell apart by their names (the specialisation's
 	// plus buttons, the card's rarity stars and the spirit stone list's cells, named by their index), and the
-	// spirit stone slots' popup with its evolve button; and the reward popup's slots, each with the child of the card
-	// and of the stone reward types that RewardListItem shows.
+	// spirit stone slots' popup with its evolve button, its voice warning; and the reward popup's slots, each with the
+	// child of the card and of the stone reward types that RewardListItem shows.
 	static MsgBoxManager CardPopupContent(MsgBoxManager boxes)
 	{
 		CardInfoPopup info = boxes.CardInfoPopup;
@@ -130,6 +130,7 @@ public static partial class Program
 			slot.m_Parent = info;
 			slot.GetComponent<UIButtonMessage>().functionName = "OnClickSlot";
 		}
+		MentSoundPopup(info.PrefabMentSoundPopup);
 		SpiritStonePopup stones = info.m_SpiritStonePopup;
 		GoldGpDisplay(stones.m_GetGoldGpDisplay);
 		UIButtonMessage evolve = stones.m_EvolutionBtnObj.GetComponent<UIButtonMessage>();

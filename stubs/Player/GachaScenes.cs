@@ -70,6 +70,7 @@ public static partial class Program
 			radio.radioButtonRoot = panel.transform;
 			radio.startsChecked = false;
 		}
+		MentSoundPopup(panel.PrefabMentSoundPopup);
 		panel.m_FriendGachaTab.GetComponent<GachaSceneTab>().m_TabType = GachaSceneTab.eTabType.FRIEND;
 		panel.m_FireGachaTab.GetComponent<GachaSceneTab>().m_TabColor = eChElement.fire;
 		panel.m_WindGachaTab.GetComponent<GachaSceneTab>().m_TabColor = eChElement.wind;

@@ -1,6 +1,6 @@
 // Stand-in for the content of the other modes' screens (what their Unity scenes and prefabs hold): the all-star
 // room rows and the all-star sub-scene's formation slots, the colosseum's ranking rows and season reward popup, the
-// transfer market's slot cost.
+// league page's popups, the transfer market's slot cost.
 using UnityEngine;
 
 public static partial class Program
@@ -13,6 +13,9 @@ public static partial class Program
 			("AllStarRoomPanel.m_TwAlphaObjList", 1),
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
+		// The league page's popups: their parent in sight, the ranking's and the reward table's rows.
+		PlayerLoop.ActiveFields["GameListLEAGUEInfo.ParentPopup"] = true;
+		PlayerLoop.Content[typeof(GameListLEAGUEInfo)] = info => LeagueContent((GameListLEAGUEInfo)info);
 		// The crystals that opening a slot costs, as the server charges them.
 		SubSceneContent["transfer_market"] = root => root.Find("m_TransferMarketPanel").gameObject.AddComponent<TransferMarketPanel>().m_OpenSlotCost = 10;
 		PlayerLoop.RegisterScene("allstar", () =>
@@ -40,5 +43,17 @@ public static partial class Program
 		for (int i = 0; i < 6; i++)
 			rewards.Find("InfoItem/Item" + i + "/ColosseumRewardInfoItem");
 		rewards.gameObject.AddComponent<ColosseumRewardPopup>();
+	}
+
+	// The league page's prefabs: the ranking popup with the five rows of a page, and the reward table's popup with a row
+	// for each league (ePVPLEAGUE), which its script fills.
+	static void LeagueContent(GameListLEAGUEInfo info)
+	{
+		Transform ranking = info.PrefabRankingPopup.AddComponent<CPVPRankingPopup>().ParentRankItems;
+		for (int i = 0; i < 5; i++)
+			ranking.Find("Item" + i + "/PVPRankItem");
+		Transform rewards = info.PrefabRewardInfoPopup.AddComponent<CPVPRewardInfoPopup>().transform;
+		for (int i = 0; i < (int)ePVPLEAGUE.MAX; i++)
+			rewards.Find("Items/Item" + i + "/PVPRewardInfoItem");
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: the prefabs under Resources/Prefab whose scripts nothing asks for by type, built with
-// the scripts, children and values they hold (art is blank). A prefab not built here stays a blank placeholder.
+// the scripts, children and values they hold (art is blank), and the voice warning that scenes name. A prefab not
+// built here stays a blank placeholder.
 using UnityEngine;
 
 public static partial class Program
@@ -34,6 +35,16 @@ public static partial class Program
 			flash.FadeIn = flash.gameObject.AddComponent<TweenAlpha>();
 			flash.FadeOut = flash.gameObject.AddComponent<TweenAlpha>();
 		}
+	}
+
+	// The voice warning that a card's voice button instantiates while voices are off (a scene's Prefab... field): its
+	// script, and its "don't show again" box on its own object, which tells the script each change.
+	static void MentSoundPopup(GameObject prefab)
+	{
+		UICheckbox box = prefab.AddComponent<UICheckbox>();
+		box.startsChecked = false;
+		box.functionName = "OnActivateSound";
+		prefab.AddComponent<MsgBoxMentSoundOnOff>().DontShowCheckBox = box;
 	}
 
 	// A collider-less NGUI button on the script's own object that calls the script's method when tapped.

@@ -117,9 +117,10 @@ namespace UnityEngine
 
 		object WireChild(string field, string name, Type type)
 		{
-			Transform child = m_Transform.Find(name);
+			// A prefab that the scene names (a Prefab... field) is an asset, out of the scene, instantiated as it was saved.
+			Transform child = name.StartsWith("Prefab") ? new GameObject(name, true, true, null).m_Transform : m_Transform.Find(name);
 			if (child.gameObject.m_Components.Count == 1)
-				child.gameObject.m_Active = PlayerLoop.ActiveFields.TryGetValue(field, out bool active) ? active : !Hidden(name, type);
+				child.gameObject.m_Active = PlayerLoop.ActiveFields.TryGetValue(field, out bool active) ? active : child.gameObject.m_Asset || !Hidden(name, type);
 			if (type == typeof(GameObject)) return child.gameObject;
 			return child.GetComponent(type) ?? child.gameObject.AddComponent(PlayerLoop.Concrete[type]);
 		}

@@ -191,7 +191,9 @@ public class ModeTests
 	}
 
 	// J29: the galaxy league puts the other account with a PVP team in the player's bracket; the match against
-	// its team wins the league (no one else is left), adds to the PVP score and ranks the player first.
+	// its team wins the league (no one else is left), adds to the PVP score and ranks the player first. Back on the
+	// page, the league's reward popup shows the win, and its button takes the reward (the stage's item and the
+	// winner's gold); the ranking popup shows the player's row.
 	[Fact]
 	public void GalaxyLeagueMatchesTheOtherAccountsTeamAndRanksTheWinner()
 	{
@@ -215,10 +217,30 @@ public class ModeTests
 
 		OpenContent(MenuMain.instance, 3);
 		GameFixture.Until(() => league.NowStage == 1);
+		CPVPRewardPopup reward = null;
+		GameFixture.Until(() => (reward = UnityEngine.Object.FindObjectOfType<CPVPRewardPopup>()) != null && reward.gameObject.activeInHierarchy);
+		Assert.Equal("우승", reward.LabelStage.text);
+		long gold = SingletonBehaviour<PlayerAssetManager>.Instance.Gold;
+		int stones = Singleton<SpiritStoneInventory>.Instance.SpiritStones.Values.Count(stone => stone.ID == 1001);
+		reward.SendMessage("RewardBtnClick");
+		GameFixture.Until(() => reward == null);
+		Assert.Equal(gold + 500, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+		Assert.Equal(stones + 1, Singleton<SpiritStoneInventory>.Instance.SpiritStones.Values.Count(stone => stone.ID == 1001));
+		Assert.False(league.LeagueComplete);
+
 		info = UnityEngine.Object.FindObjectOfType<GameListLEAGUEInfo>();
 		info.SendMessage("ShowPVPRankingBtnClick");
-		GameFixture.Until(() => league.UserRank == 1);
+		CPVPRankingPopup ranking = null;
+		GameFixture.Until(() => (ranking = UnityEngine.Object.FindObjectOfType<CPVPRankingPopup>()) != null && ranking.gameObject.activeInHierarchy);
+		Assert.Equal(1, league.UserRank);
 		Assert.Equal(100, league.PVPScore);
+		Transform me = ranking.ParentUserRankItem.Find("PVPRankItem");
+		Assert.Equal(GameFixture.Player.NickName, me.Find("LabelName").GetComponent<UILabel>().text);
+		Assert.Equal("1", me.GetComponent<CPVPRankItem>().ParentHigh.Find("Rank0/LabelRank").GetComponent<UILabel>().text);
+		Assert.Equal(GameFixture.Player.NickName, ranking.ParentRankItems.Find("Item0/PVPRankItem/LabelName").GetComponent<UILabel>().text);
+		ranking.SendMessage("CloseBtnClick");
+		GameFixture.Wait(0.1f);
+		Assert.True(ranking == null);
 	}
 
 	// J29: a lost galaxy match puts the player out of the league with no score, and the rival's team, which won
