@@ -13,7 +13,10 @@ public static partial class Program
 			("AllStarRoomPanel.m_TwAlphaObjList", 1),
 		})
 			PlayerLoop.ListLengths[entry.Item1] = entry.Item2;
-		// The league page's popups: their parent in sight, the ranking's and the reward table's rows.
+		// The league page on the pvp sub-scene's root, where its reward popup's reset looks for it; its popups' parent
+		// in sight, the ranking's and the reward table's rows.
+		SubSceneContent["pvp"] = root => root.gameObject.AddComponent<GameListLEAGUEInfo>();
+		PlayerLoop.Content[typeof(SubScene_PVP)] = scene => ((SubScene_PVP)scene).PVPLeagueInfo = scene.GetComponent<GameListLEAGUEInfo>();
 		PlayerLoop.ActiveFields["GameListLEAGUEInfo.ParentPopup"] = true;
 		PlayerLoop.Content[typeof(GameListLEAGUEInfo)] = info => LeagueContent((GameListLEAGUEInfo)info);
 		// The crystals that opening a slot costs, as the server charges them.
