@@ -1,6 +1,6 @@
 // Stand-in for the content of the other modes' screens (what their Unity scenes and prefabs hold): the all-star
 // room rows and the all-star sub-scene's formation slots, the colosseum's ranking rows and season reward popup, the
-// league page's popups, the transfer market's slot cost.
+// league page on the pvp sub-scene's root and its popups, the transfer market's slot cost.
 using UnityEngine;
 
 public static partial class Program
