@@ -194,9 +194,9 @@ public class GachaTests
 			Skill sponsorSkill = SingletonBehaviour<DBManager>.Instance.GetSkill(SingletonBehaviour<DBManager>.Instance.GetCharacter(31501).Skill_Main_ID);
 			main.m_SponsorSlot.SendMessage("OnClickUseBtn");
 			MsgBoxManager.Instance.MsgBoxUseManagerSkill.SendMessage("OnClickYesBtn");
-			GameFixture.Until(() => asset.Gold > gold);
+			// The gold comes before the skill's own answer, which sets the slot's cool time.
+			GameFixture.Until(() => Singleton<ManagementManager>.Instance.GetSlot(eChPosition.SP).ChargeCompleteTime > DateTime.Now.AddSeconds(NumValCalculator.CalcSkillCoolTime(sponsorSkill, 1) - 60));
 			Assert.Equal(gold + (long)NumValCalculator.CalcSkillEffectValue(sponsorSkill, 0, 1, 1), asset.Gold);
-			Assert.True(Singleton<ManagementManager>.Instance.GetSlot(eChPosition.SP).ChargeCompleteTime > DateTime.Now.AddSeconds(NumValCalculator.CalcSkillCoolTime(sponsorSkill, 1) - 60));
 
 			int before = Singleton<Inventory>.Instance.Cards.Count;
 			main.m_ScouterSlot.SendMessage("OnClickUseBtn");
