@@ -129,7 +129,7 @@ public class AllStarRewardPopup : MonoBehaviour {
 		foreach (var item in this.m_RankInfoList)
 		{
 			iRetVal++;
-			if (item.UserHandle == myHandle)
+			if (this.m_IsWin && item.gameObject.activeSelf && item.UserHandle == myHandle)
 			{
 				return iRetVal;
 			}
