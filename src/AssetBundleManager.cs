@@ -17,6 +17,9 @@ public class AssetBundleManager : SingletonBehaviour<AssetBundleManager> {
 	//アルファ付きのテクスチャをRGBと合成する用の再メモリー
 	private Dictionary<int, Material> CopyAlphaMaterials = new Dictionary<int, Material>();
 
+	//読み込み中のファイルを待っているムービークリップの要求
+	private Dictionary<string, System.Action> WaitingMovieClips = new Dictionary<string, System.Action>();
+
 	public AssetBundleManager() {
 	}
 
@@ -194,6 +197,9 @@ public class AssetBundleManager : SingletonBehaviour<AssetBundleManager> {
 				//すでに作成中だったら待機リストへ追加
 				WaitTextureAssetBundleChildObject SetData = new WaitTextureAssetBundleChildObject(LoadObject, White);
 				CreateSearch.WaitList.Add(SetData);
+				System.Action waiting = null;
+				WaitingMovieClips.TryGetValue(FileName, out waiting);
+				WaitingMovieClips[FileName] = waiting + (System.Action)(() => { if (LoadObject != null) SetMovieClipAsset(LoadObject, MCTexture, FileName, EndLoadAction, White); });
 			}
 		}
 		else {
@@ -336,6 +342,11 @@ public class AssetBundleManager : SingletonBehaviour<AssetBundleManager> {
 			// later requests for this file go through the loaded-bundle path.
 			removeData.WaitList.Clear();
 			CreatingAssetBundles.Remove(removeData);
+			System.Action waitingClips = null;
+			if (WaitingMovieClips.TryGetValue(CreateCompleteName, out waitingClips)) {
+				WaitingMovieClips.Remove(CreateCompleteName);
+				waitingClips();
+			}
 		}
 	}
 	
