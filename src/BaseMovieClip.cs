@@ -46,15 +46,15 @@ public class BaseMovieClip : MovieClip
 		float height_s = 0;
 
 
-		// Below 1 the size is divided by the scale, so the texture grows instead of shrinking; at
-		// 0.5 a 100 px texture draws 200 wide.
+		// Below 1 the size is multiplied by the scale, so the texture shrinks; at
+		// 0.5 a 100 px texture draws 50 wide.
 		if(scale < 1)
 		{
-			width = (texture.width /scale)/ 2;
-			height = (texture.height/scale) / 2;
+			width = (texture.width *scale)/ 2;
+			height = (texture.height*scale) / 2;
 
-			width_s = (texture.width /scale);
-			height_s = (texture.height/scale);
+			width_s = (texture.width *scale);
+			height_s = (texture.height*scale);
 		}
 		else
 		{
@@ -76,8 +76,8 @@ public class BaseMovieClip : MovieClip
 		
 		if(scale < 1)
 		{
-			width = (texture.width/scale);
-			height = (texture.height/scale);
+			width = (texture.width*scale);
+			height = (texture.height*scale);
 		}
 		else
 		{
