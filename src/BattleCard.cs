@@ -655,6 +655,7 @@ public class BattleCard : MonoBehaviour
                 // target's STEAL), and ExecuteSteal uses SetDamageByAttack (the target's ATK). The
                 // two paths are intentionally crossed, so swapping them changes which stat
                 // defends.
+                int PrevDamage = Damage;
                 SetDamageBySteal(this, TargetCard);
                 nDamage += TargetCard.Damage;
                 CrashPlayerDamage += Damage;
@@ -663,7 +664,7 @@ public class BattleCard : MonoBehaviour
                 TargetCard.m_CardInfo.InflictDamage = 0;
 
                 m_CardInfo.InflictDamage += TargetCard.Damage;
-                TargetCard.m_CardInfo.InflictDamage += Damage;
+                TargetCard.m_CardInfo.InflictDamage += Damage - PrevDamage;
             }
             // 最後に減算する場合にまずいので、攻撃人数に応じた値を計算してメンバ値で保持しておく
 
@@ -932,6 +933,7 @@ public class BattleCard : MonoBehaviour
                 }
 
                 TargetCard.SetCritical(this);
+                int PrevDamage = Damage;
                 SetDamageByAttack(this, TargetCard);
                 nDamage += TargetCard.Damage;
                 CrashPlayerDamage += Damage;
@@ -939,7 +941,7 @@ public class BattleCard : MonoBehaviour
                 // 連携で全員にダメージ等が出る時にはここで補正を入れていく
                 TargetCard.m_CardInfo.InflictDamage = 0;
                 m_CardInfo.InflictDamage += TargetCard.Damage;
-                TargetCard.m_CardInfo.InflictDamage += Damage;
+                TargetCard.m_CardInfo.InflictDamage += Damage - PrevDamage;
             }
 
             // 対象になった人数分だけ攻撃を値が処理してるとき同時に減算されてるので、ここで最後に計算して反映させる
@@ -2406,10 +2408,11 @@ public class BattleCard : MonoBehaviour
         CardPanelManager.Instance.CardsUpdateSkillEffectIcon(Singleton<BattleInfo>.Instance.RivalPlayer);
 
         // A card that came out by line push passes the ball on to the teammate with the highest
-        // ATB instead of restarting ATB. That ATB restart then happens in EndBallPassByLinePush.
-        if (CardPanelManager.Instance.m_BattleActionCard.LinePush)
+        // ATB, when there is one, instead of restarting ATB. That ATB restart then happens in
+        // EndBallPassByLinePush.
+        BattleCard NextBallCard = CardPanelManager.Instance.m_BattleActionCard.LinePush ? CardPanelManager.Instance.GetHighestATBCard(CardPanelManager.Instance.m_BattleActionCard.m_Owner, CardPanelManager.Instance.m_BattleActionCard) : null;
+        if (NextBallCard != null)
         {
-            BattleCard NextBallCard = CardPanelManager.Instance.GetHighestATBCard(CardPanelManager.Instance.m_BattleActionCard.m_Owner, CardPanelManager.Instance.m_BattleActionCard);
             CardPanelManager.Instance.SetBallMove(CardPanelManager.Instance.m_BattleActionCard, NextBallCard, new UITweener.OnFinished(EndBallMoveCardToCardByLinePushCard), EndBallPassByLinePush);
             // m_BattleActionCard becomes the receiver before the ball arrives. The ball move
             // callbacks read it to find who receives.
