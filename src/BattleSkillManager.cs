@@ -927,8 +927,8 @@ public class BattleSkillManager : MonoBehaviour
         for( int j=0; j<CardInfo.ListJobSkillList.Count; ++j )
         {
             int skill_id = CardInfo.ListJobSkillList[j];
-            // An id of 0 marks an empty job slot. The target-list overload below has no such
-            // check.
+            // An id of 0 marks an empty job slot. The target-list overload below skips it the
+            // same way.
             if( skill_id == 0 ) continue;
             
             Skill SkillData = SingletonBehaviour<DBManager>.Instance.GetSkill(skill_id);
@@ -1114,6 +1114,7 @@ public class BattleSkillManager : MonoBehaviour
         for( int j=0; j<CardInfo.ListJobSkillList.Count; ++j )
         {
             int skill_id = CardInfo.ListJobSkillList[j];
+            if( skill_id == 0 ) continue;
             Skill SkillData = SingletonBehaviour<DBManager>.Instance.GetSkill(skill_id);
             
             eSKCONDITION condition1 = (eSKCONDITION)SkillData.Sk_condition1;
