@@ -32,8 +32,12 @@ public class CCheckNetResponse : MonoBehaviour
 	{
 		fLocalTime += Time.fixedDeltaTime;
 
-		// The timer is never reset after 15 s. It keeps checking every step until a reply is
-		// pending, then fires once.
+		// The timer restarts whenever no reply is pending, so it only measures time spent waiting.
+		// It fires once when a reply stays pending for 15 s.
+		if (SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0)
+		{
+			fLocalTime = 0f;
+		}
 		if (fLocalTime > c_fServerDelayTime && !OpenMsgBox)
 		{
 			if (SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0)
