@@ -70,10 +70,13 @@ public class CIncreaseNum : MonoBehaviour
         m_fLocalTime += Time.fixedDeltaTime;
 
         int StartEndGap = m_nGoalNum - m_nStartNum;
-        // Divides by total time first. Example: 0 to 300 over 1.5s shows 100 at 0.5s. A zero total
-        // time gives an infinite ratio, but the clamp below and the end check still finish on the
-        // first tick.
-        nTemp = m_nStartNum + (int)(StartEndGap / m_fTotalTime * m_fLocalTime);
+        // Divides by total time first. Example: 0 to 300 over 1.5s shows 100 at 0.5s. Once the
+        // total time is reached (a zero total time included) the goal is shown directly, and the
+        // end check finishes on that tick.
+        if (m_fLocalTime >= m_fTotalTime)
+            nTemp = m_nGoalNum;
+        else
+            nTemp = m_nStartNum + (int)(StartEndGap / m_fTotalTime * m_fLocalTime);
 
         if (nTemp >= m_nGoalNum)
         {
