@@ -38,6 +38,7 @@ public class CLightEffect : MonoBehaviour
         // when min finishes.
         if (m_nCount < m_nEffectCount)
         {
+            TScaleMin.Reset();
             TScaleMin.enabled = true;
             TScaleMin.onFinished = TScaleMinComplete;
         }
@@ -49,6 +50,7 @@ public class CLightEffect : MonoBehaviour
 
         if (m_nCount < m_nEffectCount)
         {
+            TScaleMax.Reset();
             TScaleMax.enabled = true;
             TScaleMax.onFinished = TScaleMaxComplete;
         }
