@@ -12,7 +12,7 @@ public class CNetConverter
 		// A given size overrides the marshalled size and sets the buffer length.
 		int len = size == null ? Marshal.SizeOf(ShmStruct) : size.Value;
 
-		IntPtr ptr = Marshal.AllocHGlobal(len);
+		IntPtr ptr = Marshal.AllocHGlobal(Math.Max(len, Marshal.SizeOf(ShmStruct)));
 
 		Marshal.StructureToPtr(ShmStruct, ptr, false);
 
