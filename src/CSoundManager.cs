@@ -502,6 +502,7 @@ public class CSoundManager : MonoBehaviour
 			m_BGMSourcePrev.volume = BGMVolume;
 			// Both tracks continue from the same playback position, so they stay in step during
 			// the fade. The time is set after Play because the clip has just been swapped.
+			m_BGMSourcePrev.Play();
 			m_BGMSourcePrev.time = m_BGMSourceCur.time;
 
 			m_BGMSourceCur.clip = m_BGM[nCurBGM];
