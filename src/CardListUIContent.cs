@@ -165,7 +165,9 @@ public class CardListUIContent : MonoBehaviour {
 
 		if (remainCost >= m_CardInfo.CharInfo.Ch_Cost) {
 			m_CostOverObj.SetActive( false);
-            IsUsed = false;
+            if (SelectNum == 0) {
+                IsUsed = false;
+            }
         } else {
 			m_CostOverObj.SetActive( true);
 			m_CostOverObj.transform.Find("ValueLabel").GetComponent<UILabel>().text = (m_CardInfo.CharInfo.Ch_Cost-remainCost).ToString();
