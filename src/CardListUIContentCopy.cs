@@ -37,6 +37,12 @@ public class CardListUIContentCopy : CardListUIContent
 		{
 			// Every assignment, including null, resets text, limit-break, trade, deployed and
 			// bonus-rate overlays so no state carries over from the previous card.
+			// The count is cleared locally first so the new card's render data keeps its own.
+			m_SelectNum         = 0;
+			if( m_SelectNumObj != null )
+			{
+				m_SelectNumObj.SetActive( false );
+			}
 			base.CardInfo       = value;
 			PrintText ( string.Empty );
 			IsLimitBreakOn		= false;
