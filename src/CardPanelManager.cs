@@ -617,12 +617,12 @@ public class CardPanelManager : MonoBehaviour
 		
 		// Order: the line-push card first, then goalkeepers, then cards with higher Priority from
 		// buffs, then lower ActionSpeed first.
-		if(A.IsLinePushCard())
+		if(A.IsLinePushCard () && B.IsLinePushCard())
+			return 0;
+		else if(A.IsLinePushCard())
 			return -1;
 		else if(B.IsLinePushCard())
 			return 1;
-		else if(A.IsLinePushCard () && B.IsLinePushCard())
-			return 0;
 		
 		if(A.IsGK && B.IsGK)
 			return 0;
