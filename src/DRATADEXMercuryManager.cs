@@ -101,8 +101,8 @@ public class DRATADEXMercuryManager : SingletonBehaviour<DRATADEXMercuryManager>
     /// <param name="bForced">강제 팝업 여부</param>
     public void ShowNotice(bool bForced = false)
     {
-        // Only one popup at a time. The flag clears only in the callback on -10, -9 or -7, so any
-        // other result leaves later calls returning here.
+        // Only one popup at a time. The flag clears only in the callback on -10, -9, -7, -20, -19 or -17,
+        // so any other result leaves later calls returning here.
         if (IsMercuryOpened)
         {
             return;
@@ -189,10 +189,13 @@ public class DRATADEXMercuryManager : SingletonBehaviour<DRATADEXMercuryManager>
 
             switch (result)
             {
-                // Only these three results release the popup flag. All others are just logged.
+                // Only these staging and live results release the popup flag. All others are just logged.
                 case -10:   // MERCURY_DATA_IS_NOT_AVAILABLE
                 case -9:    // MERCURY_DIALOG_DISMISS
                 case -7:    // MERCURY_NETWORK_DISCONNECT
+                case -20:   // MERCURY_DATA_IS_NOT_AVAILABLE
+                case -19:   // MERCURY_DIALOG_DISMISS
+                case -17:   // MERCURY_NETWORK_DISCONNECT
 			        if (LoginManager.Instance != null)
 			        {
 				        LoginManager.Instance.IsMercuryClosed = true;
