@@ -142,7 +142,7 @@ public class CS_Login
 		// The argument order here is the order the bytes go out. Moving, adding or dropping an
 		// argument changes the message the server receives.
 		CNetConverter.WriteFields(bw, msgBase, szID, szDID, szSessionKey,
-			game_index, game_language, isGuest, szCountry, szLanguage, nMarket, szModel, szOS, szGame_Ver, szHubID, szEmail);	
+			game_index, game_language, isGuest, szCountry, szLanguage, nMarket, szModel, szOS, szGame_Ver, szHubID, szEmail, szMacAddr);	
 	}
 }
 
