@@ -100,6 +100,8 @@ public class FullSizeCard : MonoBehaviour
 			CDownloadTexture Compo = m_HighImgTexture.GetComponent<CDownloadTexture> ();
 			if (Compo != null)
 				DestroyImmediate (Compo);
+			if (m_bStartDownload == true && m_bCompleteDownload == false)
+				FailDownload();
 		}
 	}
 
@@ -219,6 +221,8 @@ public class FullSizeCard : MonoBehaviour
 		CDownloadTexture Compo = m_HighImgTexture.GetComponent<CDownloadTexture>();
 		if (Compo != null)
 			DestroyImmediate(Compo);
+		if (m_bStartDownload == true && m_bCompleteDownload == false)
+			FailDownload();
 		m_HighImgTexture.material = null;
 		m_HighImgTexture.mainTexture = null;
 	}
@@ -250,6 +254,8 @@ public class FullSizeCard : MonoBehaviour
 			{
 				m_HighImgTexture.enabled = true;
 			}
+			DisableBtnObject.GetComponent<BoxCollider>().enabled = true;
+			DisableBtnObject.transform.Find("Label").GetComponent<UILabel>().alpha = 1f;
 			return;
 		}
 		if (Compo != null)
