@@ -741,8 +741,8 @@ public class GameListColosseumInfo : MonoBehaviour
 
         // After page 0, the start moves back by one to make up for the slot the player's own row
         // took. For example, page 1 starts at index 4 instead of 5. This applies only when the
-        // player's friend rank is 4 or more.
-        if (nPage != 0 && nRank > c_nMaxCountOnePage - 1)
+        // player's own entry lies at or after that earlier start, so it has not been skipped yet.
+        if (nPage != 0 && nRank >= nCalPage - 1)
         {
             nCalPage = nCalPage - 1;
         }
