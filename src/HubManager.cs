@@ -106,9 +106,8 @@ public class HubManager : MonoBehaviour
         JSONObject json = new JSONObject(strJSON);
         JSONObject errorCode = json.GetField("error_code");
 
-        // errorCode.n is read before the null check, so a reply without "error_code" throws
-        // instead of logging.
-        int code = (int)errorCode.n;
+        // errorCode.n is read only when "error_code" is present; a reply without it is logged as an error.
+        int code = errorCode != null ? (int)errorCode.n : 0;
         if (errorCode != null && code == 0)
         {
             // success
@@ -131,7 +130,7 @@ public class HubManager : MonoBehaviour
         else
         {
             string message = "Device Registered Error.\n";
-            message += "ErrorCode : " + ((int)errorCode.n).ToString() + "\n";
+            message += "ErrorCode : " + (errorCode != null ? code.ToString() : "null") + "\n";
             message += "ErrorMsg : " + json.GetField("error_msg").str;
             DebugWindow.Instance.PushDebugMessage(message);
 
