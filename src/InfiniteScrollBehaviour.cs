@@ -108,6 +108,7 @@ public class InfiniteScrollBehaviour : MonoBehaviour
 	{
 		// Drops a pending ResumePlay so calling Play twice does not schedule two steps.
 		CancelInvoke();
+		m_bStopCmd = false;
 
 		if (startIdx == null)
 		{
