@@ -161,25 +161,25 @@ public class InvenCard : IData<long>
 	{
 		get { return m_POWPlusCnt; }
 		// Each plus count is capped at 30, so a larger saved or server value is cut down silently.
-		set { m_POWPlusCnt = Math.Min(value, (ushort)30); }
+		set { m_POWPlusCnt = Math.Min(value, (ushort)30); CalcStats(); }
 	}
 	[XmlAttribute]
 	public ushort TECPlusCnt
 	{
 		get { return m_TECPlusCnt; }
-		set { m_TECPlusCnt = Math.Min(value, (ushort)30); }
+		set { m_TECPlusCnt = Math.Min(value, (ushort)30); CalcStats(); }
 	}
 	[XmlAttribute]
 	public ushort PHYPlusCnt
 	{
 		get { return m_PHYPlusCnt; }
-		set { m_PHYPlusCnt = Math.Min(value, (ushort)30); }
+		set { m_PHYPlusCnt = Math.Min(value, (ushort)30); CalcStats(); }
 	}
 	[XmlAttribute]
 	public ushort SPDPlusCnt
 	{
 		get { return m_SPDPlusCnt; }
-		set { m_SPDPlusCnt = Math.Min(value, (ushort)30); }
+		set { m_SPDPlusCnt = Math.Min(value, (ushort)30); CalcStats(); }
 	}
 
 	[XmlIgnore]
@@ -520,7 +520,16 @@ public class InvenCard : IData<long>
 
 	//===================================================================================
 	public bool IsMaxLv { get { return Lv >= CurMaxLv; } }
-	public ushort LimitBreakCnt { get; set; }
+	private ushort m_LimitBreakCnt;
+	public ushort LimitBreakCnt
+	{
+		get { return m_LimitBreakCnt; }
+		set
+		{
+			m_LimitBreakCnt = value;
+			CalcStats();
+		}
+	}
 	/// <summary>
 	/// Each limit break adds 10% to the base stats. Example: 3 breaks give 1.3.
 	/// </summary>
