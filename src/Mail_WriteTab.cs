@@ -7,6 +7,8 @@ public class Mail_WriteTab : MonoBehaviour {
 		// The friend panel opens only after the friend list reply arrives.
 		Singleton<FriendListManager>.Instance.ReqFriendList(false, () =>
 			{
+				if (this == null || !enabled || !gameObject.activeInHierarchy)
+					return;
 				MenuMain.instance.FriendListPanel.OpenSafe(true, FriendListPanel.FriendListState.WRITE_MAIL);	
 			});
 	}
