@@ -82,8 +82,8 @@ public class MainView : MonoBehaviour
 		if(curStage == TeamInformationState.main)
 		{
 			scrollPanel.transform.localPosition = new Vector3(-675.9439f,scrollPanel.transform.localPosition.y,scrollPanel.transform.localPosition.z);
-			oldPos = transform.position;
-			Vector3 pos = transform.position;
+			oldPos = transform.localPosition;
+			Vector3 pos = transform.localPosition;
 			// Shifts the view right by 393 units to make room for the thumbnail panel; oldPos
 			// restores it on close.
 			transform.localPosition = new Vector3 (pos.x += 393, pos.y, pos.z);
