@@ -18,6 +18,8 @@ public class MsgBoxCardList : MonoBehaviour
 
     public GameObject m_LegendTxtPrefab;
 
+    private List<GameObject> m_LegendMarks = new List<GameObject>();
+
     /// <summary>
     /// Fills the three star-grade lists, then stacks them top to bottom; layout must run after
     /// Print because Sort reads the Bg heights that Print sets.
@@ -30,6 +32,10 @@ public class MsgBoxCardList : MonoBehaviour
 
         string summaryKey = gachaInfo is GachaColor ? "GachaSummary" : "GachaEventSummary";
         m_NoticeLabel.text = DBManager.Instance.GetText(summaryKey);
+
+        foreach (GameObject mark in m_LegendMarks)
+            Destroy(mark);
+        m_LegendMarks.Clear();
 
         Print(m_Content5StarObj, gachaInfo.Gacha_table_5_Symbol, DBManager.Instance.GetGachaTable(gachaInfo.Gacha_table, 5));
         Print(m_Content4StarObj, gachaInfo.Gacha_table_4_Symbol, DBManager.Instance.GetGachaTable(gachaInfo.Gacha_table, 4));
@@ -87,9 +93,10 @@ public class MsgBoxCardList : MonoBehaviour
             // the final text.
             Vector2 pos = lbl.CalculateLineEndPos(i, true);
 
-            // Marks are added under the block on every call and never removed here, so opening
-            // again adds more.
+            // Marks are added under the block on every call and removed again by Open before
+            // the lists are rebuilt.
             GameObject g = Instantiate(m_LegendTxtPrefab) as GameObject;
+            m_LegendMarks.Add(g);
             g.transform.parent = t;
             g.transform.localPosition = new Vector3(pos.x, pos.y, -0.2f);
             g.transform.localScale = Vector3.one;
