@@ -30,6 +30,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
     /// and throws if the host cannot be reached.
     /// </summary>
     private System.Net.Sockets.TcpClient CreateTcpClient() {
+        m_CurRecvBufOffset = 0;
         var server = Singleton<OptionManager>.Instance.Server;
         if (0 <= Singleton<OptionManager>.Instance.SpecServer) {
             server = (eServer)Singleton<OptionManager>.Instance.SpecServer;
@@ -534,6 +535,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
     }
 
     JSONObject m_jsonMyInfo;
+    bool m_bUserMeFailed;
 
     TcpClient m_TcpClient;
     NetworkStream m_NetworkStream;
@@ -598,6 +600,9 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
     /// successful dummy login replays m_ReSendMsgList. The counter is reset only on success.
     /// </summary>
     void CreateTcpClientAndInitialize() {
+        if (m_TcpClient != null && m_TcpClient.Connected)
+            return;
+
         try {
             m_TcpClient = CreateTcpClient();
             Singleton<Cipher>.Instance.Init();
@@ -817,8 +822,14 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
             return;
 
         MethodInfo method = receiver.GetType().GetMethod(string.Format("OnRecv_{0}", msg.GetType().Name), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (method != null)
-            method.Invoke(receiver, new object[] { msg });
+        if (method != null) {
+            try {
+                method.Invoke(receiver, new object[] { msg });
+            }
+            catch (System.Exception e) {
+                Debug.LogError(e.ToString());
+            }
+        }
     }
 
     /// <summary>
@@ -829,8 +840,14 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
             return;
 
         MethodInfo method = receiver.GetType().GetMethod(string.Format("OnRecv_{0}", msg.GetType().Name), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (method != null)
-            method.Invoke(receiver, new object[] { msg, offset + CNetConverter.GetSize(msg.GetType()) });
+        if (method != null) {
+            try {
+                method.Invoke(receiver, new object[] { msg, offset + CNetConverter.GetSize(msg.GetType()) });
+            }
+            catch (System.Exception e) {
+                Debug.LogError(e.ToString());
+            }
+        }
     }
 
     /* 네트워크로 받은 메시지의 처리에 관한 모든 것 */
@@ -990,11 +1007,12 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
     /// </summary>
     public void ReqLogin() {
         //끊기거나 계정 변경시에 사용. (GUID를 한다.)
-        if (m_jsonMyInfo == null && !SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest) {
+        if (m_jsonMyInfo == null && !SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest && !m_bUserMeFailed) {
             TurnOnWaitUI(true);
             DRATADEXHub2Plugin.DRATADEXHub.plugin.AsyncRequest("user/me", string.Empty, gameObject, "UserMeCallback");
             return;
         }
+        m_bUserMeFailed = false;
 
         CS_Login sendLoginData = new CS_Login();
 
@@ -1116,8 +1134,10 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
     void UserMeCallback(string strJSON) {
         m_jsonMyInfo = new JSONObject(strJSON);
 
-        if (!m_jsonMyInfo.IsErrorCodeSuccess())
+        if (!m_jsonMyInfo.IsErrorCodeSuccess()) {
             m_jsonMyInfo = null;
+            m_bUserMeFailed = true;
+        }
 
         TurnOnWaitUI(false);
 
@@ -1217,17 +1237,18 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
     }
 
     /// <summary>
-    /// Replays through foreach. A send that fails adds to the same list during enumeration, which
-    /// makes the enumerator throw. On success the list is cleared at the end.
+    /// Replays a copy of the queue through foreach. The queue is cleared first, so a send that
+    /// fails queues its message again for the next replay.
     /// </summary>
     IEnumerator ReSendMsgCoroutine() {
-        foreach (var SendMsg in m_ReSendMsgList) {
+        List<object> sendList = new List<object>(m_ReSendMsgList);
+        m_ReSendMsgList.Clear();
+
+        foreach (var SendMsg in sendList) {
             Debug.Log(SendMsg);
             ReqSendMsg(SendMsg);
             yield return null;
         }
-
-        m_ReSendMsgList.Clear();
     }
     #endregion
 
@@ -3143,6 +3164,7 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
     #region Guest Bind
     string guestUid;
     JSONObject m_jsonBind;
+    bool m_bBindUserMeFailed;
     bool saveUseGuest;
 
     /// <summary>
@@ -3207,11 +3229,12 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
 
     void GuestBindDone() {
         // The first call fetches user/me. The callback calls this method again. If the fetch
-        // fails, m_jsonBind stays null, the fetch runs again, and this repeats with no limit.
-        if (m_jsonBind == null) {
+        // fails, m_jsonBind stays null and the bind is sent without it.
+        if (m_jsonBind == null && !m_bBindUserMeFailed) {
             DRATADEXHub2Plugin.DRATADEXHub.plugin.AsyncRequest("user/me", string.Empty, gameObject, "BindHubUserCallback");
             return;
         }
+        m_bBindUserMeFailed = false;
 
         TurnOnWaitUI(false);
 
@@ -3227,8 +3250,10 @@ public class NetworkManager : SingletonBehaviour<NetworkManager> {
     void BindHubUserCallback(string strJSON) {
         m_jsonBind = new JSONObject(strJSON);
 
-        if (!m_jsonBind.IsErrorCodeSuccess())
+        if (!m_jsonBind.IsErrorCodeSuccess()) {
             m_jsonBind = null;
+            m_bBindUserMeFailed = true;
+        }
 
         GuestBindDone();
     }
