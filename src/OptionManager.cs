@@ -68,7 +68,7 @@ public class OptionManager : Singleton<OptionManager>
 				
 				case SystemLanguage.French:		eResult = eLanguage.fr; break;
 				
-				case SystemLanguage.Dutch:		eResult = eLanguage.de; break;
+				case SystemLanguage.German:		eResult = eLanguage.de; break;
 
 				case SystemLanguage.Chinese:
 					// A Chinese locale that is neither zh_CN nor zh_TW leaves the result at en.
