@@ -9,11 +9,11 @@ public class SK_Con_Ace_OverHP : SK_Con_Base
 {
 	/// <summary>
 	/// Passes when the target's HP share is at or above ConditionValue percent. The owner's
-	/// presence is checked, but the target is used without a null check.
+	/// and the target's presence are checked.
 	/// </summary>
 	public override bool IsValidSkillEffect() 
 	{
-		if(OwnerSkill.Owner != null)
+		if(OwnerSkill.Owner != null && Target != null)
 		{
 			// If HP and MaxHP are integer types, this division truncates to 0 or 1 before the
 			// comparison.
