@@ -115,7 +115,9 @@ public class SimpleComeOutBehaviour : MonoBehaviour
 		// Also runs when there is no cover, so panels without one still get their end callback.
 		if (m_OnEndFunc != null)
 		{
-			m_OnEndFunc();
+			Action onEndFunc = m_OnEndFunc;
+			m_OnEndFunc = null;
+			onEndFunc();
 		}
 	}
 
