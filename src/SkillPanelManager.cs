@@ -167,11 +167,14 @@ public class SkillPanelManager : MonoBehaviour
 		SkillActionCard.EndSetTargetEffectBar = null;
 		SetTotalDirectionTime(Singleton<BattleInfo>.Instance.UserPlayer);
 		SetTotalDirectionTime(Singleton<BattleInfo>.Instance.RivalPlayer);
-		// Only a pending zoom-out is cancelled here; an EndShowEffectBar already queued is left in
-		// place.
+		// A pending zoom-out and any EndShowEffectBar already queued are cancelled here.
 		if (IsInvoking("ShowDirection"))
 		{
 			CancelInvoke("ShowDirection");
+		}
+		if (IsInvoking("EndShowEffectBar"))
+		{
+			CancelInvoke("EndShowEffectBar");
 		}
 		Invoke("EndShowEffectBar", CardMoveTime);
 	}
