@@ -334,13 +334,11 @@ public class SpiritStonePopup : MonoBehaviour
     }
 
     private void RenderExpMainGauge(SpiritStone stoneInfo) {
-        if (stoneInfo != null) {
-            Vector3 tmpVal = this.m_SlotExpMainGauge.transform.localScale;
-            // CurExpRate is expected in 0..1. For example, a rate of 0.5 on a bar 200 wide gives a
-            // scale of 100.
-            tmpVal.x = stoneInfo.CurExpRate * m_MaxExpGaugeLen;
-            this.m_SlotExpMainGauge.transform.localScale = tmpVal;
-        }
+        Vector3 tmpVal = this.m_SlotExpMainGauge.transform.localScale;
+        // CurExpRate is expected in 0..1. For example, a rate of 0.5 on a bar 200 wide gives a
+        // scale of 100. An empty slot shows an empty bar.
+        tmpVal.x = stoneInfo != null ? stoneInfo.CurExpRate * m_MaxExpGaugeLen : 0f;
+        this.m_SlotExpMainGauge.transform.localScale = tmpVal;
     }
 
     private void RenderStoneSlot(SpiritStone stoneInfo
