@@ -283,11 +283,11 @@ public class SponsorChangePopup : SponsorPopup
 		Transform ParentScrollPanel = ParentInfoPanel.Find("ScrollPanel");
 		
 		// 이전 리스트 삭제
-		foreach (Transform tf in ParentScrollPanel.Find("Grid"))
+		for (int child=ParentScrollPanel.Find("Grid").childCount-1; child>=0; child--)
 		{
 			// DestroyImmediate so the new mission list is not built next to rows still waiting for
 			// deletion.
-			DestroyImmediate(tf.gameObject);
+			DestroyImmediate(ParentScrollPanel.Find("Grid").GetChild(child).gameObject);
 		}
 		
 	   	// 새로운 미션 리스트 생성
