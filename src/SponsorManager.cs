@@ -63,14 +63,14 @@ public class SponsorManager : Singleton<SponsorManager>
 
     /// <summary>
     /// Comparison for sorting chain missions: status 2 goes last and status 1 goes first. When both
-    /// have status 2 it still returns 1, so the order is not symmetric.
+    /// have the same status they compare as equal.
     /// </summary>
     static public int SortByComplete(BasicChainMission A, BasicChainMission B)
     {
-        if (A.status == 2) return 1;                   // 완료 아닌데 okay 하면 맨뒤
+        if (A.status == 2) return B.status == 2 ? 0 : 1;                   // 완료 아닌데 okay 하면 맨뒤
         if (B.status == 2) return -1;
 
-        if (A.status == 1) return -1;  // A(change) > B
+        if (A.status == 1) return B.status == 1 ? 0 : -1;  // A(change) > B
         if (B.status == 1) return 1;   // A < B(change)
         return 0;
     }
