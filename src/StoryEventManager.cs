@@ -91,16 +91,16 @@ public class StoryEventManager : SingletonBehaviour<StoryEventManager>
         if (IsStoryStepEnd())
         {
             ClearCurrentObject();
-            if (m_EndActionStoryEventProc != null)
-            {
-                // The callback is cleared after its single call so it cannot fire again on a later
-                // end.
-                m_EndActionStoryEventProc();
-                m_EndActionStoryEventProc = null;
-            }
-
+            Action endAction = m_EndActionStoryEventProc;
+            m_EndActionStoryEventProc = null;
             m_CurrentStep = 0;
             m_CurrentMatchId = 0;
+            if (endAction != null)
+            {
+                // The callback is cleared before its single call so it cannot fire again on a later
+                // end.
+                endAction();
+            }
         }
         else
         {
