@@ -4,6 +4,7 @@ public class SubScene_TeamPreview : SubScene
 {
 	public MainBattleTeamFormationView m_TeamFormationView;
 	public GameObject m_BlackPanel;
+	private bool m_IsScreenOffsetApplied = false;
 
 	public static System.Action<MainBattleTeamFormationView> OpenFunc { get; set; }
 
@@ -20,9 +21,12 @@ public class SubScene_TeamPreview : SubScene
 
 			m_TeamFormationView.m_ScreenCover = MenuMain.instance.ScreenCover;
 
-			// Moves the screen 3 units toward the camera, and again on each reopen from cache, so
-			// it adds up: 3, 6, 9.
-			transform.localPosition += Vector3.back * 3.0f;
+			// Moves the screen 3 units toward the camera, only once even when reopened from cache.
+			if(!m_IsScreenOffsetApplied)
+			{
+				transform.localPosition += Vector3.back * 3.0f;
+				m_IsScreenOffsetApplied = true;
+			}
 		}
 
 		// One-shot request, cleared before the call.
