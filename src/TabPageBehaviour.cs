@@ -33,6 +33,7 @@ public class TabPageBehaviour : MonoBehaviour
 	{
 		if(flag == false) // 행위 종료 전 처리
 		{
+			CancelInvoke("Activate");
 			// An inactive page has nothing to phase out.
 			if(gameObject.activeSelf == false)
 				return;
@@ -52,7 +53,12 @@ public class TabPageBehaviour : MonoBehaviour
 		else // 행위 진입 준비
 		{
 			if(gameObject.activeSelf == true)
-				return;
+			{
+				if(IsPhaseOuting == false)
+					return;
+				StopAllCoroutines();
+				IsPhaseOuting = false;
+			}
 
 			// Waits while the leaving page still animates and retries about one frame later, so
 			// the two pages never tween together.
