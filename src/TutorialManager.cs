@@ -164,9 +164,12 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
 	
 	void FixedUpdate () 
 	{
-		// This re-applies the last highlight values every physics tick. Because the Inspector test
+		// This re-applies the last highlight values every physics tick while the background is
+		// showing. Because the Inspector test
 		// fields are fed back, editing them moves the highlight live, and a later SetPossibleBG
 		// call is overwritten by these fields on the next tick.
+		if( !m_PossibleBGObject.activeSelf )
+			return;
 		Vector3 CenterPos = new Vector3(TestDebug_PosX, TestDebug_PosY, -100);
 		SetPossibleBG( CenterPos, TestDebug_Width, TestDebug_Height );
 	}
@@ -492,9 +495,9 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
 		}else{
 			// 리스트가 없다면 본인리스트에서.
 			eChPosition ePosition  = eChPosition.MF;
-			// Without friends, an extra MF card is added. The list is indexed by the raw
-			// eChPosition value, while the loop above uses value - 1.
-			m_UserPosInvenCardList[ ( int)ePosition ].Add( m_TeamFormation.GetCardExceptionExtra(ePosition, 10000,  c_nUserExtraLevel));
+			// Without friends, an extra MF card is added. The list is indexed by the
+			// eChPosition value - 1, as in the loop above.
+			m_UserPosInvenCardList[ ( int)ePosition - 1 ].Add( m_TeamFormation.GetCardExceptionExtra(ePosition, 10000,  c_nUserExtraLevel));
 		}
 
 		CreateUserCards();
@@ -527,13 +530,13 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
 				Temp.data = m_UserPosInvenCardList[ eChPos ][ i ];
 				if( Temp.data == m_AceCard )
 					Temp.isAce = true;
-				if( eChPos == ( int )( eChPosition.GK ) )
+				if( eChPos == ( int )( eChPosition.GK ) - 1 )
 				{
 					Temp.IsGK = true;
 				}
 				Temp.eSkillEffPos = ( eSKILL_EFF_POS )( ( int )eChPos );
 				// GK스킬포지션은 DF으로 강제세팅.
-				if( eChPos == ( int )eChPosition.GK )
+				if( eChPos == ( int )eChPosition.GK - 1 )
 					Temp.eSkillEffPos = eSKILL_EFF_POS.DF;
 				
 				m_arUserCardList.Add( Temp );
