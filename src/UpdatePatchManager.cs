@@ -657,6 +657,7 @@ public class UpdatePatchManager : MonoBehaviour
 	                    {
 	                        Util.DeleteDirectory(path);
 	                        Debug.Log(e.Message);
+	                        ActionSaveExeption();
 	                        yield break;
 	                    }
 	                    finally
@@ -727,7 +728,11 @@ public class UpdatePatchManager : MonoBehaviour
 						float fDataVersion = float.Parse(data.Version);
 						if (LocalVer < fDataVersion)
 						{
-							m_DicNewUpdateServerInfo.Add(data.FileName, data);
+							PatchFile prev;
+							if (!m_DicNewUpdateServerInfo.TryGetValue(data.FileName, out prev) || float.Parse(prev.Version) < fDataVersion)
+							{
+								m_DicNewUpdateServerInfo[data.FileName] = data;
+							}
 						}
 					}
 				}
@@ -742,6 +747,7 @@ public class UpdatePatchManager : MonoBehaviour
 
 	IEnumerator UpdateNewAssetBundles()
 	{
+		bool bFailed = false;
 		foreach (PatchFile PatchFile in m_DicNewUpdateServerInfo.Values)
 		{
 			float fPatchVersion = float.Parse(PatchFile.Version);
@@ -759,6 +765,7 @@ public class UpdatePatchManager : MonoBehaviour
 				{
 					Debug.Log(Asset.error);
 					Debug.Log(strFilePath);
+					bFailed = true;
 				}
 				else
 				{
@@ -782,6 +789,12 @@ public class UpdatePatchManager : MonoBehaviour
 
 		yield return null;
 		m_DicNewUpdateServerInfo.Clear();
+
+		if (bFailed)
+		{
+			NoticePopup(StartServerInfoCheck, "error_network_1_title", "error_network_1", "ui_ch_button_confirm");
+			yield break;
+		}
 
 		m_SliderTotal.sliderValue   = 1.0f;
 		m_SliderOneFile.sliderValue = 1.0f;
