@@ -94,10 +94,11 @@ public class User
 
     public void SetCardList(ArrayList CardList, FormationType type)
     {
-        m_CardList.Clear();
+        if (!object.ReferenceEquals(m_CardList, CardList))
+            m_CardList.Clear();
         m_LogList.Clear();
         // The caller's list is adopted rather than copied, so later changes to it show here. Clear
-        // runs on the old list first.
+        // runs on the old list first, unless the caller passes that same list.
         m_CardList = CardList;
         m_Formation = type;
 
