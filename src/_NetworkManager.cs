@@ -67,6 +67,11 @@ public class _NetworkManager : Singleton<_NetworkManager>
         catch (Exception err)
         {
             Debug.Log(err.Message);
+            if (m_Sock != null)
+            {
+                m_Sock.Close();
+                m_Sock = null;
+            }
         }
 
     }
