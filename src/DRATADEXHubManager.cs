@@ -274,9 +274,9 @@ public class DRATADEXHubManager : SingletonBehaviour<DRATADEXHubManager>
 
         Debug.Log("DeviceRegisterdCallback=" + strJSON, gameObject);
 
-        // errorCode.n is read before the null check, so a reply without "error_code" fails here
-        // rather than taking the error branch.
-        int code = (int)errorCode.n;
+        // errorCode.n is read only when "error_code" is present; a reply without it takes the error
+        // branch with code -1.
+        int code = errorCode != null ? (int)errorCode.n : -1;
         if (errorCode != null && code == 0)
         {
             if (json.GetField("is_registered").b == true)
@@ -301,14 +301,14 @@ public class DRATADEXHubManager : SingletonBehaviour<DRATADEXHubManager>
         else
         {
             string message  = "Device Registered Error.\n";
-            message         += "ErrorCode : " + ((int)errorCode.n).ToString() + "\n";
+            message         += "ErrorCode : " + code.ToString() + "\n";
             message         += "ErrorMsg : " + json.GetField("error_msg").str;
 
             Debug.Log(message);
             
             // Only this branch records an error code; success leaves HubErrorCode at the 0 set in
             // Start.
-            HubErrorCode = json.GetErrorCode();
+            HubErrorCode = code;
         }
     }
 
