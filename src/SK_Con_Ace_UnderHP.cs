@@ -13,7 +13,7 @@ public class SK_Con_Ace_UnderHP : SK_Con_Base
 	/// </summary>
 	public override bool IsValidSkillEffect() 
 	{
-		if(OwnerSkill.Owner != null)
+		if(OwnerSkill.Owner != null && Target != null)
 		{
 			float fCurHP = Target.HP / Target.MaxHP;
 			// Example: 30 gives 0.3, so 30 of 100 HP passes and 31 does not.
