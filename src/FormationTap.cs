@@ -379,9 +379,8 @@ public class FormationTap : MonoBehaviour
         updatingCard.CardListRenderData.IsUsed = false;
         updatingCard.CardListRenderData.IsDeployed = false;
 
-        bool bAutoResetAce1 = bAutoResetAce;
         SetCardInFormation(null, formContent.m_Position, formContent.m_Index,
-            true, null, bAutoResetAce1);
+            true, null, bAutoResetAce);
     }
 
     /// <summary>

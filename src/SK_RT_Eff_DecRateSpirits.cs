@@ -22,9 +22,8 @@ public class SK_RT_Eff_DecRateSpirits : SK_RT_Eff_Base
 		{
 			user = Singleton<BattleInfo>.Instance.RivalPlayer;
 		}
-		User user2 = user;
 		// effectValue is a rate scaled by 100: -0.15 becomes -15 spirit points, truncated toward
 		// zero.
-		user2.BattleSpirits += (int)(effectValue * 100f);
+		user.BattleSpirits += (int)(effectValue * 100f);
 	}
 }

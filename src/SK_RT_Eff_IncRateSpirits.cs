@@ -22,8 +22,7 @@ public class SK_RT_Eff_IncRateSpirits : SK_RT_Eff_Base
 		{
 			user = Singleton<BattleInfo>.Instance.RivalPlayer;
 		}
-		User user2 = user;
 		// The rate is turned into points by ×100: 0.2 adds 20.
-		user2.BattleSpirits += (int)(effectValue * 100f);
+		user.BattleSpirits += (int)(effectValue * 100f);
 	}
 }
