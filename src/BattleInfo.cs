@@ -225,15 +225,15 @@ public class BattleInfo : Singleton<BattleInfo>
 	/// </summary>
 	public int GetRewardCardCount()
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < m_arRewardID.Length; i++)
 		{
 			if (m_arRewardID[i] != 0)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public byte GetRewardPlusType(int GoalIndex)

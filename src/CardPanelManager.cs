@@ -893,8 +893,8 @@ public class CardPanelManager : MonoBehaviour
 				BattleCard battleCard = obj.GetComponent<BattleCard>();
 				
 				// detailPos가 1이상 차이나면 continue.
-				int num = Mathf.Abs((int)battleCard.m_eDetailPos - (int)ActionCard.m_eDetailPos);
-				if(num > 1)
+				int detailPosGap = Mathf.Abs((int)battleCard.m_eDetailPos - (int)ActionCard.m_eDetailPos);
+				if(detailPosGap > 1)
 					continue;
 					
 				if (battleCard.m_CardInfo.IsDie() || battleCard.m_CardInfo.IsBlackOut())

@@ -47,10 +47,10 @@ public class SimpleComeOutBehaviour : MonoBehaviour
 	{
 		if (!IsOpen)
 		{
-			TweenPosition componentsInChildren = GetComponent<TweenPosition>();
+			TweenPosition tween = GetComponent<TweenPosition>();
 			// Snaps a closed panel to its start position so it does not flash at its open spot on
 			// the first frame.
-			componentsInChildren.position = componentsInChildren.from;
+			tween.position = tween.from;
 		}
 	}
 
@@ -74,9 +74,9 @@ public class SimpleComeOutBehaviour : MonoBehaviour
 
 	protected void open(bool flag)
 	{
-		TweenPosition componentsInChildren = GetComponent<TweenPosition>();
-		componentsInChildren.Play(flag);
-		componentsInChildren.Reset();
+		TweenPosition tween = GetComponent<TweenPosition>();
+		tween.Play(flag);
+		tween.Reset();
 	}
 
 	protected void Register()

@@ -76,26 +76,26 @@ public class SkillInfoPopupBehaviour : MonoBehaviour
 
 	private void SetSkillSpirits(bool bFlicker)
 	{
-		Transform transform = base.transform.Find("Box").Find("SkillSpirits");
-		Transform transform2 = transform.Find("Spirits");
+		Transform skillSpirits = transform.Find("Box").Find("SkillSpirits");
+		Transform spirits = skillSpirits.Find("Spirits");
 		// Spirit markers show only for active skills; one per level up to Sk_Max_Level, so max 3
 		// shows Spr0 to Spr2.
-		bool flag = SkillInfo.Sk_Type == eSkType.active;
-		transform.gameObject.SetActive(flag);
-		if (flag)
+		bool isActiveSkill = SkillInfo.Sk_Type == eSkType.active;
+		skillSpirits.gameObject.SetActive(isActiveSkill);
+		if (isActiveSkill)
 		{
-			int num = SkillInfo.Sk_Max_Level;
-			for (int i = 0; i < transform2.childCount; i++)
+			int maxLv = SkillInfo.Sk_Max_Level;
+			for (int i = 0; i < spirits.childCount; i++)
 			{
 				// Children must be named Spr0, Spr1 and so on, or Find returns null here.
-				GameObject gameObject = transform2.Find(string.Format("Spr{0}", i)).gameObject;
-				bool flag2 = i <= num - 1;
-				gameObject.SetActive(flag2);
-				if (bFlicker && flag2)
+				GameObject spirit = spirits.Find(string.Format("Spr{0}", i)).gameObject;
+				bool isShown = i <= maxLv - 1;
+				spirit.SetActive(isShown);
+				if (bFlicker && isShown)
 				{
 					// Flicker is only switched on, never off, so markers keep flickering from an
 					// earlier open.
-					gameObject.GetComponent<CSwitchOnOff2>().enabled = true;
+					spirit.GetComponent<CSwitchOnOff2>().enabled = true;
 				}
 			}
 		}

@@ -70,16 +70,16 @@ public class SkillPanelManager : MonoBehaviour
 				continue;
 			}
 			BattleCard component = gameObject.GetComponent<BattleCard>();
-			int num = 0;
+			int shownEffectCount = 0;
 			foreach (SKCardEffect item in from p in component.m_CardInfo.ListSKEffect
 			where p.IsEffectShow == true
 			select p)
 			{
-				num++;
+				shownEffectCount++;
 			}
 			// Keeps the largest count of shown effects on any active card. It is never reset here,
 			// so across calls it only grows.
-			m_nSkillEffectMaxCount = Mathf.Max(num, m_nSkillEffectMaxCount);
+			m_nSkillEffectMaxCount = Mathf.Max(shownEffectCount, m_nSkillEffectMaxCount);
 		}
 	}
 

@@ -76,9 +76,9 @@ public class SpiritStone
 	{
 		get
 		{
-			int num = Lv - 1;
+			int plusLv = Lv - 1;
 			// Level 1 shows nothing, level 3 shows "+2 ".
-			return (num <= 0) ? string.Empty : string.Format("+{0} ", num);
+			return (plusLv <= 0) ? string.Empty : string.Format("+{0} ", plusLv);
 		}
 	}
 
