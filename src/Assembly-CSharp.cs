@@ -837,7 +837,7 @@ public class BattleSWFState_Shoot : BattleSWFState
         BattlePlayManager.Instance.SetBallOwner(AliveCard);
         // The receiver's ATB is set to 3000 so it acts from a fixed gauge value after the failed
         // shot.
-        AliveCard.m_CardInfo.ATB = 3000;
+        AliveCard.m_CardInfo.ATB = Card.c_nMaxATB;
         AliveCard.UpdateATB();
         BattleSceneManager.Instance.NormalZoomOut(BattleSceneManager.Instance.ReStartATB);
 

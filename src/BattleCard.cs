@@ -2401,7 +2401,7 @@ public class BattleCard : MonoBehaviour
 
         // After a non-target skill effect, the acting card's ATB is set to full (3000) so it can
         // act again.
-        CardPanelManager.Instance.m_BattleActionCard.m_CardInfo.ATB = 3000;
+        CardPanelManager.Instance.m_BattleActionCard.m_CardInfo.ATB = Card.c_nMaxATB;
         CardPanelManager.Instance.m_BattleActionCard.UpdateATB();
 
         CardPanelManager.Instance.CardsUpdateSkillEffectIcon(Singleton<BattleInfo>.Instance.UserPlayer);

@@ -84,7 +84,7 @@ public class SK_Eff_OneMoreAction : SK_Eff_Base
             #region Update ATB And Update ATB's Value.
 
             // Overwrites the gauge rather than adding to it, so any earlier progress is discarded.
-            Card.ATB = 3000;
+            Card.ATB = Card.c_nMaxATB;
 
             // Set after the gauge so the check at the top of the loop blocks a repeat grant.
             Card.HaveOneMoreAction = true;

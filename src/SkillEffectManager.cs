@@ -672,7 +672,7 @@ public class SK_Eff_DecRateATB : SK_Eff_Base
 
             // The rate is scaled against a 3000-point gauge: -0.25 removes 750 points. The cast
             // truncates toward zero, so -0.0001 removes nothing.
-            float fAddATB = 3000f * fValue;
+            float fAddATB = Card.c_nMaxATB * fValue;
 
             // The gauge is reduced on every application, including a merged one. A refreshed,
             // stronger existing instance skips this step through the continue above.
