@@ -114,9 +114,8 @@ public class CPVPRewardPopup : MonoBehaviour
 
     void OnRecv_SC_GalaxyLeagueReward(SC_GalaxyLeagueReward msg)
     {
-        // The league is marked unfinished before the outcome is checked, so an error reply still
-        // lets the popup close.
-        PVPLeagueManager.Instance.LeagueComplete = false;
+        // The popup closes on any reply; only a granted reward marks the league unfinished, so an
+        // error reply leaves it to be claimed again.
         SingletonBehaviour<NetworkManager>.Instance.DeregMsgReceiver(MSG_COMMAND.SC_GALAXY_LEAGUE_REWARD, this);
         gameObject.SetActive(false);
 

@@ -220,6 +220,19 @@ public class ModeTests
 		CPVPRewardPopup reward = null;
 		GameFixture.Until(() => (reward = UnityEngine.Object.FindObjectOfType<CPVPRewardPopup>()) != null && reward.gameObject.activeInHierarchy);
 		Assert.Equal("우승", reward.LabelStage.text);
+		// A claim that the server refuses (the reward already taken) shows its error and leaves the league to be
+		// claimed: back on the page, the popup is queued again.
+		lock (GameFixture.Server.Sync)
+			GameFixture.Player.Galaxy.Rewarded = true;
+		reward.SendMessage("RewardBtnClick");
+		GameFixture.Until(() => reward == null);
+		Assert.True(MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+		Assert.True(league.LeagueComplete);
+		lock (GameFixture.Server.Sync)
+			GameFixture.Player.Galaxy.Rewarded = false;
+		MsgBoxManager.Instance.MsgBoxNotice.SendMessage("OnClickYesBtn");
+		OpenContent(MenuMain.instance, 3);
+		GameFixture.Until(() => (reward = UnityEngine.Object.FindObjectOfType<CPVPRewardPopup>()) != null && reward.gameObject.activeInHierarchy);
 		long gold = SingletonBehaviour<PlayerAssetManager>.Instance.Gold;
 		int stones = Singleton<SpiritStoneInventory>.Instance.SpiritStones.Values.Count(stone => stone.ID == 1001);
 		reward.SendMessage("RewardBtnClick");
