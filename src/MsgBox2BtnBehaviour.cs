@@ -26,38 +26,41 @@ public class MsgBox2BtnBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Each handler runs the callback before hiding, so a callback may open another box; since Open
-    /// replaces the callbacks, a handler from an earlier call does not fire again.
+    /// Each handler hides the box before running the callback, so a callback may open another box,
+    /// or this one again; since Open replaces the callbacks, a handler from an earlier call does not
+    /// fire again.
     /// </summary>
     void OnClickCloseBtn()
     {
+        gameObject.SetActive(false);
+
         if (m_OnClickCloseBtnFunc != null)
         {
             m_OnClickCloseBtnFunc();
         }
-
-        gameObject.SetActive(false);
     }
 
     void OnClick1stBtn()
     {
+        gameObject.SetActive(false);
+
         if (m_OnClick1stBtnFunc != null)
         {
             m_OnClick1stBtnFunc();
         }
 
-        gameObject.SetActive(false);
         CSoundManager.Instance.PlaySound("snd_button_confirm");
     }
 
     void OnClick2ndBtn()
     {
+        gameObject.SetActive(false);
+
 		if (m_OnClick2ndBtnFunc != null)
 		{
 			m_OnClick2ndBtnFunc ();
 		}
 
-        gameObject.SetActive(false);
         CSoundManager.Instance.PlaySound("snd_button_cancel");
     }
 
