@@ -559,8 +559,8 @@ public class CardPanelManager : MonoBehaviour
 		// attcker 		: 타겟 카드
 		// result_ele 	: sour->attck 관계
 		
-		BattleCard battleCardSour = null;
-		BattleCard battleCardAttck = null;
+		BattleCard battleCardSour = GetLinePushCard(Sourcer);
+		BattleCard battleCardAttck = GetLinePushCard(Targeter);
 		
 		// Both cards are read for their element, and the result is the relation from the receiving
 		// card to the target card.
